@@ -264,7 +264,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				CategoryWrapper cw = this.coCategories.Items[this.coCategories.SelectedIndex].DataValue as CategoryWrapper;
 
-				if (cw != null && cw.Type == CategoryType.PrimaryUserDefined)
+				if (cw != null && cw.Type == CategoryType.UserDefined)
 				{
 					categoryDefault = cw.Text;
 				}				

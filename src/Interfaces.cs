@@ -411,7 +411,7 @@ internal interface IToolBaseDesignerInfo
 	/// <summary>
 	/// Returns true if the exact type of this instance is one of the specified types.
 	/// </summary>
-	bool IsExactType(System.Type[] types);
+	bool IsExactType(params System.Type[] types);
 
 	/// <summary>
 	/// Returns true if the exact type of the instance matches or derives from the

@@ -9,7 +9,7 @@ using System.Drawing.Design;
 namespace Infragistics.Win.UltraWinToolbars
 {
 	public abstract partial class ToolBase : Infragistics.Shared.KeyedSubObjectBase, System.IComparable, Infragistics.Win.UltraWinToolbars.IKeyTipProvider,
-        Infragistics.Win.IProcessMnemonic, Infragistics.Win.Notifications.INotificationBadgeProvider, Infragistics.Win.Notifications.INotificationBadgeSettingsOwner, IToolBaseDesignerInfo
+        IProcessMnemonic, Infragistics.Win.Notifications.INotificationBadgeProvider, Infragistics.Win.Notifications.INotificationBadgeSettingsOwner, IToolBaseDesignerInfo
 	{
 		#region ResolveAppearancePhaseDefaults
 
@@ -356,7 +356,7 @@ namespace Infragistics.Win.UltraWinToolbars
 						{
 							// The Vista helper decides the menu item colors from whether the popup
 							// item is active.
-							ToolbarsManagerUtilities.ResolveVistaMenuItemAppearanceDefaults( ref appearance, ref requestedProps, this.PopupItemInfo.Active );
+							ToolbarsManagerUtilities.ResolveVistaMenuItemAppearanceDefaults( ref appearance, ref requestedProps, PopupItemInfo.Active );
 						}
 						else if ( null != cTable && ( 0 != ( AppearancePropFlags.BackColor & requestedProps ) )
 							&& ! appearance.HasPropertyBeenSet( AppearancePropFlags.BackColor ) )

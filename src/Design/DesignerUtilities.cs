@@ -777,7 +777,7 @@ namespace Infragistics.Win.UltraWinToolbars.Design
                     
                     dlg.ToolbarStyle = toolBeingEdited.ToolbarsManagerInControl.StyleResolved;
 
-                    CustomizeDialog cd = toolBeingEdited.ToolbarsManagerInControl.CustomizeDialog as CustomizeDialog;
+                    CustomizeDialog cd = (toolBeingEdited.ToolbarsManagerInControl.CustomizeDialog as CustomizeDialog.CustomizerDialogCustomizer)?.dialog;
                     if (cd != null)
                     {
                         dlg.UseAppStyling = cd.UseAppStyling;

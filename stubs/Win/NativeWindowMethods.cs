@@ -2,7 +2,7 @@
 // each call answers with the managed equivalent, or with the "not available" answer its callers handle.
 namespace Infragistics.Win
 {
-	public static class NativeWindowMethods
+	public static partial class NativeWindowMethods
 	{
 		/// <summary>
 		/// Translates a virtual key to characters with the keyboard state given. No keyboard layout

@@ -1,0 +1,141 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+using Infragistics.Shared;
+using Infragistics.Win;
+
+namespace Infragistics.Win.UltraWinToolbars
+{
+	// A menu item that stands for a tool of a popup menu: it shows the tool's caption, image and shortcut, and clicking it clicks the tool (ToolClick).
+	internal partial class ToolMenuItem : MenuItemBase
+	{
+		#region Member Variables
+
+		private ToolBase tool;
+
+		#endregion //Member Variables
+
+		#region Constructor
+
+		internal ToolMenuItem( ToolBase tool )
+		{
+			this.tool = tool;
+		}
+
+		#endregion //Constructor
+
+		#region Base Class Overrides
+
+		protected internal override ToolBase Tool
+		{
+			get { return this.tool; }
+		}
+
+		protected internal override string Text
+		{
+			get { return this.tool.CaptionResolved; }
+		}
+
+		protected internal override string ShortcutText
+		{
+			get
+			{
+				Shortcut shortcut = this.tool.ShortcutResolved;
+
+				if ( shortcut == Shortcut.None )
+					return string.Empty;
+
+				return TypeDescriptorShortcut( shortcut );
+			}
+		}
+
+		protected internal override bool Enabled
+		{
+			get { return this.tool.EnabledResolved; }
+		}
+
+		protected internal override bool RecentlyUsed
+		{
+			get { return this.tool.RecentlyUsedResolved; }
+		}
+
+		protected internal override bool IsFirstInGroup
+		{
+			get { return this.tool.IsFirstInGroupResolved; }
+		}
+
+		protected internal override bool CanDisplayToolTip
+		{
+			get { return true; }
+		}
+
+		internal override bool CanSetToolWidth
+		{
+			get { return true; }
+		}
+
+		internal override bool IsLabelHeader
+		{
+			get { return this.tool is LabelTool; }
+		}
+
+		protected internal override bool CanActivate
+		{
+			get
+			{
+				UltraToolbarsManager manager = this.ToolbarsManager;
+
+				return null == manager || null == manager.ToolBeingEdited || manager.ToolBeingEdited == this.tool;
+			}
+		}
+
+		// True when activating the item also makes its tool the manager's active tool.
+		protected virtual bool ActivatesTool
+		{
+			get { return true; }
+		}
+
+		protected internal override void Activate( )
+		{
+			base.Activate( );
+
+			UltraToolbarsManager manager = this.ToolbarsManager;
+
+			if ( this.ActivatesTool && this.CanActivate && null != manager && manager.ActiveTool != this.tool )
+				manager.InternalSetActiveTool( this.tool, false, false );
+		}
+
+		internal override Image GetImage( )
+		{
+			if ( !this.DisplayImage )
+				return null;
+
+			return this.tool.GetResolvedImage( true );
+		}
+
+		protected internal override int IncrementClickCount( )
+		{
+			return this.tool.IncrementClickCount( );
+		}
+
+		// Clicks the tool: counts the click for the personalized menus and raises ToolClick.
+		protected internal override void OnClick( )
+		{
+			this.IncrementClickCount( );
+			this.tool.OnToolClick( );
+		}
+
+		#endregion //Base Class Overrides
+
+		#region Private Methods
+
+		// "CtrlShiftA" becomes "Ctrl+Shift+A".
+		private static string TypeDescriptorShortcut( Shortcut shortcut )
+		{
+			return new KeysConverter( ).ConvertToString( (Keys)shortcut );
+		}
+
+		#endregion //Private Methods
+	}
+}

@@ -1,0 +1,1067 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Infragistics.Shared;
+using Infragistics.Win;
+using Infragistics.Win.AppStyling;
+
+namespace Infragistics.Win.UltraWinToolbars
+{
+	/// <summary>
+	/// Component that manages toolbars, menus and a ribbon docked within a container (usually a form).
+	/// </summary>
+	[Designer( typeof( Infragistics.Win.UltraWinToolbars.Design.UltraToolbarsManagerDesigner ) )]
+	[DefaultEvent( "ToolClick" )]
+	[ProvideProperty( "ContextMenuUltra", typeof( Control ) )]
+	public partial class UltraToolbarsManager
+	{
+		#region Fields
+
+		// fields the first-commit parts use
+		private bool allowToolbarCaptureRelease = true;
+		private ToolbarStyle cachedResolvedStyle = ToolbarStyle.VisualStudio2005;
+		private bool cachedResolvedStyleDirty = true;
+		private SystemMenuTool captionSystemMenu;
+		private FormWindowState captionSystemMenuCachedWindowState = FormWindowState.Normal;
+		private FormDisplayStyle currentFormDisplayStyle = FormDisplayStyle.Standard;
+		private ContainerControl dockWithinContainer;
+		private EditorWithCombo editorWithCombo;
+		private bool hasInheritedToolbars;
+		private bool hasInheritedTools;
+		private bool isCaptionSystemMenuDirty;
+		private UltraToolbarsManager mdiParentManager;
+		private IDisposable menuExpandButton2003;
+		private MultiMonitorDropDownBehavior multiMonitorDropDownBehavior = MultiMonitorDropDownBehavior.Default;
+		private ToolNotificationBadgeSettings notificationBadgeSettings;
+		private List<PopupControlBase> popupControls = new List<PopupControlBase>();
+		private Ribbon ribbon;
+		private bool showToolTips = true;
+		private ToolbarStyle style = ToolbarStyle.Default;
+		private ToolSortingPrecedence toolSortingPrecedence = ToolSortingPrecedence.UsageDataBeforePriority;
+		private ToolTipDisplayStyle toolTipDisplayStyle = ToolTipDisplayStyle.Formatted;
+		private ToolbarSettings toolbarSettings;
+		private ToolbarsCollection toolbars;
+		private RootToolsCollection tools;
+		private DefaultableBoolean touchEnabled = DefaultableBoolean.Default;
+		private ToolbarTransitionAreas transitionAreas = ToolbarTransitionAreas.Default;
+		private bool useLargeImagesOnMenu;
+		private bool useLargeImagesOnToolbar;
+		private AppearanceHolder verticalToolbarGrabHandleAppearanceHolder;
+		private int verticalToolbarGrabHandleHeight;
+
+		// fields of the rest of the manager
+		private AppearanceHolder appearanceHolder;
+		private AppearancesCollection appearances;
+		private MenuSettings menuSettings;
+		private NavigationToolbar navigationToolbar;
+		private MiniToolbar miniToolbar;
+		private OptionSetsCollection optionSets;
+		private MergedToolsCollection mergedTools;
+		private PopupManager popupManager;
+		private PopupMenuMetrics metrics;
+		private PopupMenuMetrics backStageMetrics;
+		private PopupMenuMetrics backStageNavigationMenuMetrics;
+		private DropdownCloseupManager dropdownCloseupManager;
+		private UltraToolbarsManagerEventManager eventManager;
+		private ComponentRole componentRole;
+		private MicrosoftColorTable msColors;
+		private ImageList imageListSmall;
+		private ImageList imageListLarge;
+		private Size imageSizeSmall = new Size( 16, 16 );
+		private Size imageSizeLarge = new Size( 32, 32 );
+		private Color imageTransparentColor = Color.Empty;
+		private DefaultableBoolean alwaysShowMenusExpanded = DefaultableBoolean.Default;
+		private DefaultableBoolean showMenuShadows = DefaultableBoolean.Default;
+		private DefaultableBoolean rightAlignedMenus = DefaultableBoolean.Default;
+		private MenuAnimationStyle menuAnimationStyle = MenuAnimationStyle.None;
+		private FormDisplayStyle formDisplayStyle = FormDisplayStyle.Default;
+		private RuntimeCustomizationOptions runtimeCustomizationOptions = RuntimeCustomizationOptions.All;
+		private int floatingToolbarFadeDelay;
+		private int showFullMenusDelay = 5000;
+		private int horizontalToolbarGrabHandleWidth;
+		private bool showFontNamesInFont = true;
+		private bool showShortcutsInToolTips;
+		private bool showQuickCustomizeButton = true;
+		private bool lockToolbars;
+		private bool mdiMergeable = true;
+		private bool office2007UICompatibility = true;
+		private bool autoGenerateKeyTips = true;
+		private bool enabled = true;
+		private bool initializing;
+		private bool isDisposed;
+		private bool hideNonRecentlyUsedItems = true;
+		private int updateCount;
+		private int loadVersion;
+		private int toolLayoutVersion;
+		private string styleLibraryName;
+		private string styleSetName;
+		private bool useAppStyling = true;
+		private string settingsKey;
+		private bool saveSettings;
+
+		#endregion Fields
+
+		#region Constructors
+
+		/// <summary>
+		/// Creates a toolbars manager.
+		/// </summary>
+		public UltraToolbarsManager( )
+		{
+		}
+
+		/// <summary>
+		/// Creates a toolbars manager and adds it to the container.
+		/// </summary>
+		public UltraToolbarsManager( IContainer container ) : this( )
+		{
+			if ( container != null )
+				container.Add( this );
+		}
+
+		#endregion Constructors
+
+		#region FromForm / FindFormHelper
+
+		/// <summary>
+		/// Returns the toolbars manager whose DockWithinContainer is the form, or null.
+		/// </summary>
+		public static UltraToolbarsManager FromForm( Form form )
+		{
+			if ( form == null )
+				return null;
+
+			foreach ( Control control in form.Controls )
+			{
+				UltraToolbarsDockArea dockArea = control as UltraToolbarsDockArea;
+
+				if ( dockArea != null && dockArea.ToolbarsManager != null && dockArea.ToolbarsManager.DockWithinContainer == form )
+					return dockArea.ToolbarsManager;
+			}
+
+			return null;
+		}
+
+		internal static Form FindFormHelper( Control control )
+		{
+			if ( control == null )
+				return null;
+
+			// a popup's form is the drop down window that hosts it
+			return control as Form ?? control.FindForm( );
+		}
+
+		internal Form FindForm( )
+		{
+			if ( this.dockWithinContainer == null )
+				return null;
+
+			Form form = this.dockWithinContainer as Form;
+
+			return form ?? this.dockWithinContainer.FindForm( );
+		}
+
+		#endregion FromForm / FindFormHelper
+
+		#region DockWithinContainer
+
+		/// <summary>
+		/// Returns or sets the container (usually a form) within which the toolbars are docked.
+		/// </summary>
+		[LocalizedDescription( "LD_UltraToolbarsManager_P_DockWithinContainer" )]
+		[LocalizedCategory( "LC_Behavior" )]
+		[DefaultValue( null )]
+		[TypeConverter( typeof( Infragistics.Win.UltraWinToolbars.Design.DockWithinContainerConverter ) )]
+		public ContainerControl DockWithinContainer
+		{
+			get { return this.dockWithinContainer; }
+			set
+			{
+				if ( value == this.dockWithinContainer )
+					return;
+
+				if ( value != null && !UltraToolbarsManager.CanControlBeDockWithinContainer( value, false ) )
+					throw new ArgumentException( Infragistics.Shared.SR.GetString( "LE_V2_Exception_2" ) );
+
+				this.UnhookContainer( );
+				this.dockWithinContainer = value;
+				this.isCaptionSystemMenuDirty = true;
+				this.ResetCachedResolvedStyle( );
+				this.HookContainer( );
+
+				if ( !this.initializing )
+					this.CreateDockAreas( );
+
+				this.NotifyPropChange( PropertyIds.DockWithinContainer );
+			}
+		}
+
+		/// <summary>
+		/// Returns true if the control can host the toolbars (a ContainerControl that is not a dock area).
+		/// </summary>
+		internal static bool CanControlBeDockWithinContainer( object value, bool checkDesignMode )
+		{
+			ContainerControl container = value as ContainerControl;
+
+			if ( container == null || container is UltraToolbarsDockArea )
+				return false;
+
+			// at design time only the root form or user control can host the toolbars
+			if ( checkDesignMode && container.Site != null && container.Site.DesignMode && container.Parent != null && container.Parent.Site != null )
+				return false;
+
+			return true;
+		}
+
+		private void HookContainer( )
+		{
+			if ( this.dockWithinContainer == null )
+				return;
+
+			this.dockWithinContainer.HandleCreated += this.OnContainerHandleCreated;
+			this.dockWithinContainer.ControlAdded += this.OnContainerControlsChanged;
+			this.dockWithinContainer.ControlRemoved += this.OnContainerControlsChanged;
+
+			Form form = this.dockWithinContainer as Form;
+
+			if ( form != null )
+			{
+				form.Activated += this.OnFormActivated;
+				form.Deactivate += this.OnFormDeactivate;
+				form.Resize += this.OnFormResize;
+				form.MdiChildActivate += this.OnMdiChildActivate;
+			}
+
+			if ( !this.IsDesignMode )
+				Application.AddMessageFilter( this );
+		}
+
+		private void UnhookContainer( )
+		{
+			if ( this.dockWithinContainer == null )
+				return;
+
+			this.dockWithinContainer.HandleCreated -= this.OnContainerHandleCreated;
+			this.dockWithinContainer.ControlAdded -= this.OnContainerControlsChanged;
+			this.dockWithinContainer.ControlRemoved -= this.OnContainerControlsChanged;
+
+			Form form = this.dockWithinContainer as Form;
+
+			if ( form != null )
+			{
+				form.Activated -= this.OnFormActivated;
+				form.Deactivate -= this.OnFormDeactivate;
+				form.Resize -= this.OnFormResize;
+				form.MdiChildActivate -= this.OnMdiChildActivate;
+			}
+
+			Application.RemoveMessageFilter( this );
+		}
+
+		private void OnContainerHandleCreated( object sender, EventArgs e )
+		{
+			this.isCaptionSystemMenuDirty = true;
+			this.DirtyAllElements( );
+		}
+
+		private void OnContainerControlsChanged( object sender, ControlEventArgs e )
+		{
+			if ( e.Control is UltraToolbarsDockArea )
+				this.cachedDockAreas = null;
+		}
+
+		private void OnFormActivated( object sender, EventArgs e )
+		{
+			this.DirtyAllElements( );
+		}
+
+		private void OnFormDeactivate( object sender, EventArgs e )
+		{
+			// leaving the form ends any keyboard (menu) mode
+			this.PopupManager.CloseAllPopups( );
+			this.ClearCapture( );
+			this.HideToolTip( );
+		}
+
+		private void OnFormResize( object sender, EventArgs e )
+		{
+			if ( this.FormWindowState != this.captionSystemMenuCachedWindowState )
+				this.isCaptionSystemMenuDirty = true;
+
+			this.PopupManager.CloseAllPopups( );
+		}
+
+		private void OnMdiChildActivate( object sender, EventArgs e )
+		{
+			Form child = this.ActiveMdiChildForm;
+			UltraToolbarsManager childManager = child != null ? UltraToolbarsManager.FromForm( child ) : null;
+
+			if ( childManager != null && childManager.MdiMergeable && this.MdiMergeable )
+				childManager.mdiParentManager = this;
+
+			this.isCaptionSystemMenuDirty = true;
+			this.ResetCachedResolvedStyle( );
+			this.DirtyAllElements( );
+		}
+
+		#endregion DockWithinContainer
+
+		#region Dock areas
+
+		private UltraToolbarsDockArea[] cachedDockAreas;
+
+		/// <summary>
+		/// Creates the four dock areas on the container when it has none for this manager.
+		/// </summary>
+		internal void CreateDockAreas( )
+		{
+			this.cachedDockAreas = null;
+
+			if ( this.dockWithinContainer == null || !this.ShouldCreateDockingAreas )
+				return;
+
+			foreach ( Control control in this.dockWithinContainer.Controls )
+			{
+				UltraToolbarsDockArea existing = control as UltraToolbarsDockArea;
+
+				if ( existing != null && existing.ToolbarsManager == this )
+					return;
+			}
+
+			string prefix = "_" + ( this.dockWithinContainer.Name ?? string.Empty ) + "_Toolbars_Dock_Area_";
+			DockedPosition[] positions = { DockedPosition.Left, DockedPosition.Right, DockedPosition.Bottom, DockedPosition.Top };
+			DockStyle[] docks = { DockStyle.Left, DockStyle.Right, DockStyle.Bottom, DockStyle.Top };
+
+			this.dockWithinContainer.SuspendLayout( );
+
+			try
+			{
+				for ( int i = 0; i < positions.Length; i++ )
+				{
+					UltraToolbarsDockArea dockArea = new UltraToolbarsDockArea( );
+					dockArea.Name = prefix + positions[ i ].ToString( );
+					dockArea.DockedPosition = positions[ i ];
+					dockArea.Dock = docks[ i ];
+					dockArea.ToolbarsManager = this;
+
+					// the top area is added last so it is docked first and spans the width
+					this.dockWithinContainer.Controls.Add( dockArea );
+				}
+			}
+			finally
+			{
+				this.dockWithinContainer.ResumeLayout( true );
+			}
+
+			this.cachedDockAreas = null;
+		}
+
+		/// <summary>
+		/// Returns the dock areas of this manager: top, left, right and bottom.
+		/// </summary>
+		internal UltraToolbarsDockArea[] GetDockAreas( )
+		{
+			if ( this.cachedDockAreas != null )
+				return this.cachedDockAreas;
+
+			UltraToolbarsDockArea[] areas = new UltraToolbarsDockArea[ 4 ];
+
+			if ( this.dockWithinContainer != null )
+			{
+				foreach ( Control control in this.dockWithinContainer.Controls )
+				{
+					UltraToolbarsDockArea dockArea = control as UltraToolbarsDockArea;
+
+					if ( dockArea == null || dockArea.ToolbarsManager != this )
+						continue;
+
+					int index = UltraToolbarsManager.GetDockAreaIndex( dockArea.DockedPosition );
+
+					if ( index >= 0 && areas[ index ] == null )
+						areas[ index ] = dockArea;
+				}
+			}
+
+			if ( areas[ 0 ] != null || areas[ 1 ] != null || areas[ 2 ] != null || areas[ 3 ] != null )
+				this.cachedDockAreas = areas;
+
+			return areas;
+		}
+
+		private static int GetDockAreaIndex( DockedPosition position )
+		{
+			switch ( position )
+			{
+				case DockedPosition.Top: return 0;
+				case DockedPosition.Left: return 1;
+				case DockedPosition.Right: return 2;
+				case DockedPosition.Bottom: return 3;
+				default: return -1;
+			}
+		}
+
+		/// <summary>
+		/// Returns the dock area of this manager at the position, or null.
+		/// </summary>
+		internal UltraToolbarsDockArea GetValidDockArea( DockedPosition position )
+		{
+			int index = UltraToolbarsManager.GetDockAreaIndex( position );
+
+			return index < 0 ? null : this.GetDockAreas( )[ index ];
+		}
+
+		/// <summary>
+		/// Returns true when a sizing grip area should be drawn in the dock area (bottom right of a sizable form with a ribbon).
+		/// </summary>
+		internal bool ShouldIncludeResizeArea( DockedPosition position )
+		{
+			Form form = this.dockWithinContainer as Form;
+
+			return position == DockedPosition.Bottom && form != null && this.IsFormRounded &&
+				form.WindowState == FormWindowState.Normal &&
+				( form.FormBorderStyle == FormBorderStyle.Sizable || form.FormBorderStyle == FormBorderStyle.SizableToolWindow );
+		}
+
+		/// <summary>
+		/// Marks every dock area for a new layout and repaint.
+		/// </summary>
+		internal void DirtyAllElements( )
+		{
+			this.toolLayoutVersion++;
+
+			if ( this.updateCount > 0 || this.isDisposed )
+				return;
+
+			foreach ( UltraToolbarsDockArea dockArea in this.GetDockAreas( ) )
+			{
+				if ( dockArea == null )
+					continue;
+
+				dockArea.PerformLayout( );
+				dockArea.Invalidate( true );
+			}
+
+			foreach ( PopupControlBase popup in this.popupControls )
+				popup.Invalidate( true );
+
+			this.VerifyFloatingToolbars( );
+		}
+
+		/// <summary>
+		/// Suspends the painting of the dock areas until EndUpdate.
+		/// </summary>
+		public void BeginUpdate( )
+		{
+			this.updateCount++;
+		}
+
+		/// <summary>
+		/// Resumes the painting suspended by BeginUpdate.
+		/// </summary>
+		public void EndUpdate( )
+		{
+			if ( this.updateCount > 0 )
+				this.updateCount--;
+
+			if ( this.updateCount == 0 )
+				this.DirtyAllElements( );
+		}
+
+		#endregion Dock areas
+
+		#region ISupportInitialize
+
+		/// <summary>
+		/// Signals the start of initialization (designer code).
+		/// </summary>
+		public void BeginInit( )
+		{
+			this.initializing = true;
+		}
+
+		/// <summary>
+		/// Signals the end of initialization; the dock areas are created now if needed.
+		/// </summary>
+		public void EndInit( )
+		{
+			this.initializing = false;
+			this.ResetCachedResolvedStyle( );
+			this.CreateDockAreas( );
+			this.DirtyAllElements( );
+		}
+
+		internal bool Initializing
+		{
+			get { return this.initializing; }
+		}
+
+		#endregion ISupportInitialize
+
+		#region Dispose
+
+		/// <summary>
+		/// Releases the popups, dock area links and hooks of the manager.
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if ( disposing && !this.isDisposed )
+			{
+				this.isDisposed = true;
+
+				if ( this.popupManager != null )
+					this.popupManager.CloseAllPopups( );
+
+				this.HideToolTip( );
+
+				if ( this.toolTip != null )
+				{
+					this.toolTip.Dispose( );
+					this.toolTip = null;
+				}
+
+				this.UnhookContainer( );
+				this.ClearBitmapCache( true );
+
+				if ( this.menuExpandButton2003 != null )
+				{
+					this.menuExpandButton2003.Dispose( );
+					this.menuExpandButton2003 = null;
+				}
+			}
+
+			base.Dispose( disposing );
+		}
+
+		/// <summary>
+		/// Returns true once the manager is disposed.
+		/// </summary>
+		[Browsable( false )]
+		[DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
+		public bool IsDisposed
+		{
+			get { return this.isDisposed; }
+		}
+
+		#endregion Dispose
+
+		#region Change notifications
+
+		/// <summary>
+		/// Raised when a property of the manager or of one of its sub objects changes.
+		/// </summary>
+		public event SubObjectPropChangeEventHandler PropertyChanged;
+
+		internal void NotifyPropChange( PropertyIds propId )
+		{
+			this.NotifyPropChange( propId, null );
+		}
+
+		internal void NotifyPropChange( PropertyIds propId, PropChangeInfo trigger )
+		{
+			this.OnPropertyChanged( new PropChangeInfo( this, propId, trigger ) );
+		}
+
+		/// <summary>
+		/// Called when a property changes: dirties the cached style and the elements.
+		/// </summary>
+		protected virtual void OnPropertyChanged( PropChangeInfo propChange )
+		{
+			this.ResetCachedResolvedStyle( );
+			this.DirtyAllElements( );
+
+			if ( this.PropertyChanged != null )
+				this.PropertyChanged( propChange );
+		}
+
+		private SubObjectPropChangeEventHandler subObjectPropChangeHandler;
+
+		internal SubObjectPropChangeEventHandler SubObjectPropChangeHandler
+		{
+			get
+			{
+				if ( this.subObjectPropChangeHandler == null )
+					this.subObjectPropChangeHandler = new SubObjectPropChangeEventHandler( this.OnSubObjectPropChanged );
+
+				return this.subObjectPropChangeHandler;
+			}
+		}
+
+		private void OnSubObjectPropChanged( PropChangeInfo propChange )
+		{
+			this.OnPropertyChanged( new PropChangeInfo( this, propChange.PropId, propChange ) );
+		}
+
+		/// <summary>
+		/// Marks the resolved style for a new resolution on the next read.
+		/// </summary>
+		internal void ResetCachedResolvedStyle( )
+		{
+			this.cachedResolvedStyleDirty = true;
+
+			if ( this.componentRole != null )
+				this.componentRole.ClearCachedPropertyValues( );
+		}
+
+		#endregion Change notifications
+
+		#region Sub objects
+
+		/// <summary>
+		/// The appearance of the manager's toolbars and menus.
+		/// </summary>
+		[LocalizedDescription( "LD_UltraToolbarsManager_P_Appearance" )]
+		[LocalizedCategory( "LC_Appearance" )]
+		public AppearanceBase Appearance
+		{
+			get
+			{
+				if ( this.appearanceHolder == null )
+				{
+					this.appearanceHolder = new AppearanceHolder( );
+					this.appearanceHolder.SubObjectPropChanged += this.SubObjectPropChangeHandler;
+				}
+
+				ToolbarsManagerUtilities.SetAppearanceHolderCollection( this.appearanceHolder, this );
+
+				return this.appearanceHolder.Appearance;
+			}
+			set
+			{
+				if ( this.appearanceHolder == null )
+				{
+					this.appearanceHolder = new AppearanceHolder( );
+					this.appearanceHolder.SubObjectPropChanged += this.SubObjectPropChangeHandler;
+				}
+
+				ToolbarsManagerUtilities.SetAppearanceHolderCollection( this.appearanceHolder, this );
+				this.appearanceHolder.Appearance = value;
+				this.NotifyPropChange( PropertyIds.Appearance );
+			}
+		}
+
+		/// <summary>
+		/// Returns true when an appearance was created.
+		/// </summary>
+		[Browsable( false )]
+		public bool HasAppearance
+		{
+			get { return this.appearanceHolder != null && this.appearanceHolder.HasAppearance; }
+		}
+
+		/// <summary>
+		/// The collection of appearances the manager's objects can share.
+		/// </summary>
+		[LocalizedDescription( "LD_UltraToolbarsManager_P_Appearances" )]
+		[LocalizedCategory( "LC_Appearance" )]
+		[DesignerSerializationVisibility( DesignerSerializationVisibility.Content )]
+		public AppearancesCollection Appearances
+		{
+			get
+			{
+				if ( this.appearances == null )
+				{
+					this.appearances = new AppearancesCollection( this );
+					this.appearances.SubObjectPropChanged += this.SubObjectPropChangeHandler;
+				}
+
+				return this.appearances;
+			}
+		}
+
+		/// <summary>
+		/// Returns true when the Appearances collection was created.
+		/// </summary>
+		[Browsable( false )]
+		public bool HasAppearances
+		{
+			get { return this.appearances != null && this.appearances.Count > 0; }
+		}
+
+		/// <summary>
+		/// The settings of the popup menus.
+		/// </summary>
+		[LocalizedDescription( "LD_UltraToolbarsManager_P_MenuSettings" )]
+		[LocalizedCategory( "LC_Data" )]
+		[DesignerSerializationVisibility( DesignerSerializationVisibility.Content )]
+		public MenuSettings MenuSettings
+		{
+			get
+			{
+				if ( this.menuSettings == null )
+				{
+					this.menuSettings = new MenuSettings( this );
+					this.menuSettings.SubObjectPropChanged += this.SubObjectPropChangeHandler;
+				}
+
+				return this.menuSettings;
+			}
+		}
+
+		/// <summary>
+		/// Returns true when MenuSettings holds values to persist.
+		/// </summary>
+		protected bool ShouldSerializeMenuSettings( )
+		{
+			return this.menuSettings != null && this.menuSettings.ShouldSerialize( );
+		}
+
+		/// <summary>
+		/// Resets the MenuSettings.
+		/// </summary>
+		public void ResetMenuSettings( )
+		{
+			if ( this.menuSettings != null )
+				this.menuSettings.Reset( );
+		}
+
+		/// <summary>
+		/// The ribbon of the manager (shown when its Visible is true).
+		/// </summary>
+		[LocalizedDescription( "LD_UltraToolbarsManager_P_Ribbon" )]
+		[LocalizedCategory( "LC_Data" )]
+		[DesignerSerializationVisibility( DesignerSerializationVisibility.Content )]
+		public Ribbon Ribbon
+		{
+			get
+			{
+				if ( this.ribbon == null )
+				{
+					this.ribbon = new Ribbon( this );
+					this.ribbon.SubObjectPropChanged += this.SubObjectPropChangeHandler;
+				}
+
+				return this.ribbon;
+			}
+		}
+
+		internal bool HasRibbon
+		{
+			get { return this.ribbon != null; }
+		}
+
+		/// <summary>
+		/// Returns true when the ribbon holds values to persist.
+		/// </summary>
+		protected bool ShouldSerializeRibbon( )
+		{
+			return this.ribbon != null && this.ribbon.ShouldSerialize( );
+		}
+
+		/// <summary>
+		/// Resets the ribbon.
+		/// </summary>
+		public void ResetRibbon( )
+		{
+			if ( this.ribbon != null )
+				this.ribbon.Reset( );
+		}
+
+		/// <summary>
+		/// The navigation (back/forward) toolbar.
+		/// </summary>
+		[LocalizedDescription( "LD_UltraToolbarsManager_P_NavigationToolbar" )]
+		[LocalizedCategory( "LC_Data" )]
+		[DesignerSerializationVisibility( DesignerSerializationVisibility.Content )]
+		public NavigationToolbar NavigationToolbar
+		{
+			get
+			{
+				if ( this.navigationToolbar == null )
+				{
+					this.navigationToolbar = new NavigationToolbar( this );
+					this.navigationToolbar.SubObjectPropChanged += this.SubObjectPropChangeHandler;
+				}
+
+				return this.navigationToolbar;
+			}
+		}
+
+		internal bool HasNavigationToolbar
+		{
+			get { return this.navigationToolbar != null; }
+		}
+
+		/// <summary>
+		/// Returns true when the navigation toolbar holds values to persist.
+		/// </summary>
+		protected bool ShouldSerializeNavigationToolbar( )
+		{
+			return this.navigationToolbar != null && this.navigationToolbar.ShouldSerialize( );
+		}
+
+		/// <summary>
+		/// The mini toolbar shown over a context menu.
+		/// </summary>
+		[LocalizedDescription( "LD_UltraToolbarsManager_P_MiniToolbar" )]
+		[LocalizedCategory( "LC_Data" )]
+		[DesignerSerializationVisibility( DesignerSerializationVisibility.Content )]
+		public MiniToolbar MiniToolbar
+		{
+			get
+			{
+				if ( this.miniToolbar == null )
+				{
+					this.miniToolbar = new MiniToolbar( this );
+					this.miniToolbar.SubObjectPropChanged += this.SubObjectPropChangeHandler;
+				}
+
+				return this.miniToolbar;
+			}
+		}
+
+		internal bool HasMiniToolbar
+		{
+			get { return this.miniToolbar != null; }
+		}
+
+		/// <summary>
+		/// Returns true when the mini toolbar holds values to persist.
+		/// </summary>
+		protected bool ShouldSerializeMiniToolbar( )
+		{
+			return this.miniToolbar != null && this.miniToolbar.ShouldSerialize( );
+		}
+
+		/// <summary>
+		/// The option sets that group state button tools (one checked at a time).
+		/// </summary>
+		[LocalizedDescription( "LD_UltraToolbarsManager_P_OptionSets" )]
+		[LocalizedCategory( "LC_Data" )]
+		[DesignerSerializationVisibility( DesignerSerializationVisibility.Content )]
+		public OptionSetsCollection OptionSets
+		{
+			get
+			{
+				if ( this.optionSets == null )
+				{
+					this.optionSets = new OptionSetsCollection( this );
+					this.optionSets.SubObjectPropChanged += this.SubObjectPropChangeHandler;
+				}
+
+				return this.optionSets;
+			}
+		}
+
+		/// <summary>
+		/// Returns true when there are option sets to persist.
+		/// </summary>
+		protected bool ShouldSerializeOptionSets( )
+		{
+			return this.optionSets != null && this.optionSets.Count > 0;
+		}
+
+		/// <summary>
+		/// The tools an MDI child manager merges into this (parent) manager.
+		/// </summary>
+		[Browsable( false )]
+		[DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
+		public MergedToolsCollection MergedTools
+		{
+			get
+			{
+				if ( this.mergedTools == null )
+					this.mergedTools = new MergedToolsCollection( this );
+
+				return this.mergedTools;
+			}
+		}
+
+		internal PopupManager PopupManager
+		{
+			get
+			{
+				if ( this.popupManager == null )
+					this.popupManager = new PopupManager( this );
+
+				return this.popupManager;
+			}
+		}
+
+		internal DropdownCloseupManager DropdownCloseupManager
+		{
+			get
+			{
+				if ( this.dropdownCloseupManager == null )
+					this.dropdownCloseupManager = new DropdownCloseupManager( this );
+
+				return this.dropdownCloseupManager;
+			}
+		}
+
+		internal PopupMenuMetrics Metrics
+		{
+			get
+			{
+				if ( this.metrics == null )
+					this.metrics = new PopupMenuMetrics( this );
+
+				return this.metrics;
+			}
+		}
+
+		internal PopupMenuMetrics BackStageMetrics
+		{
+			get
+			{
+				if ( this.backStageMetrics == null )
+					this.backStageMetrics = new PopupMenuMetrics( this );
+
+				return this.backStageMetrics;
+			}
+		}
+
+		internal PopupMenuMetrics BackStageNavigationMenuMetrics
+		{
+			get
+			{
+				if ( this.backStageNavigationMenuMetrics == null )
+					this.backStageNavigationMenuMetrics = new PopupMenuMetrics( this );
+
+				return this.backStageNavigationMenuMetrics;
+			}
+		}
+
+		/// <summary>
+		/// The event manager: enables and disables the manager's events.
+		/// </summary>
+		[Browsable( false )]
+		[DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
+		public UltraToolbarsManagerEventManager EventManager
+		{
+			get
+			{
+				if ( this.eventManager == null )
+					this.eventManager = new UltraToolbarsManagerEventManager( this );
+
+				return this.eventManager;
+			}
+		}
+
+		internal List<PopupControlBase> PopupControls
+		{
+			get { return this.popupControls; }
+		}
+
+		internal UltraToolbarsManager MdiParentManagerInternal
+		{
+			get { return this.mdiParentManager ?? this.ContainersMdiParentFormManager; }
+			set
+			{
+				this.mdiParentManager = value;
+				this.ResetCachedResolvedStyle( );
+			}
+		}
+
+		internal MdiParentMainMenuBar MdiParentMainMenuBar
+		{
+			get
+			{
+				foreach ( UltraToolbar toolbar in this.Toolbars )
+				{
+					MdiParentMainMenuBar menuBar = toolbar as MdiParentMainMenuBar;
+
+					if ( menuBar != null )
+						return menuBar;
+				}
+
+				return null;
+			}
+		}
+
+		#endregion Sub objects
+
+		#region App styling
+
+		internal ComponentRole ComponentRole
+		{
+			get
+			{
+				if ( this.componentRole == null )
+				{
+					this.componentRole = new ComponentRole( this );
+					this.componentRole.StyleLibraryName = this.styleLibraryName;
+					this.componentRole.StyleSetName = this.styleSetName;
+				}
+
+				return this.componentRole;
+			}
+		}
+
+		/// <summary>
+		/// The name of the style library used by app styling.
+		/// </summary>
+		[LocalizedCategory( "LC_AppStyling" )]
+		[DefaultValue( null )]
+		public string StyleLibraryName
+		{
+			get { return this.styleLibraryName; }
+			set
+			{
+				this.styleLibraryName = value;
+				this.ComponentRole.StyleLibraryName = value;
+				this.ResetCachedResolvedStyle( );
+				this.DirtyAllElements( );
+			}
+		}
+
+		/// <summary>
+		/// The name of the style set used by app styling.
+		/// </summary>
+		[LocalizedCategory( "LC_AppStyling" )]
+		[DefaultValue( null )]
+		public string StyleSetName
+		{
+			get { return this.styleSetName; }
+			set
+			{
+				this.styleSetName = value;
+				this.ComponentRole.StyleSetName = value;
+				this.ResetCachedResolvedStyle( );
+				this.DirtyAllElements( );
+			}
+		}
+
+		/// <summary>
+		/// Returns or sets whether app styling is used.
+		/// </summary>
+		[LocalizedCategory( "LC_AppStyling" )]
+		[DefaultValue( true )]
+		public bool UseAppStyling
+		{
+			get { return this.useAppStyling; }
+			set
+			{
+				if ( value != this.useAppStyling )
+				{
+					this.useAppStyling = value;
+					this.ResetCachedResolvedStyle( );
+					this.DirtyAllElements( );
+				}
+			}
+		}
+
+		internal bool ComponentRoleEnabled
+		{
+			get { return this.useAppStyling; }
+		}
+
+		internal string ComponentRoleStyleSetNameResolved
+		{
+			get { return this.styleSetName; }
+		}
+
+		internal object GetComponentRoleProperty( string propertyName )
+		{
+			return this.useAppStyling ? this.ComponentRole.GetStyleProperty( propertyName ) : null;
+		}
+
+		internal ResolutionOrderInfo GetResolutionOrder( )
+		{
+			return StyleUtils.GetResolutionOrder( this );
+		}
+
+		#endregion App styling
+	}
+}

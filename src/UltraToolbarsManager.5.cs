@@ -1,0 +1,813 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Drawing;
+using System.Windows.Forms;
+using Infragistics.Shared;
+using Infragistics.Win;
+
+namespace Infragistics.Win.UltraWinToolbars
+{
+	public partial class UltraToolbarsManager
+	{
+		#region Active tool and capture
+
+		private ToolBase activeTool;
+		private object toolOwnerWithCapture;
+		private bool keyboardMode;
+
+		/// <summary>
+		/// The tool that is active (hot tracked or selected with the keyboard), or null.
+		/// </summary>
+		[Browsable( false )]
+		[DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
+		public ToolBase ActiveTool
+		{
+			get { return this.activeTool; }
+		}
+
+		/// <summary>
+		/// The owner (toolbar, ribbon group or application menu area) that has the keyboard capture, or null.
+		/// </summary>
+		internal object ToolOwnerWithCapture
+		{
+			get { return this.toolOwnerWithCapture; }
+			set
+			{
+				if ( value != this.toolOwnerWithCapture )
+				{
+					this.toolOwnerWithCapture = value;
+					this.InvalidateDockAreas( );
+				}
+			}
+		}
+
+		internal UltraToolbarBase ToolbarWithCapture
+		{
+			get { return this.toolOwnerWithCapture as UltraToolbarBase; }
+		}
+
+		/// <summary>
+		/// Makes the tool the active tool, raising BeforeToolActivate (which can cancel), AfterToolDeactivate and AfterToolActivate when fireEvents is true.
+		/// </summary>
+		internal void InternalSetActiveTool( ToolBase tool, bool fireEvents, bool invalidate )
+		{
+			if ( tool == this.activeTool )
+				return;
+
+			if ( fireEvents && tool != null )
+			{
+				CancelableToolEventArgs args = new CancelableToolEventArgs( tool );
+				this.FireEvent( ToolbarEventIds.BeforeToolActivate, args );
+
+				if ( args.Cancel )
+					return;
+			}
+
+			ToolBase oldTool = this.activeTool;
+			this.activeTool = tool;
+
+			if ( fireEvents && oldTool != null )
+				this.FireEvent( ToolbarEventIds.AfterToolDeactivate, new ToolEventArgs( oldTool ) );
+
+			if ( fireEvents && tool != null )
+				this.FireEvent( ToolbarEventIds.AfterToolActivate, new ToolEventArgs( tool ) );
+
+			if ( invalidate )
+				this.InvalidateDockAreas( );
+
+			this.NotifyAccessibilityFocusChange( );
+		}
+
+		/// <summary>
+		/// Ends the keyboard mode: no active tool, no owner with capture.
+		/// </summary>
+		internal void ClearCapture( )
+		{
+			this.keyboardMode = false;
+			this.HotkeyModeExitPendingForLeftClick = false;
+
+			if ( this.activeTool != null )
+				this.InternalSetActiveTool( null, true, false );
+
+			this.toolOwnerWithCapture = null;
+			this.InvalidateDockAreas( );
+		}
+
+		private void InvalidateDockAreas( )
+		{
+			if ( this.isDisposed )
+				return;
+
+			foreach ( UltraToolbarsDockArea dockArea in this.GetDockAreas( ) )
+			{
+				if ( dockArea != null )
+					dockArea.Invalidate( true );
+			}
+		}
+
+		/// <summary>
+		/// Returns the tool whose control (control container, text box, ...) is or contains the control.
+		/// </summary>
+		internal ToolBase GetToolThatContainsControl( Control control )
+		{
+			for ( ; control != null; control = control.Parent )
+			{
+				foreach ( ToolBase tool in this.Tools )
+				{
+					ControlContainerTool container = tool as ControlContainerTool;
+
+					if ( container != null && container.Control == control )
+						return tool;
+				}
+			}
+
+			return null;
+		}
+
+		#endregion Active tool and capture
+
+		#region Edit mode
+
+		private ToolBase toolInEditMode;
+
+		internal bool IsInEditMode
+		{
+			get { return this.toolInEditMode != null; }
+		}
+
+		/// <summary>
+		/// Marks the tool as the one in edit mode (raising the edit mode events), or ends edit mode with null.
+		/// </summary>
+		internal bool SetToolInEditMode( ToolBase tool )
+		{
+			if ( tool == this.toolInEditMode )
+				return true;
+
+			if ( this.toolInEditMode != null && !this.ExitEditMode( ) )
+				return false;
+
+			if ( tool == null )
+				return true;
+
+			BeforeToolEnterEditModeEventArgs before = new BeforeToolEnterEditModeEventArgs( tool );
+			this.FireEvent( ToolbarEventIds.BeforeToolEnterEditMode, before );
+
+			if ( before.Cancel )
+				return false;
+
+			this.toolInEditMode = tool;
+			this.FireEvent( ToolbarEventIds.AfterToolEnterEditMode, new AfterToolEnterEditModeEventArgs( tool ) );
+
+			return true;
+		}
+
+		/// <summary>
+		/// Ends edit mode; returns false when BeforeToolExitEditMode cancelled it.
+		/// </summary>
+		internal bool ExitEditMode( )
+		{
+			return this.ExitEditModeHelper( false );
+		}
+
+		/// <summary>
+		/// Ends edit mode; with force the cancel of BeforeToolExitEditMode is ignored.
+		/// </summary>
+		internal void ForceExitEditMode( bool applyChanges )
+		{
+			this.ExitEditModeHelper( true );
+		}
+
+		private bool ExitEditModeHelper( bool force )
+		{
+			ToolBase tool = this.toolInEditMode;
+
+			if ( tool == null )
+				return true;
+
+			BeforeToolExitEditModeEventArgs before = new BeforeToolExitEditModeEventArgs( tool );
+			this.FireEvent( ToolbarEventIds.BeforeToolExitEditMode, before );
+
+			if ( before.Cancel && !force )
+				return false;
+
+			this.toolInEditMode = null;
+			this.FireEvent( ToolbarEventIds.AfterToolExitEditMode, new AfterToolExitEditModeEventArgs( tool ) );
+			this.InvalidateDockAreas( );
+
+			return true;
+		}
+
+		#endregion Edit mode
+
+		#region Keyboard
+
+		private const int WM_KEYDOWN = 0x100;
+		private const int WM_KEYUP = 0x101;
+		private const int WM_SYSKEYDOWN = 0x104;
+		private const int WM_SYSKEYUP = 0x105;
+		private bool altPressedAlone;
+
+		/// <summary>
+		/// Looks at the keys sent to the container's form: shortcut keys click their tools, Alt with a mnemonic activates a tool.
+		/// </summary>
+		bool IMessageFilter.PreFilterMessage( ref Message m )
+		{
+			if ( m.Msg != WM_KEYDOWN && m.Msg != WM_SYSKEYDOWN && m.Msg != WM_KEYUP && m.Msg != WM_SYSKEYUP )
+				return false;
+
+			if ( this.isDisposed || !this.enabled || this.Customizing || this.IsDesignMode || this.dockWithinContainer == null )
+				return false;
+
+			Form form = this.FindForm( );
+			Control target = Control.FromChildHandle( m.HWnd );
+
+			if ( form == null || target == null || target.FindForm( ) != form || Form.ActiveForm != form && ( form.MdiParent == null || Form.ActiveForm != form.MdiParent ) )
+				return false;
+
+			Keys keyCode = (Keys)( (int)m.WParam.ToInt64( ) & 0xFFFF );
+			Keys keyData = keyCode | Control.ModifierKeys;
+
+			if ( m.Msg == WM_KEYUP || m.Msg == WM_SYSKEYUP )
+			{
+				if ( keyCode == Keys.Menu && this.altPressedAlone )
+				{
+					this.altPressedAlone = false;
+					return this.ToggleKeyboardMode( );
+				}
+
+				return false;
+			}
+
+			this.altPressedAlone = keyCode == Keys.Menu;
+
+			// while the ribbon's key tips show, they take the keys
+			if ( this.AreKeyTipsShown && keyCode != Keys.Menu )
+				return this.Ribbon.KeyTipManager.ProcessKeyDown( keyData );
+
+			// open menus take the keys (arrows, Enter, Escape, mnemonics)
+			if ( this.PopupManager.IsAnyPopupOpen )
+				return this.PopupManager.ProcessKeyDown( keyData );
+
+			if ( this.keyboardMode && this.ProcessKeyboardModeKey( keyCode ) )
+				return true;
+
+			if ( this.ProcessShortcutKey( keyData ) )
+				return true;
+
+			if ( ( keyData & Keys.Alt ) == Keys.Alt && keyCode != Keys.Menu && this.ProcessMnemonic( keyCode ) )
+				return true;
+
+			return false;
+		}
+
+		/// <summary>
+		/// Clicks the enabled tool whose shortcut is the key, after BeforeShortcutKeyProcessed.
+		/// </summary>
+		internal bool ProcessShortcutKey( Keys keyData )
+		{
+			if ( keyData == Keys.None )
+				return false;
+
+			foreach ( ToolBase tool in this.Tools )
+			{
+				if ( tool.ShortcutResolved == Shortcut.None || (Keys)tool.ShortcutResolved != keyData )
+					continue;
+
+				ToolBase instance = this.GetFirstEnabledInstance( tool );
+
+				if ( instance == null )
+					continue;
+
+				BeforeShortcutKeyProcessedEventArgs args = new BeforeShortcutKeyProcessedEventArgs( instance );
+				this.FireEvent( ToolbarEventIds.BeforeShortcutKeyProcessed, args );
+
+				if ( args.Cancel )
+					return true;
+
+				instance.OnClick( );
+
+				return true;
+			}
+
+			return false;
+		}
+
+		private ToolBase GetFirstEnabledInstance( ToolBase rootTool )
+		{
+			foreach ( UltraToolbar toolbar in this.Toolbars )
+			{
+				if ( !toolbar.Visible )
+					continue;
+
+				foreach ( ToolBase tool in toolbar.Tools )
+				{
+					if ( tool.Key == rootTool.Key && tool.EnabledResolved )
+						return tool;
+				}
+			}
+
+			return rootTool.EnabledResolved ? rootTool : null;
+		}
+
+		private IEnumerable<ToolBase> GetVisibleToolbarTools( )
+		{
+			UltraToolbarBase owner = this.ToolbarWithCapture;
+
+			foreach ( UltraToolbar toolbar in this.Toolbars )
+			{
+				if ( !toolbar.Visible || ( owner != null && owner != toolbar ) )
+					continue;
+
+				foreach ( ToolBase tool in toolbar.Tools )
+				{
+					if ( tool.VisibleResolved )
+						yield return tool;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Alt with a character: activates (and clicks or drops down) the toolbar tool with that mnemonic.
+		/// </summary>
+		private bool ProcessMnemonic( Keys keyCode )
+		{
+			char c = char.ToUpperInvariant( (char)keyCode );
+			List<IProcessMnemonic> matches = new List<IProcessMnemonic>( );
+
+			foreach ( ToolBase tool in this.GetVisibleToolbarTools( ) )
+			{
+				if ( tool.MnemonicChar != '\0' && char.ToUpperInvariant( tool.MnemonicChar ) == c )
+					matches.Add( tool );
+			}
+
+			return this.ProcessMnemonicForTools( matches, matches.Count );
+		}
+
+		/// <summary>
+		/// With one matching tool it is processed (clicked or dropped down); with several the next one is activated.
+		/// </summary>
+		internal bool ProcessMnemonicForTools( IList<IProcessMnemonic> tools, int count )
+		{
+			if ( tools == null || count == 0 )
+				return false;
+
+			if ( count == 1 )
+			{
+				tools[ 0 ].Activate( );
+				return tools[ 0 ].ProcessMnemonic( );
+			}
+
+			int current = -1;
+
+			for ( int i = 0; i < count; i++ )
+			{
+				if ( tools[ i ].IsActive )
+					current = i;
+			}
+
+			return tools[ ( current + 1 ) % count ].Activate( );
+		}
+
+		/// <summary>
+		/// Alt pressed alone enters (or leaves) the keyboard mode on the main menu bar or first toolbar.
+		/// </summary>
+		private bool ToggleKeyboardMode( )
+		{
+			if ( this.AreKeyTipsShown )
+			{
+				this.Ribbon.KeyTipManager.HideKeyTips( );
+				return true;
+			}
+
+			if ( this.keyboardMode )
+			{
+				this.ClearCapture( );
+				return true;
+			}
+
+			// with a ribbon, Alt shows the ribbon's key tips
+			if ( this.HasRibbon && this.Ribbon.VisibleResolved )
+			{
+				this.Ribbon.KeyTipManager.ShowKeyTips( this.Ribbon );
+				return true;
+			}
+
+			UltraToolbar toolbar = null;
+
+			foreach ( UltraToolbar candidate in this.Toolbars )
+			{
+				if ( !candidate.Visible || candidate.Tools.Count == 0 )
+					continue;
+
+				if ( toolbar == null || candidate.IsMainMenuBar )
+					toolbar = candidate;
+			}
+
+			if ( toolbar == null )
+				return false;
+
+			this.keyboardMode = true;
+			this.ToolOwnerWithCapture = toolbar;
+
+			foreach ( ToolBase tool in toolbar.Tools )
+			{
+				if ( tool.VisibleResolved && tool.EnabledResolved )
+				{
+					this.InternalSetActiveTool( tool, true, true );
+					break;
+				}
+			}
+
+			return true;
+		}
+
+		private bool ProcessKeyboardModeKey( Keys keyCode )
+		{
+			switch ( keyCode )
+			{
+				case Keys.Escape:
+					return this.ProcessEscapeKey( false, false );
+				case Keys.Left:
+				case Keys.Right:
+				case Keys.Up:
+				case Keys.Down:
+				case Keys.Enter:
+				case Keys.Space:
+				case Keys.Tab:
+					return this.ProcessNavigationKey( keyCode, false, false );
+				default:
+					return this.ProcessMnemonic( keyCode );
+			}
+		}
+
+		/// <summary>
+		/// Escape closes the last popup, or leaves the keyboard mode.
+		/// </summary>
+		internal bool ProcessEscapeKey( bool passToPopupContainer, bool ensureFormIsActive )
+		{
+			if ( ensureFormIsActive )
+			{
+				Form form = this.FindForm( );
+
+				if ( form != null && Form.ActiveForm != form )
+					return false;
+			}
+
+			PopupControlBase popup = this.CurrentPopupControl;
+
+			if ( popup != null )
+			{
+				this.PopupManager.CloseLastPopup( );
+				return true;
+			}
+
+			if ( this.keyboardMode || this.activeTool != null )
+			{
+				this.ClearCapture( );
+				return true;
+			}
+
+			return false;
+		}
+
+		/// <summary>
+		/// Arrow keys move the active tool along the toolbar with capture; Enter and Space click it, Down drops it down.
+		/// </summary>
+		internal bool ProcessNavigationKey( Keys keyCode, bool passToPopupContainer, bool ensureFormIsActive )
+		{
+			UltraToolbarBase toolbar = this.ToolbarWithCapture;
+
+			if ( toolbar == null )
+				return false;
+
+			List<ToolBase> tools = new List<ToolBase>( );
+
+			foreach ( ToolBase tool in toolbar.Tools )
+			{
+				if ( tool.VisibleResolved && tool.EnabledResolved )
+					tools.Add( tool );
+			}
+
+			if ( tools.Count == 0 )
+				return false;
+
+			int index = this.activeTool != null ? tools.IndexOf( this.activeTool ) : -1;
+
+			switch ( keyCode )
+			{
+				case Keys.Right:
+				case Keys.Tab:
+					this.InternalSetActiveTool( tools[ ( index + 1 ) % tools.Count ], true, true );
+					return true;
+				case Keys.Left:
+					this.InternalSetActiveTool( tools[ index <= 0 ? tools.Count - 1 : index - 1 ], true, true );
+					return true;
+				case Keys.Enter:
+				case Keys.Space:
+				case Keys.Down:
+				case Keys.Up:
+					if ( this.activeTool == null )
+						return false;
+
+					ToolBase activeTool = this.activeTool;
+					this.keyboardMode = false;
+
+					if ( !( (IProcessMnemonic)activeTool ).ProcessMnemonic( ) )
+						activeTool.OnClick( );
+
+					return true;
+			}
+
+			return false;
+		}
+
+		/// <summary>
+		/// Ctrl+Tab moves the keyboard capture to the next visible toolbar.
+		/// </summary>
+		internal bool ProcessCtrlTabNavigation( )
+		{
+			List<UltraToolbar> toolbars = new List<UltraToolbar>( );
+
+			foreach ( UltraToolbar toolbar in this.Toolbars )
+			{
+				if ( toolbar.Visible && toolbar.Tools.Count > 0 )
+					toolbars.Add( toolbar );
+			}
+
+			if ( toolbars.Count == 0 )
+				return false;
+
+			int index = toolbars.IndexOf( this.ToolbarWithCapture as UltraToolbar );
+			UltraToolbar next = toolbars[ ( index + 1 ) % toolbars.Count ];
+
+			this.PopupManager.CloseAllPopups( );
+			this.keyboardMode = true;
+			this.ToolOwnerWithCapture = next;
+
+			foreach ( ToolBase tool in next.Tools )
+			{
+				if ( tool.VisibleResolved && tool.EnabledResolved )
+				{
+					this.InternalSetActiveTool( tool, true, true );
+					break;
+				}
+			}
+
+			return true;
+		}
+
+		#endregion Keyboard
+
+		#region Tool tips
+
+		private Infragistics.Win.ToolTip toolTip;
+
+		/// <summary>
+		/// Shows the text as a tool tip below the mouse.
+		/// </summary>
+		internal void DisplayToolTip( string toolTipText )
+		{
+			this.DisplayToolTipHelper( toolTipText, null, null, null, false, Rectangle.Empty, Point.Empty );
+		}
+
+		/// <summary>
+		/// Shows a tool tip with a title and text at the point (or below the mouse when the point is empty).
+		/// </summary>
+		internal void DisplayToolTipHelper( string toolTipText, string toolTipTitle, string toolTipTextFormatted, Image image, bool ignoreImmediateMode, Rectangle exclusionRect, Point location )
+		{
+			if ( !this.showToolTips || this.isDisposed )
+				return;
+
+			string text = !string.IsNullOrEmpty( toolTipText ) ? toolTipText : toolTipTextFormatted;
+
+			if ( string.IsNullOrEmpty( text ) && string.IsNullOrEmpty( toolTipTitle ) )
+				return;
+
+			if ( this.toolTip == null )
+				this.toolTip = new Infragistics.Win.ToolTip( this.dockWithinContainer );
+
+			if ( location == Point.Empty )
+			{
+				Point cursor = Cursor.Position;
+				location = new Point( cursor.X, cursor.Y + Cursor.Current.Size.Height / 2 + 2 );
+			}
+
+			this.toolTip.ToolTipTitle = toolTipTitle;
+			this.toolTip.ToolTipText = text;
+			this.toolTip.ToolTipImage = image;
+			this.toolTip.Show( location );
+		}
+
+		/// <summary>
+		/// Hides the tool tip shown by the manager.
+		/// </summary>
+		internal void HideToolTip( )
+		{
+			if ( this.toolTip != null )
+				this.toolTip.Hide( );
+		}
+
+		#endregion Tool tips
+
+		#region Popups
+
+		/// <summary>
+		/// Drops down the popup tool of the key at the screen point.
+		/// </summary>
+		public void ShowPopup( string popupToolKey )
+		{
+			this.ShowPopup( popupToolKey, Cursor.Position, null, Rectangle.Empty, DropDownPosition.BelowExclusionRect, null );
+		}
+
+		/// <summary>
+		/// Drops down the popup tool of the key at the screen point.
+		/// </summary>
+		public void ShowPopup( string popupToolKey, Point screenPoint )
+		{
+			this.ShowPopup( popupToolKey, screenPoint, null, Rectangle.Empty, DropDownPosition.BelowExclusionRect, null );
+		}
+
+		internal void ShowPopup( string popupToolKey, Point screenPoint, Control sourceControl, Rectangle exclusionRect, DropDownPosition position, Control popupParent )
+		{
+			PopupToolBase popupTool = this.Tools[ popupToolKey ] as PopupToolBase;
+
+			if ( popupTool == null )
+				throw new ArgumentException( Infragistics.Shared.SR.GetString( "LE_V2_Exception_52" ), "popupToolKey" );
+
+			Control owner = popupParent ?? sourceControl ?? this.dockWithinContainer;
+
+			popupTool.ShowPopup( screenPoint, exclusionRect, position, owner );
+		}
+
+		/// <summary>
+		/// Shows the list of toolbars (with check marks for the visible ones) at the screen point.
+		/// </summary>
+		internal void ShowToolbarListPopup( Point screenPoint, ToolBase tool, Control sourceControl )
+		{
+			BeforeToolbarListDropdownEventArgs args = new BeforeToolbarListDropdownEventArgs( );
+			this.FireEvent( ToolbarEventIds.BeforeToolbarListDropdown, args );
+
+			if ( args.Cancel )
+				return;
+
+			ContextMenuStrip menu = new ContextMenuStrip( );
+
+			foreach ( UltraToolbar toolbar in this.Toolbars )
+			{
+				if ( !toolbar.ShowInToolbarList )
+					continue;
+
+				UltraToolbar current = toolbar;
+				ToolStripMenuItem item = new ToolStripMenuItem( toolbar.Text );
+				item.Checked = toolbar.Visible;
+				item.Click += delegate { current.Visible = !current.Visible; };
+				menu.Items.Add( item );
+			}
+
+			if ( this.IsCustomizeOptionEnabled( RuntimeCustomizationOptions.All ) )
+			{
+				menu.Items.Add( new ToolStripSeparator( ) );
+				menu.Items.Add( Infragistics.Shared.SR.GetString( "ToolbarListCustomize" ), null, delegate { this.ShowCustomizeDialog( ); } );
+			}
+
+			menu.Closed += delegate { menu.Dispose( ); };
+			menu.Show( screenPoint );
+		}
+
+		internal string GetIdentifierForDropDownForm( MenuAgentBase agent )
+		{
+			return "UltraToolbarsManager_" + this.GetHashCode( ).ToString( ) + "_" + agent.GetHashCode( ).ToString( );
+		}
+
+		/// <summary>
+		/// Returns the element of the type whose context is the object, searched in the dock areas and open popups.
+		/// </summary>
+		internal UIElement GetUIElement( Type elementType, object context )
+		{
+			foreach ( UltraToolbarsDockArea dockArea in this.GetDockAreas( ) )
+			{
+				UIElement element = dockArea != null && dockArea.MainUIElement != null ? dockArea.MainUIElement.GetDescendant( elementType, context ) : null;
+
+				if ( element != null )
+					return element;
+			}
+
+			foreach ( PopupControlBase popup in this.popupControls )
+			{
+				UIElement element = popup.ControlElement != null ? popup.ControlElement.GetDescendant( elementType, context ) : null;
+
+				if ( element != null )
+					return element;
+			}
+
+			return null;
+		}
+
+		#endregion Popups
+
+		#region Accessibility
+
+		private AccessibleObject lastFocusedAccessibleObject;
+
+		/// <summary>
+		/// Tells accessibility clients that the focused item (active tool or menu item) changed.
+		/// </summary>
+		internal void NotifyAccessibilityFocusChange( )
+		{
+			AccessibleObject focused = this.GetFocusedAccessibleObject( );
+
+			if ( focused == this.lastFocusedAccessibleObject )
+				return;
+
+			this.lastFocusedAccessibleObject = focused;
+
+			UltraToolbarsDockArea dockArea = this.GetValidDockArea( DockedPosition.Top );
+
+			if ( dockArea != null && dockArea.IsHandleCreated )
+				dockArea.AccessibilityNotifyClients( AccessibleEvents.Focus, -1 );
+		}
+
+		internal AccessibleObject GetFocusedAccessibleObject( )
+		{
+			PopupControlBase popup = this.CurrentPopupControl;
+
+			if ( popup != null && popup.MenuAgent != null && popup.MenuAgent.ActiveMenuItem != null )
+				return popup.MenuAgent.ActiveMenuItem.AccessibilityObject;
+
+			return this.activeTool != null ? this.activeTool.AccessibilityObject : null;
+		}
+
+		internal AccessibleObject GetSelectedAccessibleObject( )
+		{
+			return this.GetFocusedAccessibleObject( );
+		}
+
+		#endregion Accessibility
+
+		#region Extender (ContextMenuUltra)
+
+		private readonly Dictionary<Control, string> contextMenus = new Dictionary<Control, string>( );
+
+		/// <summary>
+		/// Controls (other than the dock areas) can get a popup menu tool as context menu.
+		/// </summary>
+		public bool CanExtend( object extendee )
+		{
+			return extendee is Control && !( extendee is UltraToolbarsDockArea ) && !( extendee is Form );
+		}
+
+		/// <summary>
+		/// Returns the key of the popup menu tool shown when the control is right clicked.
+		/// </summary>
+		[LocalizedDescription( "LD_UltraToolbarsManager_P_ContextMenuUltra" )]
+		[DefaultValue( null )]
+		public string GetContextMenuUltra( Control control )
+		{
+			string key;
+
+			return control != null && this.contextMenus.TryGetValue( control, out key ) ? key : null;
+		}
+
+		/// <summary>
+		/// Sets the key of the popup menu tool shown when the control is right clicked.
+		/// </summary>
+		public void SetContextMenuUltra( Control control, string popupMenuToolKey )
+		{
+			if ( control == null )
+				return;
+
+			bool hooked = this.contextMenus.ContainsKey( control );
+
+			if ( string.IsNullOrEmpty( popupMenuToolKey ) )
+			{
+				this.contextMenus.Remove( control );
+
+				if ( hooked )
+					control.MouseUp -= this.OnContextMenuControlMouseUp;
+			}
+			else
+			{
+				this.contextMenus[ control ] = popupMenuToolKey;
+
+				if ( !hooked )
+					control.MouseUp += this.OnContextMenuControlMouseUp;
+			}
+		}
+
+		private void OnContextMenuControlMouseUp( object sender, MouseEventArgs e )
+		{
+			Control control = sender as Control;
+			string key = this.GetContextMenuUltra( control );
+
+			if ( e.Button != MouseButtons.Right || key == null || this.IsDesignMode || !this.Tools.Exists( key ) )
+				return;
+
+			this.ShowPopup( key, control.PointToScreen( e.Location ), control, Rectangle.Empty, DropDownPosition.BelowExclusionRect, control );
+		}
+
+		#endregion Extender (ContextMenuUltra)
+	}
+}

@@ -1,0 +1,770 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Drawing;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Runtime.Serialization.Formatters.Soap;
+using System.Windows.Forms;
+using Infragistics.Shared;
+using Infragistics.Shared.Serialization;
+using Infragistics.Win;
+using Infragistics.Win.UltraWinToolbars.Design;
+
+namespace Infragistics.Win.UltraWinToolbars
+{
+	public partial class UltraToolbarsManager
+	{
+		#region Customize mode
+
+		private IToolbarCustomizer customizer;
+		private ToolBase toolBeingCustomized;
+		private ToolBase toolBeingDragged;
+		private ToolBase toolBeingResized;
+		private ToolBase toolBeingEdited;
+		private int toolResizeWidth;
+		private Rectangle toolResizeRect;
+		private bool customizeDialogHasCapture;
+		private MiniToolbarDesigner miniToolbarDesigner;
+
+		/// <summary>
+		/// Returns true while the toolbars are being customized (runtime dialog or designer).
+		/// </summary>
+		[Browsable( false )]
+		[DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
+		public bool Customizing
+		{
+			get { return this.customizer != null; }
+		}
+
+		internal IToolbarCustomizer CustomizeDialog
+		{
+			get { return this.customizer; }
+		}
+
+		internal IToolbarCustomizer Customizer
+		{
+			get { return this.customizer; }
+		}
+
+		internal bool CustomizeDialogHasCapture
+		{
+			get { return this.customizeDialogHasCapture; }
+		}
+
+		internal ToolBase ToolBeingCustomized
+		{
+			get { return this.toolBeingCustomized; }
+			set
+			{
+				if ( value != this.toolBeingCustomized )
+				{
+					this.toolBeingCustomized = value;
+					this.InvalidateDockAreas( );
+				}
+			}
+		}
+
+		internal ToolBase ToolBeingDragged
+		{
+			get { return this.toolBeingDragged; }
+		}
+
+		internal ToolBase ToolBeingResized
+		{
+			get { return this.toolBeingResized; }
+		}
+
+		internal ToolBase ToolBeingEdited
+		{
+			get { return this.toolBeingEdited; }
+			set { this.toolBeingEdited = value; }
+		}
+
+		internal MiniToolbarDesigner MiniToolbarDesigner
+		{
+			get
+			{
+				if ( this.miniToolbarDesigner == null || this.miniToolbarDesigner.IsDisposed )
+					this.miniToolbarDesigner = new MiniToolbarDesigner( this );
+
+				return this.miniToolbarDesigner;
+			}
+		}
+
+		/// <summary>
+		/// Shows the runtime customize dialog (modeless); the toolbars are in customize mode while it is open.
+		/// </summary>
+		public void ShowCustomizeDialog( )
+		{
+			if ( this.Customizing || this.dockWithinContainer == null )
+				return;
+
+			CustomizeDialog dialog = new CustomizeDialog( this, this.IsDesignMode );
+			BeforeDisplayCustomizeDialogEventArgs args = new BeforeDisplayCustomizeDialogEventArgs( dialog );
+			this.FireEvent( ToolbarEventIds.BeforeDisplayCustomizeDialog, args );
+
+			if ( args.Cancel )
+			{
+				dialog.Dispose( );
+				return;
+			}
+
+			IToolbarCustomizer dialogCustomizer = dialog.ToolCustomizer;
+			this.EnterCustomizeMode( dialogCustomizer );
+
+			dialog.FormClosed += delegate
+			{
+				this.ExitCustomizeMode( dialogCustomizer );
+				dialog.Dispose( );
+			};
+
+			dialog.Show( this.GetDialogOwner( ) as IWin32Window );
+		}
+
+		/// <summary>
+		/// Enters customize mode with the customizer (closing popups and ending the keyboard mode).
+		/// </summary>
+		internal void EnterCustomizeMode( IToolbarCustomizer toolbarCustomizer )
+		{
+			if ( toolbarCustomizer == null || toolbarCustomizer == this.customizer )
+				return;
+
+			if ( this.customizer != null )
+				this.ExitCustomizeMode( this.customizer );
+
+			this.PopupManager.CloseAllPopups( );
+			this.ForceExitEditMode( false );
+			this.ClearCapture( );
+			this.HideToolTip( );
+
+			this.customizer = toolbarCustomizer;
+			toolbarCustomizer.OnEnterCustomizeMode( this );
+			this.DirtyAllElements( );
+		}
+
+		/// <summary>
+		/// Leaves customize mode when the customizer is the current one.
+		/// </summary>
+		internal void ExitCustomizeMode( IToolbarCustomizer toolbarCustomizer )
+		{
+			if ( toolbarCustomizer == null || toolbarCustomizer != this.customizer )
+				return;
+
+			this.DragToolCancelled( );
+			this.customizer = null;
+			this.toolBeingCustomized = null;
+			this.toolBeingEdited = null;
+			this.toolBeingResized = null;
+			toolbarCustomizer.OnExitCustomizeMode( );
+			this.DirtyAllElements( );
+		}
+
+		internal Control GetDialogOwner( )
+		{
+			Form form = this.FindForm( );
+
+			if ( form != null )
+				return form;
+
+			return this.dockWithinContainer;
+		}
+
+		/// <summary>
+		/// At design time, selects the manager in the designer (clicks on the dock areas select it).
+		/// </summary>
+		internal void EnsureComponentIsSelectedInDesigner( )
+		{
+			if ( this.Site == null || !this.Site.DesignMode )
+				return;
+
+			ISelectionService selection = this.Site.GetService( typeof( ISelectionService ) ) as ISelectionService;
+
+			if ( selection != null && selection.PrimarySelection != this )
+				selection.SetSelectedComponents( new object[] { this }, SelectionTypes.Primary );
+		}
+
+		#endregion Customize mode
+
+		#region Tool drag and resize (customize mode)
+
+		/// <summary>
+		/// Starts dragging a tool (from the customize dialog or a toolbar); the dialog keeps the mouse capture.
+		/// </summary>
+		internal void OnDragToolBegin( ToolBase tool )
+		{
+			if ( tool == null )
+				return;
+
+			this.toolBeingDragged = tool;
+			this.customizeDialogHasCapture = true;
+			Cursor.Current = Cursors.Hand;
+		}
+
+		/// <summary>
+		/// Ends the drag of a tool without dropping it.
+		/// </summary>
+		internal void DragToolCancelled( )
+		{
+			this.toolBeingDragged = null;
+			this.customizeDialogHasCapture = false;
+			Cursor.Current = Cursors.Default;
+			this.InvalidateDockAreas( );
+		}
+
+		/// <summary>
+		/// Ends the drag of a tool, dropping it on the toolbar under the mouse.
+		/// </summary>
+		internal void OnDragToolEnd( )
+		{
+			ToolBase tool = this.toolBeingDragged;
+
+			this.DragToolCancelled( );
+
+			if ( tool == null )
+				return;
+
+			UltraToolbar toolbar = this.GetToolbarAtScreenPoint( Cursor.Position );
+
+			if ( toolbar == null || toolbar.Tools.Exists( tool.Key ) )
+				return;
+
+			ToolBase newInstance = toolbar.Tools.AddTool( tool.Key );
+
+			this.FireEvent( ToolbarEventIds.AfterToolDrag, new AfterToolDragEventArgs( newInstance ) );
+			this.DirtyAllElements( );
+		}
+
+		private UltraToolbar GetToolbarAtScreenPoint( Point screenPoint )
+		{
+			foreach ( UltraToolbarsDockArea dockArea in this.GetDockAreas( ) )
+			{
+				if ( dockArea == null || !dockArea.Visible || dockArea.MainUIElement == null )
+					continue;
+
+				Point clientPoint = dockArea.PointToClient( screenPoint );
+
+				if ( !dockArea.ClientRectangle.Contains( clientPoint ) )
+					continue;
+
+				UIElement element = dockArea.MainUIElement.ElementFromPoint( clientPoint );
+				UltraToolbar toolbar = element != null ? element.GetContext( typeof( UltraToolbar ), true ) as UltraToolbar : null;
+
+				if ( toolbar != null )
+					return toolbar;
+			}
+
+			return null;
+		}
+
+		internal void OnCustomizeDialogMouseDown( MouseEventArgs e )
+		{
+			this.customizeDialogHasCapture = this.toolBeingDragged != null;
+		}
+
+		internal void OnCustomizeDialogMouseMove( MouseEventArgs e )
+		{
+			if ( this.toolBeingDragged != null )
+				Cursor.Current = this.GetToolbarAtScreenPoint( Cursor.Position ) != null ? Cursors.Hand : Cursors.No;
+		}
+
+		internal void OnCustomizeDialogMouseUp( MouseEventArgs e )
+		{
+			if ( this.toolBeingDragged != null )
+				this.OnDragToolEnd( );
+		}
+
+		/// <summary>
+		/// Starts resizing the width of a tool instance (customize mode).
+		/// </summary>
+		internal void OnResizeToolBegin( ToolBase tool, Rectangle toolRect )
+		{
+			this.toolBeingResized = tool;
+			this.toolResizeRect = toolRect;
+			this.toolResizeWidth = toolRect.Width;
+		}
+
+		internal void OnResizeToolMove( int newWidth )
+		{
+			if ( this.toolBeingResized == null )
+				return;
+
+			this.toolResizeWidth = Math.Max( 8, newWidth );
+			this.toolResizeRect.Width = this.toolResizeWidth;
+			this.InvalidateDockAreas( );
+		}
+
+		/// <summary>
+		/// Draws the outline of the tool being resized.
+		/// </summary>
+		internal void OnDrawToolResizeRect( Control control, ref UIElementDrawParams drawParams )
+		{
+			if ( this.toolBeingResized == null || this.toolResizeRect.IsEmpty )
+				return;
+
+			Rectangle rect = this.toolResizeRect;
+			rect.Width--;
+			rect.Height--;
+
+			using ( Pen pen = new Pen( SystemColors.ControlText ) )
+			{
+				pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
+				drawParams.Graphics.DrawRectangle( pen, rect );
+			}
+		}
+
+		/// <summary>
+		/// Applies the new width to the resized tool instance.
+		/// </summary>
+		internal void OnResizeToolEnd( )
+		{
+			ToolBase tool = this.toolBeingResized;
+
+			this.toolBeingResized = null;
+			this.toolResizeRect = Rectangle.Empty;
+
+			if ( tool != null && this.toolResizeWidth > 0 )
+				tool.InstanceProps.Width = this.toolResizeWidth;
+
+			this.DirtyAllElements( );
+		}
+
+		#endregion Tool drag and resize (customize mode)
+
+		#region Save and load
+
+		/// <summary>
+		/// Saves the layout (toolbars, tools, settings) in binary form.
+		/// </summary>
+		public void SaveAsBinary( Stream stream, bool saveCustomizations )
+		{
+			new BinaryFormatter( ).Serialize( stream, new UltraToolbarsStreamer( this ) );
+		}
+
+		/// <summary>
+		/// Saves the layout in binary form to the file.
+		/// </summary>
+		public void SaveAsBinary( string fileName, bool saveCustomizations )
+		{
+			using ( FileStream stream = new FileStream( fileName, FileMode.Create ) )
+				this.SaveAsBinary( stream, saveCustomizations );
+		}
+
+		/// <summary>
+		/// Saves the layout as SOAP xml.
+		/// </summary>
+		public void SaveAsXml( Stream stream, bool saveCustomizations )
+		{
+			new SoapFormatter( ).Serialize( stream, new UltraToolbarsStreamer( this ) );
+		}
+
+		/// <summary>
+		/// Saves the layout as SOAP xml to the file.
+		/// </summary>
+		public void SaveAsXml( string fileName, bool saveCustomizations )
+		{
+			using ( FileStream stream = new FileStream( fileName, FileMode.Create ) )
+				this.SaveAsXml( stream, saveCustomizations );
+		}
+
+		/// <summary>
+		/// Loads a layout saved with SaveAsBinary.
+		/// </summary>
+		public void LoadFromBinary( Stream stream )
+		{
+			this.LoadFromStreamer( (UltraToolbarsStreamer)new BinaryFormatter( ).Deserialize( stream ) );
+		}
+
+		/// <summary>
+		/// Loads a layout saved with SaveAsBinary from the file.
+		/// </summary>
+		public void LoadFromBinary( string fileName )
+		{
+			using ( FileStream stream = new FileStream( fileName, FileMode.Open, FileAccess.Read ) )
+				this.LoadFromBinary( stream );
+		}
+
+		/// <summary>
+		/// Loads a layout saved with SaveAsXml.
+		/// </summary>
+		public void LoadFromXml( Stream stream )
+		{
+			this.LoadFromStreamer( (UltraToolbarsStreamer)new SoapFormatter( ).Deserialize( stream ) );
+		}
+
+		/// <summary>
+		/// Loads a layout saved with SaveAsXml from the file.
+		/// </summary>
+		public void LoadFromXml( string fileName )
+		{
+			using ( FileStream stream = new FileStream( fileName, FileMode.Open, FileAccess.Read ) )
+				this.LoadFromXml( stream );
+		}
+
+		/// <summary>
+		/// Writes the layout entries that the streamer's deserializing constructor reads back.
+		/// </summary>
+		internal void SerializationHelper( SerializationInfo info, StreamingContext context )
+		{
+			if ( this.HasAppearance )
+				info.AddValue( "Appearance", this.appearanceHolder );
+
+			if ( this.appearances != null && this.appearances.Count > 0 )
+				info.AddValue( "Appearances", this.appearances );
+
+			if ( this.HasDockAreaAppearance )
+				info.AddValue( "DockAreaAppearance", this.dockAreaAppearanceHolder );
+
+			if ( this.HasDockAreaVerticalAppearance )
+				info.AddValue( "DockAreaVerticalAppearance", this.dockAreaVerticalAppearanceHolder );
+
+			if ( this.HasVerticalToolbarGrabHandleAppearance )
+				info.AddValue( "VerticalToolbarGrabHandleAppearance", this.verticalToolbarGrabHandleAppearanceHolder );
+
+			info.AddValue( "AlwaysShowMenusExpanded", this.alwaysShowMenusExpanded );
+			info.AddValue( "FloatingToolbarFadeDelay", this.floatingToolbarFadeDelay );
+			info.AddValue( "FormDisplayStyle", this.formDisplayStyle );
+			info.AddValue( "HorizontalToolbarGrabHandleWidth", this.horizontalToolbarGrabHandleWidth );
+			info.AddValue( "ImageTransparentColor", this.imageTransparentColor );
+			info.AddValue( "LockToolbars", this.lockToolbars );
+			info.AddValue( "MdiMergeable", this.mdiMergeable );
+			info.AddValue( "MenuAnimationStyle", this.menuAnimationStyle );
+			info.AddValue( "RightAlignedMenus", this.rightAlignedMenus );
+			info.AddValue( "RuntimeCustomizationOptions", this.runtimeCustomizationOptions );
+			info.AddValue( "ShowFontNamesInFont", this.showFontNamesInFont );
+			info.AddValue( "ShowFullMenusDelay", this.showFullMenusDelay );
+			info.AddValue( "ShowMenuShadows", this.showMenuShadows );
+			info.AddValue( "ShowQuickCustomizeButton", this.showQuickCustomizeButton );
+			info.AddValue( "ShowShortcutsInToolTips", this.showShortcutsInToolTips );
+			info.AddValue( "ShowToolTips", this.showToolTips );
+			info.AddValue( "Style", this.style );
+			info.AddValue( "TouchEnabled", this.touchEnabled );
+			info.AddValue( "UseLargeImagesOnMenu", this.useLargeImagesOnMenu );
+			info.AddValue( "UseLargeImagesOnToolbar", this.useLargeImagesOnToolbar );
+			info.AddValue( "VerticalToolbarGrabHandleHeight", this.verticalToolbarGrabHandleHeight );
+			info.AddValue( "ToolTipDisplayStyle", this.toolTipDisplayStyle );
+			info.AddValue( "TransitionAreas", this.transitionAreas );
+			info.AddValue( "AutoGenerateKeyTips", this.autoGenerateKeyTips );
+			info.AddValue( "Office2007UICompatibility", this.office2007UICompatibility );
+			info.AddValue( "ToolSortingPrecedence", this.toolSortingPrecedence );
+			info.AddValue( "MultiMonitorDropDownBehavior", this.multiMonitorDropDownBehavior );
+
+			if ( this.tools != null )
+				info.AddValue( "Tools", this.tools );
+
+			if ( this.toolbars != null )
+				info.AddValue( "Toolbars", this.toolbars );
+
+			if ( this.toolbarSettings != null )
+				info.AddValue( "ToolbarSettings", this.toolbarSettings );
+
+			if ( this.menuSettings != null )
+				info.AddValue( "MenuSettings", this.menuSettings );
+
+			if ( this.optionSets != null && this.optionSets.Count > 0 )
+				info.AddValue( "OptionSets", this.optionSets );
+
+			if ( this.ribbon != null )
+				info.AddValue( "Ribbon", this.ribbon );
+
+			if ( this.navigationToolbar != null )
+				info.AddValue( "NavigationToolbar", this.navigationToolbar );
+
+			if ( this.miniToolbar != null )
+				info.AddValue( "MiniToolbar", this.miniToolbar );
+
+			if ( this.notificationBadgeSettings != null )
+				info.AddValue( "NotificationBadgeSettings", this.notificationBadgeSettings );
+		}
+
+		/// <summary>
+		/// Takes over a loaded layout: the plain settings, then the tools, toolbars and sub objects.
+		/// </summary>
+		private void LoadFromStreamer( UltraToolbarsStreamer streamer )
+		{
+			this.PopupManager.CloseAllPopups( );
+			this.ClearCapture( );
+			this.BeginUpdate( );
+
+			try
+			{
+				this.alwaysShowMenusExpanded = streamer.alwaysShowMenusExpanded;
+				this.floatingToolbarFadeDelay = streamer.floatingToolbarFadeDelay;
+				this.formDisplayStyle = streamer.formDisplayStyle;
+				this.horizontalToolbarGrabHandleWidth = streamer.horizontalToolbarGrabHandleWidth;
+				this.imageTransparentColor = streamer.imageTransparentColor;
+				this.lockToolbars = streamer.lockToolbars;
+				this.mdiMergeable = streamer.mdiMergeable;
+				this.menuAnimationStyle = streamer.menuAnimationStyle;
+				this.rightAlignedMenus = streamer.rightAlignedMenus;
+				this.runtimeCustomizationOptions = streamer.runtimeCustomizationOptions;
+				this.showFontNamesInFont = streamer.showFontNamesInFont;
+				this.showFullMenusDelay = streamer.showFullMenusDelay;
+				this.showMenuShadows = streamer.showMenuShadows;
+				this.showQuickCustomizeButton = streamer.showQuickCustomizeButton;
+				this.showShortcutsInToolTips = streamer.showShortcutsInToolTips;
+				this.showToolTips = streamer.showToolTips;
+				this.style = streamer.style;
+				this.touchEnabled = streamer.touchEnabled;
+				this.useLargeImagesOnMenu = streamer.useLargeImagesOnMenu;
+				this.useLargeImagesOnToolbar = streamer.useLargeImagesOnToolbar;
+				this.verticalToolbarGrabHandleHeight = streamer.verticalToolbarGrabHandleHeight;
+				this.toolTipDisplayStyle = streamer.toolTipDisplayStyle;
+				this.transitionAreas = streamer.transitionAreas;
+				this.autoGenerateKeyTips = streamer.autoGenerateKeyTips;
+				this.toolSortingPrecedence = streamer.toolSortingPrecedence;
+				this.multiMonitorDropDownBehavior = streamer.multiMonitorDropDownBehavior;
+
+				if ( streamer.appearanceHolder != null && streamer.appearanceHolder.HasAppearance )
+					this.Appearance = streamer.appearanceHolder.Appearance;
+
+				if ( streamer.dockAreaAppearanceHolder != null && streamer.dockAreaAppearanceHolder.HasAppearance )
+					this.DockAreaAppearance = streamer.dockAreaAppearanceHolder.Appearance;
+
+				if ( streamer.dockAreaVerticalAppearanceHolder != null && streamer.dockAreaVerticalAppearanceHolder.HasAppearance )
+					this.DockAreaVerticalAppearance = streamer.dockAreaVerticalAppearanceHolder.Appearance;
+
+				if ( streamer.verticalToolbarGrabHandleAppearanceHolder != null && streamer.verticalToolbarGrabHandleAppearanceHolder.HasAppearance )
+					this.VerticalToolbarGrabHandleAppearance = streamer.verticalToolbarGrabHandleAppearanceHolder.Appearance;
+
+				if ( streamer.toolbarSettings != null )
+					this.ToolbarSettings.InitializeFrom( streamer.toolbarSettings );
+
+				if ( streamer.menuSettings != null )
+					this.MenuSettings.InitializeFrom( streamer.menuSettings );
+
+				// the tools first: the toolbars' tools are instances of the root tools
+				if ( streamer.tools != null )
+				{
+					this.Toolbars.Clear( );
+					this.Tools.Clear( );
+
+					foreach ( ToolBase tool in streamer.tools )
+						this.Tools.Add( tool );
+				}
+
+				if ( streamer.toolbars != null )
+				{
+					this.Toolbars.Clear( );
+
+					foreach ( UltraToolbar toolbar in streamer.toolbars )
+						this.Toolbars.Add( toolbar );
+				}
+
+				if ( streamer.optionSets != null )
+				{
+					foreach ( OptionSet optionSet in streamer.optionSets )
+					{
+						if ( !this.OptionSets.Exists( optionSet.Key ) )
+							this.OptionSets.Add( optionSet.AllowAllUp, optionSet.Key );
+					}
+				}
+
+				if ( streamer.ribbon != null )
+					this.Ribbon.InitializeFrom( streamer.ribbon );
+
+				if ( streamer.notificationBadgeSettings != null )
+					this.NotificationBadgeSettings = streamer.notificationBadgeSettings;
+			}
+			finally
+			{
+				this.loadVersion++;
+				this.ResetCachedResolvedStyle( );
+				this.ClearBitmapCache( false );
+				this.EndUpdate( );
+			}
+		}
+
+		#endregion Save and load
+
+		#region Import of main menu and toolbar controls
+
+		internal MainMenu FormMainMenu
+		{
+			get
+			{
+				Form form = this.dockWithinContainer as Form;
+
+				return form != null ? form.Menu : null;
+			}
+		}
+
+		internal ToolBar[] FormToolbarControls
+		{
+			get
+			{
+				if ( this.dockWithinContainer == null )
+					return null;
+
+				List<ToolBar> list = new List<ToolBar>( );
+
+				foreach ( Control control in this.dockWithinContainer.Controls )
+				{
+					if ( control is ToolBar )
+						list.Add( (ToolBar)control );
+				}
+
+				return list.Count > 0 ? list.ToArray( ) : null;
+			}
+		}
+
+		/// <summary>
+		/// Builds a main menu bar with popup menu tools and button tools from the form's MainMenu.
+		/// </summary>
+		public void ImportMainMenu( )
+		{
+			MainMenu mainMenu = this.FormMainMenu;
+
+			if ( mainMenu == null )
+				return;
+
+			UltraToolbar menuBar = this.Toolbars.Add( this.GetUniqueToolbarKey( "MainMenu" ) );
+			menuBar.IsMainMenuBar = true;
+			menuBar.Text = "Main Menu";
+
+			foreach ( MenuItem item in mainMenu.MenuItems )
+			{
+				ToolBase tool = this.ImportMenuItem( item );
+
+				if ( tool != null )
+					menuBar.Tools.AddTool( tool.Key ).InstanceProps.IsFirstInGroup = false;
+			}
+
+			Form form = this.dockWithinContainer as Form;
+
+			if ( form != null )
+				form.Menu = null;
+
+			this.DirtyAllElements( );
+		}
+
+		private ToolBase ImportMenuItem( MenuItem item )
+		{
+			if ( item.Text == "-" )
+				return null;
+
+			string key = this.GetUniqueToolKey( string.IsNullOrEmpty( item.Name ) ? ToolBase.StripMnemonic( item.Text ) : item.Name );
+			ToolBase tool;
+
+			if ( item.MenuItems.Count > 0 )
+			{
+				PopupMenuTool popup = new PopupMenuTool( key );
+				this.Tools.Add( popup );
+
+				bool beginGroup = false;
+
+				foreach ( MenuItem child in item.MenuItems )
+				{
+					ToolBase childTool = this.ImportMenuItem( child );
+
+					if ( childTool == null )
+					{
+						beginGroup = true;
+						continue;
+					}
+
+					ToolBase instance = popup.Tools.AddTool( childTool.Key );
+					instance.InstanceProps.IsFirstInGroup = beginGroup;
+					beginGroup = false;
+				}
+
+				tool = popup;
+			}
+			else if ( item.Checked || item.RadioCheck )
+			{
+				StateButtonTool stateButton = new StateButtonTool( key );
+				stateButton.Checked = item.Checked;
+				this.Tools.Add( stateButton );
+				tool = stateButton;
+			}
+			else
+			{
+				tool = new ButtonTool( key );
+				this.Tools.Add( tool );
+			}
+
+			tool.SharedProps.Caption = item.Text;
+			tool.SharedProps.Enabled = item.Enabled;
+			tool.SharedProps.Visible = item.Visible;
+			tool.SharedProps.Shortcut = item.Shortcut;
+
+			return tool;
+		}
+
+		/// <summary>
+		/// Builds a toolbar with button tools from each ToolBar control of the container, then removes the controls.
+		/// </summary>
+		public void ImportToolbarControls( )
+		{
+			ToolBar[] toolBars = this.FormToolbarControls;
+
+			if ( toolBars == null )
+				return;
+
+			foreach ( ToolBar toolBar in toolBars )
+			{
+				UltraToolbar toolbar = this.Toolbars.Add( this.GetUniqueToolbarKey( string.IsNullOrEmpty( toolBar.Name ) ? "Toolbar" : toolBar.Name ) );
+				toolbar.Text = toolbar.Key;
+
+				if ( this.imageListSmall == null && toolBar.ImageList != null )
+					this.ImageListSmall = toolBar.ImageList;
+
+				bool beginGroup = false;
+
+				foreach ( ToolBarButton button in toolBar.Buttons )
+				{
+					if ( button.Style == ToolBarButtonStyle.Separator )
+					{
+						beginGroup = true;
+						continue;
+					}
+
+					string key = this.GetUniqueToolKey( string.IsNullOrEmpty( button.Name ) ? ( string.IsNullOrEmpty( button.Text ) ? "Button" : button.Text ) : button.Name );
+					ToolBase tool = button.Style == ToolBarButtonStyle.ToggleButton ? (ToolBase)new StateButtonTool( key ) : new ButtonTool( key );
+
+					tool.SharedProps.Caption = button.Text;
+					tool.SharedProps.ToolTipText = button.ToolTipText;
+					tool.SharedProps.Enabled = button.Enabled;
+
+					if ( button.ImageIndex >= 0 )
+						tool.SharedProps.AppearancesSmall.Appearance.Image = button.ImageIndex;
+
+					this.Tools.Add( tool );
+
+					ToolBase instance = toolbar.Tools.AddTool( key );
+					instance.InstanceProps.IsFirstInGroup = beginGroup;
+					beginGroup = false;
+				}
+
+				toolBar.Parent.Controls.Remove( toolBar );
+			}
+
+			this.DirtyAllElements( );
+		}
+
+		private string GetUniqueToolKey( string baseKey )
+		{
+			string key = baseKey.Replace( "&", string.Empty );
+
+			for ( int i = 1; this.Tools.Exists( key ); i++ )
+				key = baseKey + i.ToString( );
+
+			return key;
+		}
+
+		private string GetUniqueToolbarKey( string baseKey )
+		{
+			string key = baseKey;
+
+			for ( int i = 1; this.Toolbars.Exists( key ); i++ )
+				key = baseKey + i.ToString( );
+
+			return key;
+		}
+
+		#endregion Import of main menu and toolbar controls
+	}
+}
