@@ -21,21 +21,16 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.ribbon = ribbon;
 		}
 
-		/// <summary>True while key tips are shown.</summary>
 		internal bool IsActive
 		{
 			get { return this.containers.Count > 0; }
 		}
 
-		/// <summary>The container whose key tips are shown, or null.</summary>
 		internal IKeyTipContainer CurrentKeyTipContainer
 		{
 			get { return this.containers.Count > 0 ? this.containers.Peek( ) : null; }
 		}
 
-		/// <summary>
-		/// Shows the key tips of the container (above those of the containers already shown).
-		/// </summary>
 		internal void ShowKeyTips( IKeyTipContainer container )
 		{
 			if ( container == null )
@@ -79,9 +74,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// The provider's key tip, or one made from its mnemonic, prefix or caption and a number when taken.
-		/// </summary>
 		private static string GetKeyTipValue( IKeyTipProvider provider, HashSet<string> used )
 		{
 			string value = provider.KeyTipValue;
@@ -115,9 +107,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Handles a key while key tips show: Escape goes back one container, a character narrows down and activates.
-		/// </summary>
 		internal bool ProcessKeyDown( Keys keyData )
 		{
 			if ( !this.IsActive )
@@ -183,9 +172,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return true;
 		}
 
-		/// <summary>
-		/// Activates the provider; the key tips of the container it opens are shown next, or the key tips end.
-		/// </summary>
 		internal void ActivateKeyTipProvider( IKeyTipProvider provider )
 		{
 			if ( provider == null || !provider.IsEnabled )
@@ -239,9 +225,6 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.containers.Pop( ).Deactivate( );
 		}
 
-		/// <summary>
-		/// Hides every key tip and leaves the key tip mode.
-		/// </summary>
 		internal void HideKeyTips( )
 		{
 			this.CloseWindows( );
@@ -249,9 +232,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.typedText = string.Empty;
 		}
 
-		/// <summary>
-		/// Leaves the current container; with showParentKeyTips the parent's key tips show again.
-		/// </summary>
 		internal void HideKeyTipsOfCurrentKeyTipContainer( bool showParentKeyTips )
 		{
 			this.CloseWindows( );
@@ -266,9 +246,6 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.DeactivateContainers( );
 		}
 
-		/// <summary>
-		/// Moves the key tips to their providers' current places and hides those that no longer match the typed text.
-		/// </summary>
 		internal void UpdateVisibleKeyTips( )
 		{
 			foreach ( KeyTipWindow window in this.windows )
@@ -327,9 +304,6 @@ namespace Infragistics.Win.UltraWinToolbars
 				get { return true; }
 			}
 
-			/// <summary>
-			/// Places the window so that its side given by the alignment is at the screen point.
-			/// </summary>
 			internal void ShowAt( Point location, ContentAlignment alignment )
 			{
 				int x = location.X - this.Width / 2;

@@ -11,7 +11,8 @@ namespace Infragistics.Win.UltraWinToolbars
 {
 	#region MenuItemMenuAgentBase
 
-	// Base class of the agents whose popup lists menu items: it builds the items before each drop down (PopulateMenuItems), shows them in a PopupMenuControl and stops scrolling at the last item.
+	// Base class of the agents whose popup lists menu items: it builds the items before each drop down
+	// (PopulateMenuItems), shows them in a PopupMenuControl and stops scrolling at the last item.
 	internal abstract partial class MenuItemMenuAgentBase : MenuAgentBase
 	{
 		protected MenuItemMenuAgentBase( UltraToolbarsManager toolbarsManager )
@@ -68,6 +69,16 @@ namespace Infragistics.Win.UltraWinToolbars
 		// Builds the items shown by the menu; called before each drop down.
 		protected virtual void PopulateMenuItems( )
 		{
+		}
+
+		// The items are built first, so a menu with nothing to show does not drop down.
+		protected internal override bool OkToDropDown
+		{
+			get
+			{
+				this.PopulateMenuItems( );
+				return base.OkToDropDown;
+			}
 		}
 
 		protected internal override void BeforeDropDown( ref bool cancel )
@@ -156,20 +167,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected internal override bool OkToDropDown
 		{
-			get { return this.popupMenuTool.EnabledResolved && this.GetShownToolCount( ) > 0; }
-		}
-
-		private int GetShownToolCount( )
-		{
-			int count = 0;
-
-			foreach ( ToolBase tool in this.popupMenuTool.Tools )
-			{
-				if ( this.IsToolShown( tool ) )
-					count++;
-			}
-
-			return count;
+			get { return this.popupMenuTool.EnabledResolved && base.OkToDropDown; }
 		}
 
 		private bool IsToolShown( ToolBase tool )
@@ -214,21 +212,19 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region PopupToolAgentBase
 
-	// Base class of the agents of popup tools that show something other than menu items (for example a control). They report their closing to the popup manager themselves.
+	// Base class of the agents of popup tools that show something other than menu items (for example a
+	// control). They report their closing to the popup manager themselves.
 	internal abstract partial class PopupToolAgentBase : MenuAgentBase
 	{
-		private Control sourceControl;
-
 		protected PopupToolAgentBase( UltraToolbarsManager toolbarsManager )
 			: base( toolbarsManager )
 		{
 		}
 
-		// The control the drop down was asked for from; the owning control when none was set.
+		// The control the popup was dropped down from.
 		internal Control SourceControl
 		{
-			get { return this.sourceControl ?? this.OwningControlForDropDown; }
-			set { this.sourceControl = value; }
+			get { return this.OwningControlForDropDown; }
 		}
 
 		internal override Infragistics.Win.AppStyling.UIRole UIRole
@@ -258,7 +254,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region PopupControlContainerAgent
 
-	// The agent of a popup control container tool: it drops the tool's control down, sized to the control, and gives the control back when the popup closes.
+	// The agent of a popup control container tool: it drops the tool's control down, sized to the control,
+	// and gives the control back when the popup closes.
 	internal partial class PopupControlContainerAgent : PopupToolAgentBase
 	{
 		private PopupControlContainerToolBase tool;
@@ -498,7 +495,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region QuickCustomizeAgent
 
-	// The menu of the quick customize tool: the toolbar's tools that did not fit on it, then the "Add or Remove Buttons" item.
+	// The menu of the quick customize tool: the toolbar's tools that did not fit on it, then the "Add or
+	// Remove Buttons" item.
 	internal partial class QuickCustomizeAgent : QuickCustomizeAgentBase
 	{
 		private AddRemoveButtonsMenuItem addRemoveButtonsItem;
@@ -548,7 +546,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region AddRemoveButtonsAgent
 
-	// The "Add or Remove Buttons" list: every tool of the toolbar with a check mark while it is shown (clicking toggles it), then "Reset Toolbar".
+	// The "Add or Remove Buttons" list: every tool of the toolbar with a check mark while it is shown
+	// (clicking toggles it), then "Reset Toolbar".
 	internal partial class AddRemoveButtonsAgent : QuickCustomizeAgentBase
 	{
 		private ResetToolbarMenuItem resetItem;
@@ -617,7 +616,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	}
 
-	// "Reset Toolbar" at the end of the "Add or Remove Buttons" list: restores the toolbar's tools as they were designed.
+	// "Reset Toolbar" at the end of the "Add or Remove Buttons" list: restores the toolbar's tools as they
+	// were designed.
 	internal partial class ResetToolbarMenuItem : MenuItemBase
 	{
 		private AddRemoveButtonsAgent agent;
@@ -685,7 +685,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region ToolbarListMenuAgent
 
-	// The design time list of the toolbars: each item shows a toolbar's check mark and clicking it shows or hides the toolbar.
+	// The design time list of the toolbars: each item shows a toolbar's check mark and clicking it shows or
+	// hides the toolbar.
 	internal partial class ToolbarListMenuAgent : MenuItemMenuAgentBase
 	{
 		private Action onCloseUp;

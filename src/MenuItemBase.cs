@@ -12,12 +12,14 @@ using Infragistics.Win.UIAutomation.Stubs;
 
 namespace Infragistics.Win.UltraWinToolbars
 {
-	// Base class for one entry of a drop down menu. The item is laid out by the menu item area of its menu agent's popup control, which creates its element through GetMenuUIElement.
+	// Base class for one entry of a drop down menu. The item is laid out by the menu item area of its menu
+	// agent's popup control, which creates its element through GetMenuUIElement.
 	internal abstract partial class MenuItemBase : IProcessMnemonic
 	{
 		#region Constants
 
-		// The fore colour properties of a popup item that are resolved through the popup item role before anything else.
+		// The fore colour properties of a popup item that are resolved through the popup item role before
+		// anything else.
 		internal const AppearancePropFlags SUPER_POPUP_ITEM_FORECOLORS_FLAGS = AppearancePropFlags.ForeColor;
 
 		// The space between the caption and the shortcut text.
@@ -87,15 +89,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		#endregion //ToolbarsManager
-
-		#region Metrics
-
-		internal PopupMenuMetrics Metrics
-		{
-			get { return this.MenuAgent.Metrics; }
-		}
-
-		#endregion //Metrics
 
 		#region Index
 
@@ -356,7 +349,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region CloseAllMenusWhenClicked
 
-		// True when clicking the item closes the menus. The items of a menu with a check column (e.g. "Add or Remove Buttons") toggle in place and leave it open.
+		// True when clicking the item closes the menus. The items of a menu with a check column (e.g. "Add
+		// or Remove Buttons") toggle in place and leave it open.
 		internal virtual bool CloseAllMenusWhenClicked
 		{
 			get
@@ -621,7 +615,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region PerformClick
 
-		// Clicks the item as the mouse does: a popup item opens its submenu; any other item closes the menus (when it should) and performs its action.
+		// Clicks the item as the mouse does: a popup item opens its submenu; any other item closes the menus
+		// (when it should) and performs its action.
 		internal void PerformClick( )
 		{
 			if ( !this.Enabled )
@@ -812,7 +807,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			return this.MeasureString( ref appearance, null, this.Text );
 		}
 
-		// Measures the text (mnemonic markers excluded) in the font of the appearance, or in the given font when one is passed.
+		// Measures the text (mnemonic markers excluded) in the font of the appearance, or in the given font
+		// when one is passed.
 		internal Size MeasureString( ref AppearanceData appearance, Font font, string text )
 		{
 			if ( string.IsNullOrEmpty( text ) )
@@ -932,7 +928,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region MenuItemAccessibleObject
 
-		// Accessible object of a menu item: its name, role, bounds and state, and its default action clicks it.
+		// Accessible object of a menu item: its name, role, bounds and state, and its default action clicks
+		// it.
 		internal class MenuItemAccessibleObject : AccessibleObject
 		{
 			private MenuItemBase menuItem;

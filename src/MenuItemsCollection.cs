@@ -79,18 +79,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return this.items.Count - 1;
 		}
 
-		internal void Insert( int index, MenuItemBase item )
-		{
-			this.items.Insert( index, item );
-			item.ParentCollection = this;
-		}
-
-		internal void Remove( MenuItemBase item )
-		{
-			if ( this.items.Remove( item ) && item.ParentCollection == this )
-				item.ParentCollection = null;
-		}
-
 		internal void Clear( )
 		{
 			foreach ( MenuItemBase item in this.items )
@@ -105,11 +93,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal int IndexOf( MenuItemBase item )
 		{
 			return this.items.IndexOf( item );
-		}
-
-		internal bool Contains( MenuItemBase item )
-		{
-			return this.items.Contains( item );
 		}
 
 		internal MenuItemBase[] ToArray( )

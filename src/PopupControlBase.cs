@@ -6,7 +6,8 @@ using Infragistics.Win;
 
 namespace Infragistics.Win.UltraWinToolbars
 {
-	// The control a menu agent drops down: the DropDownManager shows it in a borderless top-level window. Its root element (GetControlUIElement) paints it and takes its mouse.
+	// The control a menu agent drops down: the DropDownManager shows it in a borderless top-level window.
+	// Its root element (GetControlUIElement) paints it and takes its mouse.
 	internal abstract partial class PopupControlBase : Control
 	{
 		#region Member Variables

@@ -9,7 +9,8 @@ namespace Infragistics.Win.UltraWinToolbars
 {
 	#region PopupManager
 
-	// Keeps the open menus of a manager in the order they opened (a submenu after its parent): closing a menu closes the menus opened from it, and keys go to the last one.
+	// Keeps the open menus of a manager in the order they opened (a submenu after its parent): closing a
+	// menu closes the menus opened from it, and keys go to the last one.
 	internal partial class PopupManager : IPopupManagerDesignerInfo
 	{
 		private UltraToolbarsManager manager;
@@ -76,6 +77,11 @@ namespace Infragistics.Win.UltraWinToolbars
 						continue;
 
 					MenuAgentBase child = this.openAgents[ i ];
+
+					// A menu being dropped down replaces its sibling: it stays.
+					if ( child.IsOpening )
+						continue;
+
 					this.openAgents.RemoveAt( i );
 					child.CloseDropDown( false );
 				}
@@ -97,7 +103,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		private void OnAllPopupsClosed( )
 		{
 			this.manager.HideNonRecentlyUsedItems = true;
-
 
 			ToolBase activeTool = this.manager.ActiveTool;
 
@@ -176,7 +181,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region ProcessKeyDown
 
-		// Hands a key pressed while a menu is open to the menu opened last; returns true when the key was used (keys are not passed on to the form while a menu is open).
+		// Hands a key pressed while a menu is open to the menu opened last; returns true when the key was
+		// used (keys are not passed on to the form while a menu is open).
 		internal bool ProcessKeyDown( Keys keyData )
 		{
 			MenuAgentBase agent = this.CurrentMenuAgent;
@@ -386,8 +392,9 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region MenuAnimator
 
-	// Plays the manager's menu animation on a popup that has just dropped down: fade raises the window's opacity, slide and unfold reveal the window from the top (and left).
-	internal sealed class MenuAnimator
+	// Plays the manager's menu animation on a popup that has just dropped down: fade raises the window's
+	// opacity, slide and unfold reveal the window from the top (and left).
+	internal sealed partial class MenuAnimator
 	{
 		private const int Steps = 8;
 		private const int Interval = 15;
@@ -423,7 +430,15 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( null == window || window.IsDisposed )
 				return;
 
-			new MenuAnimator( window, style ).Start( );
+			// A window system that cannot fade or clip windows shows the menu at once.
+			try
+			{
+				new MenuAnimator( window, style ).Start( );
+			}
+			catch ( Exception )
+			{
+				window.Region = null;
+			}
 		}
 
 		private void Start( )

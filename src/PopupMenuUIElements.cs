@@ -11,8 +11,9 @@ namespace Infragistics.Win.UltraWinToolbars
 {
 	#region PopupMenuControlUIElement
 
-	// The root element of a popup menu: the menu's border and side strip around a menu item area, and the resize handle at the bottom of a resizable menu.
-	public class PopupMenuControlUIElement : ControlUIElementBase
+	// The root element of a popup menu: the menu's border and side strip around a menu item area, and the
+	// resize handle at the bottom of a resizable menu.
+	public partial class PopupMenuControlUIElement : ControlUIElementBase
 	{
 		private PopupControlBase popupControl;
 
@@ -159,8 +160,10 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region MenuItemAreaUIElement
 
-	// The area that shows a menu's items from its first visible item down: the items with the separators between groups, the scroll indicators of a menu taller than its area and the chevron of a menu that hides its not recently used items.
-	public class MenuItemAreaUIElement : UIElement
+	// The area that shows a menu's items from its first visible item down: the items with the separators
+	// between groups, the scroll indicators of a menu taller than its area and the chevron of a menu that
+	// hides its not recently used items.
+	public partial class MenuItemAreaUIElement : UIElement
 	{
 		private const int ScrollItemHeight = 12;
 
@@ -239,6 +242,10 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			if ( firstItemIndex < 0 || firstItemIndex >= menuItems.Count )
 				firstItemIndex = 0;
+
+			// Items scrolled out of view have no element.
+			for ( int i = 0; i < firstItemIndex; i++ )
+				menuItems[ i ].UIElement = null;
 
 			// The up indicator shows while the menu is scrolled.
 			if ( firstItemIndex > 0 )
@@ -393,16 +400,25 @@ namespace Infragistics.Win.UltraWinToolbars
 			return Math.Min( menuItems[ index ].MaximumSize.Height, available - below );
 		}
 
+		// Reuses the indicator that was in the same (top or bottom) half, so the one under the
+		// mouse stays the same element while the menu scrolls.
 		private PopupMenuScrollItemUIElement ExtractScrollItem( UIElementsCollection oldElements, ScrollDirection direction )
 		{
-			PopupMenuScrollItemUIElement scrollItem = (PopupMenuScrollItemUIElement)ExtractExistingElement( oldElements, typeof( PopupMenuScrollItemUIElement ), true );
+			int middle = this.Rect.Y + this.Rect.Height / 2;
 
-			if ( null == scrollItem )
-				scrollItem = new PopupMenuScrollItemUIElement( this, direction );
-			else
-				scrollItem.InitializeElement( direction );
+			for ( int i = 0; null != oldElements && i < oldElements.Count; i++ )
+			{
+				PopupMenuScrollItemUIElement old = oldElements[ i ] as PopupMenuScrollItemUIElement;
 
-			return scrollItem;
+				if ( null != old && ( old.Rect.Y < middle ) == ( direction == ScrollDirection.ScrollUp ) )
+				{
+					oldElements.RemoveAt( i );
+					old.InitializeElement( direction );
+					return old;
+				}
+			}
+
+			return new PopupMenuScrollItemUIElement( this, direction );
 		}
 	}
 
@@ -410,8 +426,9 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region PopupMenuItemUIElement
 
-	// The element of one menu item: the icon column with the image or check mark, the caption, the shortcut and the arrow of a submenu. The mouse activates, opens and clicks the item.
-	public class PopupMenuItemUIElement : UIElement
+	// The element of one menu item: the icon column with the image or check mark, the caption, the shortcut
+	// and the arrow of a submenu. The mouse activates, opens and clicks the item.
+	public partial class PopupMenuItemUIElement : UIElement
 	{
 		private static Font menuBaseFont;
 
@@ -729,12 +746,35 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.menuItem.DropDown( true, false, true );
 		}
 
+		protected override bool WantsMouseHoverNotification
+		{
+			get { return null != this.menuItem && this.menuItem.CanDisplayToolTip; }
+		}
+
+		// Hovering shows the tool tip of the item's tool when it says more than the caption.
+		protected override void OnMouseHover( )
+		{
+			ToolBase tool = null != this.menuItem ? this.menuItem.Tool : null;
+			UltraToolbarsManager manager = this.ToolbarsManager;
+
+			if ( null == tool || null == manager )
+				return;
+
+			string text = tool.ToolTipTextResolved;
+
+			if ( !string.IsNullOrEmpty( text ) && text != Utilities.StripMnemonics( this.menuItem.Text ) )
+				manager.DisplayToolTip( text );
+		}
+
 		protected override void OnMouseLeave( )
 		{
 			base.OnMouseLeave( );
 
 			if ( null == this.menuItem || null == this.MenuAgent || null == this.MenuAgent.ToolbarsManager )
 				return;
+
+			if ( this.menuItem.CanDisplayToolTip )
+				this.MenuAgent.ToolbarsManager.HideToolTip( );
 
 			// Leaving a popup item before its hover delay ends cancels its drop down.
 			if ( this.menuItem.IsPopup && !this.menuItem.IsOpen )
@@ -782,7 +822,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			MenuAgentBase agent = this.MenuAgent;
 
 			if ( null != agent && agent.HideNonRecentlyUsedItems )
+			{
+				agent.MenuItemsActivated = false;
 				agent.ShowFullMenu( MenuAgentBase.ShowFullMenusImmediately );
+			}
 		}
 
 		#endregion //Mouse
@@ -793,7 +836,7 @@ namespace Infragistics.Win.UltraWinToolbars
 	#region PopupMenuSpecialItemUIElement
 
 	// Base class of the rows of a menu that are not items (scroll indicators, chevron).
-	public class PopupMenuSpecialItemUIElement : PopupMenuItemUIElement
+	public partial class PopupMenuSpecialItemUIElement : PopupMenuItemUIElement
 	{
 		internal PopupMenuSpecialItemUIElement( UIElement parent )
 			: base( parent, null )
@@ -846,8 +889,9 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region PopupMenuChevronItemUIElement
 
-	// The chevron at the bottom of a personalized menu: hovering shows the hidden items after a short delay, clicking shows them at once.
-	public class PopupMenuChevronItemUIElement : PopupMenuSpecialItemUIElement
+	// The chevron at the bottom of a personalized menu: hovering shows the hidden items after a short delay,
+	// clicking shows them at once.
+	public partial class PopupMenuChevronItemUIElement : PopupMenuSpecialItemUIElement
 	{
 		internal PopupMenuChevronItemUIElement( UIElement parent )
 			: base( parent )
@@ -860,8 +904,12 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			MenuAgentBase agent = this.MenuAgent;
 
+			// The menu is resized to show the hidden items even after items were activated.
 			if ( null != agent && null != agent.ToolbarsManager )
+			{
+				agent.MenuItemsActivated = false;
 				agent.ShowFullMenu( agent.ShowFullMenuDelayShort );
+			}
 		}
 
 		protected override bool OnMouseUp( MouseEventArgs e )
@@ -869,7 +917,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			MenuAgentBase agent = this.MenuAgent;
 
 			if ( null != agent && e.Button == MouseButtons.Left )
+			{
+				agent.MenuItemsActivated = false;
 				agent.ShowFullMenu( MenuAgentBase.ShowFullMenusImmediately );
+			}
 
 			return true;
 		}
@@ -896,7 +947,7 @@ namespace Infragistics.Win.UltraWinToolbars
 	#region PopupMenuSeparatorItemUIElement
 
 	// The line drawn above an item that begins a group.
-	public class PopupMenuSeparatorItemUIElement : UIElement
+	public partial class PopupMenuSeparatorItemUIElement : UIElement
 	{
 		internal PopupMenuSeparatorItemUIElement( UIElement parent )
 			: base( parent )
@@ -942,7 +993,7 @@ namespace Infragistics.Win.UltraWinToolbars
 	#region PopupMenuSideStripUIElement
 
 	// The strip down the left side of a menu that shows the menu's side strip text, read bottom to top.
-	public class PopupMenuSideStripUIElement : UIElement
+	public partial class PopupMenuSideStripUIElement : UIElement
 	{
 		internal PopupMenuSideStripUIElement( UIElement parent )
 			: base( parent )
@@ -1010,8 +1061,9 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	#region SpecialCommandMenuItemUIElement
 
-	// The element of a command row of a customize menu (e.g. "Reset Toolbar"): it has no image column of its own.
-	public class SpecialCommandMenuItemUIElement : PopupMenuItemUIElement
+	// The element of a command row of a customize menu (e.g. "Reset Toolbar"): it has no image column of its
+	// own.
+	public partial class SpecialCommandMenuItemUIElement : PopupMenuItemUIElement
 	{
 		internal SpecialCommandMenuItemUIElement( UIElement parent, MenuItemBase menuItem )
 			: base( parent, menuItem )

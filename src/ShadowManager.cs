@@ -33,15 +33,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.supplemental = supplemental;
 		}
 
-		/// <summary>The popup's window the shadow belongs to.</summary>
 		internal Form PopupForm
 		{
 			get { return this.popupForm; }
 		}
 
-		/// <summary>
-		/// Shows the shadow of the popup's window.
-		/// </summary>
 		internal void Show( )
 		{
 			if ( this.popupForm == null || this.popupForm.IsDisposed )
@@ -50,9 +46,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.ShowShadow( this.supplemental ? this.exclusionRect : this.popupForm.Bounds );
 		}
 
-		/// <summary>
-		/// Shows the shadow for the new drop down and exclusion rects (the supplemental shadow follows the exclusion rect).
-		/// </summary>
 		internal void Show( Rectangle dropDownRect, Rectangle exclusionRect )
 		{
 			this.dropDownRect = dropDownRect;

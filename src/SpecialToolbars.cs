@@ -88,31 +88,13 @@ namespace Infragistics.Win.UltraWinToolbars
 
 	public partial class NavigationToolbar : UltraToolbarBase
 	{
-		private bool visible;
 		private MenuSettings menuSettings;
 
 		// Creates the navigation toolbar of the manager
 		public NavigationToolbar( UltraToolbarsManager manager ) : base( "NavigationToolbar" )
 		{
+			this.visible = false;
 			this.InitializeManager( manager );
-		}
-
-		// Whether the navigation toolbar is shown
-		[DefaultValue( false )]
-		public override bool Visible
-		{
-			get { return this.visible; }
-			set
-			{
-				if ( this.visible == value )
-					return;
-
-				this.visible = value;
-				this.NotifyPropChange( PropertyIds.Visible );
-
-				if ( this.ToolbarsManager != null )
-					this.ToolbarsManager.DirtyAllElements();
-			}
 		}
 
 		// Shown when visible and owned by a manager
@@ -188,10 +170,8 @@ namespace Infragistics.Win.UltraWinToolbars
 	public partial class QuickAccessToolbar : UltraToolbarBase, IQuickAccessToolbarDesignerInfo
 	{
 		private Ribbon ribbon;
-		private bool visible = true;
 		private QuickAccessToolbarLocation location = QuickAccessToolbarLocation.AboveRibbon;
 		private ToolsCollection contextMenuTools;
-		private QatQuickCustomizeTool qatQuickCustomizeTool;
 		private int availableWidth = -1;
 
 		// Creates the quick access toolbar of the ribbon
@@ -212,22 +192,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		public override UltraToolbarsManager ToolbarsManager
 		{
 			get { return this.ribbon != null ? this.ribbon.ToolbarsManager : base.ToolbarsManager; }
-		}
-
-		// Whether the toolbar is shown
-		[DefaultValue( true )]
-		public override bool Visible
-		{
-			get { return this.visible; }
-			set
-			{
-				if ( this.visible == value )
-					return;
-
-				this.visible = value;
-				this.NotifyPropChange( PropertyIds.Visible );
-				this.RefreshDockAreaContents();
-			}
 		}
 
 		// Shown while visible and the ribbon is shown
@@ -292,18 +256,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		// The customize button at the end of the toolbar
-		internal override QuickCustomizeTool QuickCustomizeTool
-		{
-			get
-			{
-				if ( this.qatQuickCustomizeTool == null )
-					this.qatQuickCustomizeTool = new QatQuickCustomizeTool( this );
-
-				return this.qatQuickCustomizeTool;
-			}
-		}
-
 		internal override bool ShowQuickCustomizeTool
 		{
 			get { return true; }
@@ -344,15 +296,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.InvalidateUIElement( false );
 		}
 
-		// Lays out the ribbon's dock area again
-		internal override void RefreshDockAreaContents( )
-		{
-			if ( this.ToolbarsManager != null )
-				this.ToolbarsManager.DirtyAllElements();
-			else
-				base.RefreshDockAreaContents();
-		}
-
 		// Makes the ribbon's dock area position its elements now
 		internal void VerifyChildElementsOfUltraToolbarsDockArea( )
 		{
@@ -386,7 +329,6 @@ namespace Infragistics.Win.UltraWinToolbars
 	// The manager's mini toolbar
 	public partial class MiniToolbar : UltraToolbarBase
 	{
-		private bool visible = true;
 		private int offsetFromContextMenu = 6;
 		private MiniToolbarAutoShow autoShow = MiniToolbarAutoShow.Never;
 		private MiniToolbarWindow window;
@@ -395,21 +337,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		public MiniToolbar( UltraToolbarsManager manager ) : base( "MiniToolbar" )
 		{
 			this.InitializeManager( manager );
-		}
-
-		// Whether the mini toolbar may be shown
-		[DefaultValue( true )]
-		public override bool Visible
-		{
-			get { return this.visible; }
-			set
-			{
-				if ( this.visible == value )
-					return;
-
-				this.visible = value;
-				this.NotifyPropChange( PropertyIds.Visible );
-			}
 		}
 
 		// When the mini toolbar shows by itself

@@ -322,7 +322,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				object owner = this.OwnerInternal;
 
-				while ( owner is ToolBase && ( (ToolBase)owner ).OwnerInternal != null )
+				// Menus hold their tools in the root menu tool, whose owner is the manager: stop there.
+				while ( owner is ToolBase && !( (ToolBase)owner ).IsRootTool && ( (ToolBase)owner ).OwnerInternal != null )
 					owner = ( (ToolBase)owner ).OwnerInternal;
 
 				return owner;

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.ComponentModel.Design.Serialization;
 using System.Security.Permissions;
 using System.Drawing.Design;
+using Infragistics.Shared;
 
 #pragma warning disable 1591
 namespace Infragistics.Win.UltraWinToolbars

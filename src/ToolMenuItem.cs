@@ -7,7 +7,8 @@ using Infragistics.Win;
 
 namespace Infragistics.Win.UltraWinToolbars
 {
-	// A menu item that stands for a tool of a popup menu: it shows the tool's caption, image and shortcut, and clicking it clicks the tool (ToolClick).
+	// A menu item that stands for a tool of a popup menu: it shows the tool's caption, image and shortcut,
+	// and clicking it clicks the tool (ToolClick).
 	internal partial class ToolMenuItem : MenuItemBase
 	{
 		#region Member Variables

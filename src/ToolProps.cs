@@ -73,7 +73,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			return appearance;
 		}
 
-		private void OnAppearanceChanged( Infragistics.Shared.PropChangeInfo propChange )
+		private void OnAppearanceChanged( PropChangeInfo propChange )
 		{
 			if ( null != this.owner )
 				this.owner.OnPropChanged( PropertyIds.Appearance );

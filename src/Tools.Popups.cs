@@ -123,6 +123,12 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		public void DropDown()
 		{
+			this.DropDown( false );
+		}
+
+		// With delay the drop-down waits for the manager's drop-down delay.
+		public void DropDown( bool delay )
+		{
 			UIElement element = this.UIElement;
 
 			if ( null == element || null == element.Control || !this.EnabledResolved )
@@ -135,7 +141,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			this.MenuAgent.DropDown( control, point, exclusion,
 				beside ? DropDownPosition.RightOfExclusionArea : DropDownPosition.BelowExclusionAreaOrBelowParent,
-				false, true, false, true );
+				delay, true, false, true );
 		}
 
 		internal void ShowPopup( Point screenPoint, Rectangle exclusionRect, DropDownPosition position, Control owningControl )

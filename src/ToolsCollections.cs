@@ -319,7 +319,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.owner.OnToolAddedToCollection( tool, this );
 		}
 
-		protected override void OnSubObjectPropChanged( Infragistics.Shared.PropChangeInfo propChange )
+		protected override void OnSubObjectPropChanged( PropChangeInfo propChange )
 		{
 			this.NotifyPropChange( PropertyIds.Tools, propChange );
 		}

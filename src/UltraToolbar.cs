@@ -21,7 +21,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		private int dockedColumn = -1;
 		private Point floatingLocation = Point.Empty;
 		private Size floatingSize = Size.Empty;
-		private bool visible = true;
 		private bool isMainMenuBar;
 		private bool showInToolbarList = true;
 		private bool isStockToolbar;
@@ -139,15 +138,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		public int DockedRow
 		{
 			get { return this.dockedRow; }
-			set
-			{
-				if ( this.dockedRow == value )
-					return;
-
-				this.dockedRow = value;
-				this.NotifyPropChange( PropertyIds.DockedRow );
-				this.RefreshDockAreaContents();
-			}
+			set { this.SetProperty( ref this.dockedRow, value, PropertyIds.DockedRow ); }
 		}
 
 		// The column (order within its row) of the toolbar
@@ -155,15 +146,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		public int DockedColumn
 		{
 			get { return this.dockedColumn; }
-			set
-			{
-				if ( this.dockedColumn == value )
-					return;
-
-				this.dockedColumn = value;
-				this.NotifyPropChange( PropertyIds.DockedColumn );
-				this.RefreshDockAreaContents();
-			}
+			set { this.SetProperty( ref this.dockedColumn, value, PropertyIds.DockedColumn ); }
 		}
 
 		// The screen location of the toolbar's window while it floats
@@ -189,15 +172,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		public Size FloatingSize
 		{
 			get { return this.floatingSize; }
-			set
-			{
-				if ( this.floatingSize == value )
-					return;
-
-				this.floatingSize = value;
-				this.NotifyPropChange( PropertyIds.FloatingSize );
-				this.RefreshDockAreaContents();
-			}
+			set { this.SetProperty( ref this.floatingSize, value, PropertyIds.FloatingSize ); }
 		}
 
 		// Whether the toolbar is shown
@@ -219,15 +194,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		public bool IsMainMenuBar
 		{
 			get { return this.isMainMenuBar; }
-			set
-			{
-				if ( this.isMainMenuBar == value )
-					return;
-
-				this.isMainMenuBar = value;
-				this.NotifyPropChange( PropertyIds.IsMainMenuBar );
-				this.RefreshDockAreaContents();
-			}
+			set { this.SetProperty( ref this.isMainMenuBar, value, PropertyIds.IsMainMenuBar ); }
 		}
 
 		internal override bool IsMainMenuBarInternal
@@ -240,14 +207,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		public bool ShowInToolbarList
 		{
 			get { return this.showInToolbarList; }
-			set
-			{
-				if ( this.showInToolbarList == value )
-					return;
-
-				this.showInToolbarList = value;
-				this.NotifyPropChange( PropertyIds.ShowInToolbarList );
-			}
+			set { this.SetProperty( ref this.showInToolbarList, value, PropertyIds.ShowInToolbarList ); }
 		}
 
 		// Whether the quick customize ("Add or Remove Buttons") button ends the toolbar
@@ -355,6 +315,16 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Methods
 
+		private void SetProperty<T>( ref T field, T value, PropertyIds id )
+		{
+			if ( object.Equals( field, value ) )
+				return;
+
+			field = value;
+			this.NotifyPropChange( id );
+			this.RefreshDockAreaContents();
+		}
+
 		// Sets Visible
 		internal void InternalSetVisible( bool newVisibleValue, bool bypassDockUpdateForMergedToolbars )
 		{
@@ -364,24 +334,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( !newVisibleValue && this.isMainMenuBar && !bypassDockUpdateForMergedToolbars && this.ToolbarsManager != null && !this.ToolbarsManager.IsDesignMode )
 				return;
 
-			this.visible = newVisibleValue;
-			this.NotifyPropChange( PropertyIds.Visible );
-			this.RefreshDockAreaContents();
-		}
-
-		// Lays out the dock areas and the floating window again
-		internal override void RefreshDockAreaContents( )
-		{
-			UltraToolbarsManager manager = this.ToolbarsManager;
-
-			if ( manager == null )
-			{
-				base.RefreshDockAreaContents();
-				return;
-			}
-
-			manager.DirtyAllElements();
-			this.VerifyFloatingWindow();
+			this.SetVisible( newVisibleValue );
 		}
 
 		internal void VerifyFloatingWindow( )

@@ -25,6 +25,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		private bool toolsHaveBeenBumped;
 		private ToolBase tearawayToolOwner;
 		private ToolsCollection deserializedTools;
+		internal bool visible = true;
 		private HashSet<Enum> watchedPropertyIds;
 		private Action<Enum, object> watchedPropertyAction;
 
@@ -119,7 +120,22 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		// Whether the toolbar is shown
-		public abstract bool Visible { get; set; }
+		[DefaultValue( true )]
+		public virtual bool Visible
+		{
+			get { return this.visible; }
+			set { this.SetVisible( value ); }
+		}
+
+		internal void SetVisible( bool value )
+		{
+			if ( this.visible == value )
+				return;
+
+			this.visible = value;
+			this.NotifyPropChange( PropertyIds.Visible );
+			this.RefreshDockAreaContents();
+		}
 
 		// Whether the toolbar is shown, after its owner's state is taken into account
 		[Browsable( false )]
@@ -181,12 +197,12 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		// The "Add or Remove Buttons" tool at the end of the toolbar
-		internal virtual QuickCustomizeTool QuickCustomizeTool
+		internal QuickCustomizeTool QuickCustomizeTool
 		{
 			get
 			{
 				if ( this.quickCustomizeTool == null )
-					this.quickCustomizeTool = new QuickCustomizeTool( this );
+					this.quickCustomizeTool = this is QuickAccessToolbar ? new QatQuickCustomizeTool( this ) : new QuickCustomizeTool( this );
 
 				return this.quickCustomizeTool;
 			}
@@ -299,6 +315,12 @@ namespace Infragistics.Win.UltraWinToolbars
 		// Marks the dock area that shows the toolbar for a new layout
 		internal virtual void RefreshDockAreaContents( )
 		{
+			if ( this.ToolbarsManager != null )
+			{
+				this.ToolbarsManager.DirtyAllElements();
+				return;
+			}
+
 			ToolbarUIElement element = this.UIElement;
 
 			if ( element != null )

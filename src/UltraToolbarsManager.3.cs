@@ -26,7 +26,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		private SystemMenuTool captionSystemMenu;
 		private FormWindowState captionSystemMenuCachedWindowState = FormWindowState.Normal;
 		private FormDisplayStyle currentFormDisplayStyle = FormDisplayStyle.Standard;
-		private ContainerControl dockWithinContainer;
+		private Control dockWithinContainer;
 		private EditorWithCombo editorWithCombo;
 		private bool hasInheritedToolbars;
 		private bool hasInheritedTools;
@@ -105,16 +105,10 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Constructors
 
-		/// <summary>
-		/// Creates a toolbars manager.
-		/// </summary>
 		public UltraToolbarsManager( )
 		{
 		}
 
-		/// <summary>
-		/// Creates a toolbars manager and adds it to the container.
-		/// </summary>
 		public UltraToolbarsManager( IContainer container ) : this( )
 		{
 			if ( container != null )
@@ -125,9 +119,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region FromForm / FindFormHelper
 
-		/// <summary>
-		/// Returns the toolbars manager whose DockWithinContainer is the form, or null.
-		/// </summary>
 		public static UltraToolbarsManager FromForm( Form form )
 		{
 			if ( form == null )
@@ -167,14 +158,11 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region DockWithinContainer
 
-		/// <summary>
-		/// Returns or sets the container (usually a form) within which the toolbars are docked.
-		/// </summary>
 		[LocalizedDescription( "LD_UltraToolbarsManager_P_DockWithinContainer" )]
 		[LocalizedCategory( "LC_Behavior" )]
 		[DefaultValue( null )]
 		[TypeConverter( typeof( Infragistics.Win.UltraWinToolbars.Design.DockWithinContainerConverter ) )]
-		public ContainerControl DockWithinContainer
+		public Control DockWithinContainer
 		{
 			get { return this.dockWithinContainer; }
 			set
@@ -198,12 +186,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns true if the control can host the toolbars (a ContainerControl that is not a dock area).
-		/// </summary>
 		internal static bool CanControlBeDockWithinContainer( object value, bool checkDesignMode )
 		{
-			ContainerControl container = value as ContainerControl;
+			Control container = value as Control;
 
 			if ( container == null || container is UltraToolbarsDockArea )
 				return false;
@@ -312,14 +297,11 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		private UltraToolbarsDockArea[] cachedDockAreas;
 
-		/// <summary>
-		/// Creates the four dock areas on the container when it has none for this manager.
-		/// </summary>
 		internal void CreateDockAreas( )
 		{
 			this.cachedDockAreas = null;
 
-			if ( this.dockWithinContainer == null || !this.ShouldCreateDockingAreas )
+			if ( this.dockWithinContainer == null || !this.ShouldCreateDockingAreas || this.IsCustomizerToolbarManager )
 				return;
 
 			foreach ( Control control in this.dockWithinContainer.Controls )
@@ -358,9 +340,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.cachedDockAreas = null;
 		}
 
-		/// <summary>
-		/// Returns the dock areas of this manager: top, left, right and bottom.
-		/// </summary>
 		internal UltraToolbarsDockArea[] GetDockAreas( )
 		{
 			if ( this.cachedDockAreas != null )
@@ -402,9 +381,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns the dock area of this manager at the position, or null.
-		/// </summary>
 		internal UltraToolbarsDockArea GetValidDockArea( DockedPosition position )
 		{
 			int index = UltraToolbarsManager.GetDockAreaIndex( position );
@@ -412,9 +388,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return index < 0 ? null : this.GetDockAreas( )[ index ];
 		}
 
-		/// <summary>
-		/// Returns true when a sizing grip area should be drawn in the dock area (bottom right of a sizable form with a ribbon).
-		/// </summary>
 		internal bool ShouldIncludeResizeArea( DockedPosition position )
 		{
 			Form form = this.dockWithinContainer as Form;
@@ -424,9 +397,6 @@ namespace Infragistics.Win.UltraWinToolbars
 				( form.FormBorderStyle == FormBorderStyle.Sizable || form.FormBorderStyle == FormBorderStyle.SizableToolWindow );
 		}
 
-		/// <summary>
-		/// Marks every dock area for a new layout and repaint.
-		/// </summary>
 		internal void DirtyAllElements( )
 		{
 			this.toolLayoutVersion++;
@@ -449,17 +419,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.VerifyFloatingToolbars( );
 		}
 
-		/// <summary>
-		/// Suspends the painting of the dock areas until EndUpdate.
-		/// </summary>
 		public void BeginUpdate( )
 		{
 			this.updateCount++;
 		}
 
-		/// <summary>
-		/// Resumes the painting suspended by BeginUpdate.
-		/// </summary>
 		public void EndUpdate( )
 		{
 			if ( this.updateCount > 0 )
@@ -473,17 +437,11 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region ISupportInitialize
 
-		/// <summary>
-		/// Signals the start of initialization (designer code).
-		/// </summary>
 		public void BeginInit( )
 		{
 			this.initializing = true;
 		}
 
-		/// <summary>
-		/// Signals the end of initialization; the dock areas are created now if needed.
-		/// </summary>
 		public void EndInit( )
 		{
 			this.initializing = false;
@@ -501,9 +459,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Dispose
 
-		/// <summary>
-		/// Releases the popups, dock area links and hooks of the manager.
-		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
 			if ( disposing && !this.isDisposed )
@@ -534,9 +489,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			base.Dispose( disposing );
 		}
 
-		/// <summary>
-		/// Returns true once the manager is disposed.
-		/// </summary>
 		[Browsable( false )]
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
 		public bool IsDisposed
@@ -548,9 +500,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Change notifications
 
-		/// <summary>
-		/// Raised when a property of the manager or of one of its sub objects changes.
-		/// </summary>
 		public event SubObjectPropChangeEventHandler PropertyChanged;
 
 		internal void NotifyPropChange( PropertyIds propId )
@@ -563,9 +512,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.OnPropertyChanged( new PropChangeInfo( this, propId, trigger ) );
 		}
 
-		/// <summary>
-		/// Called when a property changes: dirties the cached style and the elements.
-		/// </summary>
 		protected virtual void OnPropertyChanged( PropChangeInfo propChange )
 		{
 			this.ResetCachedResolvedStyle( );
@@ -593,9 +539,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.OnPropertyChanged( new PropChangeInfo( this, propChange.PropId, propChange ) );
 		}
 
-		/// <summary>
-		/// Marks the resolved style for a new resolution on the next read.
-		/// </summary>
 		internal void ResetCachedResolvedStyle( )
 		{
 			this.cachedResolvedStyleDirty = true;
@@ -608,9 +551,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Sub objects
 
-		/// <summary>
-		/// The appearance of the manager's toolbars and menus.
-		/// </summary>
 		[LocalizedDescription( "LD_UltraToolbarsManager_P_Appearance" )]
 		[LocalizedCategory( "LC_Appearance" )]
 		public AppearanceBase Appearance
@@ -641,18 +581,12 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns true when an appearance was created.
-		/// </summary>
 		[Browsable( false )]
 		public bool HasAppearance
 		{
 			get { return this.appearanceHolder != null && this.appearanceHolder.HasAppearance; }
 		}
 
-		/// <summary>
-		/// The collection of appearances the manager's objects can share.
-		/// </summary>
 		[LocalizedDescription( "LD_UltraToolbarsManager_P_Appearances" )]
 		[LocalizedCategory( "LC_Appearance" )]
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Content )]
@@ -670,18 +604,12 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns true when the Appearances collection was created.
-		/// </summary>
 		[Browsable( false )]
 		public bool HasAppearances
 		{
 			get { return this.appearances != null && this.appearances.Count > 0; }
 		}
 
-		/// <summary>
-		/// The settings of the popup menus.
-		/// </summary>
 		[LocalizedDescription( "LD_UltraToolbarsManager_P_MenuSettings" )]
 		[LocalizedCategory( "LC_Data" )]
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Content )]
@@ -699,26 +627,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns true when MenuSettings holds values to persist.
-		/// </summary>
 		protected bool ShouldSerializeMenuSettings( )
 		{
 			return this.menuSettings != null && this.menuSettings.ShouldSerialize( );
 		}
 
-		/// <summary>
-		/// Resets the MenuSettings.
-		/// </summary>
 		public void ResetMenuSettings( )
 		{
 			if ( this.menuSettings != null )
 				this.menuSettings.Reset( );
 		}
 
-		/// <summary>
-		/// The ribbon of the manager (shown when its Visible is true).
-		/// </summary>
 		[LocalizedDescription( "LD_UltraToolbarsManager_P_Ribbon" )]
 		[LocalizedCategory( "LC_Data" )]
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Content )]
@@ -741,26 +660,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.ribbon != null; }
 		}
 
-		/// <summary>
-		/// Returns true when the ribbon holds values to persist.
-		/// </summary>
 		protected bool ShouldSerializeRibbon( )
 		{
 			return this.ribbon != null && this.ribbon.ShouldSerialize( );
 		}
 
-		/// <summary>
-		/// Resets the ribbon.
-		/// </summary>
 		public void ResetRibbon( )
 		{
 			if ( this.ribbon != null )
 				this.ribbon.Reset( );
 		}
 
-		/// <summary>
-		/// The navigation (back/forward) toolbar.
-		/// </summary>
 		[LocalizedDescription( "LD_UltraToolbarsManager_P_NavigationToolbar" )]
 		[LocalizedCategory( "LC_Data" )]
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Content )]
@@ -783,17 +693,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.navigationToolbar != null; }
 		}
 
-		/// <summary>
-		/// Returns true when the navigation toolbar holds values to persist.
-		/// </summary>
 		protected bool ShouldSerializeNavigationToolbar( )
 		{
 			return this.navigationToolbar != null && this.navigationToolbar.ShouldSerialize( );
 		}
 
-		/// <summary>
-		/// The mini toolbar shown over a context menu.
-		/// </summary>
 		[LocalizedDescription( "LD_UltraToolbarsManager_P_MiniToolbar" )]
 		[LocalizedCategory( "LC_Data" )]
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Content )]
@@ -816,17 +720,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.miniToolbar != null; }
 		}
 
-		/// <summary>
-		/// Returns true when the mini toolbar holds values to persist.
-		/// </summary>
 		protected bool ShouldSerializeMiniToolbar( )
 		{
 			return this.miniToolbar != null && this.miniToolbar.ShouldSerialize( );
 		}
 
-		/// <summary>
-		/// The option sets that group state button tools (one checked at a time).
-		/// </summary>
 		[LocalizedDescription( "LD_UltraToolbarsManager_P_OptionSets" )]
 		[LocalizedCategory( "LC_Data" )]
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Content )]
@@ -844,17 +742,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns true when there are option sets to persist.
-		/// </summary>
 		protected bool ShouldSerializeOptionSets( )
 		{
 			return this.optionSets != null && this.optionSets.Count > 0;
 		}
 
-		/// <summary>
-		/// The tools an MDI child manager merges into this (parent) manager.
-		/// </summary>
 		[Browsable( false )]
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
 		public MergedToolsCollection MergedTools
@@ -923,9 +815,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// The event manager: enables and disables the manager's events.
-		/// </summary>
 		[Browsable( false )]
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
 		public UltraToolbarsManagerEventManager EventManager
@@ -989,9 +878,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// The name of the style library used by app styling.
-		/// </summary>
 		[LocalizedCategory( "LC_AppStyling" )]
 		[DefaultValue( null )]
 		public string StyleLibraryName
@@ -1006,9 +892,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// The name of the style set used by app styling.
-		/// </summary>
 		[LocalizedCategory( "LC_AppStyling" )]
 		[DefaultValue( null )]
 		public string StyleSetName
@@ -1023,9 +906,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns or sets whether app styling is used.
-		/// </summary>
 		[LocalizedCategory( "LC_AppStyling" )]
 		[DefaultValue( true )]
 		public bool UseAppStyling

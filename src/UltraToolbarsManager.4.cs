@@ -12,9 +12,6 @@ namespace Infragistics.Win.UltraWinToolbars
 	{
 		#region Public settings
 
-		/// <summary>
-		/// Returns or sets whether menus always show every tool (no personalized menus).
-		/// </summary>
 		[LocalizedDescription( "LD_UltraToolbarsManager_P_AlwaysShowMenusExpanded" )]
 		[LocalizedCategory( "LC_Behavior" )]
 		[DefaultValue( DefaultableBoolean.Default )]
@@ -31,18 +28,12 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns the resolved AlwaysShowMenusExpanded: true unless set to False.
-		/// </summary>
 		[Browsable( false )]
 		public bool AlwaysShowMenusExpandedResolved
 		{
 			get { return this.alwaysShowMenusExpanded != DefaultableBoolean.False; }
 		}
 
-		/// <summary>
-		/// Returns or sets the delay in milliseconds before a floating toolbar fades (0 = no fading).
-		/// </summary>
 		[LocalizedDescription( "LD_UltraToolbarsManager_P_FloatingToolbarFadeDelay" )]
 		[LocalizedCategory( "LC_Behavior" )]
 		[DefaultValue( 0 )]
@@ -58,9 +49,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns or sets whether font list tools show the font names in their own font.
-		/// </summary>
 		[LocalizedDescription( "LD_UltraToolbarsManager_P_ShowFontNamesInFont" )]
 		[LocalizedCategory( "LC_Behavior" )]
 		[DefaultValue( true )]
@@ -70,9 +58,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			set { this.showFontNamesInFont = value; }
 		}
 
-		/// <summary>
-		/// Returns or sets the delay in milliseconds after which a personalized menu shows every tool.
-		/// </summary>
 		[LocalizedDescription( "LD_UltraToolbarsManager_P_ShowFullMenusDelay" )]
 		[LocalizedCategory( "LC_Behavior" )]
 		[DefaultValue( 5000 )]
@@ -92,9 +77,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns or sets whether tool tips show the tool's shortcut.
-		/// </summary>
 		[LocalizedDescription( "LD_UltraToolbarsManager_P_ShowShortcutsInToolTips" )]
 		[LocalizedCategory( "LC_Behavior" )]
 		public bool ShowShortcutsInToolTips
@@ -110,17 +92,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns true when ShowShortcutsInToolTips differs from its default.
-		/// </summary>
 		protected bool ShouldSerializeShowShortcutsInToolTips( )
 		{
 			return this.showShortcutsInToolTips;
 		}
 
-		/// <summary>
-		/// Returns or sets how popup menus are animated when they open.
-		/// </summary>
 		[LocalizedDescription( "LD_UltraToolbarsManager_P_MenuAnimationStyle" )]
 		[LocalizedCategory( "LC_Behavior" )]
 		[DefaultValue( MenuAnimationStyle.None )]
@@ -137,9 +113,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns or sets whether popup menus show a drop shadow.
-		/// </summary>
 		[LocalizedDescription( "LD_UltraToolbarsManager_P_ShowMenuShadows" )]
 		[LocalizedCategory( "LC_Appearance" )]
 		[DefaultValue( DefaultableBoolean.Default )]
@@ -161,9 +134,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.showMenuShadows != DefaultableBoolean.False && this.StyleResolved != ToolbarStyle.Office2000; }
 		}
 
-		/// <summary>
-		/// Returns or sets whether menus open to the left of their tools.
-		/// </summary>
 		[LocalizedCategory( "LC_Behavior" )]
 		[DefaultValue( DefaultableBoolean.Default )]
 		public DefaultableBoolean RightAlignedMenus
@@ -172,9 +142,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			set { this.rightAlignedMenus = value; }
 		}
 
-		/// <summary>
-		/// Returns or sets whether the user may move, float or re-dock the toolbars.
-		/// </summary>
 		[LocalizedDescription( "LD_UltraToolbarsManager_P_LockToolbars" )]
 		[LocalizedCategory( "LC_Behavior" )]
 		[DefaultValue( false )]
@@ -191,9 +158,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns or sets whether an MDI child form's toolbars merge into the MDI parent's.
-		/// </summary>
 		[LocalizedCategory( "LC_Behavior" )]
 		[DefaultValue( true )]
 		public bool MdiMergeable
@@ -210,9 +174,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns or sets whether a visible ribbon keeps the manager to the Office 2007 look and rules.
-		/// </summary>
 		[LocalizedCategory( "LC_Behavior" )]
 		[DefaultValue( true )]
 		public bool Office2007UICompatibility
@@ -234,9 +195,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.office2007UICompatibility && this.ribbon != null && this.ribbon.Visible; }
 		}
 
-		/// <summary>
-		/// Returns or sets whether the quick customize button shows on the toolbars.
-		/// </summary>
 		[LocalizedCategory( "LC_Behavior" )]
 		[DefaultValue( true )]
 		public bool ShowQuickCustomizeButton
@@ -252,9 +210,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns or sets whether key tips are generated for tools that have none.
-		/// </summary>
 		[LocalizedCategory( "LC_Behavior" )]
 		[DefaultValue( true )]
 		public bool AutoGenerateKeyTips
@@ -263,9 +218,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			set { this.autoGenerateKeyTips = value; }
 		}
 
-		/// <summary>
-		/// Returns or sets what the user may do while customizing at run time.
-		/// </summary>
 		[LocalizedCategory( "LC_Behavior" )]
 		[DefaultValue( RuntimeCustomizationOptions.All )]
 		public RuntimeCustomizationOptions RuntimeCustomizationOptions
@@ -279,9 +231,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return this.IsDesignMode || ( this.runtimeCustomizationOptions & option ) == option;
 		}
 
-		/// <summary>
-		/// Returns or sets how the form that holds the ribbon is displayed.
-		/// </summary>
 		[LocalizedCategory( "LC_Appearance" )]
 		[DefaultValue( FormDisplayStyle.Default )]
 		public FormDisplayStyle FormDisplayStyle
@@ -299,18 +248,12 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns the resolved form display style: Standard when left at Default.
-		/// </summary>
 		[Browsable( false )]
 		public FormDisplayStyle FormDisplayStyleResolved
 		{
 			get { return this.formDisplayStyle == FormDisplayStyle.Default ? FormDisplayStyle.Standard : this.formDisplayStyle; }
 		}
 
-		/// <summary>
-		/// Returns or sets the width of the grab handle of horizontal toolbars (0 = resolved from the style).
-		/// </summary>
 		[LocalizedCategory( "LC_Appearance" )]
 		[DefaultValue( 0 )]
 		public int HorizontalToolbarGrabHandleWidth
@@ -343,9 +286,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return this.IsNonOffice2000Style ? 7 : 3;
 		}
 
-		/// <summary>
-		/// Returns or sets whether the toolbars respond to the mouse and keyboard.
-		/// </summary>
 		[LocalizedCategory( "LC_Behavior" )]
 		[DefaultValue( true )]
 		public bool Enabled
@@ -372,9 +312,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Images
 
-		/// <summary>
-		/// The image list of small images of the tools.
-		/// </summary>
 		[LocalizedCategory( "LC_Appearance" )]
 		[DefaultValue( null )]
 		public ImageList ImageListSmall
@@ -390,9 +327,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// The image list of large images of the tools.
-		/// </summary>
 		[LocalizedCategory( "LC_Appearance" )]
 		[DefaultValue( null )]
 		public ImageList ImageListLarge
@@ -408,9 +342,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// The size of the small images.
-		/// </summary>
 		[LocalizedCategory( "LC_Appearance" )]
 		public Size ImageSizeSmall
 		{
@@ -426,17 +357,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns true when ImageSizeSmall differs from 16 x 16.
-		/// </summary>
 		protected bool ShouldSerializeImageSizeSmall( )
 		{
 			return this.imageSizeSmall != new Size( 16, 16 );
 		}
 
-		/// <summary>
-		/// The size of the large images.
-		/// </summary>
 		[LocalizedCategory( "LC_Appearance" )]
 		public Size ImageSizeLarge
 		{
@@ -452,17 +377,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns true when ImageSizeLarge differs from 32 x 32.
-		/// </summary>
 		protected bool ShouldSerializeImageSizeLarge( )
 		{
 			return this.imageSizeLarge != new Size( 32, 32 );
 		}
 
-		/// <summary>
-		/// The colour drawn transparent in the tools' images.
-		/// </summary>
 		[LocalizedCategory( "LC_Appearance" )]
 		public Color ImageTransparentColor
 		{
@@ -474,9 +393,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns true when ImageTransparentColor is set.
-		/// </summary>
 		protected bool ShouldSerializeImageTransparentColor( )
 		{
 			return !this.imageTransparentColor.IsEmpty;
@@ -649,9 +565,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		internal bool IsCustomizerToolbarManager { get; set; }
 
-		/// <summary>
-		/// Returns true when mnemonics are underlined (always, or while the Alt key is down).
-		/// </summary>
 		internal bool ShowMnemonics
 		{
 			get { return SystemInformation.MenuAccessKeysUnderlined || this.keyboardMode || ( Control.ModifierKeys & Keys.Alt ) != 0; }
@@ -677,9 +590,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return new Size( 18, 18 ); }
 		}
 
-		/// <summary>
-		/// Measures the text with the font the appearance resolves to (or the base font).
-		/// </summary>
 		internal Size MeasureString( ref AppearanceData appearance, Font baseFont, string stringToMeasure )
 		{
 			return this.MeasureString( ref appearance, baseFont, stringToMeasure, false, HotkeyPrefix.Show );
@@ -736,9 +646,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.FormWindowState; }
 		}
 
-		/// <summary>
-		/// The manager never draws the form's caption and borders itself, so the form is never rounded.
-		/// </summary>
 		internal bool IsFormRounded
 		{
 			get { return false; }
@@ -777,9 +684,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Redraws the dock areas after the glass (extended frame) state changed; glass is never used.
-		/// </summary>
 		internal void RefreshGlass( )
 		{
 			this.DirtyAllElements( );
@@ -794,9 +698,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// The form keeps its own border: only the cached form state is refreshed.
-		/// </summary>
 		internal void SynchronizeFormBorderStyle( bool forceUpdate )
 		{
 			this.currentFormDisplayStyle = this.FormDisplayStyleResolved;
@@ -806,9 +707,6 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.DirtyAllElements( );
 		}
 
-		/// <summary>
-		/// Builds the system menu tool of the container form from its native system menu, when there is one.
-		/// </summary>
 		private void CheckFormSystemMenu( )
 		{
 			Form form = this.dockWithinContainer as Form;
@@ -827,9 +725,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.captionSystemMenu.PopuplateMenu( false );
 		}
 
-		/// <summary>
-		/// There is no glow window around the form, so only the dock areas are refreshed for the new style.
-		/// </summary>
 		private void HookGlowManager( )
 		{
 			this.SynchronizeToolbarFormBorderStyle( );
@@ -894,9 +789,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return holder;
 		}
 
-		/// <summary>
-		/// The appearance of the dock areas.
-		/// </summary>
 		[LocalizedCategory( "LC_Appearance" )]
 		public AppearanceBase DockAreaAppearance
 		{
@@ -908,18 +800,12 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns true when a dock area appearance was created.
-		/// </summary>
 		[Browsable( false )]
 		public bool HasDockAreaAppearance
 		{
 			get { return this.dockAreaAppearanceHolder != null && this.dockAreaAppearanceHolder.HasAppearance; }
 		}
 
-		/// <summary>
-		/// The appearance of the left and right dock areas (before DockAreaAppearance).
-		/// </summary>
 		[LocalizedCategory( "LC_Appearance" )]
 		public AppearanceBase DockAreaVerticalAppearance
 		{
@@ -931,9 +817,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns true when a vertical dock area appearance was created.
-		/// </summary>
 		[Browsable( false )]
 		public bool HasDockAreaVerticalAppearance
 		{

@@ -18,9 +18,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		private object toolOwnerWithCapture;
 		private bool keyboardMode;
 
-		/// <summary>
-		/// The tool that is active (hot tracked or selected with the keyboard), or null.
-		/// </summary>
 		[Browsable( false )]
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
 		public ToolBase ActiveTool
@@ -28,9 +25,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.activeTool; }
 		}
 
-		/// <summary>
-		/// The owner (toolbar, ribbon group or application menu area) that has the keyboard capture, or null.
-		/// </summary>
 		internal object ToolOwnerWithCapture
 		{
 			get { return this.toolOwnerWithCapture; }
@@ -49,9 +43,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.toolOwnerWithCapture as UltraToolbarBase; }
 		}
 
-		/// <summary>
-		/// Makes the tool the active tool, raising BeforeToolActivate (which can cancel), AfterToolDeactivate and AfterToolActivate when fireEvents is true.
-		/// </summary>
 		internal void InternalSetActiveTool( ToolBase tool, bool fireEvents, bool invalidate )
 		{
 			if ( tool == this.activeTool )
@@ -81,9 +72,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.NotifyAccessibilityFocusChange( );
 		}
 
-		/// <summary>
-		/// Ends the keyboard mode: no active tool, no owner with capture.
-		/// </summary>
 		internal void ClearCapture( )
 		{
 			this.keyboardMode = false;
@@ -108,9 +96,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Returns the tool whose control (control container, text box, ...) is or contains the control.
-		/// </summary>
 		internal ToolBase GetToolThatContainsControl( Control control )
 		{
 			for ( ; control != null; control = control.Parent )
@@ -138,9 +123,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.toolInEditMode != null; }
 		}
 
-		/// <summary>
-		/// Marks the tool as the one in edit mode (raising the edit mode events), or ends edit mode with null.
-		/// </summary>
+		internal ToolBase ToolInEditMode
+		{
+			get { return this.toolInEditMode; }
+		}
+
 		internal bool SetToolInEditMode( ToolBase tool )
 		{
 			if ( tool == this.toolInEditMode )
@@ -164,23 +151,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			return true;
 		}
 
-		/// <summary>
-		/// Ends edit mode; returns false when BeforeToolExitEditMode cancelled it.
-		/// </summary>
 		internal bool ExitEditMode( )
 		{
-			return this.ExitEditModeHelper( false );
+			return this.ExitEditModeHelper( false, true );
 		}
 
-		/// <summary>
-		/// Ends edit mode; with force the cancel of BeforeToolExitEditMode is ignored.
-		/// </summary>
 		internal void ForceExitEditMode( bool applyChanges )
 		{
-			this.ExitEditModeHelper( true );
+			this.ExitEditModeHelper( true, applyChanges );
 		}
 
-		private bool ExitEditModeHelper( bool force )
+		private bool ExitEditModeHelper( bool force, bool applyChanges )
 		{
 			ToolBase tool = this.toolInEditMode;
 
@@ -193,6 +174,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( before.Cancel && !force )
 				return false;
 
+			tool.OnExitEditMode( applyChanges );
 			this.toolInEditMode = null;
 			this.FireEvent( ToolbarEventIds.AfterToolExitEditMode, new AfterToolExitEditModeEventArgs( tool ) );
 			this.InvalidateDockAreas( );
@@ -210,9 +192,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		private const int WM_SYSKEYUP = 0x105;
 		private bool altPressedAlone;
 
-		/// <summary>
-		/// Looks at the keys sent to the container's form: shortcut keys click their tools, Alt with a mnemonic activates a tool.
-		/// </summary>
 		bool IMessageFilter.PreFilterMessage( ref Message m )
 		{
 			if ( m.Msg != WM_KEYDOWN && m.Msg != WM_SYSKEYDOWN && m.Msg != WM_KEYUP && m.Msg != WM_SYSKEYUP )
@@ -263,9 +242,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return false;
 		}
 
-		/// <summary>
-		/// Clicks the enabled tool whose shortcut is the key, after BeforeShortcutKeyProcessed.
-		/// </summary>
 		internal bool ProcessShortcutKey( Keys keyData )
 		{
 			if ( keyData == Keys.None )
@@ -329,9 +305,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Alt with a character: activates (and clicks or drops down) the toolbar tool with that mnemonic.
-		/// </summary>
 		private bool ProcessMnemonic( Keys keyCode )
 		{
 			char c = char.ToUpperInvariant( (char)keyCode );
@@ -346,9 +319,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return this.ProcessMnemonicForTools( matches, matches.Count );
 		}
 
-		/// <summary>
-		/// With one matching tool it is processed (clicked or dropped down); with several the next one is activated.
-		/// </summary>
 		internal bool ProcessMnemonicForTools( IList<IProcessMnemonic> tools, int count )
 		{
 			if ( tools == null || count == 0 )
@@ -371,9 +341,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return tools[ ( current + 1 ) % count ].Activate( );
 		}
 
-		/// <summary>
-		/// Alt pressed alone enters (or leaves) the keyboard mode on the main menu bar or first toolbar.
-		/// </summary>
 		private bool ToggleKeyboardMode( )
 		{
 			if ( this.AreKeyTipsShown )
@@ -443,9 +410,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Escape closes the last popup, or leaves the keyboard mode.
-		/// </summary>
 		internal bool ProcessEscapeKey( bool passToPopupContainer, bool ensureFormIsActive )
 		{
 			if ( ensureFormIsActive )
@@ -473,9 +437,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return false;
 		}
 
-		/// <summary>
-		/// Arrow keys move the active tool along the toolbar with capture; Enter and Space click it, Down drops it down.
-		/// </summary>
 		internal bool ProcessNavigationKey( Keys keyCode, bool passToPopupContainer, bool ensureFormIsActive )
 		{
 			UltraToolbarBase toolbar = this.ToolbarWithCapture;
@@ -524,9 +485,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return false;
 		}
 
-		/// <summary>
-		/// Ctrl+Tab moves the keyboard capture to the next visible toolbar.
-		/// </summary>
 		internal bool ProcessCtrlTabNavigation( )
 		{
 			List<UltraToolbar> toolbars = new List<UltraToolbar>( );
@@ -565,17 +523,11 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		private Infragistics.Win.ToolTip toolTip;
 
-		/// <summary>
-		/// Shows the text as a tool tip below the mouse.
-		/// </summary>
 		internal void DisplayToolTip( string toolTipText )
 		{
 			this.DisplayToolTipHelper( toolTipText, null, null, null, false, Rectangle.Empty, Point.Empty );
 		}
 
-		/// <summary>
-		/// Shows a tool tip with a title and text at the point (or below the mouse when the point is empty).
-		/// </summary>
 		internal void DisplayToolTipHelper( string toolTipText, string toolTipTitle, string toolTipTextFormatted, Image image, bool ignoreImmediateMode, Rectangle exclusionRect, Point location )
 		{
 			if ( !this.showToolTips || this.isDisposed )
@@ -597,13 +549,9 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			this.toolTip.ToolTipTitle = toolTipTitle;
 			this.toolTip.ToolTipText = text;
-			this.toolTip.ToolTipImage = image;
 			this.toolTip.Show( location );
 		}
 
-		/// <summary>
-		/// Hides the tool tip shown by the manager.
-		/// </summary>
 		internal void HideToolTip( )
 		{
 			if ( this.toolTip != null )
@@ -614,20 +562,14 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Popups
 
-		/// <summary>
-		/// Drops down the popup tool of the key at the screen point.
-		/// </summary>
 		public void ShowPopup( string popupToolKey )
 		{
-			this.ShowPopup( popupToolKey, Cursor.Position, null, Rectangle.Empty, DropDownPosition.BelowExclusionRect, null );
+			this.ShowPopup( popupToolKey, Cursor.Position, null, Rectangle.Empty, DropDownPosition.BelowExclusionAreaOrBelowParent, null );
 		}
 
-		/// <summary>
-		/// Drops down the popup tool of the key at the screen point.
-		/// </summary>
 		public void ShowPopup( string popupToolKey, Point screenPoint )
 		{
-			this.ShowPopup( popupToolKey, screenPoint, null, Rectangle.Empty, DropDownPosition.BelowExclusionRect, null );
+			this.ShowPopup( popupToolKey, screenPoint, null, Rectangle.Empty, DropDownPosition.BelowExclusionAreaOrBelowParent, null );
 		}
 
 		internal void ShowPopup( string popupToolKey, Point screenPoint, Control sourceControl, Rectangle exclusionRect, DropDownPosition position, Control popupParent )
@@ -642,9 +584,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			popupTool.ShowPopup( screenPoint, exclusionRect, position, owner );
 		}
 
-		/// <summary>
-		/// Shows the list of toolbars (with check marks for the visible ones) at the screen point.
-		/// </summary>
 		internal void ShowToolbarListPopup( Point screenPoint, ToolBase tool, Control sourceControl )
 		{
 			BeforeToolbarListDropdownEventArgs args = new BeforeToolbarListDropdownEventArgs( );
@@ -682,9 +621,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return "UltraToolbarsManager_" + this.GetHashCode( ).ToString( ) + "_" + agent.GetHashCode( ).ToString( );
 		}
 
-		/// <summary>
-		/// Returns the element of the type whose context is the object, searched in the dock areas and open popups.
-		/// </summary>
 		internal UIElement GetUIElement( Type elementType, object context )
 		{
 			foreach ( UltraToolbarsDockArea dockArea in this.GetDockAreas( ) )
@@ -712,9 +648,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		private AccessibleObject lastFocusedAccessibleObject;
 
-		/// <summary>
-		/// Tells accessibility clients that the focused item (active tool or menu item) changed.
-		/// </summary>
 		internal void NotifyAccessibilityFocusChange( )
 		{
 			AccessibleObject focused = this.GetFocusedAccessibleObject( );
@@ -727,7 +660,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			UltraToolbarsDockArea dockArea = this.GetValidDockArea( DockedPosition.Top );
 
 			if ( dockArea != null && dockArea.IsHandleCreated )
-				dockArea.AccessibilityNotifyClients( AccessibleEvents.Focus, -1 );
+				dockArea.NotifyAccessibilityFocus( );
 		}
 
 		internal AccessibleObject GetFocusedAccessibleObject( )
@@ -751,17 +684,11 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		private readonly Dictionary<Control, string> contextMenus = new Dictionary<Control, string>( );
 
-		/// <summary>
-		/// Controls (other than the dock areas) can get a popup menu tool as context menu.
-		/// </summary>
 		public bool CanExtend( object extendee )
 		{
 			return extendee is Control && !( extendee is UltraToolbarsDockArea ) && !( extendee is Form );
 		}
 
-		/// <summary>
-		/// Returns the key of the popup menu tool shown when the control is right clicked.
-		/// </summary>
 		[LocalizedDescription( "LD_UltraToolbarsManager_P_ContextMenuUltra" )]
 		[DefaultValue( null )]
 		public string GetContextMenuUltra( Control control )
@@ -771,9 +698,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return control != null && this.contextMenus.TryGetValue( control, out key ) ? key : null;
 		}
 
-		/// <summary>
-		/// Sets the key of the popup menu tool shown when the control is right clicked.
-		/// </summary>
 		public void SetContextMenuUltra( Control control, string popupMenuToolKey )
 		{
 			if ( control == null )
@@ -805,7 +729,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( e.Button != MouseButtons.Right || key == null || this.IsDesignMode || !this.Tools.Exists( key ) )
 				return;
 
-			this.ShowPopup( key, control.PointToScreen( e.Location ), control, Rectangle.Empty, DropDownPosition.BelowExclusionRect, control );
+			this.ShowPopup( key, control.PointToScreen( e.Location ), control, Rectangle.Empty, DropDownPosition.BelowExclusionAreaOrBelowParent, control );
 		}
 
 		#endregion Extender (ContextMenuUltra)

@@ -30,9 +30,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		private bool customizeDialogHasCapture;
 		private MiniToolbarDesigner miniToolbarDesigner;
 
-		/// <summary>
-		/// Returns true while the toolbars are being customized (runtime dialog or designer).
-		/// </summary>
 		[Browsable( false )]
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
 		public bool Customizing
@@ -95,9 +92,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Shows the runtime customize dialog (modeless); the toolbars are in customize mode while it is open.
-		/// </summary>
 		public void ShowCustomizeDialog( )
 		{
 			if ( this.Customizing || this.dockWithinContainer == null )
@@ -125,9 +119,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			dialog.Show( this.GetDialogOwner( ) as IWin32Window );
 		}
 
-		/// <summary>
-		/// Enters customize mode with the customizer (closing popups and ending the keyboard mode).
-		/// </summary>
 		internal void EnterCustomizeMode( IToolbarCustomizer toolbarCustomizer )
 		{
 			if ( toolbarCustomizer == null || toolbarCustomizer == this.customizer )
@@ -146,9 +137,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.DirtyAllElements( );
 		}
 
-		/// <summary>
-		/// Leaves customize mode when the customizer is the current one.
-		/// </summary>
 		internal void ExitCustomizeMode( IToolbarCustomizer toolbarCustomizer )
 		{
 			if ( toolbarCustomizer == null || toolbarCustomizer != this.customizer )
@@ -173,9 +161,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return this.dockWithinContainer;
 		}
 
-		/// <summary>
-		/// At design time, selects the manager in the designer (clicks on the dock areas select it).
-		/// </summary>
 		internal void EnsureComponentIsSelectedInDesigner( )
 		{
 			if ( this.Site == null || !this.Site.DesignMode )
@@ -191,9 +176,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Tool drag and resize (customize mode)
 
-		/// <summary>
-		/// Starts dragging a tool (from the customize dialog or a toolbar); the dialog keeps the mouse capture.
-		/// </summary>
 		internal void OnDragToolBegin( ToolBase tool )
 		{
 			if ( tool == null )
@@ -204,9 +186,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			Cursor.Current = Cursors.Hand;
 		}
 
-		/// <summary>
-		/// Ends the drag of a tool without dropping it.
-		/// </summary>
 		internal void DragToolCancelled( )
 		{
 			this.toolBeingDragged = null;
@@ -215,9 +194,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.InvalidateDockAreas( );
 		}
 
-		/// <summary>
-		/// Ends the drag of a tool, dropping it on the toolbar under the mouse.
-		/// </summary>
 		internal void OnDragToolEnd( )
 		{
 			ToolBase tool = this.toolBeingDragged;
@@ -277,9 +253,6 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.OnDragToolEnd( );
 		}
 
-		/// <summary>
-		/// Starts resizing the width of a tool instance (customize mode).
-		/// </summary>
 		internal void OnResizeToolBegin( ToolBase tool, Rectangle toolRect )
 		{
 			this.toolBeingResized = tool;
@@ -297,9 +270,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.InvalidateDockAreas( );
 		}
 
-		/// <summary>
-		/// Draws the outline of the tool being resized.
-		/// </summary>
 		internal void OnDrawToolResizeRect( Control control, ref UIElementDrawParams drawParams )
 		{
 			if ( this.toolBeingResized == null || this.toolResizeRect.IsEmpty )
@@ -316,9 +286,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Applies the new width to the resized tool instance.
-		/// </summary>
 		internal void OnResizeToolEnd( )
 		{
 			ToolBase tool = this.toolBeingResized;
@@ -336,77 +303,50 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Save and load
 
-		/// <summary>
-		/// Saves the layout (toolbars, tools, settings) in binary form.
-		/// </summary>
 		public void SaveAsBinary( Stream stream, bool saveCustomizations )
 		{
 			new BinaryFormatter( ).Serialize( stream, new UltraToolbarsStreamer( this ) );
 		}
 
-		/// <summary>
-		/// Saves the layout in binary form to the file.
-		/// </summary>
 		public void SaveAsBinary( string fileName, bool saveCustomizations )
 		{
 			using ( FileStream stream = new FileStream( fileName, FileMode.Create ) )
 				this.SaveAsBinary( stream, saveCustomizations );
 		}
 
-		/// <summary>
-		/// Saves the layout as SOAP xml.
-		/// </summary>
 		public void SaveAsXml( Stream stream, bool saveCustomizations )
 		{
 			new SoapFormatter( ).Serialize( stream, new UltraToolbarsStreamer( this ) );
 		}
 
-		/// <summary>
-		/// Saves the layout as SOAP xml to the file.
-		/// </summary>
 		public void SaveAsXml( string fileName, bool saveCustomizations )
 		{
 			using ( FileStream stream = new FileStream( fileName, FileMode.Create ) )
 				this.SaveAsXml( stream, saveCustomizations );
 		}
 
-		/// <summary>
-		/// Loads a layout saved with SaveAsBinary.
-		/// </summary>
 		public void LoadFromBinary( Stream stream )
 		{
 			this.LoadFromStreamer( (UltraToolbarsStreamer)new BinaryFormatter( ).Deserialize( stream ) );
 		}
 
-		/// <summary>
-		/// Loads a layout saved with SaveAsBinary from the file.
-		/// </summary>
 		public void LoadFromBinary( string fileName )
 		{
 			using ( FileStream stream = new FileStream( fileName, FileMode.Open, FileAccess.Read ) )
 				this.LoadFromBinary( stream );
 		}
 
-		/// <summary>
-		/// Loads a layout saved with SaveAsXml.
-		/// </summary>
 		public void LoadFromXml( Stream stream )
 		{
 			this.LoadFromStreamer( (UltraToolbarsStreamer)new SoapFormatter( ).Deserialize( stream ) );
 		}
 
-		/// <summary>
-		/// Loads a layout saved with SaveAsXml from the file.
-		/// </summary>
 		public void LoadFromXml( string fileName )
 		{
 			using ( FileStream stream = new FileStream( fileName, FileMode.Open, FileAccess.Read ) )
 				this.LoadFromXml( stream );
 		}
 
-		/// <summary>
-		/// Writes the layout entries that the streamer's deserializing constructor reads back.
-		/// </summary>
 		internal void SerializationHelper( SerializationInfo info, StreamingContext context )
 		{
 			if ( this.HasAppearance )
@@ -480,9 +420,6 @@ namespace Infragistics.Win.UltraWinToolbars
 				info.AddValue( "NotificationBadgeSettings", this.notificationBadgeSettings );
 		}
 
-		/// <summary>
-		/// Takes over a loaded layout: the plain settings, then the tools, toolbars and sub objects.
-		/// </summary>
 		private void LoadFromStreamer( UltraToolbarsStreamer streamer )
 		{
 			this.PopupManager.CloseAllPopups( );
@@ -542,7 +479,7 @@ namespace Infragistics.Win.UltraWinToolbars
 					this.Toolbars.Clear( );
 					this.Tools.Clear( );
 
-					foreach ( ToolBase tool in streamer.tools )
+					foreach ( ToolBase tool in new List<ToolBase>( streamer.tools ) )
 						this.Tools.Add( tool );
 				}
 
@@ -550,7 +487,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				{
 					this.Toolbars.Clear( );
 
-					foreach ( UltraToolbar toolbar in streamer.toolbars )
+					foreach ( UltraToolbar toolbar in streamer.toolbars.ToArray( ) )
 						this.Toolbars.Add( toolbar );
 				}
 
@@ -611,9 +548,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// Builds a main menu bar with popup menu tools and button tools from the form's MainMenu.
-		/// </summary>
 		public void ImportMainMenu( )
 		{
 			MainMenu mainMenu = this.FormMainMenu;
@@ -694,9 +628,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return tool;
 		}
 
-		/// <summary>
-		/// Builds a toolbar with button tools from each ToolBar control of the container, then removes the controls.
-		/// </summary>
 		public void ImportToolbarControls( )
 		{
 			ToolBar[] toolBars = this.FormToolbarControls;

@@ -39,9 +39,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return bitmap;
 		}
 
-		/// <summary>
-		/// Drops (and disposes) the drawn glyphs so they are drawn again at the current sizes and colours.
-		/// </summary>
 		internal void ClearBitmapCache( bool disposing )
 		{
 			foreach ( Image image in this.bitmapCache.Values )
@@ -121,9 +118,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.GetOrDrawBitmap( "FloatingClose", new Size( 9, 9 ), delegate( Graphics g, Rectangle r ) { DrawCross( g, r, SystemColors.ControlText, 1 ); } ); }
 		}
 
-		/// <summary>
-		/// The small up or down arrow of the scroll items of menus.
-		/// </summary>
 		internal Image GetArrowBitmap1( bool upArrow )
 		{
 			return this.GetArrowBitmap2( upArrow ? ArrowUIElement.ArrowOrientation.Up : ArrowUIElement.ArrowOrientation.Down, ArrowUIElement.ArrowSize.Small );
@@ -138,9 +132,6 @@ namespace Infragistics.Win.UltraWinToolbars
 				delegate( Graphics g, Rectangle r ) { DrawArrow( g, r, orientation, half, SystemColors.ControlText ); } );
 		}
 
-		/// <summary>
-		/// The glyph of the quick access toolbar's customize tool: a bar above a down arrow.
-		/// </summary>
 		internal Image GetCustomize2007Bitmap( UltraToolbarBase toolbar )
 		{
 			return this.GetOrDrawBitmap( "Customize2007", new Size( 7, 8 ), delegate( Graphics g, Rectangle r )
@@ -152,9 +143,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			} );
 		}
 
-		/// <summary>
-		/// The glyph of a ribbon group's dialog box launcher: a corner with an arrow pointing to the bottom right.
-		/// </summary>
 		internal Image GetDialogBoxLauncherGlyph( )
 		{
 			return this.GetOrDrawBitmap( "DialogBoxLauncher", new Size( 8, 8 ), delegate( Graphics g, Rectangle r )
@@ -170,9 +158,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			} );
 		}
 
-		/// <summary>
-		/// The image shown for a tool that has none (customizing): a framed blank button.
-		/// </summary>
 		internal Image GetDefaultButtonBitmap( )
 		{
 			return this.GetOrDrawBitmap( "DefaultButton", new Size( 16, 16 ), delegate( Graphics g, Rectangle r )
@@ -182,9 +167,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			} );
 		}
 
-		/// <summary>
-		/// Draws the look of an editor tool (a white edit box, with a drop down button for lists) at the size.
-		/// </summary>
 		internal bool GetToolEditorImage( ToolBase tool, Size size, out Image editorImage )
 		{
 			editorImage = null;
@@ -224,37 +206,21 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Built-in tool types
 
-		/// <summary>Tool id of the button tool.</summary>
 		public static readonly Guid BUTTON_TOOLID = new Guid( "6f7a3a4e-2c6c-4f1e-9b1a-000000000001" );
-		/// <summary>Tool id of the combo box tool.</summary>
 		public static readonly Guid COMBOBOX_TOOLID = new Guid( "6f7a3a4e-2c6c-4f1e-9b1a-000000000002" );
-		/// <summary>Tool id of the control container tool.</summary>
 		public static readonly Guid CONTROLCONTAINER_TOOLID = new Guid( "6f7a3a4e-2c6c-4f1e-9b1a-000000000003" );
-		/// <summary>Tool id of the font list tool.</summary>
 		public static readonly Guid FONTLIST_TOOLID = new Guid( "6f7a3a4e-2c6c-4f1e-9b1a-000000000004" );
-		/// <summary>Tool id of the label tool.</summary>
 		public static readonly Guid LABEL_TOOLID = new Guid( "6f7a3a4e-2c6c-4f1e-9b1a-000000000005" );
-		/// <summary>Tool id of the list tool.</summary>
 		public static readonly Guid LIST_TOOLID = new Guid( "6f7a3a4e-2c6c-4f1e-9b1a-000000000006" );
-		/// <summary>Tool id of the MDI window list tool.</summary>
 		public static readonly Guid MDIWINDOWLIST_TOOLID = new Guid( "6f7a3a4e-2c6c-4f1e-9b1a-000000000007" );
-		/// <summary>Tool id of the popup color picker tool.</summary>
 		public static readonly Guid POPUPCOLORLIST_TOOLID = new Guid( "6f7a3a4e-2c6c-4f1e-9b1a-000000000008" );
-		/// <summary>Tool id of the popup control container tool.</summary>
 		public static readonly Guid POPUPCONTROLCONTAINER_TOOLID = new Guid( "6f7a3a4e-2c6c-4f1e-9b1a-000000000009" );
-		/// <summary>Tool id of the popup menu tool.</summary>
 		public static readonly Guid POPUPMENU_TOOLID = new Guid( "6f7a3a4e-2c6c-4f1e-9b1a-00000000000a" );
-		/// <summary>Tool id of the state button tool.</summary>
 		public static readonly Guid STATEBUTTON_TOOLID = new Guid( "6f7a3a4e-2c6c-4f1e-9b1a-00000000000b" );
-		/// <summary>Tool id of the text box tool.</summary>
 		public static readonly Guid TEXTBOX_TOOLID = new Guid( "6f7a3a4e-2c6c-4f1e-9b1a-00000000000c" );
-		/// <summary>Tool id of the task pane tool.</summary>
 		public static readonly Guid TASKPANE_TOOLID = new Guid( "6f7a3a4e-2c6c-4f1e-9b1a-00000000000d" );
-		/// <summary>Tool id of the progress bar tool.</summary>
 		public static readonly Guid PROGRESSBAR_TOOLID = new Guid( "6f7a3a4e-2c6c-4f1e-9b1a-00000000000e" );
-		/// <summary>Tool id of the masked edit tool.</summary>
 		public static readonly Guid MASKEDEDIT_TOOLID = new Guid( "6f7a3a4e-2c6c-4f1e-9b1a-00000000000f" );
-		/// <summary>Tool id of the popup gallery tool.</summary>
 		public static readonly Guid POPUPGALLERY_TOOLID = new Guid( "6f7a3a4e-2c6c-4f1e-9b1a-000000000010" );
 
 		internal static readonly string AddRemoveButtonsLiteral = Infragistics.Shared.SR.GetString( "AddRemoveButtonsLiteral" );
@@ -336,9 +302,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>
-		/// The controls of the container that a control container tool can host (not the dock areas).
-		/// </summary>
 		internal ICollection GetControlContainerControls( ToolBase tool )
 		{
 			ArrayList controls = new ArrayList( );
@@ -400,9 +363,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.DirtyAllElements( );
 		}
 
-		/// <summary>
-		/// A root tool going away takes its instances on the toolbars with it.
-		/// </summary>
 		void IToolsCollectionOwner.OnBeforeToolRemovedFromCollection( ToolBase tool, ToolsCollectionBase toolsCollection )
 		{
 			if ( this.activeTool != null && this.activeTool.Key == tool.Key )
@@ -442,9 +402,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.DirtyAllElements( );
 		}
 
-		/// <summary>
-		/// Returns or sets whether the layout is saved in the user's settings (SaveComponentSettings).
-		/// </summary>
 		[LocalizedCategory( "LC_Behavior" )]
 		[DefaultValue( false )]
 		public bool SaveSettings
@@ -453,9 +410,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			set { this.saveSettings = value; }
 		}
 
-		/// <summary>
-		/// Returns or sets the key under which the layout is saved in the user's settings.
-		/// </summary>
 		[LocalizedCategory( "LC_Behavior" )]
 		public string SettingsKey
 		{
@@ -468,27 +422,18 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return Path.Combine( Application.LocalUserAppDataPath, "ToolbarsLayout_" + this.SettingsKey + ".xml" ); }
 		}
 
-		/// <summary>
-		/// Loads the layout saved in the user's settings, when there is one.
-		/// </summary>
 		public void LoadComponentSettings( )
 		{
 			if ( File.Exists( this.SettingsFile ) )
 				this.LoadFromXml( this.SettingsFile );
 		}
 
-		/// <summary>
-		/// Saves the layout in the user's settings when SaveSettings is true.
-		/// </summary>
 		public void SaveComponentSettings( )
 		{
 			if ( this.saveSettings )
 				this.SaveAsXml( this.SettingsFile, true );
 		}
 
-		/// <summary>
-		/// Deletes the layout saved in the user's settings.
-		/// </summary>
 		public void ResetComponentSettings( )
 		{
 			if ( File.Exists( this.SettingsFile ) )

@@ -14,6 +14,12 @@ namespace Infragistics.Win.UltraWinToolbars
 		private bool toolbarDragStarted;
 		private bool transferringToolbarDrag;
 
+		// True once the dragged toolbar has moved
+		internal bool IsToolbarDragMoving
+		{
+			get { return this.toolbarBeingDragged != null && this.toolbarDragStarted; }
+		}
+
 		internal UltraToolbarBase ToolbarBeingDragged
 		{
 			get { return this.toolbarBeingDragged; }

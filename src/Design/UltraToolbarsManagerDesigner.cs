@@ -21,9 +21,6 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 		private InPlaceCustomizer customizer;
 		private DesignerVerbCollection verbs;
 
-		/// <summary>
-		/// Hooks the manager and starts the in-place customizing of its toolbars.
-		/// </summary>
 		public override void Initialize( IComponent component )
 		{
 			base.Initialize( component );
@@ -33,31 +30,25 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 			this.VerifyDesignModeState( );
 		}
 
-		/// <summary>
-		/// A new manager docks within the root form (or user control) of the design surface.
-		/// </summary>
 		public override void InitializeNewComponent( IDictionary defaultValues )
 		{
 			base.InitializeNewComponent( defaultValues );
 
 			IDesignerHost host = this.GetService( typeof( IDesignerHost ) ) as IDesignerHost;
 
-			if ( host != null && this.manager.DockWithinContainer == null && host.RootComponent is ContainerControl )
+			if ( host != null && this.manager.DockWithinContainer == null && host.RootComponent is Control )
 			{
 				PropertyDescriptor property = TypeDescriptor.GetProperties( this.manager )[ "DockWithinContainer" ];
 
 				if ( property != null )
 					property.SetValue( this.manager, host.RootComponent );
 				else
-					this.manager.DockWithinContainer = (ContainerControl)host.RootComponent;
+					this.manager.DockWithinContainer = (Control)host.RootComponent;
 			}
 
 			this.VerifyDesignModeState( );
 		}
 
-		/// <summary>
-		/// Verbs: the customize dialog, a new toolbar and the imports of the form's menu and toolbars.
-		/// </summary>
 		public override DesignerVerbCollection Verbs
 		{
 			get
@@ -75,9 +66,6 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 			}
 		}
 
-		/// <summary>
-		/// Leaves customize mode and releases the customizer.
-		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
 			if ( disposing && this.customizer != null )
@@ -90,9 +78,6 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 			base.Dispose( disposing );
 		}
 
-		/// <summary>
-		/// Runs a change of the manager inside a designer transaction, announcing it to the change service.
-		/// </summary>
 		private void RunChange( string description, Action change )
 		{
 			IDesignerHost host = this.GetService( typeof( IDesignerHost ) ) as IDesignerHost;
@@ -121,9 +106,6 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 			}
 		}
 
-		/// <summary>
-		/// Shows the design-time customize dialog; in-place customizing pauses while it is open.
-		/// </summary>
 		internal void ShowCustomizeDialog( )
 		{
 			using ( CustomizeDialog dialog = new CustomizeDialog( this.manager, true ) )
@@ -145,17 +127,11 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 
 		#region IUltraToolbarsManagerDesigner
 
-		/// <summary>
-		/// True when the manager is inherited read only (from a base form).
-		/// </summary>
 		public bool IsInheritedReadOnly
 		{
 			get { return InheritanceAttribute.InheritedReadOnly.Equals( this.InheritanceAttribute ); }
 		}
 
-		/// <summary>
-		/// Shows a dialog through the designer's UI service (or as a plain modal dialog).
-		/// </summary>
 		public DialogResult ShowDialogInternal( Form form, IWin32Window owner )
 		{
 			IUIService uiService = this.GetService( typeof( IUIService ) ) as IUIService;
@@ -166,9 +142,6 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 			return form.ShowDialog( owner );
 		}
 
-		/// <summary>
-		/// Adds a new docked toolbar with a unique key.
-		/// </summary>
 		public void ShowNewToolbarDialog( )
 		{
 			this.RunChange( "New Toolbar", delegate
@@ -183,9 +156,6 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 			} );
 		}
 
-		/// <summary>
-		/// Keeps the manager in in-place customize mode while it sits on a design surface.
-		/// </summary>
 		public void VerifyDesignModeState( )
 		{
 			if ( this.customizer == null || this.manager == null || this.manager.Site == null || !this.manager.Site.DesignMode )
@@ -221,17 +191,11 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 			this.ClientSize = new Size( 320, 90 );
 		}
 
-		/// <summary>
-		/// The window of the mini toolbar shown inside this form.
-		/// </summary>
 		internal MiniToolbarWindow MiniToolbarWindow
 		{
 			get { return this.miniToolbarWindow; }
 		}
 
-		/// <summary>
-		/// Shows the mini toolbar inside the form and starts customizing it.
-		/// </summary>
 		protected override void OnLoad( EventArgs e )
 		{
 			base.OnLoad( e );
@@ -257,9 +221,6 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 			}
 		}
 
-		/// <summary>
-		/// Ends the customizing and gives customize mode back to the manager's designer.
-		/// </summary>
 		protected override void OnFormClosed( FormClosedEventArgs e )
 		{
 			if ( this.customizer != null )

@@ -7,38 +7,24 @@ using System.Runtime.Serialization;
 
 namespace Infragistics.Shared.Serialization
 {
-	/// <summary>
-	/// Marks an object that writes its own designer code.
-	/// </summary>
+	// Marks an object that writes its own designer code.
 	public interface ICodeDomSerializable
 	{
 	}
 
-	/// <summary>
-	/// Marks an object that writes its own designer code, with the extended protocol.
-	/// </summary>
+	// Marks an object that writes its own designer code, with the extended protocol.
 	public interface ICodeDomSerializableEX
 	{
 	}
 
-	/// <summary>
-	/// Reads and writes single named values of a serialized object.
-	/// </summary>
+	// Reads and writes single named values of a serialized object.
 	public static partial class Utils
 	{
-		/// <summary>
-		/// Writes the value under the name.
-		/// </summary>
 		public static void SerializeProperty(SerializationInfo info, string name, object value)
 		{
 			info.AddValue(name, value);
 		}
 
-		/// <summary>
-		/// Returns the entry's value as the type: values stored as another type (a string or a
-		/// number for an enum, a string for a primitive) are converted; a missing value gives the
-		/// default value.
-		/// </summary>
 		public static object DeserializeProperty(SerializationEntry entry, Type type, object defaultValue)
 		{
 			object value = entry.Value;

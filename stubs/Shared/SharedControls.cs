@@ -6,24 +6,16 @@ using System.Windows.Forms;
 
 namespace Infragistics.Shared
 {
-	/// <summary>
-	/// Marks a component that carries a licence attribute. No licence is checked.
-	/// </summary>
+	// Marks a component that carries a licence attribute. No licence is checked.
 	public interface IUltraLicensedComponent
 	{
 	}
 
-	/// <summary>
-	/// A property grid for a property page: it edits objects that belong to a component and
-	/// asks that component's site for the services its type editors need.
-	/// </summary>
+	// A property grid for a property page: it edits objects that belong to a component and asks that component's site for the services its type editors need.
 	public partial class UltraPropPagePropertyGrid : PropertyGrid
 	{
 		private IComponent component;
 
-		/// <summary>
-		/// Sets the component whose site provides the services of the grid.
-		/// </summary>
 		public void Initialize(IComponent component)
 		{
 			this.component = component;
@@ -36,5 +28,14 @@ namespace Infragistics.Shared
 
 			return result ?? base.GetService(service);
 		}
+	}
+}
+
+namespace Infragistics.Shared
+{
+	// A component whose designer change notifications can be switched off.
+	public interface IUltraComponent
+	{
+		bool DesignerChangeNotificationsEnabled { get; set; }
 	}
 }

@@ -4,55 +4,14 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using Infragistics.Win;
 
 namespace Infragistics.Shared
 {
-	/// <summary>
-	/// Handles a property change reported by a sub-object.
-	/// </summary>
+	// Handles a property change reported by a sub-object.
 	public delegate void SubObjectPropChangeEventHandler(PropChangeInfo propChange);
 
-	/// <summary>
-	/// Describes one property change: the object that changed, the property's id and the change
-	/// inside a sub-object that caused it (null at the innermost change).
-	/// </summary>
-	public partial class PropChangeInfo
-	{
-		private readonly object source;
-		private readonly object propId;
-		private readonly PropChangeInfo trigger;
-
-		public PropChangeInfo(object source, object propId, PropChangeInfo trigger)
-		{
-			this.source = source;
-			this.propId = propId;
-			this.trigger = trigger;
-		}
-
-		/// <summary>The object whose property changed.</summary>
-		public object Source
-		{
-			get { return this.source; }
-		}
-
-		/// <summary>The id of the property that changed.</summary>
-		public object PropId
-		{
-			get { return this.propId; }
-		}
-
-		/// <summary>The change inside a sub-object that caused this one, or null.</summary>
-		public PropChangeInfo Trigger
-		{
-			get { return this.trigger; }
-		}
-	}
-
-	/// <summary>
-	/// Base of the objects owned by a component. A change of one of its properties is raised through
-	/// <see cref="SubObjectPropChanged"/>; an owner listens with <see cref="SubObjectPropChangeHandler"/>
-	/// and passes the change on as the trigger of its own notification.
-	/// </summary>
+	// Base of the objects owned by a component. A change of one of its properties is raised through SubObjectPropChanged; an owner listens with SubObjectPropChangeHandler and passes the change on as the trigger of its own notification.
 	[Serializable]
 	public abstract partial class SubObjectBase : IDisposable
 	{
@@ -72,20 +31,12 @@ namespace Infragistics.Shared
 		{
 		}
 
-		/// <summary>
-		/// Raised after a property of this object (or of one of its sub-objects) changed.
-		/// </summary>
 		public event SubObjectPropChangeEventHandler SubObjectPropChanged
 		{
 			add { this.subObjectPropChanged += value; }
 			remove { this.subObjectPropChanged -= value; }
 		}
 
-		/// <summary>
-		/// The handler to hook to the SubObjectPropChanged event of owned sub-objects: it calls
-		/// <see cref="OnSubObjectPropChanged"/>. The same instance is returned each time, so it
-		/// can be unhooked again.
-		/// </summary>
 		protected SubObjectPropChangeEventHandler SubObjectPropChangeHandler
 		{
 			get
@@ -97,25 +48,15 @@ namespace Infragistics.Shared
 			}
 		}
 
-		/// <summary>
-		/// Called when a sub-object hooked with <see cref="SubObjectPropChangeHandler"/> changed.
-		/// Derived classes pass the change on with NotifyPropChange(id, propChange).
-		/// </summary>
 		protected virtual void OnSubObjectPropChanged(PropChangeInfo propChange)
 		{
 		}
 
-		/// <summary>
-		/// Raises <see cref="SubObjectPropChanged"/> for the property.
-		/// </summary>
 		protected internal void NotifyPropChange(Enum propId)
 		{
 			this.NotifyPropChange(propId, null);
 		}
 
-		/// <summary>
-		/// Raises <see cref="SubObjectPropChanged"/> for the property, caused by the trigger change.
-		/// </summary>
 		protected internal void NotifyPropChange(Enum propId, PropChangeInfo trigger)
 		{
 			SubObjectPropChangeEventHandler handler = this.subObjectPropChanged;
@@ -124,9 +65,6 @@ namespace Infragistics.Shared
 				handler(new PropChangeInfo(this, propId, trigger));
 		}
 
-		/// <summary>
-		/// Any object the application wants to keep with this one.
-		/// </summary>
 		[Browsable(false)]
 		[DefaultValue(null)]
 		public object Tag
@@ -135,33 +73,21 @@ namespace Infragistics.Shared
 			set { this.tag = value; }
 		}
 
-		/// <summary>
-		/// True when the object holds something to be serialized. The base holds nothing.
-		/// </summary>
 		public virtual bool ShouldSerialize()
 		{
 			return false;
 		}
 
-		/// <summary>
-		/// Returns the properties to their defaults. The base has none.
-		/// </summary>
 		public virtual void Reset()
 		{
 		}
 
-		/// <summary>
-		/// True after <see cref="Dispose"/> was called.
-		/// </summary>
 		[Browsable(false)]
 		public bool Disposed
 		{
 			get { return this.disposed; }
 		}
 
-		/// <summary>
-		/// Releases the object: calls <see cref="OnDispose"/> once and drops the listeners.
-		/// </summary>
 		public void Dispose()
 		{
 			if (this.disposed)
@@ -172,17 +98,12 @@ namespace Infragistics.Shared
 			this.subObjectPropChanged = null;
 		}
 
-		/// <summary>
-		/// Called once by <see cref="Dispose"/>: derived classes unhook and release their sub-objects.
-		/// </summary>
 		protected virtual void OnDispose()
 		{
 		}
 	}
 
-	/// <summary>
-	/// A sub-object with a string key, by which the keyed collections find it.
-	/// </summary>
+	// A sub-object with a string key, by which the keyed collections find it.
 	[Serializable]
 	public abstract partial class KeyedSubObjectBase : SubObjectBase
 	{
@@ -200,9 +121,6 @@ namespace Infragistics.Shared
 			this.key = key;
 		}
 
-		/// <summary>
-		/// The key of the object. Within its collection a key is unique (compared ignoring case).
-		/// </summary>
 		public virtual string Key
 		{
 			get { return this.key; }
@@ -218,21 +136,15 @@ namespace Infragistics.Shared
 			}
 		}
 
-		/// <summary>
-		/// True when the key is neither null nor empty.
-		/// </summary>
 		public bool HasKey
 		{
 			get { return !string.IsNullOrEmpty(this.key); }
 		}
 
-		/// <summary>
-		/// The keyed collection the object was added to first, or null.
-		/// </summary>
-		protected internal KeyedSubObjectsCollectionBase PrimaryCollection
+		internal KeyedSubObjectsCollectionBase PrimaryCollection
 		{
 			get { return this.primaryCollection; }
-			internal set { this.primaryCollection = value; }
+			set { this.primaryCollection = value; }
 		}
 
 		public override string ToString()
@@ -241,52 +153,43 @@ namespace Infragistics.Shared
 		}
 	}
 
-	/// <summary>
-	/// A collection of sub-objects, by index, that passes its items' changes on.
-	/// </summary>
+	// A collection of sub-objects, by index, that passes its items' changes on.
 	[Serializable]
 	public abstract partial class SubObjectsCollectionBase : SubObjectBase, ICollection
 	{
 		private readonly List<object> list = new List<object>();
 
-		/// <summary>The number of items.</summary>
 		public int Count
 		{
 			get { return this.list.Count; }
 		}
 
-		/// <summary>The item at the index.</summary>
 		protected object GetItem(int index)
 		{
 			return this.list[index];
 		}
 
-		/// <summary>The items, in order.</summary>
 		protected IList List
 		{
 			get { return this.list; }
 		}
 
-		/// <summary>The index of the item, or -1.</summary>
 		public int IndexOf(object item)
 		{
 			return this.list.IndexOf(item);
 		}
 
-		/// <summary>True when the item is in the collection.</summary>
 		public bool Contains(object item)
 		{
 			return this.list.Contains(item);
 		}
 
-		/// <summary>Adds the item at the end and returns its index.</summary>
 		protected virtual int InternalAdd(object item)
 		{
 			this.InternalInsert(this.list.Count, item);
 			return this.list.Count - 1;
 		}
 
-		/// <summary>Inserts the item at the index and hooks its notifications.</summary>
 		protected virtual void InternalInsert(int index, object item)
 		{
 			this.list.Insert(index, item);
@@ -296,7 +199,6 @@ namespace Infragistics.Shared
 				subObject.SubObjectPropChanged += this.SubObjectPropChangeHandler;
 		}
 
-		/// <summary>Removes the item at the index and unhooks its notifications.</summary>
 		protected virtual void InternalRemoveAt(int index)
 		{
 			object item = this.list[index];
@@ -307,7 +209,6 @@ namespace Infragistics.Shared
 				subObject.SubObjectPropChanged -= this.SubObjectPropChangeHandler;
 		}
 
-		/// <summary>Removes the item; false when it was not in the collection.</summary>
 		protected bool InternalRemove(object item)
 		{
 			int index = this.list.IndexOf(item);
@@ -318,7 +219,6 @@ namespace Infragistics.Shared
 			return true;
 		}
 
-		/// <summary>Removes every item.</summary>
 		protected virtual void InternalClear()
 		{
 			for (int i = this.list.Count - 1; i >= 0; i--)
@@ -352,20 +252,16 @@ namespace Infragistics.Shared
 		}
 	}
 
-	/// <summary>
-	/// A collection of keyed sub-objects, found by index or by key (ignoring case).
-	/// </summary>
+	// A collection of keyed sub-objects, found by index or by key (ignoring case).
 	[Serializable]
 	public abstract partial class KeyedSubObjectsCollectionBase : SubObjectsCollectionBase
 	{
-		/// <summary>The item with the key, or null.</summary>
 		protected KeyedSubObjectBase GetItem(string key)
 		{
 			int index = this.IndexOf(key);
 			return index < 0 ? null : (KeyedSubObjectBase)this.GetItem(index);
 		}
 
-		/// <summary>The index of the item with the key, or -1.</summary>
 		public int IndexOf(string key)
 		{
 			if (string.IsNullOrEmpty(key))
@@ -381,15 +277,11 @@ namespace Infragistics.Shared
 			return -1;
 		}
 
-		/// <summary>True when an item has the key.</summary>
 		public bool Exists(string key)
 		{
 			return this.IndexOf(key) >= 0;
 		}
 
-		/// <summary>
-		/// Inserts the item; its key must be empty or not yet used in the collection.
-		/// </summary>
 		protected override void InternalInsert(int index, object item)
 		{
 			KeyedSubObjectBase keyed = item as KeyedSubObjectBase;
@@ -414,14 +306,44 @@ namespace Infragistics.Shared
 			base.InternalRemoveAt(index);
 		}
 
-		/// <summary>
-		/// Called before an item's key changes: the new key must not be used by another item.
-		/// </summary>
 		internal void OnKeyChanging(KeyedSubObjectBase item, string newKey)
 		{
 			int index = this.IndexOf(newKey);
 			if (index >= 0 && this.GetItem(index) != item)
 				throw new ArgumentException("Key already exists: " + newKey, "newKey");
+		}
+	}
+}
+
+namespace Infragistics.Win
+{
+	// Describes one property change: the object that changed, the property's id and the change inside a sub-object that caused it (null at the innermost change).
+	public partial class PropChangeInfo
+	{
+		private readonly object source;
+		private readonly object propId;
+		private readonly PropChangeInfo trigger;
+
+		public PropChangeInfo(object source, object propId, PropChangeInfo trigger)
+		{
+			this.source = source;
+			this.propId = propId;
+			this.trigger = trigger;
+		}
+
+		public object Source
+		{
+			get { return this.source; }
+		}
+
+		public object PropId
+		{
+			get { return this.propId; }
+		}
+
+		public PropChangeInfo Trigger
+		{
+			get { return this.trigger; }
 		}
 	}
 }

@@ -3,16 +3,19 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win
 {
-	/// <summary>
-	/// Base of the accessible objects of elements that are not controls. The control returned
-	/// by <see cref="GetMarshallingControl"/> is the one whose thread the object belongs to.
-	/// </summary>
+	// Base of the accessible objects of elements that are not controls. The control returned by GetMarshallingControl is the one whose thread the object belongs to.
 	public abstract partial class AccessibleObjectWrapper : AccessibleObject
 	{
-		/// <summary>The control the object's calls belong to, or null.</summary>
-		protected abstract Control GetMarshallingControl();
+		public AccessibleObject AccessibleObject
+		{
+			get { return this; }
+		}
 
-		/// <summary>The control's accessible object: the parent when none is given.</summary>
+		protected virtual Control GetMarshallingControl()
+		{
+			return null;
+		}
+
 		public override AccessibleObject Parent
 		{
 			get

@@ -8,19 +8,16 @@ namespace Infragistics.Win
 {
 	public static partial class Utilities
 	{
-		/// <summary>True when the system runs with a high contrast colour scheme.</summary>
 		public static bool IsHighContrast
 		{
 			get { return SystemInformation.HighContrast; }
 		}
 
-		/// <summary>True when the code runs with full trust, so a permission may be asserted.</summary>
 		public static bool CanAssert
 		{
 			get { return AppDomain.CurrentDomain.IsFullyTrusted; }
 		}
 
-		/// <summary>True on Windows 10 or later.</summary>
 		public static bool IsWin10OrLater
 		{
 			get
@@ -45,36 +42,26 @@ namespace Infragistics.Win
 			return new SolidBrush(color);
 		}
 
-		/// <summary>A new, stopped Windows Forms timer.</summary>
 		public static Timer CreateTimer()
 		{
 			return new Timer();
 		}
 
-		/// <summary>The screen that holds the largest part of the rectangle.</summary>
 		public static Screen ScreenFromRectangle(Rectangle rect)
 		{
 			return Screen.FromRectangle(rect);
 		}
 
-		/// <summary>The parent of the control, or null.</summary>
 		public static Control GetParent(Control control)
 		{
 			return control != null ? control.Parent : null;
 		}
 
-		/// <summary>
-		/// The same colour as a plain ARGB value, so it no longer follows the system colours.
-		/// </summary>
 		public static Color GetNonSystemColor(Color color)
 		{
 			return color.IsSystemColor ? Color.FromArgb(color.ToArgb()) : color;
 		}
 
-		/// <summary>
-		/// The character that follows the first single '&amp;' of the text ("&amp;&amp;" is a literal
-		/// ampersand), or '\0' when the text has no mnemonic.
-		/// </summary>
 		public static char GetFirstMnemonicChar(string text)
 		{
 			if (text == null)
@@ -94,9 +81,6 @@ namespace Infragistics.Win
 			return '\0';
 		}
 
-		/// <summary>
-		/// The text without its mnemonic markers: a single '&amp;' is dropped, "&amp;&amp;" becomes '&amp;'.
-		/// </summary>
 		public static string StripMnemonics(string text)
 		{
 			if (string.IsNullOrEmpty(text) || text.IndexOf('&') < 0)
@@ -120,6 +104,16 @@ namespace Infragistics.Win
 			}
 
 			return sb.ToString();
+		}
+	}
+
+	// Finds the WPF window that hosts Windows Forms content.
+	public static partial class WPFInteropUtilities
+	{
+		// No WPF host can be reached here: the answer is "no window" (zero), which callers handle.
+		public static IntPtr GetWpfWindowHandle(Control control)
+		{
+			return IntPtr.Zero;
 		}
 	}
 }

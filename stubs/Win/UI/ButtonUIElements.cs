@@ -221,49 +221,25 @@ namespace Infragistics.Win
 		}
 
 		public static void ResolveOffice2007RibbonButtonAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps,
-			bool enabled, bool isMouseDown, bool isStateButton, bool isStateButtonDown, bool isMouseOver)
-		{
-			ResolveStyledButtonAppearance(ref appearance, ref requestedProps, enabled, isMouseDown, isStateButton, isStateButtonDown, isMouseOver, GradientStyle.Vertical);
-		}
-
-		public static void ResolveOffice2007RibbonButtonAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps,
-			bool enabled, bool isMouseDown, bool isStateButton, bool isStateButtonDown, bool isMouseOver, GradientStyle backGradientStyle)
+			bool enabled, bool isMouseDown, bool isStateButton, bool isStateButtonDown, bool isMouseOver, GradientStyle backGradientStyle = GradientStyle.Vertical)
 		{
 			ResolveStyledButtonAppearance(ref appearance, ref requestedProps, enabled, isMouseDown, isStateButton, isStateButtonDown, isMouseOver, backGradientStyle);
 		}
 
 		public static void ResolveScenicRibbonButtonAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps,
-			bool enabled, bool isMouseDown, bool isStateButton, bool isStateButtonDown, bool isMouseOver)
-		{
-			ResolveStyledButtonAppearance(ref appearance, ref requestedProps, enabled, isMouseDown, isStateButton, isStateButtonDown, isMouseOver, GradientStyle.Vertical);
-		}
-
-		public static void ResolveScenicRibbonButtonAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps,
-			bool enabled, bool isMouseDown, bool isStateButton, bool isStateButtonDown, bool isMouseOver, GradientStyle backGradientStyle)
+			bool enabled, bool isMouseDown, bool isStateButton, bool isStateButtonDown, bool isMouseOver, GradientStyle backGradientStyle = GradientStyle.Vertical)
 		{
 			ResolveStyledButtonAppearance(ref appearance, ref requestedProps, enabled, isMouseDown, isStateButton, isStateButtonDown, isMouseOver, backGradientStyle);
 		}
 
 		public static void ResolveOffice2010ButtonAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps,
-			bool enabled, bool isMouseDown, bool isStateButton, bool isStateButtonDown, bool isMouseOver)
-		{
-			ResolveStyledButtonAppearance(ref appearance, ref requestedProps, enabled, isMouseDown, isStateButton, isStateButtonDown, isMouseOver, GradientStyle.Vertical);
-		}
-
-		public static void ResolveOffice2010ButtonAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps,
-			bool enabled, bool isMouseDown, bool isStateButton, bool isStateButtonDown, bool isMouseOver, GradientStyle backGradientStyle)
+			bool enabled, bool isMouseDown, bool isStateButton, bool isStateButtonDown, bool isMouseOver, GradientStyle backGradientStyle = GradientStyle.Vertical)
 		{
 			ResolveStyledButtonAppearance(ref appearance, ref requestedProps, enabled, isMouseDown, isStateButton, isStateButtonDown, isMouseOver, backGradientStyle);
 		}
 
 		public static void ResolveOffice2013ButtonAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps,
-			bool enabled, bool isMouseDown, bool isStateButton, bool isStateButtonDown, bool isMouseOver)
-		{
-			ResolveStyledButtonAppearance(ref appearance, ref requestedProps, enabled, isMouseDown, isStateButton, isStateButtonDown, isMouseOver, GradientStyle.None);
-		}
-
-		public static void ResolveOffice2013ButtonAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps,
-			bool enabled, bool isMouseDown, bool isStateButton, bool isStateButtonDown, bool isMouseOver, GradientStyle backGradientStyle)
+			bool enabled, bool isMouseDown, bool isStateButton, bool isStateButtonDown, bool isMouseOver, GradientStyle backGradientStyle = GradientStyle.None)
 		{
 			ResolveStyledButtonAppearance(ref appearance, ref requestedProps, enabled, isMouseDown, isStateButton, isStateButtonDown, isMouseOver, backGradientStyle);
 		}
@@ -314,29 +290,16 @@ namespace Infragistics.Win
 	// A button that draws an optional image centred in it.
 	public partial class ButtonUIElement : ButtonUIElementBase
 	{
-		private Image image;
-
 		public ButtonUIElement(UIElement parent)
 			: base(parent)
 		{
 		}
 
-		public Image Image
-		{
-			get { return this.image; }
-			set
-			{
-				if (this.image == value)
-					return;
-
-				this.image = value;
-				this.Invalidate();
-			}
-		}
+		public Image Image { get; set; }
 
 		protected override void DrawImage(ref UIElementDrawParams drawParams)
 		{
-			Image img = this.image;
+			Image img = this.Image;
 
 			if (img == null)
 				return;

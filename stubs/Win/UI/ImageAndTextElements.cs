@@ -11,38 +11,20 @@ namespace Infragistics.Win
 	// An element that draws a string.
 	public partial class TextUIElement : UIElement
 	{
-		private string text;
-		private HotkeyPrefix hotkeyPrefix = HotkeyPrefix.Show;
 
 		public TextUIElement(UIElement parent, string text)
 			: base(parent)
 		{
-			this.text = text;
+			this.Text = text;
 		}
 
-		public virtual string Text
-		{
-			get { return this.text; }
-			set
-			{
-				if (this.text == value)
-					return;
-
-				this.text = value;
-				this.Invalidate();
-			}
-		}
-
-		public HotkeyPrefix HotkeyPrefix
-		{
-			get { return this.hotkeyPrefix; }
-			set { this.hotkeyPrefix = value; }
-		}
+		public virtual string Text { get; set; }
+		public HotkeyPrefix HotkeyPrefix { get; set; } = HotkeyPrefix.Show;
 
 		protected override void DrawForeground(ref UIElementDrawParams drawParams)
 		{
 			ImageAndTextUIElementEx.DrawText(ref drawParams, this.Text, this.RectInsideBorders,
-				drawParams.AppearanceData.TextHAlign, drawParams.AppearanceData.TextVAlign, this.hotkeyPrefix);
+				drawParams.AppearanceData.TextHAlign, drawParams.AppearanceData.TextVAlign, this.HotkeyPrefix);
 		}
 	}
 
@@ -88,13 +70,9 @@ namespace Infragistics.Win
 
 		public void SetImage(Image image)
 		{
-			if (this.image == image)
-				return;
-
 			this.image = image;
 			this.Invalidate();
 		}
-
 	}
 
 	// An element that draws an arrow glyph pointing one way.
@@ -205,17 +183,6 @@ namespace Infragistics.Win
 	// An element that draws an image and a text beside (or below) it.
 	public partial class ImageAndTextUIElementEx : UIElement
 	{
-		private string text;
-		private Image image;
-		private HotkeyPrefix hotkeyPrefix = HotkeyPrefix.Show;
-		private HAlign textHAlign = HAlign.Default;
-		private VAlign textVAlign = VAlign.Default;
-		private HAlign imageHAlign = HAlign.Default;
-		private VAlign imageVAlign = VAlign.Default;
-		private Size scaledImageSize = Size.Empty;
-		private ScaleImage scaleImage = ScaleImage.Default;
-		private bool useTextPlacement;
-		private TextPlacement textPlacement = TextPlacement.RightOfImage;
 
 		private const int ImageTextSpacing = 3;
 
@@ -224,101 +191,33 @@ namespace Infragistics.Win
 		{
 		}
 
-		public string Text
-		{
-			get { return this.text; }
-			set
-			{
-				if (this.text == value)
-					return;
-
-				this.text = value;
-				this.Invalidate();
-			}
-		}
-
-		public Image Image
-		{
-			get { return this.image; }
-			set
-			{
-				if (this.image == value)
-					return;
-
-				this.image = value;
-				this.Invalidate();
-			}
-		}
-
-		public HotkeyPrefix HotkeyPrefix
-		{
-			get { return this.hotkeyPrefix; }
-			set { this.hotkeyPrefix = value; }
-		}
-
-		public HAlign TextHAlign
-		{
-			get { return this.textHAlign; }
-			set { this.textHAlign = value; }
-		}
-
-		public VAlign TextVAlign
-		{
-			get { return this.textVAlign; }
-			set { this.textVAlign = value; }
-		}
-
-		public HAlign ImageHAlign
-		{
-			get { return this.imageHAlign; }
-			set { this.imageHAlign = value; }
-		}
-
-		public VAlign ImageVAlign
-		{
-			get { return this.imageVAlign; }
-			set { this.imageVAlign = value; }
-		}
-
-		public Size ScaledImageSize
-		{
-			get { return this.scaledImageSize; }
-			set { this.scaledImageSize = value; }
-		}
-
-		public ScaleImage ScaleImage
-		{
-			get { return this.scaleImage; }
-			set { this.scaleImage = value; }
-		}
-
-		public bool UseTextPlacement
-		{
-			get { return this.useTextPlacement; }
-			set { this.useTextPlacement = value; }
-		}
-
-		public TextPlacement TextPlacement
-		{
-			get { return this.textPlacement; }
-			set { this.textPlacement = value; }
-		}
+		public string Text { get; set; }
+		public Image Image { get; set; }
+		public HotkeyPrefix HotkeyPrefix { get; set; } = HotkeyPrefix.Show;
+		public HAlign TextHAlign { get; set; }
+		public VAlign TextVAlign { get; set; }
+		public HAlign ImageHAlign { get; set; }
+		public VAlign ImageVAlign { get; set; }
+		public Size ScaledImageSize { get; set; }
+		public ScaleImage ScaleImage { get; set; }
+		public bool UseTextPlacement { get; set; }
+		public TextPlacement TextPlacement { get; set; } = TextPlacement.RightOfImage;
 
 		public Size ImageSize
 		{
 			get
 			{
-				if (this.image == null)
+				if (this.Image == null)
 					return Size.Empty;
 
-				Size size = this.image.Size;
+				Size size = this.Image.Size;
 
-				if (this.scaledImageSize.IsEmpty)
+				if (this.ScaledImageSize.IsEmpty)
 					return size;
 
-				if (this.scaleImage == ScaleImage.Always ||
-					(this.scaleImage == ScaleImage.OnlyWhenNeeded && (size.Width > this.scaledImageSize.Width || size.Height > this.scaledImageSize.Height)))
-					return this.scaledImageSize;
+				if (this.ScaleImage == ScaleImage.Always ||
+					(this.ScaleImage == ScaleImage.OnlyWhenNeeded && (size.Width > this.ScaledImageSize.Width || size.Height > this.ScaledImageSize.Height)))
+					return this.ScaledImageSize;
 
 				return size;
 			}
@@ -328,20 +227,20 @@ namespace Infragistics.Win
 		{
 			Rectangle area = this.RectInsideBorders;
 
-			HAlign textH = this.textHAlign != HAlign.Default ? this.textHAlign : drawParams.AppearanceData.TextHAlign;
-			VAlign textV = this.textVAlign != VAlign.Default ? this.textVAlign : drawParams.AppearanceData.TextVAlign;
-			HAlign imageH = this.imageHAlign != HAlign.Default ? this.imageHAlign : drawParams.AppearanceData.ImageHAlign;
-			VAlign imageV = this.imageVAlign != VAlign.Default ? this.imageVAlign : drawParams.AppearanceData.ImageVAlign;
+			HAlign textH = this.TextHAlign != HAlign.Default ? this.TextHAlign : drawParams.AppearanceData.TextHAlign;
+			VAlign textV = this.TextVAlign != VAlign.Default ? this.TextVAlign : drawParams.AppearanceData.TextVAlign;
+			HAlign imageH = this.ImageHAlign != HAlign.Default ? this.ImageHAlign : drawParams.AppearanceData.ImageHAlign;
+			VAlign imageV = this.ImageVAlign != VAlign.Default ? this.ImageVAlign : drawParams.AppearanceData.ImageVAlign;
 
 			Rectangle textRect = area;
 
-			if (this.image != null)
+			if (this.Image != null)
 			{
 				Size imageSize = this.ImageSize;
-				bool hasText = !string.IsNullOrEmpty(this.text);
+				bool hasText = !string.IsNullOrEmpty(this.Text);
 				Rectangle imageRect;
 
-				TextPlacement placement = this.useTextPlacement ? this.textPlacement : (imageH == HAlign.Right ? TextPlacement.LeftOfImage : TextPlacement.RightOfImage);
+				TextPlacement placement = this.UseTextPlacement ? this.TextPlacement : (imageH == HAlign.Right ? TextPlacement.LeftOfImage : TextPlacement.RightOfImage);
 
 				switch (placement)
 				{
@@ -363,10 +262,10 @@ namespace Infragistics.Win
 						break;
 				}
 
-				drawParams.DrawImage(this.image, imageRect);
+				drawParams.DrawImage(this.Image, imageRect);
 			}
 
-			DrawText(ref drawParams, this.text, textRect, textH, textV, this.hotkeyPrefix);
+			DrawText(ref drawParams, this.Text, textRect, textH, textV, this.HotkeyPrefix);
 		}
 
 		internal static void DrawText(ref UIElementDrawParams drawParams, string text, Rectangle rect, HAlign hAlign, VAlign vAlign, HotkeyPrefix hotkeyPrefix)

@@ -171,47 +171,27 @@ namespace Infragistics.Win
 	// Describes how a check box or radio button glyph is drawn.
 	public partial class GlyphInfoBase
 	{
-		private Size glyphSize;
-		private Color borderColor;
-		private Color backColor;
-		private Color checkColor;
-
 		public GlyphInfoBase(Size glyphSize, Color borderColor, Color backColor, Color checkColor)
 		{
-			this.glyphSize = glyphSize;
-			this.borderColor = borderColor;
-			this.backColor = backColor;
-			this.checkColor = checkColor;
+			this.GlyphSize = glyphSize;
+			this.BorderColor = borderColor;
+			this.BackColor = backColor;
+			this.CheckColor = checkColor;
 		}
 
-		public Size GlyphSize
-		{
-			get { return this.glyphSize; }
-		}
-
-		public Color BorderColor
-		{
-			get { return this.borderColor; }
-		}
-
-		public Color BackColor
-		{
-			get { return this.backColor; }
-		}
-
-		public Color CheckColor
-		{
-			get { return this.checkColor; }
-		}
+		public Size GlyphSize { get; private set; }
+		public Color BorderColor { get; private set; }
+		public Color BackColor { get; private set; }
+		public Color CheckColor { get; private set; }
 
 		public virtual void DrawGlyph(Graphics graphics, Rectangle rect, bool isChecked, bool radio)
 		{
-			Rectangle r = new Rectangle(rect.X + (rect.Width - this.glyphSize.Width) / 2,
-				rect.Y + (rect.Height - this.glyphSize.Height) / 2, this.glyphSize.Width - 1, this.glyphSize.Height - 1);
+			Rectangle r = new Rectangle(rect.X + (rect.Width - this.GlyphSize.Width) / 2,
+				rect.Y + (rect.Height - this.GlyphSize.Height) / 2, this.GlyphSize.Width - 1, this.GlyphSize.Height - 1);
 
-			using (SolidBrush back = new SolidBrush(this.backColor))
-			using (Pen border = new Pen(this.borderColor))
-			using (SolidBrush check = new SolidBrush(this.checkColor))
+			using (SolidBrush back = new SolidBrush(this.BackColor))
+			using (Pen border = new Pen(this.BorderColor))
+			using (SolidBrush check = new SolidBrush(this.CheckColor))
 			{
 				if (radio)
 				{
@@ -228,7 +208,7 @@ namespace Infragistics.Win
 
 					if (isChecked)
 					{
-						using (Pen checkPen = new Pen(this.checkColor, 2))
+						using (Pen checkPen = new Pen(this.CheckColor, 2))
 						{
 							graphics.DrawLines(checkPen, new Point[] {
 								new Point(r.X + 3, r.Y + r.Height / 2),

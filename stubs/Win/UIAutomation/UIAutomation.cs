@@ -12,31 +12,22 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UIAutomation
 {
-	/// <summary>
-	/// An object that hands out a UI Automation provider for itself.
-	/// </summary>
+	// An object that hands out a UI Automation provider for itself.
 	public interface IProvideUIAutomation
 	{
-		/// <summary>The provider, or null when none is exposed.</summary>
 		IRawElementProviderFragment UIAutomationProvider { get; }
 	}
 
-	/// <summary>
-	/// An object that finds the provider of the element at a point of its control.
-	/// </summary>
+	// An object that finds the provider of the element at a point of its control.
 	public interface IAutomationProviderFromPoint
 	{
-		/// <summary>The provider at the point in client coordinates, or null.</summary>
 		IRawElementProviderFragment AutomationProviderFromPoint(Point clientPoint);
 	}
 }
 
 namespace Infragistics.Win.UIAutomation.Stubs
 {
-	/// <summary>
-	/// Describes one node of the UI Automation tree for an object (its context). The node's answers
-	/// come from the virtual methods; <see cref="Provider"/> is the provider built on them.
-	/// </summary>
+	// Describes one node of the UI Automation tree for an object (its context). The node's answers come from the virtual methods; Provider is the provider built on them.
 	public abstract partial class FragmentUIAProviderStub
 	{
 		private readonly object context;
@@ -47,13 +38,11 @@ namespace Infragistics.Win.UIAutomation.Stubs
 			this.context = context;
 		}
 
-		/// <summary>The object the node describes.</summary>
 		public object Context
 		{
 			get { return this.context; }
 		}
 
-		/// <summary>The provider of this node, created on first use.</summary>
 		public IRawElementProviderFragment Provider
 		{
 			get
@@ -65,13 +54,11 @@ namespace Infragistics.Win.UIAutomation.Stubs
 			}
 		}
 
-		/// <summary>The node's automation id: its name by default.</summary>
 		protected virtual string CreateAutomationId()
 		{
 			return this.GetDefaultName();
 		}
 
-		/// <summary>The node's name: the context's text by default.</summary>
 		protected virtual string GetDefaultName()
 		{
 			return this.context != null ? this.context.ToString() : null;
@@ -97,29 +84,32 @@ namespace Infragistics.Win.UIAutomation.Stubs
 			return ControlType.Custom;
 		}
 
-		/// <summary>The node's bounds in screen coordinates.</summary>
-		public abstract Rectangle GetBoundingRectangle();
+		public virtual Rectangle GetBoundingRectangle()
+		{
+			return Rectangle.Empty;
+		}
 
-		/// <summary>The control whose thread the node belongs to.</summary>
-		protected abstract Control GetMarshallingControl();
+		protected virtual Control GetMarshallingControl()
+		{
+			return null;
+		}
 
-		/// <summary>The provider of the parent node, or null at the root.</summary>
-		public abstract IRawElementProviderFragment GetParent();
+		public virtual IRawElementProviderFragment GetParent()
+		{
+			return null;
+		}
 
-		/// <summary>The provider of the root of the node's fragment.</summary>
 		public virtual IRawElementProviderFragmentRoot GetFragmentRoot()
 		{
 			IRawElementProviderFragment parent = this.GetParent();
 			return parent != null ? parent.FragmentRoot : null;
 		}
 
-		/// <summary>The child nodes, in order.</summary>
-		protected abstract List<FragmentUIAProviderStub> GetOrderedChildStubList();
+		protected virtual List<FragmentUIAProviderStub> GetOrderedChildStubList()
+		{
+			return new List<FragmentUIAProviderStub>();
+		}
 
-		/// <summary>
-		/// The provider of the child after (forward) or before the given child; of the first or
-		/// last child when the given child is null.
-		/// </summary>
 		public virtual IRawElementProviderFragment NavigateChildren(FragmentUIAProviderStub childStub, bool forward)
 		{
 			List<FragmentUIAProviderStub> children = this.GetOrderedChildStubList();
@@ -141,8 +131,7 @@ namespace Infragistics.Win.UIAutomation.Stubs
 			return index >= 0 && index < children.Count && children[index] != null ? children[index].Provider : null;
 		}
 
-		/// <summary>The value of the UI Automation property for this node.</summary>
-		protected virtual object GetPropertyValue(int propertyId)
+		public virtual object GetPropertyValue(int propertyId)
 		{
 			if (propertyId == AutomationElementIdentifiers.AutomationIdProperty.Id)
 				return this.CreateAutomationId();
@@ -160,11 +149,6 @@ namespace Infragistics.Win.UIAutomation.Stubs
 			return null;
 		}
 
-		/// <summary>
-		/// The provider of a node: every answer is taken from the stub on the thread of its
-		/// marshalling control. It is a transparent proxy for the provider interface, so this
-		/// library needs no reference to the assembly of the interface's rectangle type.
-		/// </summary>
 		private sealed class FragmentProvider : RealProxy
 		{
 			private readonly FragmentUIAProviderStub stub;
