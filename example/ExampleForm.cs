@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Infragistics.Win.UltraWinToolbars;
 
 namespace Fensarix.Win.UltraWinToolbars.Example
 {
@@ -9,11 +10,39 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 	/// </summary>
 	public class ExampleForm : Form
 	{
+		private readonly UltraToolbarsManager toolbarsManager;
+
 		public ExampleForm()
 		{
 			this.Text = "Toolbars example";
 			this.ClientSize = new Size(640, 400);
+
+			// Job 1, 2: a docked toolbar with two button tools; a click prints the tool's key.
+			this.toolbarsManager = new UltraToolbarsManager();
+			this.toolbarsManager.DockWithinContainer = this;
+
+			ButtonTool newTool = new ButtonTool("New");
+			newTool.SharedProps.Caption = "&New";
+			ButtonTool openTool = new ButtonTool("Open");
+			openTool.SharedProps.Caption = "&Open";
+			this.toolbarsManager.Tools.AddRange(new ToolBase[] { newTool, openTool });
+
+			UltraToolbar standard = new UltraToolbar("Standard");
+			standard.DockedPosition = DockedPosition.Top;
+			this.toolbarsManager.Toolbars.Add(standard);
+			standard.Tools.AddToolRange(new string[] { "New", "Open" });
+
+			this.toolbarsManager.ToolClick += delegate(object sender, ToolClickEventArgs e)
+			{
+				Console.WriteLine("ToolClick: " + e.Tool.Key);
+			};
+
 			Console.WriteLine("Form opened");
+		}
+
+		internal UltraToolbarsManager ToolbarsManager
+		{
+			get { return this.toolbarsManager; }
 		}
 	}
 }

@@ -78,7 +78,7 @@ namespace Infragistics.Win.UltraWinToolbars
                     this.ButtonStyle == UIElementButtonStyle.Office2010RibbonGalleryPreviewArrowButton)
                 {
                     if (!this.Enabled || !this.GalleryTool.IsActiveTool)
-                        return Border3DSide.None;
+                        return (Border3DSide)0;
                 }
 
                 // An enabled, pressed button keeps only its left and right edges.

@@ -471,14 +471,14 @@ namespace Infragistics.Win.UltraWinToolbars
 				{
 					if (this.ribbon.FileMenuButtonStyleResolved == FileMenuButtonStyle.Orb)
 					{
-						qatRect.X += this.ApplicationMenuButtonSize.Width;
+						qatRect.X += RibbonMetrics.ApplicationMenuButtonSize.Width;
 
 						// we won't overlap the orb if the Qat is in the caption area
 						qatRect.X += 5;
 					}
 					else if (this.ribbon.IsSystemMenuVisibleInCaption(true))
 					{
-						qatRect.X += this.SystemMenuIconSize.Width;
+						qatRect.X += RibbonMetrics.SystemMenuIconSize.Width;
 
 						if (this.ribbon.ToolbarsManager.IsGlassSupportedResolved && 
 							Infragistics.Win.Utilities.IsWin10OrLater && 
@@ -610,7 +610,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 				if (fileMenuButtonStyle == FileMenuButtonStyle.Orb)
 				{
-					offsetX += this.ApplicationMenuButtonSize.Width;
+					offsetX += RibbonMetrics.ApplicationMenuButtonSize.Width;
 				}
 				else if (fileMenuButtonStyle == FileMenuButtonStyle.TabShaped)
 				{
@@ -665,7 +665,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 				// With the Orb, the application menu reaches into the tab area when it is taller
 				// than the caption area after the top padding.
-				return (this.CaptionAreaHeight < this.ApplicationMenuButtonSize.Height + this.CaptionAreaPaddingTopResolved);
+				return (this.CaptionAreaHeight < RibbonMetrics.ApplicationMenuButtonSize.Height + this.CaptionAreaPaddingTopResolved);
 			}
 
 			internal static UIElementBorderStyle GetBorderStyleRegion(UIElementButtonStyle buttonStyle)
@@ -899,7 +899,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 				if (fileMenuButtonStyle == FileMenuButtonStyle.Orb)
 				{
-					offsetX += this.ApplicationMenuButtonSize.Width;
+					offsetX += RibbonMetrics.ApplicationMenuButtonSize.Width;
 				}
 				else if (fileMenuButtonStyle == FileMenuButtonStyle.TabShaped)
 				{
@@ -926,7 +926,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				// Hit testing by offset only applies when tabs wrap as needed; every other tab
 				// item area style returns null.
-				if (this.ribbon.TabItemAreaDisplayStyleResolved != TabItemAreaStyle.WrapAsNeeded)
+				if (this.ribbon.TabItemAreaDisplayStyleResolved != TabItemAreaDisplayStyle.WrapAsNeeded)
 					return null;
 
 				IList visibleTabs = this.ribbon.Tabs.VisibleTabs;

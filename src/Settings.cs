@@ -658,6 +658,21 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			this.ResetAppearanceHolder( PropertyIds.CaptionAppearance );
 		}
+
+		// Key of the tool whose click the group's dialog box launcher raises.
+		[DefaultValue( null )]
+		public string DialogBoxLauncherKey
+		{
+			get { return this.GetValue<string>( PropertyIds.DialogBoxLauncherKey, null ); }
+			set { this.SetValue( PropertyIds.DialogBoxLauncherKey, value, null ); }
+		}
+
+		[DefaultValue( DefaultableBoolean.Default )]
+		public DefaultableBoolean ShowDialogBoxLauncher
+		{
+			get { return this.GetValue( PropertyIds.ShowDialogBoxLauncher, DefaultableBoolean.Default ); }
+			set { this.SetValue( PropertyIds.ShowDialogBoxLauncher, value, DefaultableBoolean.Default ); }
+		}
 	}
 
 	#endregion // RibbonGroupSettings

@@ -258,6 +258,12 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			get { return this.area is ApplicationMenuArea; }
 		}
+
+		// Menu settings hold no width, so the area's own minimum applies.
+		public int MinWidthResolved
+		{
+			get { return this.area.DefaultMinWidth; }
+		}
 	}
 
 	#endregion // ApplicationMenuAreaSettingsResolved

@@ -1059,7 +1059,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				RibbonGroup group = (RibbonGroup)owner;
 				info.OwnerSettings = group.Settings;
-				info.ManagerSettings = null != manager.Ribbon ? manager.Ribbon.GroupSettings : null;
 			}
 			else
 			{
@@ -1190,6 +1189,18 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				UltraToolbarsManager manager = this.ToolbarsManagerInControl;
 				return null != manager && manager.ActiveTool == this;
+			}
+			set
+			{
+				UltraToolbarsManager manager = this.ToolbarsManagerInControl;
+
+				if ( null == manager )
+					return;
+
+				if ( value )
+					manager.InternalSetActiveTool( this, false, true );
+				else if ( manager.ActiveTool == this )
+					manager.InternalSetActiveTool( null, false, true );
 			}
 		}
 

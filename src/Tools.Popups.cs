@@ -17,7 +17,8 @@ namespace Infragistics.Win.UltraWinToolbars
 	{
 		private DropDownArrowStyle dropDownArrowStyle = DropDownArrowStyle.Default;
 		[NonSerialized]
-		private MenuAgentBase menuAgent;
+		// Kept as object so the tool classes load even where the agent types cannot (UI automation).
+		private object menuAgent;
 
 		protected PopupToolBase( string key ) : base( key )
 		{
@@ -106,7 +107,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				if ( null == this.menuAgent )
 					this.menuAgent = this.CreateMenuAgent();
 
-				return this.menuAgent;
+				return (MenuAgentBase)this.menuAgent;
 			}
 		}
 
@@ -115,10 +116,15 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return null != this.menuAgent; }
 		}
 
+		internal bool IsOpening
+		{
+			get { return null != this.menuAgent && this.MenuAgent.IsOpening; }
+		}
+
 		[Browsable( false )]
 		public bool IsOpen
 		{
-			get { return null != this.menuAgent && this.menuAgent.IsOpen; }
+			get { return null != this.menuAgent && this.MenuAgent.IsOpen; }
 		}
 
 		public void DropDown()
@@ -178,14 +184,14 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		public void ClosePopup()
 		{
-			if ( null != this.menuAgent && this.menuAgent.IsOpen )
-				this.menuAgent.CloseDropDown( false );
+			if ( this.IsOpen )
+				this.MenuAgent.CloseDropDown( false );
 		}
 
 		internal virtual void RefreshDropDownContents()
 		{
 			if ( this.IsOpen )
-				this.menuAgent.RecalculateDropdownSize();
+				this.MenuAgent.RecalculateDropdownSize();
 		}
 
 		internal virtual bool HasPopupToolbar
@@ -586,12 +592,16 @@ namespace Infragistics.Win.UltraWinToolbars
 			return null != control ? control.Size : Size.Empty;
 		}
 
-		internal void ResizeControlToFillArea( Rectangle area )
+		// Returns false when there is no control or the control keeps a fixed size (AutoSize).
+		internal bool ResizeControlToFillArea( Rectangle area )
 		{
 			Control control = this.Control;
 
-			if ( null != control )
-				control.Bounds = area;
+			if ( null == control || control.AutoSize )
+				return false;
+
+			control.Bounds = area;
+			return true;
 		}
 	}
 
@@ -852,7 +862,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		[NonSerialized]
 		private UltraToolbarBase toolbar;
 		[NonSerialized]
-		private MenuAgentBase toolbarPickerAgent;
+		private object toolbarPickerAgent;
 		[NonSerialized]
 		private DropDownLocation dropDownLocation;
 
@@ -948,12 +958,12 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		private MenuAgentBase AddRemoveButtonsMenuAgent
 		{
-			get { return this.toolbarPickerAgent ?? ( this.toolbarPickerAgent = new AddRemoveButtonsAgent( this ) ); }
+			get { return (MenuAgentBase)( this.toolbarPickerAgent ?? ( this.toolbarPickerAgent = new AddRemoveButtonsAgent( this ) ) ); }
 		}
 
 		internal bool IsAddRemoveButtonsMenuOpen
 		{
-			get { return null != this.toolbarPickerAgent && this.toolbarPickerAgent.IsOpen; }
+			get { return null != this.toolbarPickerAgent && this.AddRemoveButtonsMenuAgent.IsOpen; }
 		}
 
 		internal bool IsToolbarPickerMenuOpen
@@ -979,7 +989,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal void CloseToolbarPickerMenu()
 		{
 			if ( this.IsToolbarPickerMenuOpen )
-				this.toolbarPickerAgent.CloseDropDown( false );
+				this.AddRemoveButtonsMenuAgent.CloseDropDown( false );
 		}
 
 		#endregion Menus

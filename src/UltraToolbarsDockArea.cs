@@ -476,6 +476,12 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#endregion Mouse
 
+		// Tells accessibility clients that the focus moved within the area
+		internal void NotifyAccessibilityFocus( )
+		{
+			this.AccessibilityNotifyClients( AccessibleEvents.Focus, -1 );
+		}
+
 		#region Dispose
 
 		// Disposes the root element

@@ -264,9 +264,10 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		private void OnFormDeactivate( object sender, EventArgs e )
 		{
-			// leaving the form ends any keyboard (menu) mode
-			this.PopupManager.CloseAllPopups( );
-			this.ClearCapture( );
+			// leaving the form ends the keyboard mode (a drop down taking the activation does not)
+			if ( !this.PopupManager.IsAnyPopupOpen )
+				this.ClearCapture( );
+
 			this.HideToolTip( );
 		}
 
@@ -285,6 +286,10 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			if ( childManager != null && childManager.MdiMergeable && this.MdiMergeable )
 				childManager.mdiParentManager = this;
+			else
+				childManager = null;
+
+			this.mergedChildManager = childManager;
 
 			this.isCaptionSystemMenuDirty = true;
 			this.ResetCachedResolvedStyle( );
@@ -316,14 +321,18 @@ namespace Infragistics.Win.UltraWinToolbars
 			DockedPosition[] positions = { DockedPosition.Left, DockedPosition.Right, DockedPosition.Bottom, DockedPosition.Top };
 			DockStyle[] docks = { DockStyle.Left, DockStyle.Right, DockStyle.Bottom, DockStyle.Top };
 
+			System.ComponentModel.Design.IDesignerHost host = this.Site != null && this.Site.DesignMode ? this.Site.GetService( typeof( System.ComponentModel.Design.IDesignerHost ) ) as System.ComponentModel.Design.IDesignerHost : null;
+
 			this.dockWithinContainer.SuspendLayout( );
 
 			try
 			{
 				for ( int i = 0; i < positions.Length; i++ )
 				{
-					UltraToolbarsDockArea dockArea = new UltraToolbarsDockArea( );
-					dockArea.Name = prefix + positions[ i ].ToString( );
+					// at design time the areas are components of the host, so the form's code keeps them
+					string name = prefix + positions[ i ].ToString( );
+					UltraToolbarsDockArea dockArea = host != null ? (UltraToolbarsDockArea)host.CreateComponent( typeof( UltraToolbarsDockArea ), name ) : new UltraToolbarsDockArea( );
+					dockArea.Name = name;
 					dockArea.DockedPosition = positions[ i ];
 					dockArea.Dock = docks[ i ];
 					dockArea.ToolbarsManager = this;
@@ -450,11 +459,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.DirtyAllElements( );
 		}
 
-		internal bool Initializing
-		{
-			get { return this.initializing; }
-		}
-
 		#endregion ISupportInitialize
 
 		#region Dispose
@@ -516,6 +520,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			this.ResetCachedResolvedStyle( );
 			this.DirtyAllElements( );
+			this.NotifyDesignerOfChange( );
 
 			if ( this.PropertyChanged != null )
 				this.PropertyChanged( propChange );
@@ -715,11 +720,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		internal bool HasMiniToolbar
-		{
-			get { return this.miniToolbar != null; }
-		}
-
 		protected bool ShouldSerializeMiniToolbar( )
 		{
 			return this.miniToolbar != null && this.miniToolbar.ShouldSerialize( );
@@ -831,6 +831,14 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal List<PopupControlBase> PopupControls
 		{
 			get { return this.popupControls; }
+		}
+
+		private UltraToolbarsManager mergedChildManager;
+
+		// true while the active MDI child's manager is merged into this one
+		internal bool IsMergedInto
+		{
+			get { return this.mergedChildManager != null && !this.mergedChildManager.IsDisposed; }
 		}
 
 		internal UltraToolbarsManager MdiParentManagerInternal

@@ -278,14 +278,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			return this.IsNonOffice2000Style ? 7 : Math.Max( 3, Control.DefaultFont.Height / 4 );
 		}
 
-		internal int GetResolvedHorizontalToolbarGrabHandleWidth( )
-		{
-			if ( this.horizontalToolbarGrabHandleWidth > 0 )
-				return this.horizontalToolbarGrabHandleWidth;
-
-			return this.IsNonOffice2000Style ? 7 : 3;
-		}
-
 		[LocalizedCategory( "LC_Behavior" )]
 		[DefaultValue( true )]
 		public bool Enabled
@@ -415,12 +407,12 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		internal Size ImageSizeSmallResolved
 		{
-			get { return this.AdjustSizeForTouchMode( this.imageSizeSmall, false ); }
+			get { return this.AdjustSizeForTouchMode( this.imageSizeSmall, true ); }
 		}
 
 		internal Size ImageSizeLargeResolved
 		{
-			get { return this.AdjustSizeForTouchMode( this.imageSizeLarge, false ); }
+			get { return this.AdjustSizeForTouchMode( this.imageSizeLarge, true ); }
 		}
 
 		internal Size ImageSizeMenuResolved
@@ -526,6 +518,11 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal Size AdjustSizeForTouchMode( Size size, bool isImageSize )
 		{
 			return this.TouchMetricsEnabledResolved ? new Size( this.AdjustWidthForTouchMode( size.Width, isImageSize ), this.AdjustHeightForTouchMode( size.Height, isImageSize ) ) : size;
+		}
+
+		internal Size AdjustSizeForTouchMode( Size size, Infragistics.Win.Touch.TouchElementSizes elementSizes )
+		{
+			return this.AdjustSizeForTouchMode( size, false );
 		}
 
 		internal int AdjustWidthForTouchMode( int width, bool isImageSize )

@@ -197,17 +197,21 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( m.Msg != WM_KEYDOWN && m.Msg != WM_SYSKEYDOWN && m.Msg != WM_KEYUP && m.Msg != WM_SYSKEYUP )
 				return false;
 
-			if ( this.isDisposed || !this.enabled || this.Customizing || this.IsDesignMode || this.dockWithinContainer == null )
-				return false;
-
-			Form form = this.FindForm( );
-			Control target = Control.FromChildHandle( m.HWnd );
-
-			if ( form == null || target == null || target.FindForm( ) != form || Form.ActiveForm != form && ( form.MdiParent == null || Form.ActiveForm != form.MdiParent ) )
+			if ( this.isDisposed || !this.enabled || this.IsDesignMode || this.dockWithinContainer == null )
 				return false;
 
 			Keys keyCode = (Keys)( (int)m.WParam.ToInt64( ) & 0xFFFF );
 			Keys keyData = keyCode | Control.ModifierKeys;
+
+			// open menus take the keys (arrows, Enter, Escape, mnemonics), wherever the focus is
+			if ( ( m.Msg == WM_KEYDOWN || m.Msg == WM_SYSKEYDOWN ) && this.popupManager != null && this.popupManager.IsAnyPopupOpen )
+				return this.popupManager.ProcessKeyDown( keyData );
+
+			Form form = this.FindForm( );
+			Control target = Control.FromChildHandle( m.HWnd );
+
+			if ( this.Customizing || form == null || target == null || target.FindForm( ) != form || Form.ActiveForm != form && ( form.MdiParent == null || Form.ActiveForm != form.MdiParent ) )
+				return false;
 
 			if ( m.Msg == WM_KEYUP || m.Msg == WM_SYSKEYUP )
 			{
@@ -225,10 +229,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			// while the ribbon's key tips show, they take the keys
 			if ( this.AreKeyTipsShown && keyCode != Keys.Menu )
 				return this.Ribbon.KeyTipManager.ProcessKeyDown( keyData );
-
-			// open menus take the keys (arrows, Enter, Escape, mnemonics)
-			if ( this.PopupManager.IsAnyPopupOpen )
-				return this.PopupManager.ProcessKeyDown( keyData );
 
 			if ( this.keyboardMode && this.ProcessKeyboardModeKey( keyCode ) )
 				return true;

@@ -13,8 +13,28 @@ namespace Infragistics.Win.UltraWinToolbars
 {
 	// The designer's view of the manager (IUltraToolbarsManagerDesignerInfo): the members whose
 	// manager-side counterpart is internal or of a more specific type.
-	public partial class UltraToolbarsManager
+	public partial class UltraToolbarsManager : Infragistics.Shared.IUltraComponent
 	{
+		private bool designerChangeNotificationsEnabled = true;
+
+		// while false, property changes are not reported to the designer's change service
+		bool Infragistics.Shared.IUltraComponent.DesignerChangeNotificationsEnabled
+		{
+			get { return this.designerChangeNotificationsEnabled; }
+			set { this.designerChangeNotificationsEnabled = value; }
+		}
+
+		private void NotifyDesignerOfChange( )
+		{
+			if ( !this.designerChangeNotificationsEnabled || this.Site == null || !this.Site.DesignMode || this.initializing )
+				return;
+
+			System.ComponentModel.Design.IComponentChangeService changeService = this.Site.GetService( typeof( System.ComponentModel.Design.IComponentChangeService ) ) as System.ComponentModel.Design.IComponentChangeService;
+
+			if ( changeService != null )
+				changeService.OnComponentChanged( this, null, null, null );
+		}
+
 		bool IUltraToolbarsManagerDesignerInfo.CanCustomizerAffectRibbon { get { return this.CanCustomizerAffectRibbon; } }
 		IComponent IUltraToolbarsManagerDesignerInfo.ComponentForPropertyGrid { get { return this; } }
 		bool IUltraToolbarsManagerDesignerInfo.ComponentRoleEnabled { get { return this.ComponentRoleEnabled; } }

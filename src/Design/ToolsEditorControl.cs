@@ -228,6 +228,15 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 			this.editor.RefreshLists();
 		}
 
+		/// <summary>A deleted popup menu tool leaves the menu list; a deleted tool leaves the lists.</summary>
+		internal void OnToolDeleted(IToolBaseDesignerInfo tool)
+		{
+			if (tool is IPopupMenuToolDesignerInfo)
+				this.Reset();
+			else
+				this.RefreshLists();
+		}
+
 		/// <summary>A new popup menu tool joins the menu list; any new tool joins the source list.</summary>
 		internal void OnNewToolCreated(IToolBaseDesignerInfo tool)
 		{

@@ -11,7 +11,8 @@ namespace Infragistics.Shared
 	{
 	}
 
-	// A property grid for a property page: it edits objects that belong to a component and asks that component's site for the services its type editors need.
+	// A property grid for a property page: it edits objects that belong to a component and asks that
+	// component's site for the services its type editors need.
 	public partial class UltraPropPagePropertyGrid : PropertyGrid
 	{
 		private IComponent component;

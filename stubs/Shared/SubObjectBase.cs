@@ -11,7 +11,9 @@ namespace Infragistics.Shared
 	// Handles a property change reported by a sub-object.
 	public delegate void SubObjectPropChangeEventHandler(PropChangeInfo propChange);
 
-	// Base of the objects owned by a component. A change of one of its properties is raised through SubObjectPropChanged; an owner listens with SubObjectPropChangeHandler and passes the change on as the trigger of its own notification.
+	// Base of the objects owned by a component. A change of one of its properties is raised through
+	// SubObjectPropChanged; an owner listens with SubObjectPropChangeHandler and passes the change on
+	// as the trigger of its own notification.
 	[Serializable]
 	public abstract partial class SubObjectBase : IDisposable
 	{
@@ -169,11 +171,6 @@ namespace Infragistics.Shared
 			return this.list[index];
 		}
 
-		protected IList List
-		{
-			get { return this.list; }
-		}
-
 		public int IndexOf(object item)
 		{
 			return this.list.IndexOf(item);
@@ -317,7 +314,8 @@ namespace Infragistics.Shared
 
 namespace Infragistics.Win
 {
-	// Describes one property change: the object that changed, the property's id and the change inside a sub-object that caused it (null at the innermost change).
+	// Describes one property change: the object that changed, the property's id and the change inside
+	// a sub-object that caused it (null at the innermost change).
 	public partial class PropChangeInfo
 	{
 		private readonly object source;

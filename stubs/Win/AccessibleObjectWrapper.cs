@@ -3,7 +3,8 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win
 {
-	// Base of the accessible objects of elements that are not controls. The control returned by GetMarshallingControl is the one whose thread the object belongs to.
+	// Base of the accessible objects of elements that are not controls. The control returned by
+	// GetMarshallingControl is the one whose thread the object belongs to.
 	public abstract partial class AccessibleObjectWrapper : AccessibleObject
 	{
 		public AccessibleObject AccessibleObject

@@ -6,7 +6,8 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win
 {
-	// Base of a component that manages controls of its container (the toolbars manager). The manager declares its own members.
+	// Base of a component that manages controls of its container (the toolbars manager). The manager
+	// declares its own members.
 	public abstract partial class UltraComponentControlManagerBase : Component, IUltraControl
 	{
 		bool IUltraControl.SupportThemes

@@ -56,18 +56,6 @@ namespace Infragistics.Win
 			}
 		}
 
-		// The values of this appearance.
-		public AppearanceData Data
-		{
-			get { return this.data; }
-		}
-
-		// The flags of the properties that are set.
-		public AppearancePropFlags NonDefaultSettings
-		{
-			get { return this.data.SetProps; }
-		}
-
 		// Returns true if any of the given properties is set.
 		public bool HasPropertyBeenSet( AppearancePropFlags props )
 		{
@@ -94,12 +82,6 @@ namespace Infragistics.Win
 
 			this.data = new AppearanceData();
 			this.NotifyPropChange( AppearancePropIds.Appearance );
-		}
-
-		// Returns the image: the Image itself, or the one its index or key names in imageList.
-		public Image GetImage( ImageList imageList )
-		{
-			return this.data.GetImage( imageList );
 		}
 
 		private void Set( AppearancePropFlags flag, AppearancePropIds id, object value )

@@ -233,22 +233,5 @@ namespace Infragistics.Win
 				case AppearancePropFlags.BackGradientAlignment: this.BackGradientAlignment = (GradientAlignment)value; break;
 			}
 		}
-
-		// Clears the properties of the given flags.
-		public void ResetProps( AppearancePropFlags props )
-		{
-			AppearanceData empty = new AppearanceData();
-
-			for ( int bit = 0; bit < 64; bit++ )
-			{
-				AppearancePropFlags flag = (AppearancePropFlags)( 1L << bit );
-
-				if ( 0 != ( props & flag ) )
-				{
-					this.SetValue( flag, empty.GetValue( flag ) );
-					this.setProps &= ~flag;
-				}
-			}
-		}
 	}
 }

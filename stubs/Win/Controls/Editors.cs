@@ -97,7 +97,8 @@ namespace Infragistics.Win
 		}
 	}
 
-	// The items of a value list. The items live in the given list, which may be the item list of a combo box, so the combo shows them.
+	// The items of a value list. The items live in the given list, which may be the item list of a
+	// combo box, so the combo shows them.
 	public partial class ValueListItemsCollection : IEnumerable
 	{
 		private readonly IList list;
@@ -383,7 +384,8 @@ namespace Infragistics.Win.UltraWinEditors
 		}
 	}
 
-	// An up-down editor of whole numbers. When EditorSpinButtonClick has a handler, the handler moves the value instead of the control.
+	// An up-down editor of whole numbers. When EditorSpinButtonClick has a handler, the handler moves
+	// the value instead of the control.
 	public partial class UltraNumericEditor : NumericUpDown
 	{
 		private readonly EditorButtonsCollection buttonsRight = new EditorButtonsCollection();

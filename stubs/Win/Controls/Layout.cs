@@ -72,7 +72,9 @@ namespace Infragistics.Win.Layout
 
 namespace Infragistics.Win.Misc
 {
-	// Lays out the controls of a container in a grid bag: every control with a constraint takes its cells; columns and rows are as wide as their controls' preferred sizes, and the room left over goes to the columns and rows by their weights.
+	// Lays out the controls of a container in a grid bag: every control with a constraint takes its
+	// cells; columns and rows are as wide as their controls' preferred sizes, and the room left over
+	// goes to the columns and rows by their weights.
 	public partial class UltraGridBagLayoutManager : Component, ISupportInitialize
 	{
 		private readonly Dictionary<Control, GridBagConstraint> constraints = new Dictionary<Control, GridBagConstraint>();

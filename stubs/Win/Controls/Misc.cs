@@ -118,7 +118,8 @@ namespace Infragistics.Win.Misc
 		}
 	}
 
-	// A group box with an appearance, a border style and a draw filter. Its element tree holds a GroupBoxHeaderUIElement when the border style is a header style.
+	// A group box with an appearance, a border style and a draw filter. Its element tree holds a
+	// GroupBoxHeaderUIElement when the border style is a header style.
 	public partial class UltraGroupBox : System.Windows.Forms.GroupBox, ISupportInitialize, IUltraControl
 	{
 		private readonly ControlAppearance appearance;

@@ -58,7 +58,8 @@ namespace Infragistics.Win.UltraWinTabs
 		string Text { get; }
 	}
 
-	// Measures and lays out a row of tab items: each is as wide as its text plus padding, with the given spacing between them and before and after the row.
+	// Measures and lays out a row of tab items: each is as wide as its text plus padding, with the
+	// given spacing between them and before and after the row.
 	public abstract partial class TabManager
 	{
 		private static readonly Size TabItemPadding = new Size(12, 8);
@@ -162,7 +163,8 @@ namespace Infragistics.Win.UltraWinTabControl
 		public UltraTab Tab { get; internal set; }
 	}
 
-	// The page that holds the controls shared by every tab. A Windows Forms tab control shows only tab pages, so the shared page is kept aside and not shown.
+	// The page that holds the controls shared by every tab. A Windows Forms tab control shows only tab
+	// pages, so the shared page is kept aside and not shown.
 	public partial class UltraTabSharedControlsPage : Panel
 	{
 	}
@@ -327,7 +329,23 @@ namespace Infragistics.Win.UltraWinTabControl
 
 		public UltraTabSharedControlsPage SharedControlsPage { get; set; }
 
-		public UltraTabControlStyle Style { get; set; }
+		private UltraTabControlStyle style;
+
+		// Wizard shows no tab headers: the code switches the pages.
+		public UltraTabControlStyle Style
+		{
+			get { return this.style; }
+			set
+			{
+				this.style = value;
+				if (value == UltraTabControlStyle.Wizard)
+				{
+					this.Appearance = TabAppearance.FlatButtons;
+					this.ItemSize = new Size(0, 1);
+					this.SizeMode = TabSizeMode.Fixed;
+				}
+			}
+		}
 
 		public UIElementButtonStyle TabButtonStyle { get; set; }
 

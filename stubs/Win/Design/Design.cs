@@ -7,7 +7,8 @@ using System.Windows.Forms.Design;
 
 namespace Infragistics.Win.Design
 {
-	// Edits a flags enumeration whose zero value means "default": a drop-down list with a check box per flag. No flag checked gives the zero value back.
+	// Edits a flags enumeration whose zero value means "default": a drop-down list with a check box
+	// per flag. No flag checked gives the zero value back.
 	public partial class DefaultableFlagsEnumerationUITypeEditor : UITypeEditor
 	{
 		public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)

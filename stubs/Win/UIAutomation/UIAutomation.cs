@@ -27,7 +27,8 @@ namespace Infragistics.Win.UIAutomation
 
 namespace Infragistics.Win.UIAutomation.Stubs
 {
-	// Describes one node of the UI Automation tree for an object (its context). The node's answers come from the virtual methods; Provider is the provider built on them.
+	// Describes one node of the UI Automation tree for an object (its context). The node's answers
+	// come from the virtual methods; Provider is the provider built on them.
 	public abstract partial class FragmentUIAProviderStub
 	{
 		private readonly object context;

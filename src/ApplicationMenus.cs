@@ -1,0 +1,838 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Infragistics.Shared;
+using Infragistics.Win;
+using Infragistics.Win.AppStyling;
+
+namespace Infragistics.Win.UltraWinToolbars
+{
+	/// <summary>
+	/// Base of the areas of an application menu that hold tools (the menu's tool areas, the backstage navigation menu).
+	/// </summary>
+	[Serializable]
+	public abstract partial class ApplicationMenuAreaBase : SubObjectBase, ISerializable, IToolsCollectionOwner, IApplicationMenuAreaDesignerInfo
+	{
+		[NonSerialized]
+		private PopupMenuTool fileMenu;
+		private ToolsCollection tools;
+		private MenuSettings settings;
+		[NonSerialized]
+		private AccessibleObject accessibilityObject;
+
+		internal ApplicationMenuAreaBase(PopupMenuTool fileMenu)
+		{
+			this.fileMenu = fileMenu;
+		}
+
+		protected ApplicationMenuAreaBase(SerializationInfo info, StreamingContext context)
+		{
+			foreach (SerializationEntry entry in info)
+			{
+				switch (entry.Name)
+				{
+					case "Tools": this.tools = (ToolsCollection)entry.Value; break;
+					case "Settings": this.settings = (MenuSettings)entry.Value; break;
+				}
+			}
+		}
+
+		protected virtual void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			if (this.tools != null && this.tools.Count > 0)
+				info.AddValue("Tools", this.tools);
+			if (this.settings != null)
+				info.AddValue("Settings", this.settings);
+		}
+
+		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			this.GetObjectData(info, context);
+		}
+
+		/// <summary>The application menu this area belongs to.</summary>
+		internal PopupMenuTool FileMenu
+		{
+			get { return this.fileMenu; }
+		}
+
+		internal void InitFileMenu(PopupMenuTool fileMenu)
+		{
+			this.fileMenu = fileMenu;
+			if (this.tools != null && this.tools.CollectionOwner == null)
+				this.tools.InitOwner(this);
+		}
+
+		[Browsable(false)]
+		public UltraToolbarsManager ToolbarsManager
+		{
+			get { return this.fileMenu != null ? this.fileMenu.ToolbarsManager : null; }
+		}
+
+		[Browsable(false)]
+		public Ribbon Ribbon
+		{
+			get { return this.ToolbarsManager != null ? this.ToolbarsManager.Ribbon : null; }
+		}
+
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public ToolsCollection Tools
+		{
+			get
+			{
+				if (this.tools == null)
+					this.tools = new ToolsCollection(this);
+				else if (this.tools.CollectionOwner == null)
+					this.tools.InitOwner(this);
+
+				return this.tools;
+			}
+		}
+
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public MenuSettings Settings
+		{
+			get { return this.settings ?? (this.settings = new MenuSettings(this)); }
+		}
+
+		internal bool HasSettings
+		{
+			get { return this.settings != null; }
+		}
+
+		internal ApplicationMenuAreaSettingsResolved SettingsResolved
+		{
+			get { return new ApplicationMenuAreaSettingsResolved(this); }
+		}
+
+		internal virtual int DefaultMinWidth
+		{
+			get { return 0; }
+		}
+
+		internal virtual bool DefaultShowTooltips
+		{
+			get { return true; }
+		}
+
+		internal virtual bool DefaultUseLargeImages
+		{
+			get { return false; }
+		}
+
+		/// <summary>Index of the first menu item of this area in the menu agent's items.</summary>
+		internal virtual int FirstItemIndex
+		{
+			get { return 0; }
+		}
+
+		internal virtual MenuItemsCollection MenuItems
+		{
+			get { return this.fileMenu.MenuAgent.MenuItems; }
+		}
+
+		protected internal abstract UIElement GetUIElement(UIElement parent);
+
+		protected abstract UIElement UIElement { get; }
+
+		[Browsable(false)]
+		public abstract UIRole UIRole { get; }
+
+		[Browsable(false)]
+		public AccessibleObject AccessibilityObject
+		{
+			get
+			{
+				if (this.accessibilityObject == null)
+					this.accessibilityObject = new ApplicationMenuAreaAccessibleObject(this);
+				return this.accessibilityObject;
+			}
+		}
+
+		internal Rectangle ScreenRect
+		{
+			get
+			{
+				UIElement element = this.UIElement;
+				if (element == null || element.Control == null)
+					return Rectangle.Empty;
+				return element.Control.RectangleToScreen(element.Rect);
+			}
+		}
+
+		internal virtual void ResolveAppearance(UIRole role, ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
+		{
+			if (role != null)
+				role.ResolveAppearance(ref appearance, ref requestedProps, RoleState.Normal);
+			if (this.HasSettings && this.Settings.HasAppearance)
+				this.Settings.Appearance.MergeData(ref appearance, ref requestedProps);
+		}
+
+		protected virtual void OnToolAddedToCollection(ToolBase tool, ToolsCollectionBase toolsCollection)
+		{
+			this.NotifyPropChange(PropertyIds.Tools);
+		}
+
+		protected virtual void OnToolRemovedFromCollection(ToolBase tool, ToolsCollectionBase toolsCollection)
+		{
+			this.NotifyPropChange(PropertyIds.Tools);
+		}
+
+		public override bool ShouldSerialize()
+		{
+			return (this.tools != null && this.tools.Count > 0) || (this.settings != null && this.settings.ShouldSerialize());
+		}
+
+		public override void Reset()
+		{
+			if (this.tools != null)
+				this.tools.Clear();
+			if (this.settings != null)
+				this.settings.Reset();
+		}
+
+		UltraToolbarsManager IToolsCollectionOwner.ToolbarsManager { get { return this.ToolbarsManager; } }
+		object IToolsCollectionOwner.Object { get { return this; } }
+		bool IToolsCollectionOwner.CollectionIsReadOnly(ToolsCollectionBase toolsCollection) { return false; }
+		AllowDuplicates IToolsCollectionOwner.AllowDuplicateKeysInCollection(ToolsCollectionBase toolsCollection) { return AllowDuplicates.Always; }
+		bool IToolsCollectionOwner.AllowEmptyKeysInCollection(ToolsCollectionBase toolsCollection) { return false; }
+		bool IToolsCollectionOwner.CloneToolsWhenAddedToCollection(ToolsCollectionBase toolsCollection) { return true; }
+		void IToolsCollectionOwner.OnToolAddedToCollection(ToolBase tool, ToolsCollectionBase toolsCollection) { this.OnToolAddedToCollection(tool, toolsCollection); }
+		void IToolsCollectionOwner.OnBeforeToolRemovedFromCollection(ToolBase tool, ToolsCollectionBase toolsCollection) { }
+		void IToolsCollectionOwner.OnToolRemovedFromCollection(ToolBase tool, ToolsCollectionBase toolsCollection) { this.OnToolRemovedFromCollection(tool, toolsCollection); }
+		bool IToolsCollectionOwner.CanAddTool(ToolBase tool, ToolsCollectionBase toolsCollection) { return !tool.IsSameLogicalTool(this.fileMenu); }
+
+		IApplicationMenuDesignerInfo IApplicationMenuAreaDesignerInfo.ApplicationMenu { get { return this.fileMenu as ApplicationMenu; } }
+		IApplicationMenuAreaSettingsResolvedDesignerInfo IApplicationMenuAreaDesignerInfo.SettingsResolved { get { return this.SettingsResolved; } }
+
+		// Accessible object of an area: its bounds and its tools.
+		private sealed class ApplicationMenuAreaAccessibleObject : AccessibleObject
+		{
+			private readonly ApplicationMenuAreaBase area;
+
+			internal ApplicationMenuAreaAccessibleObject(ApplicationMenuAreaBase area)
+			{
+				this.area = area;
+			}
+
+			public override Rectangle Bounds { get { return this.area.ScreenRect; } }
+
+			public override AccessibleRole Role { get { return AccessibleRole.MenuPopup; } }
+
+			public override int GetChildCount() { return this.area.Tools.Count; }
+
+			public override AccessibleObject GetChild(int index)
+			{
+				return index >= 0 && index < this.area.Tools.Count ? this.area.Tools[index].AccessibilityObject : null;
+			}
+		}
+	}
+
+	/// <summary>
+	/// A tool area of the (2007 style) application menu.
+	/// </summary>
+	[Serializable]
+	public partial class ApplicationMenuArea : ApplicationMenuAreaBase
+	{
+		[NonSerialized]
+		private UIElement uiElement;
+
+		internal ApplicationMenuArea(ApplicationMenu menu) : base(menu)
+		{
+		}
+
+		protected ApplicationMenuArea(SerializationInfo info, StreamingContext context) : base(info, context)
+		{
+		}
+
+		[Browsable(false)]
+		public ApplicationMenu ApplicationMenu
+		{
+			get { return this.FileMenu as ApplicationMenu; }
+		}
+
+		protected internal override UIElement GetUIElement(UIElement parent)
+		{
+			MenuItemAreaUIElement element = this.uiElement as MenuItemAreaUIElement;
+			if (element == null || element.Parent != parent)
+				this.uiElement = element = new MenuItemAreaUIElement(parent, this.FileMenu.MenuAgent);
+			return element;
+		}
+
+		protected override UIElement UIElement
+		{
+			get { return this.uiElement; }
+		}
+
+		public override UIRole UIRole
+		{
+			get { return this.ToolbarsManager == null ? null : StyleUtils.GetRole(this.ToolbarsManager, StyleUtils.Role.ApplicationMenu); }
+		}
+	}
+
+	/// <summary>
+	/// The left (command) tool area of the application menu.
+	/// </summary>
+	[Serializable]
+	public partial class ApplicationMenuLeftArea : ApplicationMenuArea
+	{
+		internal ApplicationMenuLeftArea(ApplicationMenu menu) : base(menu)
+		{
+		}
+
+		protected ApplicationMenuLeftArea(SerializationInfo info, StreamingContext context) : base(info, context)
+		{
+		}
+
+		internal override bool DefaultUseLargeImages
+		{
+			get { return true; }
+		}
+
+		public override UIRole UIRole
+		{
+			get { return this.ToolbarsManager == null ? null : StyleUtils.GetRole(this.ToolbarsManager, StyleUtils.Role.ApplicationMenu); }
+		}
+	}
+
+	/// <summary>
+	/// The 2007 style application menu: a left command area and a right area (recent items) with a footer toolbar.
+	/// </summary>
+	[Serializable]
+	public partial class ApplicationMenu : PopupMenuTool, IApplicationMenuDesignerInfo
+	{
+		private ApplicationMenuLeftArea toolAreaLeft;
+		private ApplicationMenuArea toolAreaRight;
+		[NonSerialized]
+		private Ribbon ribbon;
+
+		internal ApplicationMenu(Ribbon ribbon) : base("ApplicationMenu")
+		{
+			this.ribbon = ribbon;
+		}
+
+		protected ApplicationMenu(SerializationInfo info, StreamingContext context) : base(info, context)
+		{
+			foreach (SerializationEntry entry in info)
+			{
+				switch (entry.Name)
+				{
+					case "ToolAreaLeft": this.toolAreaLeft = (ApplicationMenuLeftArea)entry.Value; break;
+					case "ToolAreaRight": this.toolAreaRight = (ApplicationMenuArea)entry.Value; break;
+				}
+			}
+		}
+
+		public override void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+			if (this.toolAreaLeft != null && this.toolAreaLeft.ShouldSerialize())
+				info.AddValue("ToolAreaLeft", this.toolAreaLeft);
+			if (this.toolAreaRight != null && this.toolAreaRight.ShouldSerialize())
+				info.AddValue("ToolAreaRight", this.toolAreaRight);
+		}
+
+		internal void InitRibbon(Ribbon ribbon)
+		{
+			this.ribbon = ribbon;
+			if (this.toolAreaLeft != null)
+				this.toolAreaLeft.InitFileMenu(this);
+			if (this.toolAreaRight != null)
+				this.toolAreaRight.InitFileMenu(this);
+		}
+
+		[Browsable(false)]
+		public Ribbon Ribbon
+		{
+			get { return this.ribbon; }
+		}
+
+		internal override UltraToolbarsManager FallbackToolbarsManager
+		{
+			get { return this.ribbon != null ? this.ribbon.ToolbarsManager : null; }
+		}
+
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public ApplicationMenuLeftArea ToolAreaLeft
+		{
+			get { return this.toolAreaLeft ?? (this.toolAreaLeft = new ApplicationMenuLeftArea(this)); }
+		}
+
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public ApplicationMenuArea ToolAreaRight
+		{
+			get { return this.toolAreaRight ?? (this.toolAreaRight = new ApplicationMenuArea(this)); }
+		}
+
+		private ApplicationMenuFooterToolbar footerToolbar;
+
+		/// <summary>The toolbar along the bottom of the menu (Options, Exit, ...).</summary>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public ApplicationMenuFooterToolbar FooterToolbar
+		{
+			get { return this.footerToolbar ?? (this.footerToolbar = new ApplicationMenuFooterToolbar(this)); }
+		}
+
+		/// <summary>Screen rectangle of the drop-downs opened from the left area (none open: empty).</summary>
+		internal Rectangle LeftAreaOwnedMenuDropDownRect
+		{
+			get { return this.ToolAreaLeft.ScreenRect; }
+		}
+
+		IRibbonDesignerInfo IApplicationMenuDesignerInfo.Ribbon { get { return this.ribbon; } }
+
+		void IApplicationMenuDesignerInfo.RefreshDropDownContents()
+		{
+			this.RefreshDropDownContents();
+		}
+	}
+
+	/// <summary>
+	/// The toolbar along the bottom of the 2007 style application menu.
+	/// </summary>
+	[Serializable]
+	public partial class ApplicationMenuFooterToolbar : UltraToolbar
+	{
+		[NonSerialized]
+		private ApplicationMenu applicationMenu;
+
+		internal ApplicationMenuFooterToolbar(ApplicationMenu menu) : base("ApplicationMenuFooterToolbar")
+		{
+			this.applicationMenu = menu;
+			this.ShowInToolbarList = false;
+		}
+
+		protected ApplicationMenuFooterToolbar(SerializationInfo info, StreamingContext context) : base(info, context)
+		{
+		}
+
+		[Browsable(false)]
+		public ApplicationMenu ApplicationMenu
+		{
+			get { return this.applicationMenu; }
+		}
+	}
+
+	/// <summary>
+	/// The backstage (2010 style) application menu: a navigation menu on the left and a content area.
+	/// </summary>
+	[Serializable]
+	public partial class ApplicationMenu2010 : PopupMenuTool
+	{
+		private NavigationMenu navigationMenu;
+		private ContentArea contentArea;
+		private ApplicationMenu2010DisplayStyle displayStyle = ApplicationMenu2010DisplayStyle.Default;
+		[NonSerialized]
+		private Ribbon ribbon;
+		[NonSerialized]
+		private BackStageManager backStageManager;
+
+		internal ApplicationMenu2010(Ribbon ribbon) : base("ApplicationMenu2010")
+		{
+			this.ribbon = ribbon;
+		}
+
+		protected ApplicationMenu2010(SerializationInfo info, StreamingContext context) : base(info, context)
+		{
+			foreach (SerializationEntry entry in info)
+			{
+				switch (entry.Name)
+				{
+					case "NavigationMenu": this.navigationMenu = (NavigationMenu)entry.Value; break;
+					case "ContentArea": this.contentArea = (ContentArea)entry.Value; break;
+					case "DisplayStyle": this.displayStyle = (ApplicationMenu2010DisplayStyle)entry.Value; break;
+				}
+			}
+		}
+
+		public override void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+			info.AddValue("DisplayStyle", this.displayStyle);
+			if (this.navigationMenu != null && this.navigationMenu.ShouldSerialize())
+				info.AddValue("NavigationMenu", this.navigationMenu);
+			if (this.contentArea != null && this.contentArea.ShouldSerialize())
+				info.AddValue("ContentArea", this.contentArea);
+		}
+
+		internal void InitRibbon(Ribbon ribbon)
+		{
+			this.ribbon = ribbon;
+			if (this.navigationMenu != null)
+				this.navigationMenu.InitFileMenu(this);
+			if (this.contentArea != null)
+				this.contentArea.InitMenu(this);
+		}
+
+		[Browsable(false)]
+		public Ribbon Ribbon
+		{
+			get { return this.ribbon; }
+		}
+
+		internal override UltraToolbarsManager FallbackToolbarsManager
+		{
+			get { return this.ribbon != null ? this.ribbon.ToolbarsManager : null; }
+		}
+
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public NavigationMenu NavigationMenu
+		{
+			get { return this.navigationMenu ?? (this.navigationMenu = new NavigationMenu(this)); }
+		}
+
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public ContentArea ContentArea
+		{
+			get { return this.contentArea ?? (this.contentArea = new ContentArea(this)); }
+		}
+
+		public ApplicationMenu2010DisplayStyle DisplayStyle
+		{
+			get { return this.displayStyle; }
+			set { this.displayStyle = value; this.NotifyPropChange(PropertyIds.DisplayStyle); }
+		}
+
+		/// <summary>The display style, Default following the manager's style.</summary>
+		internal ApplicationMenu2010DisplayStyle DisplayStyleResolved
+		{
+			get
+			{
+				if (this.displayStyle != ApplicationMenu2010DisplayStyle.Default)
+					return this.displayStyle;
+
+				UltraToolbarsManager manager = this.ToolbarsManager;
+				return manager != null && manager.StyleResolved == ToolbarStyle.Office2013 ? ApplicationMenu2010DisplayStyle.Office2013 : ApplicationMenu2010DisplayStyle.Office2010;
+			}
+		}
+
+		internal BackStageManager BackStageManager
+		{
+			get { return this.backStageManager ?? (this.backStageManager = new BackStageManager(this)); }
+		}
+
+		internal bool HasBackStageManager
+		{
+			get { return this.backStageManager != null; }
+		}
+
+		internal BackStageMenuAgent BackStageMenuAgent
+		{
+			get { return this.MenuAgent as BackStageMenuAgent; }
+		}
+
+		internal override MenuAgentBase CreateMenuAgent()
+		{
+			return new BackStageMenuAgent(this);
+		}
+	}
+
+	/// <summary>
+	/// Keeps the columns the backstage content area shows: the active content tool's menus or control.
+	/// </summary>
+	internal partial class BackStageManager
+	{
+		private readonly ApplicationMenu2010 menu;
+		private PopupToolBase activeContentTool;
+		private List<MenuInfo> menuInfoList;
+
+		internal BackStageManager(ApplicationMenu2010 menu)
+		{
+			this.menu = menu;
+		}
+
+		internal bool HasMenuInfoList
+		{
+			get { return this.menuInfoList != null; }
+		}
+
+		internal List<MenuInfo> MenuInfoList
+		{
+			get { return this.menuInfoList; }
+		}
+
+		/// <summary>Builds the column list for the active content tool, choosing the default tool when none is active.</summary>
+		internal void RefreshMenuList()
+		{
+			if (this.activeContentTool == null)
+				this.AssignDefaultContentTool();
+			else
+				this.ActiveContentTool = this.activeContentTool;
+		}
+
+		internal PopupToolBase ActiveContentTool
+		{
+			get { return this.activeContentTool; }
+			set
+			{
+				this.activeContentTool = value;
+				this.menuInfoList = null;
+				if (value != null)
+				{
+					this.menuInfoList = new List<MenuInfo>();
+					this.menuInfoList.Add(new MenuInfo(value));
+				}
+				this.menu.Ribbon?.ToolbarsManager?.FireEvent(ToolbarEventIds.BackstageActiveContentToolChanged, new EventArgs());
+				BackStageViewControl control = this.menu.MenuAgent.PopupControl as BackStageViewControl;
+				if (control != null)
+					control.Invalidate(true);
+			}
+		}
+
+		/// <summary>Makes the first enabled, visible popup tool of the navigation menu the active content tool.</summary>
+		internal void AssignDefaultContentTool()
+		{
+			foreach (ToolBase tool in this.menu.NavigationMenu.Tools)
+			{
+				PopupToolBase popup = tool as PopupToolBase;
+				if (popup != null && popup.EnabledResolved && popup.VisibleResolved)
+				{
+					this.ActiveContentTool = popup;
+					return;
+				}
+			}
+		}
+
+		/// <summary>One column of the content area: a tool and the element that shows it.</summary>
+		internal partial class MenuInfo
+		{
+			private readonly ToolBase tool;
+			private UIElement element;
+
+			internal MenuInfo(ToolBase tool)
+			{
+				this.tool = tool;
+			}
+
+			internal ToolBase Tool
+			{
+				get { return this.tool; }
+			}
+
+			internal Size PreferredSize
+			{
+				get
+				{
+					PopupControlContainerTool container = this.tool as PopupControlContainerTool;
+					if (container != null && container.Control != null)
+						return container.Control.Size;
+
+					PopupToolBase popup = this.tool as PopupToolBase;
+					return popup != null ? popup.MenuAgent.CalculateRequiredDropDownSize() : Size.Empty;
+				}
+			}
+
+			internal UIElement GetUIElement(UIElement parent)
+			{
+				if (this.element == null)
+				{
+					PopupControlContainerTool container = this.tool as PopupControlContainerTool;
+					if (container != null)
+						this.element = new ContentAreaControlUIElement(parent, container);
+					else
+						this.element = new BackStageContentAreaMenuUIElement(parent, ((PopupToolBase)this.tool).MenuAgent);
+				}
+				return this.element;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The menu agent of the backstage: it drops down a BackStageViewControl.
+	/// </summary>
+	internal partial class BackStageMenuAgent : PopupMenuAgent
+	{
+		private readonly Dictionary<Control, Size> initialControlsSize = new Dictionary<Control, Size>();
+
+		internal BackStageMenuAgent(ApplicationMenu2010 menu) : base(menu)
+		{
+		}
+
+		internal ApplicationMenu2010 ApplicationMenu2010
+		{
+			get { return (ApplicationMenu2010)this.PopupMenuTool; }
+		}
+
+		/// <summary>Sizes of the hosted controls before the content area resized them.</summary>
+		internal IDictionary<Control, Size> InitialControlsSize
+		{
+			get { return this.initialControlsSize; }
+		}
+
+		/// <summary>The backstage covers the form's client area.</summary>
+		private Size BackStageSize
+		{
+			get
+			{
+				Form form = this.ToolbarsManager != null ? this.ToolbarsManager.FindForm() : null;
+				return form != null ? form.ClientSize : new Size(640, 480);
+			}
+		}
+
+		internal override void CalculateRequiredDropDownSize(out Size minSize, out Size preferredMinSize, out Size preferredSize, out Size maxSize)
+		{
+			minSize = preferredMinSize = preferredSize = maxSize = this.BackStageSize;
+		}
+
+		/// <summary>The menu items are the navigation menu's tools.</summary>
+		protected override void PopulateMenuItems()
+		{
+			this.PopulateToolMenuItems(this.ApplicationMenu2010.NavigationMenu.Tools, tool => tool.VisibleResolved);
+		}
+
+		/// <summary>The backstage opens even when its navigation menu is empty.</summary>
+		protected internal override bool OkToDropDown
+		{
+			get { return this.ApplicationMenu2010.EnabledResolved; }
+		}
+
+		protected internal override PopupControlBase GetPopupControl()
+		{
+			BackStageViewControl control = new BackStageViewControl(this);
+			control.Size = this.BackStageSize;
+			return control;
+		}
+
+		protected internal override void OnPopupClosed(object sender, EventArgs e)
+		{
+			foreach (KeyValuePair<Control, Size> pair in this.initialControlsSize)
+				pair.Key.Size = pair.Value;
+			this.initialControlsSize.Clear();
+			base.OnPopupClosed(sender, e);
+		}
+	}
+
+	/// <summary>
+	/// The window of the backstage: a popup dock area whose main element shows the navigation menu and the content area.
+	/// </summary>
+	internal partial class BackStageViewControl : PopupControlBase
+	{
+		private readonly UltraToolbarsDockArea dockArea;
+
+		internal BackStageViewControl(BackStageMenuAgent agent) : base(agent)
+		{
+			this.dockArea = new UltraToolbarsDockArea(agent.ToolbarsManager, agent);
+			this.dockArea.Dock = DockStyle.Fill;
+			this.Controls.Add(this.dockArea);
+		}
+
+		internal ApplicationMenu2010 ApplicationMenu2010
+		{
+			get { return ((BackStageMenuAgent)this.MenuAgent).ApplicationMenu2010; }
+		}
+
+		internal UltraToolbarsDockArea DockArea
+		{
+			get { return this.dockArea; }
+		}
+
+		internal new AccessibleObject AccessibilityObject
+		{
+			get { return this.ApplicationMenu2010.NavigationMenu.AccessibilityObject; }
+		}
+
+		protected internal override ControlUIElementBase GetControlUIElement()
+		{
+			return new PopupMenuControlUIElement(this);
+		}
+	}
+
+	/// <summary>
+	/// Settings and layout values of the backstage content area.
+	/// </summary>
+	[Serializable]
+	public partial class ContentArea : SubObjectBase, ISerializable
+	{
+		private MenuSettings settings;
+		private int spaceBetweenColumns = -1;
+		private int distanceFromTop = -1;
+		[NonSerialized]
+		private ApplicationMenu2010 menu;
+
+		internal ContentArea(ApplicationMenu2010 menu)
+		{
+			this.menu = menu;
+		}
+
+		protected ContentArea(SerializationInfo info, StreamingContext context)
+		{
+			foreach (SerializationEntry entry in info)
+			{
+				switch (entry.Name)
+				{
+					case "Settings": this.settings = (MenuSettings)entry.Value; break;
+					case "SpaceBetweenColumns": this.spaceBetweenColumns = (int)entry.Value; break;
+					case "DistanceFromTop": this.distanceFromTop = (int)entry.Value; break;
+				}
+			}
+		}
+
+		public void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			info.AddValue("SpaceBetweenColumns", this.spaceBetweenColumns);
+			info.AddValue("DistanceFromTop", this.distanceFromTop);
+			if (this.settings != null)
+				info.AddValue("Settings", this.settings);
+		}
+
+		internal void InitMenu(ApplicationMenu2010 menu)
+		{
+			this.menu = menu;
+		}
+
+		[Browsable(false)]
+		public UltraToolbarsManager ToolbarsManager
+		{
+			get { return this.menu != null ? this.menu.ToolbarsManager : null; }
+		}
+
+		public MenuSettings Settings
+		{
+			get { return this.settings ?? (this.settings = new MenuSettings(this)); }
+		}
+
+		internal bool HasSettings
+		{
+			get { return this.settings != null; }
+		}
+
+		public ContentAreaSettingsResolved SettingsResolved
+		{
+			get { return new ContentAreaSettingsResolved(this); }
+		}
+
+		/// <summary>Gap before each column, in pixels (-1: 10).</summary>
+		public int SpaceBetweenColumns
+		{
+			get { return this.spaceBetweenColumns < 0 ? 10 : this.spaceBetweenColumns; }
+			set { this.spaceBetweenColumns = value; this.NotifyPropChange(PropertyIds.SpaceBetweenColumns); }
+		}
+
+		/// <summary>Distance of the menus from the top of the area, in pixels (-1: 20).</summary>
+		public int DistanceFromTop
+		{
+			get { return this.distanceFromTop < 0 ? 20 : this.distanceFromTop; }
+			set { this.distanceFromTop = value; this.NotifyPropChange(PropertyIds.DistanceFromTop); }
+		}
+
+		internal void ResolveAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
+		{
+			if (this.HasSettings && this.settings.HasAppearance)
+				this.settings.Appearance.MergeData(ref appearance, ref requestedProps);
+
+			if ((requestedProps & AppearancePropFlags.BackColor) != 0)
+			{
+				appearance.BackColor = SystemColors.Window;
+				requestedProps &= ~AppearancePropFlags.BackColor;
+			}
+		}
+
+		public override bool ShouldSerialize()
+		{
+			return this.spaceBetweenColumns >= 0 || this.distanceFromTop >= 0 || (this.settings != null && this.settings.ShouldSerialize());
+		}
+	}
+}
