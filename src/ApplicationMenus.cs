@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Infragistics.Shared;
+using Infragistics.Shared.Serialization;
 using Infragistics.Win;
 using Infragistics.Win.AppStyling;
 
@@ -34,8 +35,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "Tools": this.tools = (ToolsCollection)entry.Value; break;
-					case "Settings": this.settings = (MenuSettings)entry.Value; break;
+					case "Tools": this.tools = (ToolsCollection)Utils.DeserializeProperty(entry, typeof(ToolsCollection), this.tools); break;
+					case "Settings": this.settings = (MenuSettings)Utils.DeserializeProperty(entry, typeof(MenuSettings), this.settings); break;
 				}
 			}
 		}
@@ -320,8 +321,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "ToolAreaLeft": this.toolAreaLeft = (ApplicationMenuLeftArea)entry.Value; break;
-					case "ToolAreaRight": this.toolAreaRight = (ApplicationMenuArea)entry.Value; break;
+					case "ToolAreaLeft": this.toolAreaLeft = (ApplicationMenuLeftArea)Utils.DeserializeProperty(entry, typeof(ApplicationMenuLeftArea), this.toolAreaLeft); break;
+					case "ToolAreaRight": this.toolAreaRight = (ApplicationMenuArea)Utils.DeserializeProperty(entry, typeof(ApplicationMenuArea), this.toolAreaRight); break;
 				}
 			}
 		}
@@ -380,6 +381,11 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal Rectangle LeftAreaOwnedMenuDropDownRect
 		{
 			get { return this.ToolAreaLeft.ScreenRect; }
+		}
+
+		internal override MenuAgentBase CreateMenuAgent()
+		{
+			return new ApplicationMenuAgent(this);
 		}
 
 		IRibbonDesignerInfo IApplicationMenuDesignerInfo.Ribbon { get { return this.ribbon; } }
@@ -441,9 +447,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "NavigationMenu": this.navigationMenu = (NavigationMenu)entry.Value; break;
-					case "ContentArea": this.contentArea = (ContentArea)entry.Value; break;
-					case "DisplayStyle": this.displayStyle = (ApplicationMenu2010DisplayStyle)entry.Value; break;
+					case "NavigationMenu": this.navigationMenu = (NavigationMenu)Utils.DeserializeProperty(entry, typeof(NavigationMenu), this.navigationMenu); break;
+					case "ContentArea": this.contentArea = (ContentArea)Utils.DeserializeProperty(entry, typeof(ContentArea), this.contentArea); break;
+					case "DisplayStyle": this.displayStyle = (ApplicationMenu2010DisplayStyle)Utils.DeserializeProperty(entry, typeof(ApplicationMenu2010DisplayStyle), this.displayStyle); break;
 				}
 			}
 		}
@@ -641,6 +647,33 @@ namespace Infragistics.Win.UltraWinToolbars
 	}
 
 	/// <summary>
+	/// The menu agent of the 2007 style application menu: its items are the tools of the left area, then of the right area.
+	/// </summary>
+	internal partial class ApplicationMenuAgent : PopupMenuAgent
+	{
+		internal ApplicationMenuAgent(ApplicationMenu menu) : base(menu)
+		{
+		}
+
+		protected override void PopulateMenuItems()
+		{
+			ApplicationMenu menu = (ApplicationMenu)this.PopupMenuTool;
+			List<ToolBase> tools = new List<ToolBase>();
+			foreach (ToolBase tool in menu.ToolAreaLeft.Tools)
+				tools.Add(tool);
+			foreach (ToolBase tool in menu.ToolAreaRight.Tools)
+				tools.Add(tool);
+			this.PopulateToolMenuItems(tools, tool => tool.VisibleResolved);
+		}
+
+		/// <summary>The menu opens even when only its areas hold tools.</summary>
+		protected internal override bool OkToDropDown
+		{
+			get { return this.PopupMenuTool.EnabledResolved && (this.PopupMenuTool.Tools.Count > 0 || ((ApplicationMenu)this.PopupMenuTool).ToolAreaLeft.Tools.Count > 0 || ((ApplicationMenu)this.PopupMenuTool).ToolAreaRight.Tools.Count > 0); }
+		}
+	}
+
+	/// <summary>
 	/// The menu agent of the backstage: it drops down a BackStageViewControl.
 	/// </summary>
 	internal partial class BackStageMenuAgent : PopupMenuAgent
@@ -763,9 +796,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "Settings": this.settings = (MenuSettings)entry.Value; break;
-					case "SpaceBetweenColumns": this.spaceBetweenColumns = (int)entry.Value; break;
-					case "DistanceFromTop": this.distanceFromTop = (int)entry.Value; break;
+					case "Settings": this.settings = (MenuSettings)Utils.DeserializeProperty(entry, typeof(MenuSettings), this.settings); break;
+					case "SpaceBetweenColumns": this.spaceBetweenColumns = (int)Utils.DeserializeProperty(entry, typeof(int), this.spaceBetweenColumns); break;
+					case "DistanceFromTop": this.distanceFromTop = (int)Utils.DeserializeProperty(entry, typeof(int), this.distanceFromTop); break;
 				}
 			}
 		}

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.Serialization;
 using Infragistics.Shared;
+using Infragistics.Shared.Serialization;
 using Infragistics.Win;
 
 namespace Infragistics.Win.UltraWinToolbars
@@ -38,12 +39,12 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "Key": this.Key = (string)entry.Value; break;
-					case "Title": this.title = (string)entry.Value; break;
-					case "Description": this.description = (string)entry.Value; break;
-					case "ToolTipTitle": this.toolTipTitle = (string)entry.Value; break;
-					case "ToolTipText": this.toolTipText = (string)entry.Value; break;
-					case "Appearance": this.appearance = (Appearance)entry.Value; break;
+					case "Key": this.Key = (string)Utils.DeserializeProperty(entry, typeof(string), this.Key); break;
+					case "Title": this.title = (string)Utils.DeserializeProperty(entry, typeof(string), this.title); break;
+					case "Description": this.description = (string)Utils.DeserializeProperty(entry, typeof(string), this.description); break;
+					case "ToolTipTitle": this.toolTipTitle = (string)Utils.DeserializeProperty(entry, typeof(string), this.toolTipTitle); break;
+					case "ToolTipText": this.toolTipText = (string)Utils.DeserializeProperty(entry, typeof(string), this.toolTipText); break;
+					case "Appearance": this.appearance = (Appearance)Utils.DeserializeProperty(entry, typeof(Appearance), this.appearance); break;
 				}
 			}
 		}
@@ -141,9 +142,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "Key": this.Key = (string)entry.Value; break;
-					case "Text": this.text = (string)entry.Value; break;
-					case "Visible": this.visible = (bool)entry.Value; break;
+					case "Key": this.Key = (string)Utils.DeserializeProperty(entry, typeof(string), this.Key); break;
+					case "Text": this.text = (string)Utils.DeserializeProperty(entry, typeof(string), this.text); break;
+					case "Visible": this.visible = (bool)Utils.DeserializeProperty(entry, typeof(bool), this.visible); break;
 					case "Items": this.items = new GalleryToolItemKeysCollection(this, (string[])entry.Value); break;
 				}
 			}
@@ -213,8 +214,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "Key": this.Key = (string)entry.Value; break;
-					case "Text": this.text = (string)entry.Value; break;
+					case "Key": this.Key = (string)Utils.DeserializeProperty(entry, typeof(string), this.Key); break;
+					case "Text": this.text = (string)Utils.DeserializeProperty(entry, typeof(string), this.text); break;
 					case "Groups": this.groups = new GalleryToolItemGroupKeysCollection(this, (string[])entry.Value); break;
 				}
 			}
@@ -287,7 +288,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			foreach (SerializationEntry entry in info)
 			{
 				if (entry.Value is KeyedSubObjectBase)
+				{
 					this.InternalAdd(entry.Value);
+					this.OnAdded(entry.Value);
+				}
 			}
 		}
 

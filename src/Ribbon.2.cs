@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Infragistics.Shared;
+using Infragistics.Shared.Serialization;
 using Infragistics.Win;
 using Infragistics.Win.AppStyling;
 using Infragistics.Win.UltraWinTabs;
@@ -61,17 +62,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "Visible": this.visible = (bool)entry.Value; break;
-					case "Caption": this.caption = (string)entry.Value; break;
-					case "Tabs": this.tabs = (RibbonTabCollection)entry.Value; break;
-					case "ContextualTabGroups": this.contextualTabGroups = (ContextualTabGroupsCollection)entry.Value; break;
-					case "GroupSettings": this.groupSettings = (RibbonGroupSettings)entry.Value; break;
-					case "ApplicationMenu": this.applicationMenu = (ApplicationMenu)entry.Value; break;
-					case "ApplicationMenu2010": this.applicationMenu2010 = (ApplicationMenu2010)entry.Value; break;
-					case "QatTools": this.loadedQatTools = (ToolsCollection)entry.Value; break;
-					case "QatLocation": this.loadedQatLocation = (QuickAccessToolbarLocation)entry.Value; break;
-					case "FileMenuStyle": this.fileMenuStyle = (FileMenuStyle)entry.Value; break;
-					case "SelectedTab": this.selectedTabKey = (string)entry.Value; break;
+					case "Visible": this.visible = (bool)Utils.DeserializeProperty(entry, typeof(bool), this.visible); break;
+					case "Caption": this.caption = (string)Utils.DeserializeProperty(entry, typeof(string), this.caption); break;
+					case "Tabs": this.tabs = (RibbonTabCollection)Utils.DeserializeProperty(entry, typeof(RibbonTabCollection), this.tabs); break;
+					case "ContextualTabGroups": this.contextualTabGroups = (ContextualTabGroupsCollection)Utils.DeserializeProperty(entry, typeof(ContextualTabGroupsCollection), this.contextualTabGroups); break;
+					case "GroupSettings": this.groupSettings = (RibbonGroupSettings)Utils.DeserializeProperty(entry, typeof(RibbonGroupSettings), this.groupSettings); break;
+					case "ApplicationMenu": this.applicationMenu = (ApplicationMenu)Utils.DeserializeProperty(entry, typeof(ApplicationMenu), this.applicationMenu); break;
+					case "ApplicationMenu2010": this.applicationMenu2010 = (ApplicationMenu2010)Utils.DeserializeProperty(entry, typeof(ApplicationMenu2010), this.applicationMenu2010); break;
+					case "QatTools": this.loadedQatTools = (ToolsCollection)Utils.DeserializeProperty(entry, typeof(ToolsCollection), this.loadedQatTools); break;
+					case "QatLocation": this.loadedQatLocation = (QuickAccessToolbarLocation)Utils.DeserializeProperty(entry, typeof(QuickAccessToolbarLocation), this.loadedQatLocation); break;
+					case "FileMenuStyle": this.fileMenuStyle = (FileMenuStyle)Utils.DeserializeProperty(entry, typeof(FileMenuStyle), this.fileMenuStyle); break;
+					case "SelectedTab": this.selectedTabKey = (string)Utils.DeserializeProperty(entry, typeof(string), this.selectedTabKey); break;
 				}
 			}
 		}

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Infragistics.Shared;
+using Infragistics.Shared.Serialization;
 using Infragistics.Win;
 
 namespace Infragistics.Win.UltraWinToolbars
@@ -43,14 +44,14 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "Key": this.Key = (string)entry.Value; break;
-					case "Caption": this.caption = (string)entry.Value; break;
-					case "Visible": this.visible = (bool)entry.Value; break;
-					case "Tools": this.tools = (ToolsCollection)entry.Value; break;
-					case "Settings": this.settings = (RibbonGroupSettings)entry.Value; break;
-					case "PreferredToolSize": this.preferredToolSize = (RibbonToolSize)entry.Value; break;
-					case "LayoutDirection": this.layoutDirection = (RibbonGroupToolLayoutDirection)entry.Value; break;
-					case "KeyTip": this.keyTip = (string)entry.Value; break;
+					case "Key": this.Key = (string)Utils.DeserializeProperty(entry, typeof(string), this.Key); break;
+					case "Caption": this.caption = (string)Utils.DeserializeProperty(entry, typeof(string), this.caption); break;
+					case "Visible": this.visible = (bool)Utils.DeserializeProperty(entry, typeof(bool), this.visible); break;
+					case "Tools": this.tools = (ToolsCollection)Utils.DeserializeProperty(entry, typeof(ToolsCollection), this.tools); break;
+					case "Settings": this.settings = (RibbonGroupSettings)Utils.DeserializeProperty(entry, typeof(RibbonGroupSettings), this.settings); break;
+					case "PreferredToolSize": this.preferredToolSize = (RibbonToolSize)Utils.DeserializeProperty(entry, typeof(RibbonToolSize), this.preferredToolSize); break;
+					case "LayoutDirection": this.layoutDirection = (RibbonGroupToolLayoutDirection)Utils.DeserializeProperty(entry, typeof(RibbonGroupToolLayoutDirection), this.layoutDirection); break;
+					case "KeyTip": this.keyTip = (string)Utils.DeserializeProperty(entry, typeof(string), this.keyTip); break;
 				}
 			}
 		}

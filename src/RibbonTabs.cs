@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Infragistics.Shared;
+using Infragistics.Shared.Serialization;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinTabs;
 
@@ -39,11 +40,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "Key": this.Key = (string)entry.Value; break;
-					case "Caption": this.caption = (string)entry.Value; break;
-					case "Visible": this.visible = (bool)entry.Value; break;
-					case "Groups": this.groups = (RibbonGroupCollection)entry.Value; break;
-					case "ContextualTabGroupKey": this.contextualTabGroupKey = (string)entry.Value; break;
+					case "Key": this.Key = (string)Utils.DeserializeProperty(entry, typeof(string), this.Key); break;
+					case "Caption": this.caption = (string)Utils.DeserializeProperty(entry, typeof(string), this.caption); break;
+					case "Visible": this.visible = (bool)Utils.DeserializeProperty(entry, typeof(bool), this.visible); break;
+					case "Groups": this.groups = (RibbonGroupCollection)Utils.DeserializeProperty(entry, typeof(RibbonGroupCollection), this.groups); break;
+					case "ContextualTabGroupKey": this.contextualTabGroupKey = (string)Utils.DeserializeProperty(entry, typeof(string), this.contextualTabGroupKey); break;
 				}
 			}
 		}
@@ -440,9 +441,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "Key": this.Key = (string)entry.Value; break;
-					case "Caption": this.caption = (string)entry.Value; break;
-					case "Visible": this.visible = (bool)entry.Value; break;
+					case "Key": this.Key = (string)Utils.DeserializeProperty(entry, typeof(string), this.Key); break;
+					case "Caption": this.caption = (string)Utils.DeserializeProperty(entry, typeof(string), this.caption); break;
+					case "Visible": this.visible = (bool)Utils.DeserializeProperty(entry, typeof(bool), this.visible); break;
 				}
 			}
 		}

@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinToolbars;
+using Xunit;
+
+namespace Fensarix.Win.UltraWinToolbars.Tests
+{
+	public class ToolbarJobTests
+	{
+		/// <summary>A form with a manager and a toolbar docked at the top carrying the tools, as designer code builds it.</summary>
+		internal static Form CreateForm(out UltraToolbarsManager manager, out UltraToolbar toolbar, params string[] toolKeys)
+		{
+			Form form = new Form { ClientSize = new Size(400, 300) };
+			manager = new UltraToolbarsManager();
+			manager.DockWithinContainer = form;
+
+			foreach (string key in toolKeys)
+				manager.Tools.Add(new ButtonTool(key) { SharedProps = { Caption = key } });
+
+			toolbar = new UltraToolbar("Standard") { DockedPosition = DockedPosition.Top };
+			manager.Toolbars.Add(toolbar);
+			toolbar.Tools.AddToolRange(toolKeys);
+			form.Show();
+			Application.DoEvents();
+			return form;
+		}
+
+		/// <summary>Presses and releases the left button at the point of the control, through its own mouse handling.</summary>
+		internal static void Click(Control control, Point point)
+		{
+			MethodInfo onMouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
+			MethodInfo onMouseUp = typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic);
+			MouseEventArgs args = new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0);
+
+			onMouseDown.Invoke(control, new object[] { args });
+			onMouseUp.Invoke(control, new object[] { args });
+		}
+
+		[Fact]
+		public void ClickOnDockedButtonRaisesToolClickWithItsKey()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = CreateForm(out manager, out toolbar, "New", "Open"))
+			{
+				List<string> clicked = new List<string>();
+				manager.ToolClick += (sender, e) => clicked.Add(e.Tool.Key);
+
+				UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
+				Rectangle openRect = toolbar.Tools["Open"].UIElement.Rect;
+
+				Assert.True(top.Height > 0);
+				Click(top, new Point(openRect.X + openRect.Width / 2, openRect.Y + openRect.Height / 2));
+
+				Assert.Equal(new[] { "Open" }, clicked);
+			}
+		}
+	}
+}
