@@ -28,7 +28,7 @@ namespace Infragistics.Win.UltraWinToolbars
 					return;
 
 				this.currentRow = row;
-				this.NotifyPropChange(PropertyIds.Items);
+				this.NotifyPropChange(GalleryPreviewInfoPropertyIds.CurrentRow);
 			}
 		}
 

@@ -55,13 +55,14 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			try
 			{
-				this.imageList = imageList;
+				// Without a list given, the manager's list of the size asked for.
+				this.imageList = imageList != null || manager == null ? imageList : (small ? manager.ImageListSmallResolved : manager.ImageListLargeResolved);
 				this.lstImages.Items.Clear();
-				this.lstImages.LargeImageList = imageList;
+				this.lstImages.LargeImageList = this.imageList;
 
-				if (imageList != null)
+				if (this.imageList != null)
 				{
-					for (int i = 0; i < imageList.Images.Count; i++)
+					for (int i = 0; i < this.imageList.Images.Count; i++)
 						this.lstImages.Items.Add(new ListViewItem(string.Empty, i));
 				}
 

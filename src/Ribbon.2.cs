@@ -497,15 +497,31 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.autoHideMenuAgent != null && this.autoHideMenuAgent.IsOpen; }
 		}
 
-		/// <summary>Width and height below which the ribbon hides itself (manager setting, else 300 by 250).</summary>
+		private int autoCollapseThresholdHorizontal = -1;
+		private int autoCollapseThresholdVertical = -1;
+
+		/// <summary>Form width below which the ribbon hides its tab area (-1: 300).</summary>
+		public int AutoCollapseThresholdHorizontal
+		{
+			get { return this.autoCollapseThresholdHorizontal; }
+			set { this.autoCollapseThresholdHorizontal = value; this.DirtyAll(); }
+		}
+
+		/// <summary>Form height below which the ribbon hides its tab area (-1: 250).</summary>
+		public int AutoCollapseThresholdVertical
+		{
+			get { return this.autoCollapseThresholdVertical; }
+			set { this.autoCollapseThresholdVertical = value; this.DirtyAll(); }
+		}
+
 		internal int AutoCollapseThresholdHorizontalResolved
 		{
-			get { return 300; }
+			get { return this.autoCollapseThresholdHorizontal >= 0 ? this.autoCollapseThresholdHorizontal : 300; }
 		}
 
 		internal int AutoCollapseThresholdVerticalResolved
 		{
-			get { return 250; }
+			get { return this.autoCollapseThresholdVertical >= 0 ? this.autoCollapseThresholdVertical : 250; }
 		}
 
 		private bool isMinimized;
@@ -829,10 +845,12 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.InvalidateRibbon();
 		}
 
-		/// <summary>Key tips of the ribbon: the QAT tools and the tabs.</summary>
+		/// <summary>Key tips of the ribbon: the file menu button, the QAT tools and the tabs.</summary>
 		IKeyTipProvider[] IKeyTipContainer.GetKeyTipProviders()
 		{
 			List<IKeyTipProvider> providers = new List<IKeyTipProvider>();
+			if (this.FileMenu != null)
+				providers.Add(new FileMenuKeyTipProvider(this));
 			if (this.QuickAccessToolbar.VisibleResolved)
 			{
 				foreach (ToolBase tool in this.QuickAccessToolbar.Tools)
@@ -1100,6 +1118,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			get
 			{
 				Rectangle rect = this.tab.Ribbon.Metrics.CalculateTabItemRect(this.tab);
+				Control control = this.tab.Ribbon.RibbonContainer;
+				if (control != null)
+					rect = control.RectangleToScreen(rect);
 				return new Point(rect.X + rect.Width / 2, rect.Bottom);
 			}
 		}
@@ -1138,6 +1159,72 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		bool IKeyTipContainer.ReuseParentKeyTips { get { return false; } }
+	}
+
+	/// <summary>
+	/// Key tip of the file menu button ("F"): it opens the application menu.
+	/// </summary>
+	internal partial class FileMenuKeyTipProvider : IKeyTipProvider
+	{
+		private readonly Ribbon ribbon;
+
+		internal FileMenuKeyTipProvider(Ribbon ribbon)
+		{
+			this.ribbon = ribbon;
+		}
+
+		private UIElement Button
+		{
+			get { return this.ribbon.GetRibbonElement(typeof(ApplicationMenuButtonUIElement)); }
+		}
+
+		public bool Activate()
+		{
+			PopupMenuTool menu = this.ribbon.FileMenu;
+			UIElement button = this.Button;
+			if (menu == null || button == null || button.Control == null)
+				return false;
+
+			menu.ShowPopup(button.Control.PointToScreen(new Point(button.Rect.Left, button.Rect.Bottom)), button.Control);
+			return true;
+		}
+
+		public bool Equals(IKeyTipProvider provider)
+		{
+			return provider is FileMenuKeyTipProvider && ((FileMenuKeyTipProvider)provider).ribbon == this.ribbon;
+		}
+
+		public IKeyTipContainer GetContainer() { return null; }
+
+		public ContentAlignment Alignment { get { return ContentAlignment.MiddleCenter; } }
+
+		public string AutoGeneratePrefix { get { return null; } }
+
+		public string Caption { get { return this.ribbon.FileMenu.SharedProps.Caption ?? "File"; } }
+
+		public bool DeactivateParentContainersOnActivate { get { return true; } }
+
+		public bool IsEnabled { get { return this.ribbon.FileMenu.EnabledResolved; } }
+
+		public bool IsVisible { get { return this.Button != null; } }
+
+		public string KeyTipValue { get { return "F"; } }
+
+		public Point Location
+		{
+			get
+			{
+				UIElement button = this.Button;
+				if (button == null || button.Control == null)
+					return Point.Empty;
+				Rectangle rect = button.Control.RectangleToScreen(button.Rect);
+				return new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2);
+			}
+		}
+
+		public char Mnemonic { get { return 'F'; } }
+
+		public Control OwningControl { get { return this.ribbon.RibbonContainer; } }
 	}
 
 	/// <summary>

@@ -196,7 +196,11 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			List<Column> columns = new List<Column>();
 			Column column = null;
-			foreach (object item in this.GetItems())
+			List<object> items = this.GetItems();
+			if (this.group.LayoutDirection == RibbonGroupToolLayoutDirection.Horizontal)
+				return this.GetRowColumns(items);
+
+			foreach (object item in items)
 			{
 				Size size = GetSize(item);
 				ToolBase tool = item as ToolBase;
@@ -218,6 +222,48 @@ namespace Infragistics.Win.UltraWinToolbars
 				}
 				column.Items.Add(item);
 				column.Width = Math.Max(column.Width, size.Width);
+			}
+			return columns;
+		}
+
+		/// <summary>Horizontal direction: small items fill three rows left to right, each row one "column" item list; large items keep a column each.</summary>
+		private List<Column> GetRowColumns(List<object> items)
+		{
+			List<Column> columns = new List<Column>();
+			List<object> small = new List<object>();
+			foreach (object item in items)
+			{
+				ToolBase tool = item as ToolBase;
+				if (tool != null && IsLarge(tool))
+				{
+					Column large = new Column();
+					large.Large = true;
+					large.Items.Add(item);
+					large.Width = GetSize(item).Width;
+					columns.Add(large);
+				}
+				else
+					small.Add(item);
+			}
+
+			if (small.Count == 0)
+				return columns;
+
+			// Rows as even as the item count allows, then turned into columns position by position.
+			int perRow = (small.Count + RowsPerColumn - 1) / RowsPerColumn;
+			for (int c = 0; c < perRow; c++)
+			{
+				Column column = new Column();
+				for (int r = 0; r < RowsPerColumn; r++)
+				{
+					int index = r * perRow + c;
+					if (index < small.Count)
+					{
+						column.Items.Add(small[index]);
+						column.Width = Math.Max(column.Width, GetSize(small[index]).Width);
+					}
+				}
+				columns.Add(column);
 			}
 			return columns;
 		}

@@ -309,7 +309,9 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			if ((requestedProps & AppearancePropFlags.BackColor) != 0)
 			{
-				appearance.BackColor = this.Tab.IsSelected ? SystemColors.Window : (this.IsMouseOver ? SystemColors.ControlLight : Color.Transparent);
+				ContextualTabGroup contextual = this.Tab.ContextualTabGroup;
+				Color unselected = contextual != null && !contextual.Color.IsEmpty ? Color.FromArgb(96, contextual.Color) : Color.Transparent;
+				appearance.BackColor = this.Tab.IsSelected ? SystemColors.Window : (this.IsMouseOver ? SystemColors.ControlLight : unselected);
 				requestedProps &= ~AppearancePropFlags.BackColor;
 			}
 			if ((requestedProps & AppearancePropFlags.BorderColor) != 0)

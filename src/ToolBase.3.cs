@@ -789,7 +789,15 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		internal bool IsLargeRibbonTool
 		{
-			get { return this.OwnerIsRibbonGroup && null != this.instanceProps && this.instanceProps.PreferredSizeOnRibbon == RibbonToolSize.Large; }
+			get
+			{
+				if ( !this.OwnerIsRibbonGroup )
+					return false;
+
+				// The tool's own size, else the size its group prefers for its tools.
+				RibbonToolSize size = null != this.instanceProps ? this.instanceProps.PreferredSizeOnRibbon : RibbonToolSize.Default;
+				return ( size == RibbonToolSize.Default ? this.OwningRibbonGroup.PreferredToolSize : size ) == RibbonToolSize.Large;
+			}
 		}
 
 		internal bool UseLargeImages
@@ -1059,6 +1067,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				RibbonGroup group = (RibbonGroup)owner;
 				info.OwnerSettings = group.Settings;
+				// Then the settings every group of the ribbon shares.
+				info.OwnerParentSettings = null != group.Ribbon ? group.Ribbon.GroupSettings : null;
 			}
 			else
 			{
@@ -1610,10 +1620,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				UIElement element = this.UIElement;
 
-				if ( null == element )
+				if ( null == element || null == element.Control )
 					return Point.Empty;
 
-				Rectangle r = element.Rect;
+				// The key tip window is placed in screen coordinates.
+				Rectangle r = element.Control.RectangleToScreen( element.Rect );
 				return this.OwnerIsMenuInternal ? new Point( r.Left + 8, r.Top + r.Height / 2 ) : new Point( r.Left + r.Width / 2, r.Bottom );
 			}
 		}

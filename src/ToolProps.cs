@@ -640,7 +640,7 @@ namespace Infragistics.Win.UltraWinToolbars
 					return;
 
 				this.keyTip = value;
-				this.OnPropChanged( PropertyIds.Caption );
+				this.OnPropChanged( PropertyIds.KeyTip );
 			}
 		}
 

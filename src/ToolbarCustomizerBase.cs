@@ -126,7 +126,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return false; }
 		}
 
-		/// <summary>False once disposed, or while a modal form other than the manager's own is in front.</summary>
+		/// <summary>False once disposed; derived customizers also turn it off while another modal form is in front.</summary>
 		public virtual bool IsEnabled
 		{
 			get { return !this.isDisposed; }

@@ -728,6 +728,38 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected PopupGalleryTool( SerializationInfo info, StreamingContext context ) : base( info, context )
 		{
+			foreach ( SerializationEntry entry in info )
+			{
+				switch ( entry.Name )
+				{
+					case "Items":
+						this.items = entry.Value as GalleryToolItemCollection;
+						break;
+					case "Groups":
+						this.groups = entry.Value as GalleryToolItemGroupCollection;
+						break;
+					case "GroupFilters":
+						this.groupFilters = entry.Value as GalleryToolItemGroupFilterCollection;
+						break;
+				}
+			}
+		}
+
+		public override void GetObjectData( SerializationInfo info, StreamingContext context )
+		{
+			base.GetObjectData( info, context );
+
+			if ( !this.IsRootTool && null != this.ParentCollection )
+				return;
+
+			if ( null != this.items && this.items.Count > 0 )
+				info.AddValue( "Items", this.items );
+
+			if ( null != this.groups && this.groups.Count > 0 )
+				info.AddValue( "Groups", this.groups );
+
+			if ( null != this.groupFilters && this.groupFilters.Count > 0 )
+				info.AddValue( "GroupFilters", this.groupFilters );
 		}
 
 		protected internal override ToolBase Clone( bool cloneNewInstance )
@@ -746,6 +778,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			get
 			{
 				PopupGalleryTool holder = this.Holder;
+
+				if ( null != holder.items && null == holder.items.GalleryTool )
+					holder.items.InitGalleryTool( holder );
+
 				return holder.items ?? ( holder.items = new GalleryToolItemCollection( holder ) );
 			}
 		}
@@ -756,6 +792,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			get
 			{
 				PopupGalleryTool holder = this.Holder;
+
+				if ( null != holder.groups && null == holder.groups.GalleryTool )
+					holder.groups.InitGalleryTool( holder );
+
 				return holder.groups ?? ( holder.groups = new GalleryToolItemGroupCollection( holder ) );
 			}
 		}
@@ -766,6 +806,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			get
 			{
 				PopupGalleryTool holder = this.Holder;
+
+				if ( null != holder.groupFilters && null == holder.groupFilters.GalleryTool )
+					holder.groupFilters.InitGalleryTool( holder );
+
 				return holder.groupFilters ?? ( holder.groupFilters = new GalleryToolItemGroupFilterCollection( holder ) );
 			}
 		}

@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using System.Security.Permissions;
 using System.Windows.Forms;
 using Infragistics.Shared;
+using Infragistics.Shared.Serialization;
 
 namespace Infragistics.Win.UltraWinToolbars
 {
@@ -59,17 +60,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch ( entry.Name )
 				{
-					case "Text": this.Text = (string)entry.Value; break;
-					case "DockedPosition": this.dockedPosition = (DockedPosition)entry.Value; break;
-					case "LastDockedPosition": this.lastDockedPosition = (DockedPosition)entry.Value; break;
-					case "DockedRow": this.dockedRow = (int)entry.Value; break;
-					case "DockedColumn": this.dockedColumn = (int)entry.Value; break;
-					case "FloatingLocation": this.floatingLocation = (Point)entry.Value; break;
-					case "FloatingSize": this.floatingSize = (Size)entry.Value; break;
-					case "Visible": this.visible = (bool)entry.Value; break;
-					case "IsMainMenuBar": this.isMainMenuBar = (bool)entry.Value; break;
-					case "ShowInToolbarList": this.showInToolbarList = (bool)entry.Value; break;
-					case "ShowQuickCustomizeButton": this.showQuickCustomizeButton = (bool)entry.Value; break;
+					case "Text": this.Text = (string)Utils.DeserializeProperty( entry, typeof( string ), string.Empty ); break;
+					case "DockedPosition": this.dockedPosition = (DockedPosition)Utils.DeserializeProperty( entry, typeof( DockedPosition ), DockedPosition.Top ); break;
+					case "LastDockedPosition": this.lastDockedPosition = (DockedPosition)Utils.DeserializeProperty( entry, typeof( DockedPosition ), DockedPosition.Floating ); break;
+					case "DockedRow": this.dockedRow = (int)Utils.DeserializeProperty( entry, typeof( int ), -1 ); break;
+					case "DockedColumn": this.dockedColumn = (int)Utils.DeserializeProperty( entry, typeof( int ), -1 ); break;
+					case "FloatingLocation": this.floatingLocation = (Point)Utils.DeserializeProperty( entry, typeof( Point ), Point.Empty ); break;
+					case "FloatingSize": this.floatingSize = (Size)Utils.DeserializeProperty( entry, typeof( Size ), Size.Empty ); break;
+					case "Visible": this.visible = (bool)Utils.DeserializeProperty( entry, typeof( bool ), true ); break;
+					case "IsMainMenuBar": this.isMainMenuBar = (bool)Utils.DeserializeProperty( entry, typeof( bool ), false ); break;
+					case "ShowInToolbarList": this.showInToolbarList = (bool)Utils.DeserializeProperty( entry, typeof( bool ), true ); break;
+					case "ShowQuickCustomizeButton": this.showQuickCustomizeButton = (bool)Utils.DeserializeProperty( entry, typeof( bool ), true ); break;
 					case "Tools": tools = entry.Value as ToolsCollection; break;
 					case "Settings": settings = entry.Value as ToolbarSettings; break;
 				}

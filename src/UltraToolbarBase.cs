@@ -376,7 +376,17 @@ namespace Infragistics.Win.UltraWinToolbars
 
 				if ( candidate.VisibleResolved && candidate.EnabledResolved )
 				{
+					// from an open menu, Left/Right close it and open the next one
+					bool menuWasOpen = tool is PopupToolBase && ( (PopupToolBase)tool ).IsOpen;
+
+					if ( menuWasOpen )
+						manager.PopupManager.CloseAllPopups();
+
 					manager.InternalSetActiveTool( candidate, true, true );
+
+					if ( menuWasOpen && candidate is PopupToolBase )
+						( (PopupToolBase)candidate ).DropDown();
+
 					return true;
 				}
 			}

@@ -556,32 +556,26 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Sub objects
 
+		// creates a sub object on first use and listens to its changes
+		private T Hook<T>( ref T field, Func<T> create ) where T : SubObjectBase
+		{
+			if ( field == null )
+			{
+				field = create( );
+				field.SubObjectPropChanged += this.SubObjectPropChangeHandler;
+			}
+
+			return field;
+		}
+
 		[LocalizedDescription( "LD_UltraToolbarsManager_P_Appearance" )]
 		[LocalizedCategory( "LC_Appearance" )]
 		public AppearanceBase Appearance
 		{
-			get
-			{
-				if ( this.appearanceHolder == null )
-				{
-					this.appearanceHolder = new AppearanceHolder( );
-					this.appearanceHolder.SubObjectPropChanged += this.SubObjectPropChangeHandler;
-				}
-
-				ToolbarsManagerUtilities.SetAppearanceHolderCollection( this.appearanceHolder, this );
-
-				return this.appearanceHolder.Appearance;
-			}
+			get { return this.GetHolder( ref this.appearanceHolder ).Appearance; }
 			set
 			{
-				if ( this.appearanceHolder == null )
-				{
-					this.appearanceHolder = new AppearanceHolder( );
-					this.appearanceHolder.SubObjectPropChanged += this.SubObjectPropChangeHandler;
-				}
-
-				ToolbarsManagerUtilities.SetAppearanceHolderCollection( this.appearanceHolder, this );
-				this.appearanceHolder.Appearance = value;
+				this.GetHolder( ref this.appearanceHolder ).Appearance = value;
 				this.NotifyPropChange( PropertyIds.Appearance );
 			}
 		}
@@ -599,13 +593,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			get
 			{
-				if ( this.appearances == null )
-				{
-					this.appearances = new AppearancesCollection( this );
-					this.appearances.SubObjectPropChanged += this.SubObjectPropChangeHandler;
-				}
-
-				return this.appearances;
+				return this.Hook( ref this.appearances, ( ) => new AppearancesCollection( this ) );
 			}
 		}
 
@@ -622,13 +610,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			get
 			{
-				if ( this.menuSettings == null )
-				{
-					this.menuSettings = new MenuSettings( this );
-					this.menuSettings.SubObjectPropChanged += this.SubObjectPropChangeHandler;
-				}
-
-				return this.menuSettings;
+				return this.Hook( ref this.menuSettings, ( ) => new MenuSettings( this ) );
 			}
 		}
 
@@ -650,13 +632,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			get
 			{
-				if ( this.ribbon == null )
-				{
-					this.ribbon = new Ribbon( this );
-					this.ribbon.SubObjectPropChanged += this.SubObjectPropChangeHandler;
-				}
-
-				return this.ribbon;
+				return this.Hook( ref this.ribbon, ( ) => new Ribbon( this ) );
 			}
 		}
 
@@ -683,13 +659,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			get
 			{
-				if ( this.navigationToolbar == null )
-				{
-					this.navigationToolbar = new NavigationToolbar( this );
-					this.navigationToolbar.SubObjectPropChanged += this.SubObjectPropChangeHandler;
-				}
-
-				return this.navigationToolbar;
+				return this.Hook( ref this.navigationToolbar, ( ) => new NavigationToolbar( this ) );
 			}
 		}
 
@@ -710,13 +680,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			get
 			{
-				if ( this.miniToolbar == null )
-				{
-					this.miniToolbar = new MiniToolbar( this );
-					this.miniToolbar.SubObjectPropChanged += this.SubObjectPropChangeHandler;
-				}
-
-				return this.miniToolbar;
+				return this.Hook( ref this.miniToolbar, ( ) => new MiniToolbar( this ) );
 			}
 		}
 
@@ -732,13 +696,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			get
 			{
-				if ( this.optionSets == null )
-				{
-					this.optionSets = new OptionSetsCollection( this );
-					this.optionSets.SubObjectPropChanged += this.SubObjectPropChangeHandler;
-				}
-
-				return this.optionSets;
+				return this.Hook( ref this.optionSets, ( ) => new OptionSetsCollection( this ) );
 			}
 		}
 

@@ -210,7 +210,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			Form form = this.FindForm( );
 			Control target = Control.FromChildHandle( m.HWnd );
 
-			if ( this.Customizing || form == null || target == null || target.FindForm( ) != form || Form.ActiveForm != form && ( form.MdiParent == null || Form.ActiveForm != form.MdiParent ) )
+			if ( this.Customizing || form == null || target == null || target.FindForm( ) != form || Form.ActiveForm != null && Form.ActiveForm != form && Form.ActiveForm != form.MdiParent )
 				return false;
 
 			if ( m.Msg == WM_KEYUP || m.Msg == WM_SYSKEYUP )

@@ -328,35 +328,12 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region IToolsCollectionOwner
 
-		UltraToolbarsManager IToolsCollectionOwner.ToolbarsManager
-		{
-			get { return this; }
-		}
-
-		object IToolsCollectionOwner.Object
-		{
-			get { return this; }
-		}
-
-		bool IToolsCollectionOwner.CollectionIsReadOnly( ToolsCollectionBase toolsCollection )
-		{
-			return false;
-		}
-
-		AllowDuplicates IToolsCollectionOwner.AllowDuplicateKeysInCollection( ToolsCollectionBase toolsCollection )
-		{
-			return AllowDuplicates.Never;
-		}
-
-		bool IToolsCollectionOwner.AllowEmptyKeysInCollection( ToolsCollectionBase toolsCollection )
-		{
-			return false;
-		}
-
-		bool IToolsCollectionOwner.CloneToolsWhenAddedToCollection( ToolsCollectionBase toolsCollection )
-		{
-			return false;
-		}
+		UltraToolbarsManager IToolsCollectionOwner.ToolbarsManager { get { return this; } }
+		object IToolsCollectionOwner.Object { get { return this; } }
+		bool IToolsCollectionOwner.CollectionIsReadOnly( ToolsCollectionBase toolsCollection ) { return false; }
+		AllowDuplicates IToolsCollectionOwner.AllowDuplicateKeysInCollection( ToolsCollectionBase toolsCollection ) { return AllowDuplicates.Never; }
+		bool IToolsCollectionOwner.AllowEmptyKeysInCollection( ToolsCollectionBase toolsCollection ) { return false; }
+		bool IToolsCollectionOwner.CloneToolsWhenAddedToCollection( ToolsCollectionBase toolsCollection ) { return false; }
 
 		void IToolsCollectionOwner.OnToolAddedToCollection( ToolBase tool, ToolsCollectionBase toolsCollection )
 		{

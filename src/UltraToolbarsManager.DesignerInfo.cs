@@ -79,30 +79,16 @@ namespace Infragistics.Win.UltraWinToolbars
 			set { this.ToolBeingCustomized = value as ToolBase; }
 		}
 
-		IButtonToolDesignerInfo IUltraToolbarsManagerDesignerInfo.CreateNewButtonTool( string key )
-		{
-			ButtonTool tool = new ButtonTool( key );
-			this.Tools.Add( tool );
-			return tool;
-		}
+		IButtonToolDesignerInfo IUltraToolbarsManagerDesignerInfo.CreateNewButtonTool( string key ) { return this.AddRootTool( new ButtonTool( key ) ); }
 
-		IComboBoxToolDesignerInfo IUltraToolbarsManagerDesignerInfo.CreateNewComboBoxTool( string key )
-		{
-			ComboBoxTool tool = new ComboBoxTool( key );
-			this.Tools.Add( tool );
-			return tool;
-		}
+		IComboBoxToolDesignerInfo IUltraToolbarsManagerDesignerInfo.CreateNewComboBoxTool( string key ) { return this.AddRootTool( new ComboBoxTool( key ) ); }
 
-		IListToolDesignerInfo IUltraToolbarsManagerDesignerInfo.CreateNewListTool( string key )
-		{
-			ListTool tool = new ListTool( key );
-			this.Tools.Add( tool );
-			return tool;
-		}
+		IListToolDesignerInfo IUltraToolbarsManagerDesignerInfo.CreateNewListTool( string key ) { return this.AddRootTool( new ListTool( key ) ); }
 
-		IPopupMenuToolDesignerInfo IUltraToolbarsManagerDesignerInfo.CreateNewPopupMenuTool( string key )
+		IPopupMenuToolDesignerInfo IUltraToolbarsManagerDesignerInfo.CreateNewPopupMenuTool( string key ) { return this.AddRootTool( new PopupMenuTool( key ) ); }
+
+		private T AddRootTool<T>( T tool ) where T : ToolBase
 		{
-			PopupMenuTool tool = new PopupMenuTool( key );
 			this.Tools.Add( tool );
 			return tool;
 		}

@@ -95,6 +95,25 @@ namespace Infragistics.Win.UltraWinToolbars
 				// the mouse takes the caption of the new window
 				this.toolbarDragOffset = new Point( Math.Min( this.toolbarDragOffset.X, 20 ), FloatingToolbarWindowBase.CaptionHeight / 2 );
 				toolbar.Float( new Point( mouse.X - this.toolbarDragOffset.X, mouse.Y - this.toolbarDragOffset.Y ) );
+
+				// the new window's caption carries the drag on (the dock area may lose the capture)
+				if ( toolbar.FloatingWindow != null )
+				{
+					ControlUIElementBase holder = ControlUIElementBase.ControlElementWithMouseCapture;
+					this.transferringToolbarDrag = true;
+
+					try
+					{
+						if ( holder != null )
+							holder.TerminateCapture();
+
+						toolbar.FloatingWindow.CaptureForDrag();
+					}
+					finally
+					{
+						this.transferringToolbarDrag = false;
+					}
+				}
 				this.FireEvent( ToolbarEventIds.ToolbarModified, new ToolbarModifiedEventArgs( toolbar, ToolbarChangeType.Floated ) );
 			}
 			else

@@ -386,9 +386,10 @@ namespace Infragistics.Win.UltraWinEditors
 
 	// An up-down editor of whole numbers. When EditorSpinButtonClick has a handler, the handler moves
 	// the value instead of the control.
-	public partial class UltraNumericEditor : NumericUpDown
+	public partial class UltraNumericEditor : NumericUpDown, ISupportInitialize
 	{
 		private readonly EditorButtonsCollection buttonsRight = new EditorButtonsCollection();
+		private bool initializing;
 
 		public UltraNumericEditor()
 		{
@@ -427,6 +428,31 @@ namespace Infragistics.Win.UltraWinEditors
 		public EditorButtonsCollection ButtonsRight
 		{
 			get { return this.buttonsRight; }
+		}
+
+		// No value or text change is reported while the designer code initializes the editor.
+		void ISupportInitialize.BeginInit()
+		{
+			this.initializing = true;
+			this.BeginInit();
+		}
+
+		void ISupportInitialize.EndInit()
+		{
+			this.EndInit();
+			this.initializing = false;
+		}
+
+		protected override void OnValueChanged(EventArgs e)
+		{
+			if (!this.initializing)
+				base.OnValueChanged(e);
+		}
+
+		protected override void OnTextChanged(EventArgs e)
+		{
+			if (!this.initializing)
+				base.OnTextChanged(e);
 		}
 
 		public override void UpButton()

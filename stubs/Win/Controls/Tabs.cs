@@ -174,6 +174,7 @@ namespace Infragistics.Win.UltraWinTabControl
 	{
 		private string text;
 		private UltraTabPageControl tabPage;
+		private AccessibleObject accessibleObject;
 
 		public UltraTab()
 		{
@@ -220,9 +221,36 @@ namespace Infragistics.Win.UltraWinTabControl
 			get { return this.Collection != null ? this.Collection.IndexOf(this) : -1; }
 		}
 
+		// Its name is kept as the page's AccessibleName; asking the page for its own accessible
+		// object would create the page's window before the tab control has one.
 		public AccessibleObject AccessibilityObject
 		{
-			get { return this.tabPage != null ? this.tabPage.AccessibilityObject : null; }
+			get { return this.accessibleObject ?? (this.accessibleObject = new TabAccessibleObject(this)); }
+		}
+
+		private sealed class TabAccessibleObject : AccessibleObject
+		{
+			private readonly UltraTab tab;
+
+			internal TabAccessibleObject(UltraTab tab)
+			{
+				this.tab = tab;
+			}
+
+			public override string Name
+			{
+				get { return this.tab.tabPage != null && this.tab.tabPage.AccessibleName != null ? this.tab.tabPage.AccessibleName : this.tab.text; }
+				set
+				{
+					if (this.tab.tabPage != null)
+						this.tab.tabPage.AccessibleName = value;
+				}
+			}
+
+			public override AccessibleRole Role
+			{
+				get { return AccessibleRole.PageTab; }
+			}
 		}
 	}
 
