@@ -59,27 +59,39 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 
 			HashSet<string> used = new HashSet<string>( );
+			bool autoGenerate = this.ribbon == null || this.ribbon.ToolbarsManager == null || this.ribbon.ToolbarsManager.AutoGenerateKeyTips;
 
 			foreach ( IKeyTipProvider provider in providers )
 			{
-				if ( provider == null || !provider.IsVisible )
+				if ( provider == null )
 					continue;
 
-				string value = KeyTipManager.GetKeyTipValue( provider, used );
+				string value = KeyTipManager.GetKeyTipValue( provider, used, autoGenerate );
+
+				if ( value == null )
+					continue;
+
 				used.Add( value );
 
+				// hidden providers (e.g. scrolled out of a menu) get their window too, for UpdateVisibleKeyTips
 				KeyTipWindow window = new KeyTipWindow( provider, value );
 				this.windows.Add( window );
-				window.ShowAt( provider.Location, provider.Alignment );
+
+				if ( provider.IsVisible )
+					window.ShowAt( provider.Location, provider.Alignment );
 			}
 		}
 
-		private static string GetKeyTipValue( IKeyTipProvider provider, HashSet<string> used )
+		private static string GetKeyTipValue( IKeyTipProvider provider, HashSet<string> used, bool autoGenerate )
 		{
 			string value = provider.KeyTipValue;
 
 			if ( !string.IsNullOrEmpty( value ) && !used.Contains( value.ToUpperInvariant( ) ) )
 				return value.ToUpperInvariant( );
+
+			// without AutoGenerateKeyTips only the key tips that are set show
+			if ( !autoGenerate )
+				return null;
 
 			string prefix = provider.AutoGeneratePrefix;
 
@@ -87,7 +99,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				if ( provider.Mnemonic != '\0' )
 					prefix = provider.Mnemonic.ToString( );
-				else if ( !string.IsNullOrEmpty( provider.Caption ) )
+				else if ( !string.IsNullOrEmpty( provider.Caption ) && provider.Caption.Replace( "&", string.Empty ).Trim( ).Length > 0 )
 					prefix = provider.Caption.Replace( "&", string.Empty ).Trim( ).Substring( 0, 1 );
 				else
 					prefix = "Y";
@@ -149,7 +161,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			foreach ( KeyTipWindow window in this.windows )
 			{
-				if ( !window.Value.StartsWith( typed, StringComparison.Ordinal ) )
+				if ( !window.Provider.IsVisible || !window.Value.StartsWith( typed, StringComparison.Ordinal ) )
 					continue;
 
 				matches++;

@@ -66,6 +66,15 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			this.window.Bounds = new Rectangle( casterBounds.X + ShadowDepth, casterBounds.Y + ShadowDepth, casterBounds.Width, casterBounds.Height );
 
+			// only the strips right of and below the caster are shadow, so the (top-most) window never covers it
+			Region region = new Region( new Rectangle( Point.Empty, casterBounds.Size ) );
+			region.Exclude( new Rectangle( -ShadowDepth, -ShadowDepth, casterBounds.Width, casterBounds.Height ) );
+			Region oldRegion = this.window.Region;
+			this.window.Region = region;
+
+			if ( oldRegion != null )
+				oldRegion.Dispose( );
+
 			if ( !this.window.Visible )
 				this.window.Show( );
 

@@ -455,17 +455,12 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( tools.Count == 0 )
 				return false;
 
-			int index = this.activeTool != null ? tools.IndexOf( this.activeTool ) : -1;
+			// the toolbar moves along its own orientation (Up/Down on a vertical toolbar)
+			if ( toolbar.ProcessNavigationKey( this.activeTool, keyCode ) )
+				return true;
 
 			switch ( keyCode )
 			{
-				case Keys.Right:
-				case Keys.Tab:
-					this.InternalSetActiveTool( tools[ ( index + 1 ) % tools.Count ], true, true );
-					return true;
-				case Keys.Left:
-					this.InternalSetActiveTool( tools[ index <= 0 ? tools.Count - 1 : index - 1 ], true, true );
-					return true;
 				case Keys.Enter:
 				case Keys.Space:
 				case Keys.Down:
@@ -606,7 +601,8 @@ namespace Infragistics.Win.UltraWinToolbars
 				menu.Items.Add( item );
 			}
 
-			if ( this.IsCustomizeOptionEnabled( RuntimeCustomizationOptions.All ) )
+			// the option set only covers image editing; the toolbars' AllowCustomize decides here
+			if ( this.ToolbarSettings.AllowCustomize != DefaultableBoolean.False )
 			{
 				menu.Items.Add( new ToolStripSeparator( ) );
 				menu.Items.Add( Infragistics.Shared.SR.GetString( "ToolbarListCustomize" ), null, delegate { this.ShowCustomizeDialog( ); } );

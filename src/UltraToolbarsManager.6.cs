@@ -455,6 +455,14 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.toolSortingPrecedence = streamer.toolSortingPrecedence;
 				this.multiMonitorDropDownBehavior = streamer.multiMonitorDropDownBehavior;
 
+				if ( streamer.appearances != null )
+				{
+					this.Appearances.Clear( );
+
+					for ( int i = 0; i < streamer.appearances.Count; i++ )
+						this.Appearances.Add( streamer.appearances[ i ] );
+				}
+
 				if ( streamer.appearanceHolder != null && streamer.appearanceHolder.HasAppearance )
 					this.Appearance = streamer.appearanceHolder.Appearance;
 
@@ -678,7 +686,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		private string GetUniqueToolKey( string baseKey )
 		{
-			string key = baseKey.Replace( "&", string.Empty );
+			baseKey = baseKey.Replace( "&", string.Empty );
+			string key = baseKey;
 
 			for ( int i = 1; this.Tools.Exists( key ); i++ )
 				key = baseKey + i.ToString( );

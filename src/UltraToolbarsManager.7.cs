@@ -199,7 +199,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		internal Size GetToolImageSize( ToolBase tool )
 		{
-			return this.ImageSizeSmallResolved;
+			return tool != null && tool.UseLargeImages ? this.ImageSizeLargeResolved : this.ImageSizeSmallResolved;
 		}
 
 		#endregion Cached bitmaps (drawn in code)
@@ -304,10 +304,15 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		internal ICollection GetControlContainerControls( ToolBase tool )
 		{
+			// null is the "none" entry; the tool's own control sits in a dock area, so it is added apart
 			ArrayList controls = new ArrayList( );
+			controls.Add( null );
 
 			if ( this.dockWithinContainer != null )
 				this.AddContainerControls( this.dockWithinContainer, controls );
+
+			if ( tool != null && tool.Control != null && !controls.Contains( tool.Control ) )
+				controls.Add( tool.Control );
 
 			return controls;
 		}

@@ -57,6 +57,10 @@ namespace Infragistics.Win.UltraWinToolbars
 		[LocalizedCategory( "LC_Action" )]
 		public event AfterToolExitEditModeEventHandler AfterToolExitEditMode;
 
+		[LocalizedDescription( "LD_UltraToolbarsManager_E_BackstageActiveContentToolChanged" )]
+		[LocalizedCategory( "LC_Action" )]
+		public event EventHandler BackstageActiveContentToolChanged;
+
 		[LocalizedDescription( "LD_UltraToolbarsManager_E_BeforeApplicationMenu2010Closed" )]
 		[LocalizedCategory( "LC_Action" )]
 		public event BeforeApplicationMenu2010ClosedEventHandler BeforeApplicationMenu2010Closed;
@@ -200,6 +204,7 @@ namespace Infragistics.Win.UltraWinToolbars
 					case ToolbarEventIds.AfterToolDropdown: this.OnAfterToolDropdown( ( ToolDropdownEventArgs )e ); break;
 					case ToolbarEventIds.AfterToolEnterEditMode: this.OnAfterToolEnterEditMode( ( AfterToolEnterEditModeEventArgs )e ); break;
 					case ToolbarEventIds.AfterToolExitEditMode: this.OnAfterToolExitEditMode( ( AfterToolExitEditModeEventArgs )e ); break;
+					case ToolbarEventIds.BackstageActiveContentToolChanged: this.OnBackstageActiveContentToolChanged( e ); break;
 					case ToolbarEventIds.BeforeApplicationMenu2010Closed: this.OnBeforeApplicationMenu2010Closed( ( BeforeApplicationMenu2010ClosedEventArgs )e ); break;
 					case ToolbarEventIds.BeforeApplicationMenu2010Displayed: this.OnBeforeApplicationMenu2010Displayed( ( BeforeApplicationMenu2010DisplayedEventArgs )e ); break;
 					case ToolbarEventIds.BeforeComponentReset: this.OnBeforeComponentReset( ( CancelEventArgs )e ); break;
@@ -264,6 +269,8 @@ namespace Infragistics.Win.UltraWinToolbars
 		protected virtual void OnAfterToolEnterEditMode( AfterToolEnterEditModeEventArgs e ) { this.AfterToolEnterEditMode?.Invoke( this, e ); }
 
 		protected virtual void OnAfterToolExitEditMode( AfterToolExitEditModeEventArgs e ) { this.AfterToolExitEditMode?.Invoke( this, e ); }
+
+		protected virtual void OnBackstageActiveContentToolChanged( EventArgs e ) { this.BackstageActiveContentToolChanged?.Invoke( this, e ); }
 
 		protected virtual void OnBeforeApplicationMenu2010Closed( BeforeApplicationMenu2010ClosedEventArgs e ) { this.BeforeApplicationMenu2010Closed?.Invoke( this, e ); }
 

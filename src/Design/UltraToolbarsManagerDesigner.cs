@@ -144,15 +144,11 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 
 		public void ShowNewToolbarDialog( )
 		{
+			// the dialog asks for the name and adds the toolbar on OK
 			this.RunChange( "New Toolbar", delegate
 			{
-				int index = this.manager.Toolbars.Count + 1;
-
-				while ( this.manager.Toolbars.Exists( "UltraToolbar" + index.ToString( ) ) )
-					index++;
-
-				UltraToolbar toolbar = this.manager.Toolbars.Add( "UltraToolbar" + index.ToString( ) );
-				toolbar.Text = toolbar.Key;
+				using ( CustomizeDialogNewToolbar dialog = new CustomizeDialogNewToolbar( this.manager ) )
+					this.ShowDialogInternal( dialog, null );
 			} );
 		}
 

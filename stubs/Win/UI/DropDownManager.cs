@@ -444,8 +444,9 @@ namespace Infragistics.Win
 				}
 			}
 
-			width = Math.Max(width, minimum.Width);
-			height = Math.Max(height, minimum.Height);
+			// The minimum size never makes a drop down larger than the screen area: a taller one scrolls.
+			width = Math.Max(width, Math.Min(minimum.Width, area.Width));
+			height = Math.Max(height, Math.Min(minimum.Height, area.Height));
 
 			x = Math.Max(area.Left, Math.Min(x, area.Right - width));
 			y = Math.Max(area.Top, Math.Min(y, area.Bottom - height));
