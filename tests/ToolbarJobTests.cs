@@ -60,3 +60,60 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 	}
 }
+
+namespace Fensarix.Win.UltraWinToolbars.Tests
+{
+	using System;
+	using System.Linq;
+
+	public class DockedToolbarRulesTests
+	{
+		[Fact]
+		public void DockWithinContainerAddsOneDockAreaPerEdgeOnlyOnce()
+		{
+			using (Form form = new Form())
+			{
+				UltraToolbarsManager manager = new UltraToolbarsManager();
+				manager.DockWithinContainer = form;
+				manager.DockWithinContainer = null;
+				manager.DockWithinContainer = form;
+
+				UltraToolbarsDockArea[] areas = form.Controls.OfType<UltraToolbarsDockArea>().ToArray();
+
+				Assert.Equal(4, areas.Length);
+				Assert.Equal(new[] { DockedPosition.Top, DockedPosition.Bottom, DockedPosition.Left, DockedPosition.Right }.OrderBy(p => p),
+					areas.Select(a => a.DockedPosition).OrderBy(p => p));
+			}
+		}
+
+		[Fact]
+		public void ClickOnDisabledToolRaisesNoToolClick()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			{
+				int clicks = 0;
+				manager.ToolClick += (sender, e) => clicks++;
+				manager.Tools["Open"].SharedProps.Enabled = false;
+				Application.DoEvents();
+
+				Rectangle rect = toolbar.Tools["Open"].UIElement.Rect;
+				ToolbarJobTests.Click(manager.GetValidDockArea(DockedPosition.Top), new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2));
+
+				Assert.Equal(0, clicks);
+			}
+		}
+
+		[Fact]
+		public void RootToolWithAKeyInUseIsRefused()
+		{
+			UltraToolbarsManager manager = new UltraToolbarsManager();
+			manager.Tools.Add(new ButtonTool("New"));
+
+			Assert.Throws<ArgumentException>(() => manager.Tools.Add(new ButtonTool("new")));
+			Assert.Single(manager.Tools.Cast<ToolBase>());
+		}
+	}
+}
