@@ -29,6 +29,7 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 
 			UltraToolbar standard = new UltraToolbar("Standard");
 			standard.DockedPosition = DockedPosition.Top;
+			standard.Text = "Standard";
 			this.toolbarsManager.Toolbars.Add(standard);
 			standard.Tools.AddToolRange(new string[] { "New", "Open" });
 

@@ -50,9 +50,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.toolbar; }
 		}
 
+		/// <summary>The toolbar's caption, or its key where it has none.</summary>
 		public override string ToString()
 		{
-			return this.toolbar.Text;
+			return string.IsNullOrEmpty(this.toolbar.Text) ? this.toolbar.Key : this.toolbar.Text;
 		}
 	}
 
