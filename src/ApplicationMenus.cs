@@ -35,8 +35,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "Tools": this.tools = (ToolsCollection)Utils.DeserializeProperty(entry, typeof(ToolsCollection), this.tools); break;
-					case "Settings": this.settings = (MenuSettings)Utils.DeserializeProperty(entry, typeof(MenuSettings), this.settings); break;
+					case "Tools": this.tools = RibbonUtils.Read(entry, this.tools); break;
+					case "Settings": this.settings = RibbonUtils.Read(entry, this.settings); break;
 				}
 			}
 		}
@@ -82,15 +82,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ToolsCollection Tools
 		{
-			get
-			{
-				if (this.tools == null)
-					this.tools = new ToolsCollection(this);
-				else if (this.tools.CollectionOwner == null)
-					this.tools.InitOwner(this);
-
-				return this.tools;
-			}
+			get { return RibbonUtils.OwnedTools(ref this.tools, this); }
 		}
 
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
@@ -300,19 +292,51 @@ namespace Infragistics.Win.UltraWinToolbars
 	}
 
 	/// <summary>
-	/// The 2007 style application menu: a left command area and a right area (recent items) with a footer toolbar.
+	/// Base of the ribbon's application menus: the menu tool bound to its ribbon.
 	/// </summary>
 	[Serializable]
-	public partial class ApplicationMenu : PopupMenuTool, IApplicationMenuDesignerInfo
+	public abstract partial class ApplicationMenuBase : PopupMenuTool
 	{
-		private ApplicationMenuLeftArea toolAreaLeft;
-		private ApplicationMenuArea toolAreaRight;
 		[NonSerialized]
 		private Ribbon ribbon;
 
-		internal ApplicationMenu(Ribbon ribbon) : base("ApplicationMenu")
+		internal ApplicationMenuBase(Ribbon ribbon, string key) : base(key)
 		{
 			this.ribbon = ribbon;
+		}
+
+		protected ApplicationMenuBase(SerializationInfo info, StreamingContext context) : base(info, context)
+		{
+		}
+
+		internal virtual void InitRibbon(Ribbon ribbon)
+		{
+			this.ribbon = ribbon;
+		}
+
+		[Browsable(false)]
+		public Ribbon Ribbon
+		{
+			get { return this.ribbon; }
+		}
+
+		internal override UltraToolbarsManager FallbackToolbarsManager
+		{
+			get { return this.ribbon != null ? this.ribbon.ToolbarsManager : null; }
+		}
+	}
+
+	/// <summary>
+	/// The 2007 style application menu: a left command area and a right area (recent items) with a footer toolbar.
+	/// </summary>
+	[Serializable]
+	public partial class ApplicationMenu : ApplicationMenuBase, IApplicationMenuDesignerInfo
+	{
+		private ApplicationMenuLeftArea toolAreaLeft;
+		private ApplicationMenuArea toolAreaRight;
+
+		internal ApplicationMenu(Ribbon ribbon) : base(ribbon, "ApplicationMenu")
+		{
 		}
 
 		protected ApplicationMenu(SerializationInfo info, StreamingContext context) : base(info, context)
@@ -321,8 +345,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "ToolAreaLeft": this.toolAreaLeft = (ApplicationMenuLeftArea)Utils.DeserializeProperty(entry, typeof(ApplicationMenuLeftArea), this.toolAreaLeft); break;
-					case "ToolAreaRight": this.toolAreaRight = (ApplicationMenuArea)Utils.DeserializeProperty(entry, typeof(ApplicationMenuArea), this.toolAreaRight); break;
+					case "ToolAreaLeft": this.toolAreaLeft = RibbonUtils.Read(entry, this.toolAreaLeft); break;
+					case "ToolAreaRight": this.toolAreaRight = RibbonUtils.Read(entry, this.toolAreaRight); break;
 				}
 			}
 		}
@@ -336,24 +360,13 @@ namespace Infragistics.Win.UltraWinToolbars
 				info.AddValue("ToolAreaRight", this.toolAreaRight);
 		}
 
-		internal void InitRibbon(Ribbon ribbon)
+		internal override void InitRibbon(Ribbon ribbon)
 		{
-			this.ribbon = ribbon;
+			base.InitRibbon(ribbon);
 			if (this.toolAreaLeft != null)
 				this.toolAreaLeft.InitFileMenu(this);
 			if (this.toolAreaRight != null)
 				this.toolAreaRight.InitFileMenu(this);
-		}
-
-		[Browsable(false)]
-		public Ribbon Ribbon
-		{
-			get { return this.ribbon; }
-		}
-
-		internal override UltraToolbarsManager FallbackToolbarsManager
-		{
-			get { return this.ribbon != null ? this.ribbon.ToolbarsManager : null; }
 		}
 
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
@@ -388,7 +401,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			return new ApplicationMenuAgent(this);
 		}
 
-		IRibbonDesignerInfo IApplicationMenuDesignerInfo.Ribbon { get { return this.ribbon; } }
+		IRibbonDesignerInfo IApplicationMenuDesignerInfo.Ribbon { get { return this.Ribbon; } }
 
 		void IApplicationMenuDesignerInfo.RefreshDropDownContents()
 		{
@@ -426,19 +439,16 @@ namespace Infragistics.Win.UltraWinToolbars
 	/// The backstage (2010 style) application menu: a navigation menu on the left and a content area.
 	/// </summary>
 	[Serializable]
-	public partial class ApplicationMenu2010 : PopupMenuTool
+	public partial class ApplicationMenu2010 : ApplicationMenuBase
 	{
 		private NavigationMenu navigationMenu;
 		private ContentArea contentArea;
 		private ApplicationMenu2010DisplayStyle displayStyle = ApplicationMenu2010DisplayStyle.Default;
 		[NonSerialized]
-		private Ribbon ribbon;
-		[NonSerialized]
 		private BackStageManager backStageManager;
 
-		internal ApplicationMenu2010(Ribbon ribbon) : base("ApplicationMenu2010")
+		internal ApplicationMenu2010(Ribbon ribbon) : base(ribbon, "ApplicationMenu2010")
 		{
-			this.ribbon = ribbon;
 		}
 
 		protected ApplicationMenu2010(SerializationInfo info, StreamingContext context) : base(info, context)
@@ -447,9 +457,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "NavigationMenu": this.navigationMenu = (NavigationMenu)Utils.DeserializeProperty(entry, typeof(NavigationMenu), this.navigationMenu); break;
-					case "ContentArea": this.contentArea = (ContentArea)Utils.DeserializeProperty(entry, typeof(ContentArea), this.contentArea); break;
-					case "DisplayStyle": this.displayStyle = (ApplicationMenu2010DisplayStyle)Utils.DeserializeProperty(entry, typeof(ApplicationMenu2010DisplayStyle), this.displayStyle); break;
+					case "NavigationMenu": this.navigationMenu = RibbonUtils.Read(entry, this.navigationMenu); break;
+					case "ContentArea": this.contentArea = RibbonUtils.Read(entry, this.contentArea); break;
+					case "DisplayStyle": this.displayStyle = RibbonUtils.Read(entry, this.displayStyle); break;
 				}
 			}
 		}
@@ -464,24 +474,13 @@ namespace Infragistics.Win.UltraWinToolbars
 				info.AddValue("ContentArea", this.contentArea);
 		}
 
-		internal void InitRibbon(Ribbon ribbon)
+		internal override void InitRibbon(Ribbon ribbon)
 		{
-			this.ribbon = ribbon;
+			base.InitRibbon(ribbon);
 			if (this.navigationMenu != null)
 				this.navigationMenu.InitFileMenu(this);
 			if (this.contentArea != null)
 				this.contentArea.InitMenu(this);
-		}
-
-		[Browsable(false)]
-		public Ribbon Ribbon
-		{
-			get { return this.ribbon; }
-		}
-
-		internal override UltraToolbarsManager FallbackToolbarsManager
-		{
-			get { return this.ribbon != null ? this.ribbon.ToolbarsManager : null; }
 		}
 
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
@@ -796,9 +795,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "Settings": this.settings = (MenuSettings)Utils.DeserializeProperty(entry, typeof(MenuSettings), this.settings); break;
-					case "SpaceBetweenColumns": this.spaceBetweenColumns = (int)Utils.DeserializeProperty(entry, typeof(int), this.spaceBetweenColumns); break;
-					case "DistanceFromTop": this.distanceFromTop = (int)Utils.DeserializeProperty(entry, typeof(int), this.distanceFromTop); break;
+					case "Settings": this.settings = RibbonUtils.Read(entry, this.settings); break;
+					case "SpaceBetweenColumns": this.spaceBetweenColumns = RibbonUtils.Read(entry, this.spaceBetweenColumns); break;
+					case "DistanceFromTop": this.distanceFromTop = RibbonUtils.Read(entry, this.distanceFromTop); break;
 				}
 			}
 		}

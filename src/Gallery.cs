@@ -39,12 +39,12 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "Key": this.Key = (string)Utils.DeserializeProperty(entry, typeof(string), this.Key); break;
-					case "Title": this.title = (string)Utils.DeserializeProperty(entry, typeof(string), this.title); break;
-					case "Description": this.description = (string)Utils.DeserializeProperty(entry, typeof(string), this.description); break;
-					case "ToolTipTitle": this.toolTipTitle = (string)Utils.DeserializeProperty(entry, typeof(string), this.toolTipTitle); break;
-					case "ToolTipText": this.toolTipText = (string)Utils.DeserializeProperty(entry, typeof(string), this.toolTipText); break;
-					case "Appearance": this.appearance = (Appearance)Utils.DeserializeProperty(entry, typeof(Appearance), this.appearance); break;
+					case "Key": this.Key = RibbonUtils.Read(entry, this.Key); break;
+					case "Title": this.title = RibbonUtils.Read(entry, this.title); break;
+					case "Description": this.description = RibbonUtils.Read(entry, this.description); break;
+					case "ToolTipTitle": this.toolTipTitle = RibbonUtils.Read(entry, this.toolTipTitle); break;
+					case "ToolTipText": this.toolTipText = RibbonUtils.Read(entry, this.toolTipText); break;
+					case "Appearance": this.appearance = RibbonUtils.Read(entry, this.appearance); break;
 				}
 			}
 		}
@@ -142,9 +142,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "Key": this.Key = (string)Utils.DeserializeProperty(entry, typeof(string), this.Key); break;
-					case "Text": this.text = (string)Utils.DeserializeProperty(entry, typeof(string), this.text); break;
-					case "Visible": this.visible = (bool)Utils.DeserializeProperty(entry, typeof(bool), this.visible); break;
+					case "Key": this.Key = RibbonUtils.Read(entry, this.Key); break;
+					case "Text": this.text = RibbonUtils.Read(entry, this.text); break;
+					case "Visible": this.visible = RibbonUtils.Read(entry, this.visible); break;
 					case "Items": this.items = new GalleryToolItemKeysCollection(this, (string[])entry.Value); break;
 				}
 			}
@@ -214,8 +214,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "Key": this.Key = (string)Utils.DeserializeProperty(entry, typeof(string), this.Key); break;
-					case "Text": this.text = (string)Utils.DeserializeProperty(entry, typeof(string), this.text); break;
+					case "Key": this.Key = RibbonUtils.Read(entry, this.Key); break;
+					case "Text": this.text = RibbonUtils.Read(entry, this.text); break;
 					case "Groups": this.groups = new GalleryToolItemGroupKeysCollection(this, (string[])entry.Value); break;
 				}
 			}

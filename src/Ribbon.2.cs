@@ -62,17 +62,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "Visible": this.visible = (bool)Utils.DeserializeProperty(entry, typeof(bool), this.visible); break;
-					case "Caption": this.caption = (string)Utils.DeserializeProperty(entry, typeof(string), this.caption); break;
-					case "Tabs": this.tabs = (RibbonTabCollection)Utils.DeserializeProperty(entry, typeof(RibbonTabCollection), this.tabs); break;
-					case "ContextualTabGroups": this.contextualTabGroups = (ContextualTabGroupsCollection)Utils.DeserializeProperty(entry, typeof(ContextualTabGroupsCollection), this.contextualTabGroups); break;
-					case "GroupSettings": this.groupSettings = (RibbonGroupSettings)Utils.DeserializeProperty(entry, typeof(RibbonGroupSettings), this.groupSettings); break;
-					case "ApplicationMenu": this.applicationMenu = (ApplicationMenu)Utils.DeserializeProperty(entry, typeof(ApplicationMenu), this.applicationMenu); break;
-					case "ApplicationMenu2010": this.applicationMenu2010 = (ApplicationMenu2010)Utils.DeserializeProperty(entry, typeof(ApplicationMenu2010), this.applicationMenu2010); break;
-					case "QatTools": this.loadedQatTools = (ToolsCollection)Utils.DeserializeProperty(entry, typeof(ToolsCollection), this.loadedQatTools); break;
-					case "QatLocation": this.loadedQatLocation = (QuickAccessToolbarLocation)Utils.DeserializeProperty(entry, typeof(QuickAccessToolbarLocation), this.loadedQatLocation); break;
-					case "FileMenuStyle": this.fileMenuStyle = (FileMenuStyle)Utils.DeserializeProperty(entry, typeof(FileMenuStyle), this.fileMenuStyle); break;
-					case "SelectedTab": this.selectedTabKey = (string)Utils.DeserializeProperty(entry, typeof(string), this.selectedTabKey); break;
+					case "Visible": this.visible = RibbonUtils.Read(entry, this.visible); break;
+					case "Caption": this.caption = RibbonUtils.Read(entry, this.caption); break;
+					case "Tabs": this.tabs = RibbonUtils.Read(entry, this.tabs); break;
+					case "ContextualTabGroups": this.contextualTabGroups = RibbonUtils.Read(entry, this.contextualTabGroups); break;
+					case "GroupSettings": this.groupSettings = RibbonUtils.Read(entry, this.groupSettings); break;
+					case "ApplicationMenu": this.applicationMenu = RibbonUtils.Read(entry, this.applicationMenu); break;
+					case "ApplicationMenu2010": this.applicationMenu2010 = RibbonUtils.Read(entry, this.applicationMenu2010); break;
+					case "QatTools": this.loadedQatTools = RibbonUtils.Read(entry, this.loadedQatTools); break;
+					case "QatLocation": this.loadedQatLocation = RibbonUtils.Read(entry, this.loadedQatLocation); break;
+					case "FileMenuStyle": this.fileMenuStyle = RibbonUtils.Read(entry, this.fileMenuStyle); break;
+					case "SelectedTab": this.selectedTabKey = RibbonUtils.Read(entry, this.selectedTabKey); break;
 				}
 			}
 		}

@@ -44,14 +44,14 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "Key": this.Key = (string)Utils.DeserializeProperty(entry, typeof(string), this.Key); break;
-					case "Caption": this.caption = (string)Utils.DeserializeProperty(entry, typeof(string), this.caption); break;
-					case "Visible": this.visible = (bool)Utils.DeserializeProperty(entry, typeof(bool), this.visible); break;
-					case "Tools": this.tools = (ToolsCollection)Utils.DeserializeProperty(entry, typeof(ToolsCollection), this.tools); break;
-					case "Settings": this.settings = (RibbonGroupSettings)Utils.DeserializeProperty(entry, typeof(RibbonGroupSettings), this.settings); break;
-					case "PreferredToolSize": this.preferredToolSize = (RibbonToolSize)Utils.DeserializeProperty(entry, typeof(RibbonToolSize), this.preferredToolSize); break;
-					case "LayoutDirection": this.layoutDirection = (RibbonGroupToolLayoutDirection)Utils.DeserializeProperty(entry, typeof(RibbonGroupToolLayoutDirection), this.layoutDirection); break;
-					case "KeyTip": this.keyTip = (string)Utils.DeserializeProperty(entry, typeof(string), this.keyTip); break;
+					case "Key": this.Key = RibbonUtils.Read(entry, this.Key); break;
+					case "Caption": this.caption = RibbonUtils.Read(entry, this.caption); break;
+					case "Visible": this.visible = RibbonUtils.Read(entry, this.visible); break;
+					case "Tools": this.tools = RibbonUtils.Read(entry, this.tools); break;
+					case "Settings": this.settings = RibbonUtils.Read(entry, this.settings); break;
+					case "PreferredToolSize": this.preferredToolSize = RibbonUtils.Read(entry, this.preferredToolSize); break;
+					case "LayoutDirection": this.layoutDirection = RibbonUtils.Read(entry, this.layoutDirection); break;
+					case "KeyTip": this.keyTip = RibbonUtils.Read(entry, this.keyTip); break;
 				}
 			}
 		}
@@ -98,15 +98,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ToolsCollection Tools
 		{
-			get
-			{
-				if (this.tools == null)
-					this.tools = new ToolsCollection(this);
-				else if (this.tools.CollectionOwner == null)
-					this.tools.InitOwner(this);
-
-				return this.tools;
-			}
+			get { return RibbonUtils.OwnedTools(ref this.tools, this); }
 		}
 
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
@@ -453,7 +445,7 @@ namespace Infragistics.Win.UltraWinToolbars
 	/// The groups of a ribbon tab.
 	/// </summary>
 	[Serializable]
-	public partial class RibbonGroupCollection : KeyedSubObjectsCollectionBase, ISerializable, IRibbonGroupCollectionDesignerInfo
+	public partial class RibbonGroupCollection : RibbonEditableCollectionBase<RibbonGroup>, IRibbonGroupCollectionDesignerInfo
 	{
 		[NonSerialized]
 		private RibbonTab tab;
@@ -463,20 +455,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.tab = tab;
 		}
 
-		protected RibbonGroupCollection(SerializationInfo info, StreamingContext context)
+		protected RibbonGroupCollection(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
-			foreach (SerializationEntry entry in info)
-			{
-				RibbonGroup group = entry.Value as RibbonGroup;
-				if (group != null)
-					this.InternalAdd(group);
-			}
-		}
-
-		public void GetObjectData(SerializationInfo info, StreamingContext context)
-		{
-			for (int i = 0; i < this.Count; i++)
-				info.AddValue("Item" + i, this[i]);
 		}
 
 		public RibbonTab Tab
@@ -487,73 +467,20 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal void InitTab(RibbonTab tab)
 		{
 			this.tab = tab;
-			foreach (RibbonGroup group in this)
-				group.InitParentCollection(this);
+			this.InitItems();
 		}
 
-		public RibbonGroup this[int index]
+		protected override RibbonGroup CreateItem(string key, string caption)
 		{
-			get { return (RibbonGroup)this.GetItem(index); }
+			return new RibbonGroup(key, caption);
 		}
 
-		public RibbonGroup this[string key]
+		protected override void SetParent(RibbonGroup group, bool attach)
 		{
-			get { return (RibbonGroup)this.GetItem(key); }
+			group.InitParentCollection(attach ? this : null);
 		}
 
-		public RibbonGroup Add(string key)
-		{
-			return this.Add(key, key);
-		}
-
-		public RibbonGroup Add(string key, string caption)
-		{
-			RibbonGroup group = new RibbonGroup(key, caption);
-			this.Add(group);
-			return group;
-		}
-
-		public int Add(RibbonGroup group)
-		{
-			this.Insert(this.Count, group);
-			return this.Count - 1;
-		}
-
-		public void AddRange(RibbonGroup[] groups)
-		{
-			foreach (RibbonGroup group in groups)
-				this.Add(group);
-		}
-
-		public void Insert(int index, RibbonGroup group)
-		{
-			this.InternalInsert(index, group);
-			group.InitParentCollection(this);
-			this.OnChanged();
-		}
-
-		public void Remove(RibbonGroup group)
-		{
-			int index = this.IndexOf(group);
-			if (index >= 0)
-				this.RemoveAt(index);
-		}
-
-		public void RemoveAt(int index)
-		{
-			RibbonGroup group = this[index];
-			this.InternalRemoveAt(index);
-			group.InitParentCollection(null);
-			this.OnChanged();
-		}
-
-		public void Clear()
-		{
-			while (this.Count > 0)
-				this.RemoveAt(this.Count - 1);
-		}
-
-		private void OnChanged()
+		protected override void OnChanged()
 		{
 			this.NotifyPropChange(PropertyIds.Groups);
 			if (this.tab != null && this.tab.Ribbon != null)

@@ -40,11 +40,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "Key": this.Key = (string)Utils.DeserializeProperty(entry, typeof(string), this.Key); break;
-					case "Caption": this.caption = (string)Utils.DeserializeProperty(entry, typeof(string), this.caption); break;
-					case "Visible": this.visible = (bool)Utils.DeserializeProperty(entry, typeof(bool), this.visible); break;
-					case "Groups": this.groups = (RibbonGroupCollection)Utils.DeserializeProperty(entry, typeof(RibbonGroupCollection), this.groups); break;
-					case "ContextualTabGroupKey": this.contextualTabGroupKey = (string)Utils.DeserializeProperty(entry, typeof(string), this.contextualTabGroupKey); break;
+					case "Key": this.Key = RibbonUtils.Read(entry, this.Key); break;
+					case "Caption": this.caption = RibbonUtils.Read(entry, this.caption); break;
+					case "Visible": this.visible = RibbonUtils.Read(entry, this.visible); break;
+					case "Groups": this.groups = RibbonUtils.Read(entry, this.groups); break;
+					case "ContextualTabGroupKey": this.contextualTabGroupKey = RibbonUtils.Read(entry, this.contextualTabGroupKey); break;
 				}
 			}
 		}
@@ -274,7 +274,7 @@ namespace Infragistics.Win.UltraWinToolbars
 	/// The tabs of a ribbon.
 	/// </summary>
 	[Serializable]
-	public partial class RibbonTabCollection : KeyedSubObjectsCollectionBase, ISerializable, IRibbonTabCollectionDesignerInfo
+	public partial class RibbonTabCollection : RibbonEditableCollectionBase<RibbonTab>, IRibbonTabCollectionDesignerInfo
 	{
 		[NonSerialized]
 		private Ribbon ribbon;
@@ -284,20 +284,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.ribbon = ribbon;
 		}
 
-		protected RibbonTabCollection(SerializationInfo info, StreamingContext context)
+		protected RibbonTabCollection(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
-			foreach (SerializationEntry entry in info)
-			{
-				RibbonTab tab = entry.Value as RibbonTab;
-				if (tab != null)
-					this.InternalAdd(tab);
-			}
-		}
-
-		public void GetObjectData(SerializationInfo info, StreamingContext context)
-		{
-			for (int i = 0; i < this.Count; i++)
-				info.AddValue("Item" + i, this[i]);
 		}
 
 		public Ribbon Ribbon
@@ -308,70 +296,17 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal void InitRibbon(Ribbon ribbon)
 		{
 			this.ribbon = ribbon;
-			foreach (RibbonTab tab in this)
-				tab.InitParentCollection(this);
+			this.InitItems();
 		}
 
-		public RibbonTab this[int index]
+		protected override RibbonTab CreateItem(string key, string caption)
 		{
-			get { return (RibbonTab)this.GetItem(index); }
+			return new RibbonTab(key, caption);
 		}
 
-		public RibbonTab this[string key]
+		protected override void SetParent(RibbonTab tab, bool attach)
 		{
-			get { return (RibbonTab)this.GetItem(key); }
-		}
-
-		public RibbonTab Add(string key)
-		{
-			return this.Add(key, key);
-		}
-
-		public RibbonTab Add(string key, string caption)
-		{
-			RibbonTab tab = new RibbonTab(key, caption);
-			this.Add(tab);
-			return tab;
-		}
-
-		public int Add(RibbonTab tab)
-		{
-			this.Insert(this.Count, tab);
-			return this.Count - 1;
-		}
-
-		public void AddRange(RibbonTab[] tabs)
-		{
-			foreach (RibbonTab tab in tabs)
-				this.Add(tab);
-		}
-
-		public void Insert(int index, RibbonTab tab)
-		{
-			this.InternalInsert(index, tab);
-			tab.InitParentCollection(this);
-			this.OnChanged();
-		}
-
-		public void Remove(RibbonTab tab)
-		{
-			int index = this.IndexOf(tab);
-			if (index >= 0)
-				this.RemoveAt(index);
-		}
-
-		public void RemoveAt(int index)
-		{
-			RibbonTab tab = this[index];
-			this.InternalRemoveAt(index);
-			tab.InitParentCollection(null);
-			this.OnChanged();
-		}
-
-		public void Clear()
-		{
-			while (this.Count > 0)
-				this.RemoveAt(this.Count - 1);
+			tab.InitParentCollection(attach ? this : null);
 		}
 
 		internal RibbonTab[] ToArray()
@@ -396,7 +331,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		private void OnChanged()
+		protected override void OnChanged()
 		{
 			this.NotifyPropChange(PropertyIds.Tabs);
 			if (this.ribbon != null)
@@ -441,9 +376,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch (entry.Name)
 				{
-					case "Key": this.Key = (string)Utils.DeserializeProperty(entry, typeof(string), this.Key); break;
-					case "Caption": this.caption = (string)Utils.DeserializeProperty(entry, typeof(string), this.caption); break;
-					case "Visible": this.visible = (bool)Utils.DeserializeProperty(entry, typeof(bool), this.visible); break;
+					case "Key": this.Key = RibbonUtils.Read(entry, this.Key); break;
+					case "Caption": this.caption = RibbonUtils.Read(entry, this.caption); break;
+					case "Visible": this.visible = RibbonUtils.Read(entry, this.visible); break;
 				}
 			}
 		}
@@ -528,7 +463,7 @@ namespace Infragistics.Win.UltraWinToolbars
 	/// The contextual tab groups of a ribbon.
 	/// </summary>
 	[Serializable]
-	public partial class ContextualTabGroupsCollection : KeyedSubObjectsCollectionBase, ISerializable
+	public partial class ContextualTabGroupsCollection : RibbonKeyedCollectionBase<ContextualTabGroup>
 	{
 		[NonSerialized]
 		private Ribbon ribbon;
@@ -538,20 +473,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.ribbon = ribbon;
 		}
 
-		protected ContextualTabGroupsCollection(SerializationInfo info, StreamingContext context)
+		protected ContextualTabGroupsCollection(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
-			foreach (SerializationEntry entry in info)
-			{
-				ContextualTabGroup group = entry.Value as ContextualTabGroup;
-				if (group != null)
-					this.InternalAdd(group);
-			}
-		}
-
-		public void GetObjectData(SerializationInfo info, StreamingContext context)
-		{
-			for (int i = 0; i < this.Count; i++)
-				info.AddValue("Item" + i, this[i]);
 		}
 
 		public Ribbon Ribbon
@@ -562,18 +485,12 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal void InitRibbon(Ribbon ribbon)
 		{
 			this.ribbon = ribbon;
-			foreach (ContextualTabGroup group in this)
-				group.InitParentCollection(this);
+			this.InitItems();
 		}
 
-		public ContextualTabGroup this[int index]
+		protected override void SetParent(ContextualTabGroup group, bool attach)
 		{
-			get { return (ContextualTabGroup)this.GetItem(index); }
-		}
-
-		public ContextualTabGroup this[string key]
-		{
-			get { return (ContextualTabGroup)this.GetItem(key); }
+			group.InitParentCollection(attach ? this : null);
 		}
 
 		public ContextualTabGroup Add(string key)
