@@ -14,8 +14,8 @@ namespace Infragistics.Win.UltraWinToolbars
 	/// </summary>
 	internal abstract class CustomizeSubDialogBase : Form
 	{
-		private const int Margin_ = 8;
-		private int nextTop = Margin_;
+		private const int Spacing = 8;
+		private int nextTop = Spacing;
 
 		protected CustomizeSubDialogBase(string caption, int width)
 		{
@@ -31,7 +31,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		/// <summary>Adds the control as the next row, across the dialog's width.</summary>
 		protected T AddRow<T>(T control, int height) where T : Control
 		{
-			control.SetBounds(Margin_, this.nextTop, this.ClientSize.Width - 2 * Margin_, height);
+			control.SetBounds(Spacing, this.nextTop, this.ClientSize.Width - 2 * Spacing, height);
 			this.Controls.Add(control);
 			this.nextTop += height + 4;
 			return control;
@@ -45,7 +45,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		/// <summary>Adds the buttons in a row at the bottom right; the first is the accept button, a Cancel button the cancel one.</summary>
 		protected void AddButtons(params Button[] buttons)
 		{
-			int left = this.ClientSize.Width - Margin_;
+			int left = this.ClientSize.Width - Spacing;
 
 			for (int i = buttons.Length - 1; i >= 0; i--)
 			{
@@ -59,7 +59,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 
 			this.AcceptButton = buttons[0];
-			this.ClientSize = new Size(this.ClientSize.Width, this.nextTop + 23 + 2 * Margin_);
+			this.ClientSize = new Size(this.ClientSize.Width, this.nextTop + 23 + 2 * Spacing);
 		}
 
 		protected static Button CreateButton(string text, DialogResult result, EventHandler click)

@@ -482,11 +482,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.control; }
 			set
 			{
-				if ( this.control == value )
-					return;
-
-				this.control = value;
-				this.NotifyPropChange( PropertyIds.Tools );
+				if ( ToolBase.SetField( ref this.control, value ) )
+					this.NotifyPropChange( PropertyIds.Tools );
 			}
 		}
 
@@ -686,11 +683,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.customizedVisible; }
 			set
 			{
-				if ( this.customizedVisible == value )
-					return;
-
-				this.customizedVisible = value;
-				this.NotifyPropChange( PropertyIds.Visible );
+				if ( ToolBase.SetField( ref this.customizedVisible, value ) )
+					this.NotifyPropChange( PropertyIds.Visible );
 			}
 		}
 
@@ -889,11 +883,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.customizedCaption; }
 			set
 			{
-				if ( this.customizedCaption == value )
-					return;
-
-				this.customizedCaption = value;
-				this.NotifyPropChange( PropertyIds.CustomizedCaption );
+				if ( ToolBase.SetField( ref this.customizedCaption, value ) )
+					this.NotifyPropChange( PropertyIds.CustomizedCaption );
 			}
 		}
 
@@ -902,11 +893,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.customizedImage; }
 			set
 			{
-				if ( this.customizedImage == value )
-					return;
-
-				this.customizedImage = value;
-				this.NotifyPropChange( PropertyIds.CustomizedImage );
+				if ( ToolBase.SetField( ref this.customizedImage, value ) )
+					this.NotifyPropChange( PropertyIds.CustomizedImage );
 			}
 		}
 
@@ -920,11 +908,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.customizedDisplayStyle; }
 			set
 			{
-				if ( this.customizedDisplayStyle == value )
-					return;
-
-				this.customizedDisplayStyle = value;
-				this.NotifyPropChange( PropertyIds.CustomizedDisplayStyle );
+				if ( ToolBase.SetField( ref this.customizedDisplayStyle, value ) )
+					this.NotifyPropChange( PropertyIds.CustomizedDisplayStyle );
 			}
 		}
 
@@ -933,11 +918,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.customizedIsFirstInGroup; }
 			set
 			{
-				if ( this.customizedIsFirstInGroup == value )
-					return;
-
-				this.customizedIsFirstInGroup = value;
-				this.NotifyPropChange( PropertyIds.CustomizedIsFirstInGroup );
+				if ( ToolBase.SetField( ref this.customizedIsFirstInGroup, value ) )
+					this.NotifyPropChange( PropertyIds.CustomizedIsFirstInGroup );
 			}
 		}
 
@@ -946,11 +928,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.customizedRecentlyUsed; }
 			set
 			{
-				if ( this.customizedRecentlyUsed == value )
-					return;
-
-				this.customizedRecentlyUsed = value;
-				this.NotifyPropChange( PropertyIds.RecentlyUsed );
+				if ( ToolBase.SetField( ref this.customizedRecentlyUsed, value ) )
+					this.NotifyPropChange( PropertyIds.RecentlyUsed );
 			}
 		}
 
@@ -1321,12 +1300,21 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		internal Font FontResolved
+		// The control the manager's toolbars are docked within, or null without a manager.
+		internal Control DockWithinContainerResolved
 		{
 			get
 			{
 				UltraToolbarsManager manager = this.ToolbarsManager;
-				Control control = null != manager ? manager.DockWithinContainer : null;
+				return null != manager ? manager.DockWithinContainer : null;
+			}
+		}
+
+		internal Font FontResolved
+		{
+			get
+			{
+				Control control = this.DockWithinContainerResolved;
 				return null != control ? control.Font : Control.DefaultFont;
 			}
 		}
@@ -1667,6 +1655,26 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			this.NotifyPropChange( propId );
 			this.DirtyOwnerElements();
+		}
+
+		// Reads one optional entry of serialized data into the field, which keeps its value without it.
+		internal static void ReadSerializedEntry<T>( SerializationInfo info, string name, ref T field )
+		{
+			foreach ( SerializationEntry entry in info )
+			{
+				if ( entry.Name == name )
+					field = (T)entry.Value;
+			}
+		}
+
+		// Stores a property's new value; true when it differed from the old one.
+		internal static bool SetField<T>( ref T field, T value )
+		{
+			if ( EqualityComparer<T>.Default.Equals( field, value ) )
+				return false;
+
+			field = value;
+			return true;
 		}
 
 		public override string ToString()

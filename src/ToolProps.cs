@@ -215,18 +215,18 @@ namespace Infragistics.Win.UltraWinToolbars
 				tool.OnPropsChanged( propId );
 		}
 
+		// Stores a property's new value and raises its change notification when it differs.
+		internal void SetProp<T>( ref T field, T value, PropertyIds propId )
+		{
+			if ( ToolBase.SetField( ref field, value ) )
+				this.OnPropChanged( propId );
+		}
+
 		[Localizable( true )]
 		public string Caption
 		{
 			get { return this.caption; }
-			set
-			{
-				if ( this.caption == value )
-					return;
-
-				this.caption = value;
-				this.OnPropChanged( PropertyIds.Caption );
-			}
+			set { this.SetProp( ref this.caption, value, PropertyIds.Caption ); }
 		}
 
 		public bool ShouldSerializeCaption()
@@ -242,14 +242,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		public ToolDisplayStyle DisplayStyle
 		{
 			get { return this.displayStyle; }
-			set
-			{
-				if ( this.displayStyle == value )
-					return;
-
-				this.displayStyle = value;
-				this.OnPropChanged( PropertyIds.DisplayStyle );
-			}
+			set { this.SetProp( ref this.displayStyle, value, PropertyIds.DisplayStyle ); }
 		}
 
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Content )]
@@ -489,159 +482,75 @@ namespace Infragistics.Win.UltraWinToolbars
 		public bool Enabled
 		{
 			get { return this.enabled; }
-			set
-			{
-				if ( this.enabled == value )
-					return;
-
-				this.enabled = value;
-				this.OnPropChanged( PropertyIds.Enabled );
-			}
+			set { this.SetProp( ref this.enabled, value, PropertyIds.Enabled ); }
 		}
 
 		public bool Visible
 		{
 			get { return this.visible; }
-			set
-			{
-				if ( this.visible == value )
-					return;
-
-				this.visible = value;
-				this.OnPropChanged( PropertyIds.Visible );
-			}
+			set { this.SetProp( ref this.visible, value, PropertyIds.Visible ); }
 		}
 
 		public bool ShowInCustomizer
 		{
 			get { return this.showInCustomizer; }
-			set
-			{
-				if ( this.showInCustomizer == value )
-					return;
-
-				this.showInCustomizer = value;
-				this.OnPropChanged( PropertyIds.ShowInCustomizer );
-			}
+			set { this.SetProp( ref this.showInCustomizer, value, PropertyIds.ShowInCustomizer ); }
 		}
 
 		public string Category
 		{
 			get { return this.category; }
-			set
-			{
-				if ( this.category == value )
-					return;
-
-				this.category = value;
-				this.OnPropChanged( PropertyIds.Category );
-			}
+			set { this.SetProp( ref this.category, value, PropertyIds.Category ); }
 		}
 
 		public string CustomizerCaption
 		{
 			get { return this.customizerCaption; }
-			set
-			{
-				if ( this.customizerCaption == value )
-					return;
-
-				this.customizerCaption = value;
-				this.OnPropChanged( PropertyIds.CustomizerCaption );
-			}
+			set { this.SetProp( ref this.customizerCaption, value, PropertyIds.CustomizerCaption ); }
 		}
 
 		public string CustomizerDescription
 		{
 			get { return this.customizerDescription; }
-			set
-			{
-				if ( this.customizerDescription == value )
-					return;
-
-				this.customizerDescription = value;
-				this.OnPropChanged( PropertyIds.CustomizerCaption );
-			}
+			set { this.SetProp( ref this.customizerDescription, value, PropertyIds.CustomizerCaption ); }
 		}
 
 		public string DescriptionOnMenu
 		{
 			get { return this.descriptionOnMenu; }
-			set
-			{
-				if ( this.descriptionOnMenu == value )
-					return;
-
-				this.descriptionOnMenu = value;
-				this.OnPropChanged( PropertyIds.DescriptionOnMenu );
-			}
+			set { this.SetProp( ref this.descriptionOnMenu, value, PropertyIds.DescriptionOnMenu ); }
 		}
 
 		[Localizable( true )]
 		public string ToolTipText
 		{
 			get { return this.toolTipText; }
-			set
-			{
-				if ( this.toolTipText == value )
-					return;
-
-				this.toolTipText = value;
-				this.OnPropChanged( PropertyIds.ToolTipText );
-			}
+			set { this.SetProp( ref this.toolTipText, value, PropertyIds.ToolTipText ); }
 		}
 
 		public string ToolTipTextFormatted
 		{
 			get { return this.toolTipTextFormatted; }
-			set
-			{
-				if ( this.toolTipTextFormatted == value )
-					return;
-
-				this.toolTipTextFormatted = value;
-				this.OnPropChanged( PropertyIds.ToolTipText );
-			}
+			set { this.SetProp( ref this.toolTipTextFormatted, value, PropertyIds.ToolTipText ); }
 		}
 
 		[Localizable( true )]
 		public string ToolTipTitle
 		{
 			get { return this.toolTipTitle; }
-			set
-			{
-				if ( this.toolTipTitle == value )
-					return;
-
-				this.toolTipTitle = value;
-				this.OnPropChanged( PropertyIds.ToolTipTitle );
-			}
+			set { this.SetProp( ref this.toolTipTitle, value, PropertyIds.ToolTipTitle ); }
 		}
 
 		public string StatusText
 		{
 			get { return this.statusText; }
-			set
-			{
-				if ( this.statusText == value )
-					return;
-
-				this.statusText = value;
-				this.OnPropChanged( PropertyIds.StatusText );
-			}
+			set { this.SetProp( ref this.statusText, value, PropertyIds.StatusText ); }
 		}
 
 		public string KeyTip
 		{
 			get { return this.keyTip; }
-			set
-			{
-				if ( this.keyTip == value )
-					return;
-
-				this.keyTip = value;
-				this.OnPropChanged( PropertyIds.KeyTip );
-			}
+			set { this.SetProp( ref this.keyTip, value, PropertyIds.KeyTip ); }
 		}
 
 		public string AccessibleName
@@ -665,14 +574,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		public Shortcut Shortcut
 		{
 			get { return this.shortcut; }
-			set
-			{
-				if ( this.shortcut == value )
-					return;
-
-				this.shortcut = value;
-				this.OnPropChanged( PropertyIds.Shortcut );
-			}
+			set { this.SetProp( ref this.shortcut, value, PropertyIds.Shortcut ); }
 		}
 
 		internal Shortcut CustomizedShortcut
@@ -701,27 +603,13 @@ namespace Infragistics.Win.UltraWinToolbars
 		public int Width
 		{
 			get { return this.width; }
-			set
-			{
-				if ( this.width == value )
-					return;
-
-				this.width = value;
-				this.OnPropChanged( PropertyIds.Width );
-			}
+			set { this.SetProp( ref this.width, value, PropertyIds.Width ); }
 		}
 
 		public bool Spring
 		{
 			get { return this.spring; }
-			set
-			{
-				if ( this.spring == value )
-					return;
-
-				this.spring = value;
-				this.OnPropChanged( PropertyIds.Spring );
-			}
+			set { this.SetProp( ref this.spring, value, PropertyIds.Spring ); }
 		}
 
 		public int MergeOrder
@@ -891,53 +779,25 @@ namespace Infragistics.Win.UltraWinToolbars
 		public DefaultableBoolean Visible
 		{
 			get { return this.visible; }
-			set
-			{
-				if ( this.visible == value )
-					return;
-
-				this.visible = value;
-				this.OnPropChanged( PropertyIds.Visible );
-			}
+			set { this.SetProp( ref this.visible, value, PropertyIds.Visible ); }
 		}
 
 		public bool IsFirstInGroup
 		{
 			get { return this.isFirstInGroup; }
-			set
-			{
-				if ( this.isFirstInGroup == value )
-					return;
-
-				this.isFirstInGroup = value;
-				this.OnPropChanged( PropertyIds.IsFirstInGroup );
-			}
+			set { this.SetProp( ref this.isFirstInGroup, value, PropertyIds.IsFirstInGroup ); }
 		}
 
 		public bool RecentlyUsed
 		{
 			get { return this.recentlyUsed; }
-			set
-			{
-				if ( this.recentlyUsed == value )
-					return;
-
-				this.recentlyUsed = value;
-				this.OnPropChanged( PropertyIds.RecentlyUsed );
-			}
+			set { this.SetProp( ref this.recentlyUsed, value, PropertyIds.RecentlyUsed ); }
 		}
 
 		public string ButtonGroup
 		{
 			get { return this.buttonGroup; }
-			set
-			{
-				if ( this.buttonGroup == value )
-					return;
-
-				this.buttonGroup = value;
-				this.OnPropChanged( PropertyIds.ButtonGroup );
-			}
+			set { this.SetProp( ref this.buttonGroup, value, PropertyIds.ButtonGroup ); }
 		}
 
 		public bool ShouldSerializeButtonGroup()
@@ -948,40 +808,19 @@ namespace Infragistics.Win.UltraWinToolbars
 		public RibbonToolSize MinimumSizeOnRibbon
 		{
 			get { return this.minimumSizeOnRibbon; }
-			set
-			{
-				if ( this.minimumSizeOnRibbon == value )
-					return;
-
-				this.minimumSizeOnRibbon = value;
-				this.OnPropChanged( PropertyIds.MinimumSizeOnRibbon );
-			}
+			set { this.SetProp( ref this.minimumSizeOnRibbon, value, PropertyIds.MinimumSizeOnRibbon ); }
 		}
 
 		public RibbonToolSize PreferredSizeOnRibbon
 		{
 			get { return this.preferredSizeOnRibbon; }
-			set
-			{
-				if ( this.preferredSizeOnRibbon == value )
-					return;
-
-				this.preferredSizeOnRibbon = value;
-				this.OnPropChanged( PropertyIds.PreferredSizeOnRibbon );
-			}
+			set { this.SetProp( ref this.preferredSizeOnRibbon, value, PropertyIds.PreferredSizeOnRibbon ); }
 		}
 
 		public int Width
 		{
 			get { return this.width; }
-			set
-			{
-				if ( this.width == value )
-					return;
-
-				this.width = value;
-				this.OnPropChanged( PropertyIds.Width );
-			}
+			set { this.SetProp( ref this.width, value, PropertyIds.Width ); }
 		}
 
 		internal InstanceProps Clone( ToolBase tool )

@@ -159,13 +159,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.StateHolder.optionSetKey; }
 			set
 			{
-				StateButtonTool holder = this.StateHolder;
-
-				if ( holder.optionSetKey == value )
-					return;
-
-				holder.optionSetKey = value;
-				this.OnPropsChanged( PropertyIds.OptionSetKey );
+				if ( ToolBase.SetField( ref this.StateHolder.optionSetKey, value ) )
+					this.OnPropsChanged( PropertyIds.OptionSetKey );
 			}
 		}
 
@@ -174,13 +169,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.StateHolder.menuDisplayStyle; }
 			set
 			{
-				StateButtonTool holder = this.StateHolder;
-
-				if ( holder.menuDisplayStyle == value )
-					return;
-
-				holder.menuDisplayStyle = value;
-				this.OnPropsChanged( PropertyIds.ItemStyle );
+				if ( ToolBase.SetField( ref this.StateHolder.menuDisplayStyle, value ) )
+					this.OnPropsChanged( PropertyIds.ItemStyle );
 			}
 		}
 
@@ -556,8 +546,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			get
 			{
-				UltraToolbarsManager manager = this.ToolbarsManager;
-				Form form = null != manager ? manager.DockWithinContainer as Form : null;
+				Form form = this.DockWithinContainerResolved as Form;
 				return null != form && form.IsMdiContainer ? form.MdiChildren : new Form[ 0 ];
 			}
 		}

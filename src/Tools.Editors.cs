@@ -27,11 +27,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected TextEditorToolBase( SerializationInfo info, StreamingContext context ) : base( info, context )
 		{
-			foreach ( SerializationEntry entry in info )
-			{
-				if ( entry.Name == "Value" )
-					this.editValue = entry.Value;
-			}
+			ToolBase.ReadSerializedEntry( info, "Value", ref this.editValue );
 		}
 
 		public override void GetObjectData( SerializationInfo info, StreamingContext context )
@@ -548,11 +544,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected MaskedEditToolBase( SerializationInfo info, StreamingContext context ) : base( info, context )
 		{
-			foreach ( SerializationEntry entry in info )
-			{
-				if ( entry.Name == "MaskInput" )
-					this.maskInput = (string)entry.Value;
-			}
+			ToolBase.ReadSerializedEntry( info, "MaskInput", ref this.maskInput );
 		}
 
 		public override void GetObjectData( SerializationInfo info, StreamingContext context )
@@ -581,11 +573,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.maskInput; }
 			set
 			{
-				if ( this.maskInput == value )
-					return;
-
-				this.maskInput = value;
-				this.OnPropsChanged( PropertyIds.Text );
+				if ( ToolBase.SetField( ref this.maskInput, value ) )
+					this.OnPropsChanged( PropertyIds.Text );
 			}
 		}
 

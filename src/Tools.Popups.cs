@@ -26,11 +26,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected PopupToolBase( SerializationInfo info, StreamingContext context ) : base( info, context )
 		{
-			foreach ( SerializationEntry entry in info )
-			{
-				if ( entry.Name == "DropDownArrowStyle" )
-					this.dropDownArrowStyle = (DropDownArrowStyle)entry.Value;
-			}
+			ToolBase.ReadSerializedEntry( info, "DropDownArrowStyle", ref this.dropDownArrowStyle );
 		}
 
 		public override void GetObjectData( SerializationInfo info, StreamingContext context )
@@ -153,10 +149,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal void ShowPopup( Point screenPoint, Rectangle exclusionRect, DropDownPosition position, Control owningControl )
 		{
 			if ( null == owningControl )
-			{
-				UltraToolbarsManager manager = this.ToolbarsManager;
-				owningControl = null != manager ? manager.DockWithinContainer : null;
-			}
+				owningControl = this.DockWithinContainerResolved;
 
 			if ( null == owningControl )
 				return;
@@ -169,17 +162,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		public void ShowPopup( Point screenPoint, Control owningControl )
 		{
-			if ( null == owningControl )
-			{
-				UltraToolbarsManager manager = this.ToolbarsManager;
-				owningControl = null != manager ? manager.DockWithinContainer : null;
-			}
-
-			if ( null == owningControl )
-				return;
-
-			this.MenuAgent.DropDown( owningControl, screenPoint, new Rectangle( screenPoint, Size.Empty ),
-				DropDownPosition.BelowExclusionAreaOrBelowParent, false, true, false, true );
+			this.ShowPopup( screenPoint, Rectangle.Empty, DropDownPosition.BelowExclusionAreaOrBelowParent, owningControl );
 		}
 
 		public void ClosePopup()
@@ -218,11 +201,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.dropDownArrowStyle; }
 			set
 			{
-				if ( this.dropDownArrowStyle == value )
-					return;
-
-				this.dropDownArrowStyle = value;
-				this.OnPropsChanged( PropertyIds.DropDownArrowStyle );
+				if ( ToolBase.SetField( ref this.dropDownArrowStyle, value ) )
+					this.OnPropsChanged( PropertyIds.DropDownArrowStyle );
 			}
 		}
 
@@ -845,11 +825,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.forceDrawAsActive; }
 			set
 			{
-				if ( this.forceDrawAsActive == value )
-					return;
-
-				this.forceDrawAsActive = value;
-				this.InvalidateToolInstances();
+				if ( ToolBase.SetField( ref this.forceDrawAsActive, value ) )
+					this.InvalidateToolInstances();
 			}
 		}
 

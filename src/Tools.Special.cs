@@ -152,8 +152,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			get
 			{
-				UltraToolbarsManager manager = this.ToolbarsManager;
-				Form form = null != manager ? manager.DockWithinContainer as Form : null;
+				Form form = this.DockWithinContainerResolved as Form;
 
 				if ( null != form && this.source == SystemMenuSource.ActiveMdiChild )
 					form = form.ActiveMdiChild;
