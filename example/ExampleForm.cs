@@ -6,13 +6,15 @@ using Infragistics.Win.UltraWinToolbars;
 namespace Fensarix.Win.UltraWinToolbars.Example
 {
 	/// <summary>
-	/// The example's form, set up in code as a form's designer code would set it up.
+	/// The example's form, set up in code as a form's designer code would set it up. Its parts: this file (docked
+	/// toolbars, tools, keyboard, editor tools), ExampleForm.Menus.cs (popup menus) and ExampleForm.Customize.cs
+	/// (customizing, save and load).
 	/// </summary>
-	public class ExampleForm : Form
+	public partial class ExampleForm : Form
 	{
 		private readonly UltraToolbarsManager toolbarsManager;
 
-		public ExampleForm()
+		public ExampleForm(string[] args)
 		{
 			this.Text = "Toolbars example";
 			this.ClientSize = new Size(640, 400);
@@ -37,6 +39,9 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			{
 				Console.WriteLine("ToolClick: " + e.Tool.Key);
 			};
+
+			this.AddMenus();
+			this.AddCustomizing(args);
 
 			Console.WriteLine("Form opened");
 		}

@@ -4,7 +4,9 @@ using System.Windows.Forms;
 namespace Fensarix.Win.UltraWinToolbars.Example
 {
 	/// <summary>
-	/// The library's start: one form that carries the toolbars manager and the tools each job needs.
+	/// The library's start. No argument: the form with docked toolbars, menus and editor tools; "--ribbon": the ribbon
+	/// form ("--backstage": the same with the 2010 application menu); "--mdi": an MDI parent with two children;
+	/// "--design": the designer host stand-in.
 	/// </summary>
 	internal static class Program
 	{
@@ -14,17 +16,32 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
 
-			using (ExampleForm form = new ExampleForm())
+			string start = args.Length > 0 && !args[0].StartsWith("--close-after") ? args[0] : "";
+
+			using (Form form = CreateForm(start, args))
 			{
-				// "--close-after MS" closes the form by itself, for a run without a person.
-				if (args.Length == 2 && args[0] == "--close-after")
+				// "--close-after MS" (last two arguments) closes the form by itself, for a run without a person.
+				int at = Array.IndexOf(args, "--close-after");
+				if (at >= 0 && at + 1 < args.Length)
 				{
-					Timer timer = new Timer { Interval = int.Parse(args[1]) };
+					Timer timer = new Timer { Interval = int.Parse(args[at + 1]) };
 					timer.Tick += delegate { timer.Stop(); form.Close(); };
 					timer.Start();
 				}
 
 				Application.Run(form);
+			}
+		}
+
+		private static Form CreateForm(string start, string[] args)
+		{
+			switch (start)
+			{
+				case "--ribbon": return new RibbonForm(false);
+				case "--backstage": return new RibbonForm(true);
+				case "--mdi": return new MdiParentForm();
+				case "--design": return new DesignHostForm();
+				default: return new ExampleForm(args);
 			}
 		}
 	}
