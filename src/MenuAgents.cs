@@ -134,6 +134,12 @@ namespace Infragistics.Win.UltraWinToolbars
 				if ( !isShown( tool ) )
 					continue;
 
+				if ( tool is MdiWindowListTool )
+				{
+					( (MdiWindowListTool)tool ).AddMenuItems( this.MenuItems );
+					continue;
+				}
+
 				MenuItemBase item = ExtractExistingMenuItem( tool, oldItems ) ?? new ToolMenuItem( tool );
 				this.MenuItems.Add( item );
 			}

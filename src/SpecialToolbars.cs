@@ -80,6 +80,23 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			get { return this.CalculateSize( false ).Height; }
 		}
+
+		// The length of a maximized MDI child's caption buttons, which end the menu bar
+		internal int CaptionButtonsLength
+		{
+			get
+			{
+				int length = 0;
+
+				foreach ( ToolBase tool in this.Tools )
+				{
+					if ( tool is SystemActionTool && tool.VisibleResolved )
+						length += tool.CalculateLogicalSizeOfToolInstance( ).Width + ToolbarUIElement.ToolPadding + ( tool.IsFirstInGroupResolved ? ToolbarUIElement.SeparatorLength : 0 );
+				}
+
+				return length;
+			}
+		}
 	}
 
 	#endregion MdiParentMainMenuBar

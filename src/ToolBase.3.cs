@@ -407,9 +407,13 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.ToolbarsManager; }
 		}
 
+		// The MDI child's tool a merged tool stands for (see UltraToolbarsManager.MergeMdiChild)
+		internal ToolBase mdiUnderlyingTool;
+		internal MdiMergeState mdiMergeState;
+
 		internal ToolBase UnderlyingTool
 		{
-			get { return this; }
+			get { return this.mdiUnderlyingTool ?? this; }
 		}
 
 		internal ToolBase ToolBeingDisplayed
@@ -460,8 +464,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.inherited || ( null != this.sharedProps && null != this.SharedProps.RootTool && this.SharedProps.RootTool.inherited ); }
 		}
 
-		internal bool IsHiddenByMdiMerge { get { return false; } }
-		internal bool IsMdiMergeTool { get { return false; } }
+		internal bool IsHiddenByMdiMerge { get { return ( this.mdiMergeState & MdiMergeState.HiddenByMdiMerge ) != 0; } }
+		internal bool IsMdiMergeTool { get { return null != this.mdiUnderlyingTool; } }
 		internal virtual bool IsSpecialTool { get { return false; } }
 		internal virtual bool IsControlContainer { get { return false; } }
 		internal virtual bool RequiresOffice2007Support { get { return false; } }
@@ -663,6 +667,9 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			get
 			{
+				if ( this.IsHiddenByMdiMerge )
+					return false;
+
 				if ( this.customizedVisible != DefaultableBoolean.Default )
 					return this.customizedVisible == DefaultableBoolean.True;
 
@@ -1369,7 +1376,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( !this.EnabledResolved )
 				return;
 
-			UltraToolbarsManager manager = this.ToolbarsManager;
+			// a merged tool clicks in the MDI child's manager
+			UltraToolbarsManager manager = this.UnderlyingTool.ToolbarsManager;
 			ToolClickEventArgs args = new ToolClickEventArgs( this, listToolItem );
 
 			this.RaiseToolEvent( TOOLEVENT_TOOLCLICK, args );

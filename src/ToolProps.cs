@@ -350,6 +350,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		private int width;
 		private bool spring;
 		private int mergeOrder;
+		private MenuMergeType mergeType;
 		private object toolTag;
 
 		internal SharedProps( ToolBase rootTool )
@@ -616,6 +617,13 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			get { return this.mergeOrder; }
 			set { this.mergeOrder = value; }
+		}
+
+		// How the tool of an MDI child's manager merges into the parent's (UltraToolbarsManager.MergeMdiTools)
+		public MenuMergeType MergeType
+		{
+			get { return this.mergeType; }
+			set { this.mergeType = value; }
 		}
 
 		[Browsable( false )]

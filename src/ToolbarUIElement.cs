@@ -236,6 +236,9 @@ namespace Infragistics.Win.UltraWinToolbars
 					bool separator = !first && tool.IsFirstInGroupResolved;
 					int needed = length + ( separator ? SeparatorLength : 0 );
 
+					if ( tool is SystemActionTool && this.toolbar is MdiParentMainMenuBar )
+						start = Math.Max( start, end - ( (MdiParentMainMenuBar)this.toolbar ).CaptionButtonsLength );
+
 					if ( bumped || start + needed > end )
 					{
 						bumped = true;

@@ -558,6 +558,65 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( index >= 0 && index < children.Length )
 				children[ index ].Activate();
 		}
+
+		private MdiWindowListCommandDisplayStyle commandDisplayStyle = MdiWindowListCommandDisplayStyle.DisplayOnMenu;
+
+		// Whether the menu shows the arrange commands (cascade, tile) before the list of child forms
+		[DefaultValue( MdiWindowListCommandDisplayStyle.DisplayOnMenu )]
+		public MdiWindowListCommandDisplayStyle CommandDisplayStyle
+		{
+			get { return ( this.SharedProps.RootTool as MdiWindowListTool ?? this ).commandDisplayStyle; }
+			set { ( this.SharedProps.RootTool as MdiWindowListTool ?? this ).commandDisplayStyle = value; }
+		}
+
+		// The menu items the tool stands for on a menu: the arrange commands, then one item a child form
+		internal void AddMenuItems( MenuItemsCollection items )
+		{
+			Form parent = this.DockWithinContainerResolved as Form;
+			bool first = this.IsFirstInGroupResolved;
+
+			if ( null != parent && ( this.CommandDisplayStyle == MdiWindowListCommandDisplayStyle.DisplayOnMenu || this.CommandDisplayStyle == MdiWindowListCommandDisplayStyle.DisplayOnMenuAndDialog ) )
+			{
+				items.Add( new MdiWindowListMenuItem( SR.GetString( "MdiWindowList_Cascade" ), first, false, () => parent.LayoutMdi( MdiLayout.Cascade ) ) );
+				items.Add( new MdiWindowListMenuItem( SR.GetString( "MdiWindowList_TileHorizontal" ), false, false, () => parent.LayoutMdi( MdiLayout.TileHorizontal ) ) );
+				items.Add( new MdiWindowListMenuItem( SR.GetString( "MdiWindowList_TileVertical" ), false, false, () => parent.LayoutMdi( MdiLayout.TileVertical ) ) );
+				first = true;
+			}
+
+			Form[] children = this.MdiChildren;
+
+			for ( int i = 0; i < children.Length; i++ )
+			{
+				int index = i;
+				items.Add( new MdiWindowListMenuItem( "&" + ( i + 1 ) + " " + children[ i ].Text, first && i == 0, children[ i ] == parent.ActiveMdiChild, () => this.ActivateMdiChild( index ) ) );
+			}
+		}
+	}
+
+	// One entry of an MdiWindowListTool on a menu: an arrange command or a child form (checked while active)
+	internal class MdiWindowListMenuItem : MenuItemBase
+	{
+		private string text;
+		private bool isFirstInGroup;
+		private bool isChecked;
+		private Action click;
+
+		internal MdiWindowListMenuItem( string text, bool isFirstInGroup, bool isChecked, Action click )
+		{
+			this.text = text;
+			this.isFirstInGroup = isFirstInGroup;
+			this.isChecked = isChecked;
+			this.click = click;
+		}
+
+		protected internal override string Text { get { return this.text; } }
+		protected internal override bool IsFirstInGroup { get { return this.isFirstInGroup; } }
+		protected internal override bool IsCheckedAsVisible { get { return this.isChecked; } }
+
+		protected internal override void OnClick( )
+		{
+			this.click( );
+		}
 	}
 
 	#endregion MdiWindowListTool

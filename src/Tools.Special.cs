@@ -60,7 +60,8 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			get
 			{
-				SystemMenuTool menu = this.OwningMenuInternal as SystemMenuTool;
+				// an instance on the MDI parent's menu bar acts through its root tool's system menu
+				SystemMenuTool menu = this.SharedProps.RootTool.OwningMenuInternal as SystemMenuTool;
 				return null != menu ? menu.TargetForm : null;
 			}
 		}

@@ -267,9 +267,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			set { this.isStockToolbar = value; }
 		}
 
+		// The MDI child's toolbar this toolbar of the parent's manager shows while the child is merged
+		internal UltraToolbar mdiUnderlyingToolbar;
+
 		internal bool IsMdiMergeToolbar
 		{
-			get { return false; }
+			get { return null != this.mdiUnderlyingToolbar; }
+		}
+
+		internal override UltraToolbar UnderlyingToolbar
+		{
+			get { return this.mdiUnderlyingToolbar ?? this; }
 		}
 
 		internal bool IsHiddenByMdiMerge
@@ -277,7 +285,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			get
 			{
 				UltraToolbarsManager manager = this.ToolbarsManager;
-				return manager != null && manager.MdiMergeable && manager.MdiParentManagerInternal != null && manager.MdiParentManagerInternal != manager;
+				return manager != null && manager.MdiMergeable && manager.MdiParentManagerInternal != null && manager.MdiParentManagerInternal != manager
+					&& manager.MdiParentManagerInternal.MdiMergeable;
 			}
 		}
 

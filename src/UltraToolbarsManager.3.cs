@@ -289,7 +289,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			else
 				childManager = null;
 
+			this.UnmergeMdiChild( );
 			this.mergedChildManager = childManager;
+
+			if ( childManager != null )
+				this.MergeMdiChild( childManager, child );
 
 			this.isCaptionSystemMenuDirty = true;
 			this.ResetCachedResolvedStyle( );
@@ -797,6 +801,197 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal bool IsMergedInto
 		{
 			get { return this.mergedChildManager != null && !this.mergedChildManager.IsDisposed; }
+		}
+
+		// what a merge added to or hid in this manager, so that the next activation undoes it
+		private List<ToolBase> mdiMergeAddedTools = new List<ToolBase>( );
+		private List<ToolBase> mdiMergeHiddenTools = new List<ToolBase>( );
+		private List<UltraToolbar> mdiMergeToolbars = new List<UltraToolbar>( );
+		private Form mdiMergeChildForm;
+		private FormWindowState mdiMergeChildWindowState;
+
+		// Merges the active MDI child's tools and toolbars into this (the parent's) manager: a child toolbar gives
+		// its tools to the parent's toolbar of its key, or shows as an MDI-merge toolbar; a maximized child puts its
+		// system menu and caption buttons on the MdiParentMainMenuBar.
+		private void MergeMdiChild( UltraToolbarsManager childManager, Form child )
+		{
+			foreach ( ToolBase root in childManager.Tools )
+			{
+				ToolBase merged = root.Clone( true );
+				merged.mdiUnderlyingTool = root;
+				this.MergedTools.Add( merged );
+			}
+
+			foreach ( UltraToolbar childToolbar in childManager.Toolbars )
+			{
+				int index = this.Toolbars.IndexOf( childToolbar.Key );
+				UltraToolbar toolbar = index >= 0 ? this.Toolbars[ index ] : null;
+
+				if ( toolbar == null )
+				{
+					toolbar = new UltraToolbar( childToolbar.Key ) { DockedPosition = childToolbar.DockedPosition, Text = childToolbar.Text, IsMainMenuBar = childToolbar.IsMainMenuBar };
+					toolbar.mdiUnderlyingToolbar = childToolbar;
+					this.Toolbars.Add( toolbar );
+					this.mdiMergeToolbars.Add( toolbar );
+				}
+
+				this.MergeMdiTools( childToolbar.Tools, toolbar.Tools, true );
+			}
+
+			this.mdiMergeChildForm = child;
+			this.mdiMergeChildWindowState = child.WindowState;
+			child.Resize += this.OnMergedMdiChildResize;
+			child.FormClosed += this.OnMergedMdiChildClosed;
+
+			MdiParentMainMenuBar menuBar = this.MdiParentMainMenuBar;
+
+			if ( menuBar != null && child.WindowState == FormWindowState.Maximized )
+			{
+				SystemMenuTool systemMenu = new SystemMenuTool( menuBar, IntPtr.Zero, SystemMenuSource.ActiveMdiChild );
+				systemMenu.PopuplateMenu( true );
+
+				if ( child.Icon != null )
+					systemMenu.SharedProps.AppearancesSmall.Appearance.Image = child.Icon.ToBitmap( );
+
+				this.AddMdiMergeTool( menuBar.Tools, systemMenu, 0, null );
+
+				foreach ( string key in new string[] { "SystemMenu_Minimize", "SystemMenu_Restore", "SystemMenu_Close" } )
+				{
+					systemMenu.Tools[ key ].SharedProps.AppearancesSmall.Appearance.Image = CreateCaptionButtonImage( key );
+					this.AddMdiMergeTool( menuBar.Tools, systemMenu.Tools[ key ], menuBar.Tools.Count, null );
+				}
+			}
+		}
+
+		// A plain glyph of a caption button: a bar (minimize), two windows (restore) or a cross (close)
+		private static Image CreateCaptionButtonImage( string key )
+		{
+			Bitmap image = new Bitmap( 16, 16 );
+
+			using ( Graphics g = Graphics.FromImage( image ) )
+			using ( Pen pen = new Pen( SystemColors.ControlText, 2 ) )
+			{
+				if ( key == "SystemMenu_Minimize" )
+					g.DrawLine( pen, 3, 12, 12, 12 );
+				else if ( key == "SystemMenu_Restore" )
+				{
+					g.DrawRectangle( pen, 5, 2, 8, 7 );
+					g.FillRectangle( SystemBrushes.Control, 2, 6, 9, 8 );
+					g.DrawRectangle( pen, 2, 6, 8, 7 );
+				}
+				else
+				{
+					g.DrawLine( pen, 3, 3, 12, 12 );
+					g.DrawLine( pen, 12, 3, 3, 12 );
+				}
+			}
+
+			return image;
+		}
+
+		// Merges the child's tools into the parent's collection by each tool's MergeType (see MenuMergeType and
+		// MdiMergeState.ExistingParentReplacedByMdiChildMenu): Default is Add on a toolbar, and Replace in a menu
+		// where the parent has a tool of the key.
+		private void MergeMdiTools( ToolsCollectionBase childTools, ToolsCollectionBase tools, bool topLevel )
+		{
+			foreach ( ToolBase childTool in childTools.ToArray( ) )
+			{
+				int index = tools.IndexOf( childTool.Key );
+				ToolBase existing = index >= 0 ? tools[ index ] : null;
+				MenuMergeType mergeType = childTool.SharedProps.MergeType;
+				MdiMergeState replacedState = MdiMergeState.ReplacedByMdiMerge;
+
+				if ( mergeType == MenuMergeType.Default )
+				{
+					mergeType = topLevel ? MenuMergeType.Add : MenuMergeType.Replace;
+					replacedState |= MdiMergeState.ExistingParentReplacedByMdiChildMenu;
+				}
+
+				if ( existing == null )
+				{
+					if ( mergeType != MenuMergeType.Remove )
+						this.AddMdiMergeTool( tools, childTool, tools.Count, childTool );
+
+					continue;
+				}
+
+				switch ( mergeType )
+				{
+					case MenuMergeType.Remove:
+						existing.mdiMergeState = MdiMergeState.HiddenByMdiMerge;
+						this.mdiMergeHiddenTools.Add( existing );
+						break;
+
+					case MenuMergeType.Replace:
+						existing.mdiMergeState = replacedState;
+						this.mdiMergeHiddenTools.Add( existing );
+						this.AddMdiMergeTool( tools, childTool, index + 1, childTool );
+						break;
+
+					case MenuMergeType.MergeItems:
+						if ( existing is PopupMenuTool && childTool is PopupMenuTool )
+							this.MergeMdiTools( ( (PopupMenuTool)childTool ).Tools, ( (PopupMenuTool)existing ).Tools, false );
+						else
+							this.AddMdiMergeTool( tools, childTool, tools.Count, childTool );
+						break;
+
+					default:
+						this.AddMdiMergeTool( tools, childTool, tools.Count, childTool );
+						break;
+				}
+			}
+		}
+
+		private void AddMdiMergeTool( ToolsCollectionBase tools, ToolBase tool, int index, ToolBase underlyingTool )
+		{
+			tools.Insert( index, tool );
+			ToolBase added = tools[ Math.Min( index, tools.Count - 1 ) ];
+			added.mdiUnderlyingTool = underlyingTool;
+			this.mdiMergeAddedTools.Add( added );
+		}
+
+		// Takes back what MergeMdiChild added and shows what it hid.
+		private void UnmergeMdiChild( )
+		{
+			foreach ( ToolBase tool in this.mdiMergeAddedTools )
+			{
+				if ( tool.ParentCollection != null )
+					tool.ParentCollection.Remove( tool );
+			}
+
+			foreach ( ToolBase tool in this.mdiMergeHiddenTools )
+				tool.mdiMergeState = MdiMergeState.None;
+
+			foreach ( UltraToolbar toolbar in this.mdiMergeToolbars )
+				this.Toolbars.Remove( toolbar );
+
+			this.MergedTools.Clear( );
+			this.mdiMergeAddedTools.Clear( );
+			this.mdiMergeHiddenTools.Clear( );
+			this.mdiMergeToolbars.Clear( );
+
+			if ( this.mdiMergeChildForm != null )
+			{
+				this.mdiMergeChildForm.Resize -= this.OnMergedMdiChildResize;
+				this.mdiMergeChildForm.FormClosed -= this.OnMergedMdiChildClosed;
+			}
+
+			this.mdiMergeChildForm = null;
+		}
+
+		// Maximizing or restoring the merged child puts its caption buttons on the menu bar or takes them off.
+		private void OnMergedMdiChildResize( object sender, EventArgs e )
+		{
+			if ( this.mdiMergeChildForm != null && this.mdiMergeChildForm.WindowState != this.mdiMergeChildWindowState )
+				this.OnMdiChildActivate( sender, e );
+		}
+
+		// Closing the merged child takes its tools away (the next child, if any, merges when it activates).
+		private void OnMergedMdiChildClosed( object sender, FormClosedEventArgs e )
+		{
+			this.UnmergeMdiChild( );
+			this.mergedChildManager = null;
+			this.DirtyAllElements( );
 		}
 
 		internal UltraToolbarsManager MdiParentManagerInternal

@@ -350,6 +350,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( this.activeTool != null && this.activeTool.Key == tool.Key )
 				this.InternalSetActiveTool( null, false, false );
 
+			// a merged tool leaves with its MDI child; the parent's own tools of that key stay
+			if ( toolsCollection is MergedToolsCollection )
+				return;
+
 			foreach ( UltraToolbar toolbar in this.Toolbars )
 			{
 				while ( toolbar.Tools.Exists( tool.Key ) )
