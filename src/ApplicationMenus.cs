@@ -140,7 +140,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			get
 			{
 				if (this.accessibilityObject == null)
-					this.accessibilityObject = new ApplicationMenuAreaAccessibleObject(this);
+					this.accessibilityObject = this is NavigationMenu ? new NavigationMenu.NavigationMenuAccessibleObject((NavigationMenu)this) : (AccessibleObject)new ApplicationMenuAreaAccessibleObject(this);
 				return this.accessibilityObject;
 			}
 		}
@@ -533,6 +533,20 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			return new BackStageMenuAgent(this);
 		}
+
+		/// <summary>While the backstage is open its back button and navigation menu are the menu's accessible children.</summary>
+		internal override int AccessibleChildCount
+		{
+			get { return this.IsOpen ? 2 : 0; }
+		}
+
+		internal override AccessibleObject GetAccessibleChild(int index)
+		{
+			if (!this.IsOpen || index < 0 || index > 1)
+				return null;
+
+			return index == 0 ? this.NavigationMenu.BackStageBackButtonAccessibilityObject : this.NavigationMenu.AccessibilityObject;
+		}
 	}
 
 	/// <summary>
@@ -759,11 +773,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal UltraToolbarsDockArea DockArea
 		{
 			get { return this.dockArea; }
-		}
-
-		internal new AccessibleObject AccessibilityObject
-		{
-			get { return this.ApplicationMenu2010.NavigationMenu.AccessibilityObject; }
 		}
 
 		protected internal override ControlUIElementBase GetControlUIElement()

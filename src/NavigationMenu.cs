@@ -634,8 +634,10 @@ namespace Infragistics.Win.UltraWinToolbars
             {
                 get 
                 {
-                    // BackStageViewControl can be null, and this line does not check for it.
+                    // With the backstage closed there is no view and no bounds.
                     BackStageViewControl backStageView = this.BackStageViewControl;
+                    if (backStageView == null)
+                        return Rectangle.Empty;
                     Rectangle bounds = backStageView.Bounds;
                     // The view's bounds are in its parent's coordinates. Without a parent they are
                     // returned unconverted.
@@ -880,10 +882,10 @@ namespace Infragistics.Win.UltraWinToolbars
                     if (backElem != null )
                         rect = backElem.Rect;
 
-                    // The back button rect is relative to the ribbon container and is converted to
-                    // screen coordinates. If there is no container, the result is Empty even when
-                    // the element exists.
-                    Control control = this.Ribbon.RibbonContainer;
+                    // The back button rect is relative to the control that shows it (the ribbon
+                    // container when there is no element) and is converted to screen coordinates.
+                    // If there is no control, the result is Empty.
+                    Control control = backElem != null ? backElem.Control : this.Ribbon.RibbonContainer;
                     if (control == null)
                         return Rectangle.Empty;
 
@@ -891,6 +893,22 @@ namespace Infragistics.Win.UltraWinToolbars
                     return rect;
 
                 }
+            }
+
+            /// <summary>
+            /// Returns the default action: closing the backstage.
+            /// </summary>
+            public override string DefaultAction
+            {
+                get { return SR.GetString("AccessibleDefaultAction_Close"); }
+            }
+
+            /// <summary>
+            /// Closes the backstage, as a click on the back button does.
+            /// </summary>
+            public override void DoDefaultAction()
+            {
+                this.applicationMenu.ClosePopup();
             }
 
             /// <summary>
@@ -989,6 +1007,10 @@ namespace Infragistics.Win.UltraWinToolbars
             {
                 get
                 {                    
+                    BackStageViewControl view = this.BackStageViewControl;
+                    if (view != null && view.DockArea.MainUIElement != null)
+                        return view.DockArea.MainUIElement.GetDescendant(typeof(ApplicationMenuBackButtonUIElement)) as ApplicationMenuBackButtonUIElement;
+
                     return this.Ribbon.GetRibbonElement(typeof(ApplicationMenuBackButtonUIElement)) as ApplicationMenuBackButtonUIElement;
                 }
             }

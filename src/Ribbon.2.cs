@@ -1252,14 +1252,25 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
+		public override AccessibleObject Parent
+		{
+			get { return this.ribbon.RibbonContainer != null ? this.ribbon.RibbonContainer.AccessibilityObject : null; }
+		}
+
+		// The application menu (when the ribbon shows one), then the tabs.
 		public override int GetChildCount()
 		{
-			return this.ribbon.Tabs.VisibleTabs.Count;
+			return this.ribbon.Tabs.VisibleTabs.Count + (this.ribbon.FileMenu != null ? 1 : 0);
 		}
 
 		public override AccessibleObject GetChild(int index)
 		{
+			PopupMenuTool fileMenu = this.ribbon.FileMenu;
+			if (fileMenu != null && index == 0)
+				return fileMenu.AccessibilityObject;
+
 			List<RibbonTab> tabs = this.ribbon.Tabs.VisibleTabs;
+			index -= fileMenu != null ? 1 : 0;
 			return index >= 0 && index < tabs.Count ? tabs[index].AccessibilityObject : null;
 		}
 	}

@@ -389,6 +389,8 @@ namespace Infragistics.Win.UltraWinToolbars
 				}
 			}
 
+			public override AccessibleObject Parent { get { return this.group.Tab != null ? this.group.Tab.AccessibilityObject : null; } }
+
 			public override int GetChildCount() { return this.group.VisibleTools.Count; }
 
 			public override AccessibleObject GetChild(int index)

@@ -218,6 +218,18 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			public override string DefaultAction { get { return "Select"; } }
 
+			public override Rectangle Bounds
+			{
+				get
+				{
+					UltraToolbarsDockArea container = this.tab.Ribbon != null ? this.tab.Ribbon.RibbonContainer : null;
+					UIElement element = container != null && container.MainUIElement != null ? container.MainUIElement.GetDescendant(typeof(RibbonTabItemUIElement), this.tab) : null;
+					return element != null ? container.RectangleToScreen(element.Rect) : Rectangle.Empty;
+				}
+			}
+
+			public override AccessibleObject Parent { get { return this.tab.Ribbon != null ? this.tab.Ribbon.AccessibilityObject : null; } }
+
 			public override void DoDefaultAction()
 			{
 				if (this.tab.Ribbon != null)

@@ -1559,6 +1559,32 @@ namespace Infragistics.Win.UltraWinToolbars
                     return this.tool.AccessibleRoleResolved;
                 }
             }
+
+            /// <summary>
+            /// Returns the state
+            /// </summary>
+            public override AccessibleStates State
+            {
+                get
+                {
+                    AccessibleStates state = AccessibleStates.Focusable;
+
+                    if (!this.tool.EnabledResolved)
+                        state |= AccessibleStates.Unavailable;
+
+                    if (!this.tool.VisibleResolved)
+                        state |= AccessibleStates.Invisible;
+
+                    if (this.tool.IsActiveTool)
+                        state |= AccessibleStates.HotTracked;
+
+                    StateButtonTool stateButton = this.tool as StateButtonTool;
+                    if (null != stateButton && stateButton.Checked)
+                        state |= AccessibleStates.Checked | AccessibleStates.Pressed;
+
+                    return state;
+                }
+            }
 		}//ToolAccessibleObject
 
 		#endregion //ToolAccessibleObject      

@@ -1216,6 +1216,26 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				UIElement element = this.UIElement;
 
+				// a tool shown in an open menu (of its owner or an instance of it) is drawn by its menu item
+				PopupMenuTool owner = this.OwningMenuInternal ?? ( this.OwnerIsApplicationMenu2010NavigationMenu ? this.OwningApplicationMenu2010NavigationMenu.ApplicationMenu2010 : null );
+
+				if ( null == element && null != owner )
+				{
+					List<ToolBase> menus = new List<ToolBase>( owner.SharedProps.ToolInstancesInternal );
+					menus.Add( owner );
+
+					foreach ( PopupMenuTool menu in menus )
+					{
+						MenuItemBase item = menu.IsOpen ? menu.MenuAgent.GetMenuItemFromTool( this ) : null;
+						element = null != item ? item.UIElement : element;
+					}
+				}
+
+				// the application menu is drawn by the ribbon's application menu button
+				ApplicationMenuBase applicationMenu = this as ApplicationMenuBase;
+				if ( null == element && null != applicationMenu && null != applicationMenu.Ribbon )
+					element = applicationMenu.Ribbon.GetRibbonElement( typeof( ApplicationMenuButtonUIElement ) );
+
 				if ( null == element || null == element.Control )
 					return Rectangle.Empty;
 
@@ -1503,6 +1523,9 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		internal AccessibleObject Navigate( AccessibleNavigation navdir )
 		{
+			if ( navdir == AccessibleNavigation.FirstChild || navdir == AccessibleNavigation.LastChild )
+				return this.GetAccessibleChild( navdir == AccessibleNavigation.FirstChild ? 0 : this.AccessibleChildCount - 1 );
+
 			if ( null == this.parentCollection )
 				return null;
 

@@ -296,7 +296,10 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		internal override void DoDefaultActionInternal()
 		{
-			if ( this.IsOpen )
+			// a content item of the backstage shows its content
+			if ( this.OwnerIsApplicationMenu2010NavigationMenu )
+				this.OwningApplicationMenu2010NavigationMenu.SetActiveContentToolInternal( this );
+			else if ( this.IsOpen )
 				this.ClosePopup();
 			else
 				this.DropDown();

@@ -482,6 +482,72 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.AccessibilityNotifyClients( AccessibleEvents.Focus, -1 );
 		}
 
+		// The area's accessible object lists the ribbon (top area) and the toolbars shown in the area
+		protected override AccessibleObject CreateAccessibilityInstance( )
+		{
+			return new DockAreaAccessibleObject( this );
+		}
+
+		private class DockAreaAccessibleObject : ControlAccessibleObject
+		{
+			private UltraToolbarsDockArea dockArea;
+
+			internal DockAreaAccessibleObject( UltraToolbarsDockArea dockArea ) : base( dockArea )
+			{
+				this.dockArea = dockArea;
+			}
+
+			public override string Name
+			{
+				get
+				{
+					string name = base.Name;
+					return string.IsNullOrEmpty( name ) ? this.dockArea.DockedPosition.ToString() : name;
+				}
+				set { base.Name = value; }
+			}
+
+			public override AccessibleRole Role
+			{
+				get { return this.dockArea.AccessibleRole != AccessibleRole.Default ? this.dockArea.AccessibleRole : AccessibleRole.Grouping; }
+			}
+
+			public override Rectangle Bounds
+			{
+				get { return this.dockArea.RectangleToScreen( this.dockArea.ClientRectangle ); }
+			}
+
+			private List<AccessibleObject> Children
+			{
+				get
+				{
+					List<AccessibleObject> children = new List<AccessibleObject>();
+
+					if ( this.dockArea.IsRibbonVisibleInDockArea )
+						children.Add( this.dockArea.ToolbarsManager.Ribbon.AccessibilityObject );
+
+					foreach ( DockRow row in this.dockArea.DockRows )
+					{
+						foreach ( UltraToolbarBase toolbar in row.Toolbars )
+							children.Add( toolbar.AccessibilityObject );
+					}
+
+					return children;
+				}
+			}
+
+			public override int GetChildCount( )
+			{
+				return this.Children.Count;
+			}
+
+			public override AccessibleObject GetChild( int index )
+			{
+				List<AccessibleObject> children = this.Children;
+				return index >= 0 && index < children.Count ? children[ index ] : null;
+			}
+		}
+
 		#region Dispose
 
 		// Disposes the root element

@@ -1,0 +1,174 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinToolbars;
+using Xunit;
+
+namespace Fensarix.Win.UltraWinToolbars.Tests
+{
+	public class AccessibilityJobTests
+	{
+		/// <summary>The child of the accessible object with the name.</summary>
+		private static AccessibleObject Child(AccessibleObject parent, string name)
+		{
+			for (int i = 0; i < parent.GetChildCount(); i++)
+			{
+				if (parent.GetChild(i).Name == name)
+					return parent.GetChild(i);
+			}
+			return null;
+		}
+
+		[Fact]
+		public void ScreenReaderReachesToolThroughDockAreaAndClicksIt()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			{
+				List<string> clicked = new List<string>();
+				manager.ToolClick += (sender, e) => clicked.Add(e.Tool.Key);
+				toolbar.Text = "Standard";
+
+				AccessibleObject top = Child(form.AccessibilityObject, "Top");
+				AccessibleObject bar = Child(top, "Standard");
+				AccessibleObject open = Child(bar, "Open");
+
+				Assert.Equal(AccessibleRole.ToolBar, bar.Role);
+				Assert.Equal(AccessibleRole.PushButton, open.Role);
+				Assert.Equal(toolbar.Tools["Open"].UIElement.Control.RectangleToScreen(toolbar.Tools["Open"].UIElement.Rect), open.Bounds);
+				open.DoDefaultAction();
+
+				Assert.Equal(new[] { "Open" }, clicked);
+			}
+		}
+	}
+}
+
+namespace Fensarix.Win.UltraWinToolbars.Tests
+{
+	using Infragistics.Win;
+
+	public class AccessibilityRulesTests
+	{
+		[Fact]
+		public void CheckedStateButtonReportsCheckedAndDisabledToolUnavailable()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New"))
+			{
+				manager.Tools.Add(new StateButtonTool("Bold"));
+				toolbar.Tools.AddTool("Bold");
+				((StateButtonTool)toolbar.Tools["Bold"]).Checked = true;
+				manager.Tools["New"].SharedProps.Enabled = false;
+
+				AccessibleStates bold = toolbar.Tools["Bold"].AccessibilityObject.State;
+				AccessibleStates disabled = toolbar.Tools["New"].AccessibilityObject.State;
+
+				Assert.Equal(AccessibleStates.Checked, bold & AccessibleStates.Checked);
+				Assert.Equal(AccessibleStates.None, bold & AccessibleStates.Unavailable);
+				Assert.Equal(AccessibleStates.Unavailable, disabled & AccessibleStates.Unavailable);
+				Assert.Equal(AccessibleStates.None, disabled & AccessibleStates.Checked);
+			}
+		}
+
+		[Fact]
+		public void OpenMenuItemsReachedThroughTheMenuToolReportBounds()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New"))
+			{
+				PopupMenuTool file = new PopupMenuTool("File");
+				manager.Tools.Add(file);
+				file.Tools.AddTool("New");
+				toolbar.Tools.AddTool("File");
+				Application.DoEvents();
+
+				AccessibleObject menu = toolbar.Tools["File"].AccessibilityObject;
+				AccessibleObject item = menu.Navigate(AccessibleNavigation.FirstChild);
+				Assert.Equal(Rectangle.Empty, item.Bounds);
+
+				menu.DoDefaultAction();
+				Application.DoEvents();
+
+				Assert.True(((PopupMenuTool)toolbar.Tools["File"]).IsOpen);
+				Assert.False(item.Bounds.IsEmpty);
+				Assert.Equal("New", item.Name);
+				menu.DoDefaultAction();
+			}
+		}
+
+		/// <summary>A ribbon form with a tab, a group with a tool, and a backstage with two content items.</summary>
+		private static Form CreateRibbonForm(out UltraToolbarsManager manager)
+		{
+			Form form = new Form { ClientSize = new Size(600, 400) };
+			manager = new UltraToolbarsManager();
+			manager.DockWithinContainer = form;
+			manager.Ribbon.Visible = true;
+			manager.Tools.Add(new ButtonTool("Paste"));
+			manager.Tools.Add(new PopupMenuTool("Info"));
+			manager.Tools.Add(new PopupMenuTool("Recent"));
+			RibbonGroup group = manager.Ribbon.Tabs.Add("Home").Groups.Add("Clipboard");
+			group.Tools.AddTool("Paste");
+			manager.Ribbon.FileMenuStyle = FileMenuStyle.ApplicationMenu2010;
+			manager.Ribbon.ApplicationMenu2010.NavigationMenu.Tools.AddToolRange(new[] { "Info", "Recent" });
+			form.Show();
+			Application.DoEvents();
+			return form;
+		}
+
+		[Fact]
+		public void RibbonTabAnswersBoundsOfItsTabItem()
+		{
+			UltraToolbarsManager manager;
+
+			using (Form form = CreateRibbonForm(out manager))
+			{
+				AccessibleObject tab = manager.Ribbon.Tabs["Home"].AccessibilityObject;
+
+				Assert.Same(tab, manager.Ribbon.AccessibilityObject.GetChild(1));
+				Assert.False(tab.Bounds.IsEmpty);
+				Assert.True(manager.GetValidDockArea(DockedPosition.Top).RectangleToScreen(new Rectangle(Point.Empty, form.ClientSize)).Contains(tab.Bounds));
+			}
+		}
+
+		[Fact]
+		public void BackstageContentItemShowsItsContentAndBackButtonClosesIt()
+		{
+			UltraToolbarsManager manager;
+
+			using (Form form = CreateRibbonForm(out manager))
+			{
+				ApplicationMenu2010 backstage = manager.Ribbon.ApplicationMenu2010;
+				UIElement button = manager.Ribbon.GetRibbonElement(typeof(ApplicationMenuButtonUIElement));
+				ToolbarJobTests.Click(button.Control, new Point(button.Rect.X + 2, button.Rect.Y + 2));
+				Application.DoEvents();
+
+				AccessibleObject menu = manager.Ribbon.AccessibilityObject.GetChild(0);
+				Assert.True(backstage.IsOpen);
+				Assert.Equal(2, menu.GetChildCount());
+
+				AccessibleObject back = menu.GetChild(0);
+				AccessibleObject navigation = menu.GetChild(1);
+				Assert.Equal(AccessibleRole.PushButton, back.Role);
+				Assert.False(back.Bounds.IsEmpty);
+				Assert.Equal(AccessibleStates.None, back.State & AccessibleStates.Invisible);
+
+				Assert.Same(backstage.NavigationMenu.Tools["Info"], backstage.NavigationMenu.ActiveContentTool);
+				navigation.GetChild(1).DoDefaultAction();
+				Assert.Same(backstage.NavigationMenu.Tools["Recent"], backstage.NavigationMenu.ActiveContentTool);
+
+				back.DoDefaultAction();
+				Application.DoEvents();
+
+				Assert.False(backstage.IsOpen);
+				Assert.Equal(0, menu.GetChildCount());
+			}
+		}
+	}
+}
