@@ -324,6 +324,16 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			get { return this.ribbon != null ? this.ribbon.ToolbarsManager : null; }
 		}
+
+		/// <summary>Opens the menu as a click on the ribbon's application menu button does.</summary>
+		internal override void DoDefaultActionInternal()
+		{
+			ButtonUIElementBase button = this.ribbon != null ? this.ribbon.GetRibbonElement(typeof(ApplicationMenuButtonUIElement)) as ButtonUIElementBase : null;
+			if (!this.IsOpen && button != null)
+				button.PerformClick();
+			else
+				base.DoDefaultActionInternal();
+		}
 	}
 
 	/// <summary>

@@ -594,7 +594,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			public override string Name
 			{
-				get { return this.toolbar.Text; }
+				get { return string.IsNullOrEmpty( this.toolbar.Text ) ? this.toolbar.Key : this.toolbar.Text; }
 			}
 
 			public override AccessibleRole Role
@@ -607,11 +607,25 @@ namespace Infragistics.Win.UltraWinToolbars
 				get { return this.toolbar.VisibleResolved ? AccessibleStates.None : AccessibleStates.Invisible; }
 			}
 
+			// The element that shows the toolbar; the ribbon's area above or below it shows the quick access toolbar
+			private UIElement Element
+			{
+				get
+				{
+					QuickAccessToolbar qat = this.toolbar as QuickAccessToolbar;
+
+					if ( this.toolbar.UIElement != null || qat == null || qat.Ribbon == null )
+						return this.toolbar.UIElement;
+
+					return qat.Ribbon.GetRibbonElement( typeof( QatTopAreaUIElement ) ) ?? qat.Ribbon.GetRibbonElement( typeof( QatBottomAreaUIElement ) );
+				}
+			}
+
 			public override Rectangle Bounds
 			{
 				get
 				{
-					ToolbarUIElement element = this.toolbar.UIElement;
+					UIElement element = this.Element;
 
 					if ( element == null || element.Control == null )
 						return Rectangle.Empty;
@@ -624,7 +638,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				get
 				{
-					ToolbarUIElement element = this.toolbar.UIElement;
+					UIElement element = this.Element;
 					return element != null && element.Control != null ? element.Control.AccessibilityObject : null;
 				}
 			}

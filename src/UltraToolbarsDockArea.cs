@@ -482,7 +482,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.AccessibilityNotifyClients( AccessibleEvents.Focus, -1 );
 		}
 
-		// The area's accessible object lists the ribbon (top area) and the toolbars shown in the area
+		// The area's accessible object lists the ribbon and its quick access toolbar (top area) and the toolbars shown in the area
 		protected override AccessibleObject CreateAccessibilityInstance( )
 		{
 			return new DockAreaAccessibleObject( this );
@@ -524,7 +524,10 @@ namespace Infragistics.Win.UltraWinToolbars
 					List<AccessibleObject> children = new List<AccessibleObject>();
 
 					if ( this.dockArea.IsRibbonVisibleInDockArea )
+					{
 						children.Add( this.dockArea.ToolbarsManager.Ribbon.AccessibilityObject );
+						children.Add( this.dockArea.ToolbarsManager.Ribbon.QuickAccessToolbar.AccessibilityObject );
+					}
 
 					foreach ( DockRow row in this.dockArea.DockRows )
 					{

@@ -29,7 +29,6 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			{
 				List<string> clicked = new List<string>();
 				manager.ToolClick += (sender, e) => clicked.Add(e.Tool.Key);
-				toolbar.Text = "Standard";
 
 				AccessibleObject top = Child(form.AccessibilityObject, "Top");
 				AccessibleObject bar = Child(top, "Standard");
@@ -48,8 +47,6 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 
 namespace Fensarix.Win.UltraWinToolbars.Tests
 {
-	using Infragistics.Win;
-
 	public class AccessibilityRulesTests
 	{
 		[Fact]
@@ -145,11 +142,10 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			using (Form form = CreateRibbonForm(out manager))
 			{
 				ApplicationMenu2010 backstage = manager.Ribbon.ApplicationMenu2010;
-				UIElement button = manager.Ribbon.GetRibbonElement(typeof(ApplicationMenuButtonUIElement));
-				ToolbarJobTests.Click(button.Control, new Point(button.Rect.X + 2, button.Rect.Y + 2));
+				AccessibleObject menu = manager.Ribbon.AccessibilityObject.GetChild(0);
+				menu.DoDefaultAction();
 				Application.DoEvents();
 
-				AccessibleObject menu = manager.Ribbon.AccessibilityObject.GetChild(0);
 				Assert.True(backstage.IsOpen);
 				Assert.Equal(2, menu.GetChildCount());
 
