@@ -140,7 +140,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			get
 			{
 				if (this.accessibilityObject == null)
-					this.accessibilityObject = new ApplicationMenuAreaAccessibleObject(this);
+					this.accessibilityObject = this is NavigationMenu ? new NavigationMenu.NavigationMenuAccessibleObject((NavigationMenu)this) : (AccessibleObject)new ApplicationMenuAreaAccessibleObject(this);
 				return this.accessibilityObject;
 			}
 		}
@@ -323,6 +323,16 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal override UltraToolbarsManager FallbackToolbarsManager
 		{
 			get { return this.ribbon != null ? this.ribbon.ToolbarsManager : null; }
+		}
+
+		/// <summary>Opens the menu as a click on the ribbon's application menu button does.</summary>
+		internal override void DoDefaultActionInternal()
+		{
+			ButtonUIElementBase button = this.ribbon != null ? this.ribbon.GetRibbonElement(typeof(ApplicationMenuButtonUIElement)) as ButtonUIElementBase : null;
+			if (!this.IsOpen && button != null)
+				button.PerformClick();
+			else
+				base.DoDefaultActionInternal();
 		}
 	}
 
@@ -532,6 +542,20 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal override MenuAgentBase CreateMenuAgent()
 		{
 			return new BackStageMenuAgent(this);
+		}
+
+		/// <summary>While the backstage is open its back button and navigation menu are the menu's accessible children.</summary>
+		internal override int AccessibleChildCount
+		{
+			get { return this.IsOpen ? 2 : 0; }
+		}
+
+		internal override AccessibleObject GetAccessibleChild(int index)
+		{
+			if (!this.IsOpen || index < 0 || index > 1)
+				return null;
+
+			return index == 0 ? this.NavigationMenu.BackStageBackButtonAccessibilityObject : this.NavigationMenu.AccessibilityObject;
 		}
 	}
 
@@ -759,11 +783,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal UltraToolbarsDockArea DockArea
 		{
 			get { return this.dockArea; }
-		}
-
-		internal new AccessibleObject AccessibilityObject
-		{
-			get { return this.ApplicationMenu2010.NavigationMenu.AccessibilityObject; }
 		}
 
 		protected internal override ControlUIElementBase GetControlUIElement()
