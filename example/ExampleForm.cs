@@ -19,25 +19,66 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			this.Text = "Toolbars example";
 			this.ClientSize = new Size(640, 400);
 
-			// Job 1, 2: a docked toolbar with two button tools; a click prints the tool's key.
+			// Jobs 1-3: a docked toolbar with button tools; a click, Ctrl+N or Alt+mnemonic prints the tool's key.
 			this.toolbarsManager = new UltraToolbarsManager();
 			this.toolbarsManager.DockWithinContainer = this;
 
 			ButtonTool newTool = new ButtonTool("New");
 			newTool.SharedProps.Caption = "&New";
+			newTool.SharedProps.Shortcut = Shortcut.CtrlN;
 			ButtonTool openTool = new ButtonTool("Open");
 			openTool.SharedProps.Caption = "&Open";
-			this.toolbarsManager.Tools.AddRange(new ToolBase[] { newTool, openTool });
+			// Job 2: a state button with a tool tip toggles on each click.
+			StateButtonTool boldTool = new StateButtonTool("Bold");
+			boldTool.SharedProps.Caption = "&Bold";
+			boldTool.SharedProps.ToolTipText = "Bold text";
+			this.toolbarsManager.Tools.AddRange(new ToolBase[] { newTool, openTool, boldTool });
 
 			UltraToolbar standard = new UltraToolbar("Standard");
 			standard.DockedPosition = DockedPosition.Top;
+			standard.DockedRow = 0;
+			standard.DockedColumn = 0;
 			standard.Text = "Standard";
 			this.toolbarsManager.Toolbars.Add(standard);
-			standard.Tools.AddToolRange(new string[] { "New", "Open" });
+			standard.Tools.AddToolRange(new string[] { "New", "Open", "Bold" });
+
+			// Job 1, 11: a second toolbar beside the first, with the editor tools; the combo box sets the manager's Style.
+			MaskedEditTool phoneTool = new MaskedEditTool("Phone");
+			phoneTool.MaskInput = "###-####";
+			phoneTool.SharedProps.Caption = "&Phone";
+			TextBoxTool findTool = new TextBoxTool("Find");
+			findTool.SharedProps.Caption = "F&ind";
+			LabelTool styleLabel = new LabelTool("StyleLabel");
+			styleLabel.SharedProps.Caption = "&Style:";
+			ComboBoxTool styleTool = new ComboBoxTool("Style");
+			styleTool.SharedProps.Caption = "Style &list";
+			foreach (ToolbarStyle style in new[] { ToolbarStyle.Default, ToolbarStyle.Office2003, ToolbarStyle.Office2007, ToolbarStyle.Office2010, ToolbarStyle.Office2013, ToolbarStyle.WindowsVista })
+				styleTool.ValueList.ValueListItems.Add(style, style.ToString());
+			this.toolbarsManager.Tools.AddRange(new ToolBase[] { phoneTool, findTool, styleLabel, styleTool });
+
+			UltraToolbar editors = new UltraToolbar("Editors");
+			editors.DockedPosition = DockedPosition.Top;
+			editors.DockedRow = 0;
+			editors.DockedColumn = 1;
+			editors.Text = "Editors";
+			this.toolbarsManager.Toolbars.Add(editors);
+			editors.Tools.AddToolRange(new string[] { "Phone", "Find", "StyleLabel", "Style" });
 
 			this.toolbarsManager.ToolClick += delegate(object sender, ToolClickEventArgs e)
 			{
-				Console.WriteLine("ToolClick: " + e.Tool.Key);
+				StateButtonTool state = e.Tool as StateButtonTool;
+				Console.WriteLine("ToolClick: " + e.Tool.Key + (state != null ? " Checked=" + state.Checked : ""));
+			};
+			this.toolbarsManager.ToolValueChanged += delegate(object sender, ToolEventArgs e)
+			{
+				object value = e.Tool is TextEditorToolBase ? ((TextEditorToolBase)e.Tool).Value : (object)((StateButtonTool)e.Tool).Checked;
+				Console.WriteLine("ToolValueChanged: " + e.Tool.Key + " = " + value);
+				if (e.Tool.Key == "Style" && value is ToolbarStyle)
+					this.toolbarsManager.Style = (ToolbarStyle)value;
+			};
+			this.toolbarsManager.ToolbarModified += delegate(object sender, ToolbarModifiedEventArgs e)
+			{
+				Console.WriteLine("ToolbarModified: " + e.Toolbar.Key + " " + e.ToolbarChangeType);
 			};
 
 			this.AddMenus();

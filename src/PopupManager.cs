@@ -52,6 +52,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( null == agent )
 				return;
 
+			// a tool tip shown before the menu dropped down would stay drawn over it
+			this.manager.HideToolTip( );
+
 			if ( !this.openAgents.Contains( agent ) )
 				this.openAgents.Add( agent );
 

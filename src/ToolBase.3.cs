@@ -1420,6 +1420,12 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( !this.EnabledResolved || !this.VisibleResolved )
 				return false;
 
+			// a keyboard click ends as a mouse click does: keyboard mode off, capture released, no tool left active
+			UltraToolbarsManager manager = this.ToolbarsManager;
+
+			if ( null != manager )
+				manager.ClearCapture();
+
 			this.OnClick();
 			return true;
 		}

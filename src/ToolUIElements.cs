@@ -217,6 +217,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( null != manager )
 				manager.HideToolTip();
 
+			// a click on another tool leaves the tool in edit mode as Return does
+			if ( null != manager && null != manager.ToolInEditMode && manager.ToolInEditMode != this.tool && !manager.ExitEditMode() )
+				return true;
+
 			this.pressed = true;
 			captureMouseForElement = this;
 			this.OnToolMouseDown( e );
@@ -290,7 +294,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			UltraToolbarsManager manager = this.ToolbarsManager;
 			Control control = this.Control;
 
-			if ( null == manager || null == control || null == this.tool || this.pressed || manager.Customizing )
+			// no tip over the menu the tool has dropped down
+			if ( null == manager || null == control || null == this.tool || this.pressed || manager.Customizing
+				|| this.tool is PopupToolBase && ( (PopupToolBase)this.tool ).IsOpen )
 				return;
 
 			Rectangle screenRect = control.RectangleToScreen( this.Rect );
@@ -527,6 +533,12 @@ namespace Infragistics.Win.UltraWinToolbars
 				drawParams.Graphics.FillRectangle( this.Enabled ? SystemBrushes.Window : SystemBrushes.Control, edit );
 				drawParams.Graphics.DrawRectangle( SystemPens.ControlDark, edit.X, edit.Y, edit.Width - 1, edit.Height - 1 );
 
+				if ( this.Tool is ComboBoxTool )
+				{
+					ControlPaint.DrawComboButton( drawParams.Graphics, this.DropDownArrowRect, this.Enabled ? ButtonState.Normal : ButtonState.Inactive );
+					edit.Width -= this.DropDownArrowRect.Width;
+				}
+
 				Rectangle textRect = Rectangle.Inflate( edit, -3, 0 );
 				TextRenderer.DrawText( drawParams.Graphics, this.EditorTool.Text, font, textRect,
 					this.Enabled ? SystemColors.WindowText : SystemColors.GrayText,
@@ -539,9 +551,31 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return null; }
 		}
 
+		// The drop-down arrow at the right of a combo box tool's edit area.
+		internal Rectangle DropDownArrowRect
+		{
+			get
+			{
+				Rectangle edit = Rectangle.Inflate( this.EditAreaRect, -1, -1 );
+				return Rectangle.FromLTRB( edit.Right - SystemInformation.VerticalScrollBarWidth, edit.Top, edit.Right, edit.Bottom );
+			}
+		}
+
+		private bool pressedOnArrow;
+
+		protected override void OnToolMouseDown( MouseEventArgs e )
+		{
+			this.pressedOnArrow = this.Tool is ComboBoxTool && this.DropDownArrowRect.Contains( e.Location );
+		}
+
 		protected override void OnToolClick()
 		{
 			this.EditorTool.EnterEditMode( this );
+
+			ComboBox combo = this.EditorTool.Editor as ComboBox;
+
+			if ( this.pressedOnArrow && null != combo )
+				combo.DroppedDown = true;
 		}
 	}
 

@@ -163,15 +163,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( tm != null && tm.ToolbarSettings.HasAppearance )
 				tm.ToolbarSettings.Appearance.MergeData( ref appearance, ref requestedProps );
 
+			FixedColorTableBase colors = tm != null ? tm.StyleColorTable : null;
+
 			if ( ( requestedProps & AppearancePropFlags.BackColor ) != 0 )
 			{
-				appearance.BackColor = SystemColors.Control;
+				appearance.BackColor = colors != null ? colors.Light : SystemColors.Control;
 				requestedProps &= ~AppearancePropFlags.BackColor;
 			}
 
 			if ( ( requestedProps & AppearancePropFlags.BorderColor ) != 0 )
 			{
-				appearance.BorderColor = SystemColors.ControlDark;
+				appearance.BorderColor = colors != null ? colors.Border : SystemColors.ControlDark;
 				requestedProps &= ~AppearancePropFlags.BorderColor;
 			}
 

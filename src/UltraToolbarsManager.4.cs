@@ -489,6 +489,23 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
+		// The fixed colour table of the resolved style; null where the style keeps the system colours.
+		internal FixedColorTableBase StyleColorTable
+		{
+			get
+			{
+				switch ( this.StyleResolved )
+				{
+					case ToolbarStyle.Office2007: return Office2007ColorTable.Colors;
+					case ToolbarStyle.Office2010: return Office2010ColorTable.Colors;
+					case ToolbarStyle.Office2013: return Office2013ColorTable.Colors;
+					case ToolbarStyle.WindowsVista: return WindowsVistaColorTable.Colors;
+					case ToolbarStyle.ScenicRibbon: return ScenicRibbonColorTable.Colors;
+					default: return null;
+				}
+			}
+		}
+
 		internal Color DefaultForeColor
 		{
 			get { return SystemColors.ControlText; }
@@ -757,15 +774,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( this.HasAppearance )
 				this.Appearance.MergeData( ref appearance, ref requestedProps );
 
+			FixedColorTableBase colors = this.StyleColorTable;
+
 			if ( ( requestedProps & AppearancePropFlags.BackColor ) != 0 )
 			{
-				appearance.BackColor = SystemColors.Control;
+				appearance.BackColor = colors != null ? colors.Light : SystemColors.Control;
 				requestedProps &= ~AppearancePropFlags.BackColor;
 			}
 
 			if ( ( requestedProps & AppearancePropFlags.ForeColor ) != 0 )
 			{
-				appearance.ForeColor = SystemColors.ControlText;
+				appearance.ForeColor = colors != null ? colors.Text : SystemColors.ControlText;
 				requestedProps &= ~AppearancePropFlags.ForeColor;
 			}
 		}

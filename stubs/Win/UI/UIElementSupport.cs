@@ -52,6 +52,11 @@ namespace Infragistics.Win
 			return previous;
 		}
 
+		internal bool AddedDuringPass(object element)
+		{
+			return this.added != null && this.added.Contains(element);
+		}
+
 		internal ArrayList EndNotingAdds(ArrayList previous)
 		{
 			ArrayList result = this.added;
