@@ -842,7 +842,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			Size imageSize = agent.GetImageSize( this );
 
 			int width = metrics.MenuitemImagePaddingLeft + imageSize.Width + metrics.MenuitemImagePaddingRight
-				+ metrics.MenuitemTextPaddingLeft + textSize.Width + metrics.MenuitemArrowAreaWidth;
+				+ metrics.MenuitemTextPaddingLeft + textSize.Width + metrics.MenuitemArrowAreaWidth + 2 * metrics.MenuItemBorderThickness;
 
 			int shortcutWidth = this.ShortcutTextWidth;
 

@@ -706,7 +706,8 @@ namespace Infragistics.Win.UltraWinToolbars
 				if ( this.customizedRecentlyUsed != DefaultableBoolean.Default )
 					return this.customizedRecentlyUsed == DefaultableBoolean.True;
 
-				return null == this.instanceProps || this.instanceProps.RecentlyUsed;
+				// A tool clicked since the usage data was last reset counts as recently used.
+				return this.clickCount > 0 || null == this.instanceProps || this.instanceProps.RecentlyUsed;
 			}
 		}
 

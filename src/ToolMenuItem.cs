@@ -76,6 +76,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return true; }
 		}
 
+		// A gallery on a menu grows with the menu: the menu shows a resize handle and the item takes the room it gains.
+		internal override bool AllowResize
+		{
+			get { return this.tool is PopupGalleryTool; }
+		}
+
+		internal override Size MaximumSize
+		{
+			get { return this.AllowResize ? new Size( short.MaxValue, short.MaxValue ) : base.MaximumSize; }
+		}
+
 		internal override bool IsLabelHeader
 		{
 			get { return this.tool is LabelTool; }

@@ -399,6 +399,29 @@ namespace Infragistics.Win.UltraWinToolbars
 				popup.OnClick();
 		}
 
+		// In a menu bar, an open menu follows the mouse to the next popup tool.
+		protected override void OnMouseEnter()
+		{
+			base.OnMouseEnter();
+
+			PopupToolBase popup = this.PopupTool;
+
+			if ( popup.IsOpen || !popup.OwnerIsToolbarInternal || !popup.OwningToolbarInternal.IsMainMenuBarInternal )
+				return;
+
+			foreach ( ToolBase tool in popup.OwningToolbarInternal.Tools )
+			{
+				PopupToolBase open = tool as PopupToolBase;
+
+				if ( null != open && open.IsOpen )
+				{
+					open.ClosePopup();
+					popup.DropDown();
+					return;
+				}
+			}
+		}
+
 		protected override void DrawForeground( ref UIElementDrawParams drawParams )
 		{
 			base.DrawForeground( ref drawParams );

@@ -276,6 +276,13 @@ namespace Infragistics.Win.UltraWinToolbars
 				return false;
 
 			this.DropDown();
+
+			// A menu opened from the keyboard starts on its first item, as a submenu opened with Right does.
+			MenuItemBase first = this.IsOpen ? this.MenuAgent.MenuItems.GetFirstMenuItem( true, this.MenuAgent.HideNonRecentlyUsedItems ) : null;
+
+			if ( null != first )
+				first.Activate();
+
 			return true;
 		}
 

@@ -190,10 +190,20 @@ namespace Infragistics.Win.UltraWinToolbars
 		private const int WM_KEYUP = 0x101;
 		private const int WM_SYSKEYDOWN = 0x104;
 		private const int WM_SYSKEYUP = 0x105;
+		private const int WM_MOUSEWHEEL = 0x20A;
 		private bool altPressedAlone;
 
 		bool IMessageFilter.PreFilterMessage( ref Message m )
 		{
+			// the wheel scrolls the open menu, wherever the focus is, as its scroll arrows do
+			if ( m.Msg == WM_MOUSEWHEEL && this.popupManager != null && this.popupManager.CurrentMenuAgent != null )
+			{
+				MenuAgentBase agent = this.popupManager.CurrentMenuAgent;
+				agent.DoScroll( (short)( m.WParam.ToInt64( ) >> 16 ) < 0, false, agent.DefaultContext );
+				agent.PopupControl.ControlElement.DirtyChildElements( true );
+				return true;
+			}
+
 			if ( m.Msg != WM_KEYDOWN && m.Msg != WM_SYSKEYDOWN && m.Msg != WM_KEYUP && m.Msg != WM_SYSKEYUP )
 				return false;
 

@@ -196,6 +196,13 @@ namespace Infragistics.Win
 			else
 				window.Show();
 
+			// Another window taking the activation from the form closes its drop-downs, as a click elsewhere does.
+			if (ownerForm != null && !(ownerForm is DropDownWindow))
+			{
+				ownerForm.Deactivate -= OnOwnerFormDeactivate;
+				ownerForm.Deactivate += OnOwnerFormDeactivate;
+			}
+
 			// Showing may move the window a little; the requested bounds win.
 			window.Bounds = rect;
 
@@ -242,7 +249,17 @@ namespace Infragistics.Win
 
 			if (window != null && !window.IsDisposed)
 			{
+				// Under Mono the window (or a tool tip) can take the focus although it shows without activation: the form
+				// it was opened from gets the focus back, unless another application has it.
+				Form form = window.Owner;
+				while (form is DropDownWindow)
+					form = form.Owner;
+
+				bool hadFocus = window.ContainsFocus;
 				window.Hide();
+
+				if (form != null && !form.ContainsFocus && (hadFocus || Form.ActiveForm == form))
+					(form.ActiveControl ?? form).Focus();
 
 				// The drop-down control belongs to the caller: it is taken out before the window goes.
 				if (dropDownControl != null && !dropDownControl.IsDisposed && dropDownControl.Parent == window)
@@ -425,6 +442,7 @@ namespace Infragistics.Win
 			// Vertical room: below the location, or above the exclusion area.
 			int roomBelow = area.Bottom - Math.Max(area.Top, y);
 			int height = Math.Min(requestedRect.Height, Math.Max(roomBelow, 0));
+			int room = area.Height;
 
 			if (height < requestedRect.Height)
 			{
@@ -433,7 +451,7 @@ namespace Infragistics.Win
 
 				if (roomAbove > roomBelow && !exclusionRect.IsEmpty && !sideways)
 				{
-					height = Math.Min(requestedRect.Height, roomAbove);
+					height = room = Math.Min(requestedRect.Height, roomAbove);
 					y = top - height;
 					actualDropDownPosition = DropDownPosition.AboveExclusionArea;
 				}
@@ -442,11 +460,14 @@ namespace Infragistics.Win
 					height = Math.Min(requestedRect.Height, area.Height);
 					y = area.Bottom - height;
 				}
+				else
+					room = roomBelow;
 			}
 
-			// The minimum size never makes a drop down larger than the screen area: a taller one scrolls.
+			// The minimum size never makes a drop down larger than the room on its side of the exclusion area: a taller
+			// one scrolls.
 			width = Math.Max(width, Math.Min(minimum.Width, area.Width));
-			height = Math.Max(height, Math.Min(minimum.Height, area.Height));
+			height = Math.Max(height, Math.Min(minimum.Height, room));
 
 			x = Math.Max(area.Left, Math.Min(x, area.Right - width));
 			y = Math.Max(area.Top, Math.Min(y, area.Bottom - height));
@@ -507,6 +528,25 @@ namespace Infragistics.Win
 
 			clickFilter = new ClickFilter();
 			Application.AddMessageFilter(clickFilter);
+		}
+
+		private static void OnOwnerFormDeactivate(object sender, EventArgs e)
+		{
+			if (Form.ActiveForm is DropDownWindow || suspendAutoCloseUpCount > 0)
+				return;
+
+			for (int i = dropDowns.Count - 1; i >= 0; i--)
+			{
+				if (i >= dropDowns.Count || !dropDowns[i].Parameters.AutoCloseUp)
+					continue;
+
+				DropDownInfo info = dropDowns[i];
+
+				if (info.Parameters.AutoCloseUpHandler != null)
+					info.Parameters.AutoCloseUpHandler(new AutoCloseUpInfo(null, MouseButtons.None, true, false));
+
+				Close(info);
+			}
 		}
 
 		private static bool OnMouseDownAnywhere(Control clicked, MouseButtons button, bool nonClient)
