@@ -39,7 +39,7 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 
 			// Personalized menus: Paste and Select All are hidden until the chevron or the delay shows the full menu.
 			this.toolbarsManager.AlwaysShowMenusExpanded = DefaultableBoolean.False;
-			this.toolbarsManager.ShowFullMenusDelay = 2000;
+			this.toolbarsManager.ShowFullMenusDelay = 500;
 			edit.Tools["Paste"].InstanceProps.RecentlyUsed = false;
 			edit.Tools["Select All"].InstanceProps.RecentlyUsed = false;
 
