@@ -202,5 +202,46 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				Assert.Null(file.MenuAgent.MenuItems[1].UIElement);
 			}
 		}
+
+		[Fact]
+		public void HoveringAnotherMenuOfTheMenuBarWhileOneIsOpenSwitchesToIt()
+		{
+			UltraToolbarsManager manager;
+			PopupMenuTool file;
+
+			using (Form form = CreateMenuForm(out manager, out file, new ButtonTool("FileNew")))
+			{
+				UltraToolbar toolbar = manager.Toolbars["Standard"];
+				toolbar.IsMainMenuBar = true;
+				PopupMenuTool edit = new PopupMenuTool("Edit") { SharedProps = { Caption = "Edit" } };
+				manager.Tools.Add(edit);
+				edit.Tools.AddTool("FileNew");
+				edit = (PopupMenuTool)toolbar.Tools.AddTool("Edit");
+				Application.DoEvents();
+
+				OpenByClick(manager, file);
+				Mouse(manager.GetValidDockArea(DockedPosition.Top), "OnMouseMove", Center(edit.UIElement.Rect));
+				Application.DoEvents();
+
+				Assert.False(file.IsOpen);
+				Assert.True(edit.IsOpen);
+			}
+		}
+
+		[Fact]
+		public void WheelScrollsTheOpenMenuWhereverTheFocusIs()
+		{
+			UltraToolbarsManager manager;
+			PopupMenuTool file;
+
+			using (Form form = CreateMenuForm(out manager, out file, Enumerable.Range(1, 60).Select(i => new ButtonTool("Item " + i)).ToArray()))
+			{
+				OpenByClick(manager, file);
+				Message wheel = Message.Create(form.Handle, 0x20A, new IntPtr(-120 << 16), IntPtr.Zero);
+
+				Assert.True(((IMessageFilter)manager).PreFilterMessage(ref wheel));
+				Assert.Equal(1, file.MenuAgent.GetFirstItemIndex(null));
+			}
+		}
 	}
 }
