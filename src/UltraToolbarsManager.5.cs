@@ -195,8 +195,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		bool IMessageFilter.PreFilterMessage( ref Message m )
 		{
-			// the wheel scrolls the open menu, wherever the focus is, as its scroll arrows do
-			if ( m.Msg == WM_MOUSEWHEEL && this.popupManager != null && this.popupManager.CurrentMenuAgent != null )
+			// the wheel scrolls the open menu (not a popup's own control), wherever the focus is, as its scroll arrows do
+			if ( m.Msg == WM_MOUSEWHEEL && this.popupManager != null && this.popupManager.CurrentMenuAgent is MenuItemMenuAgentBase )
 			{
 				MenuAgentBase agent = this.popupManager.CurrentMenuAgent;
 				agent.DoScroll( (short)( m.WParam.ToInt64( ) >> 16 ) < 0, false, agent.DefaultContext );
