@@ -324,6 +324,14 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			get { return this.ribbon != null ? this.ribbon.ToolbarsManager : null; }
 		}
+
+		/// <summary>Opens the menu below the ribbon's application menu button, as a click on the button does.</summary>
+		public override void DropDown(bool delay)
+		{
+			UIElement button = this.ribbon != null ? this.ribbon.GetRibbonElement(typeof(ApplicationMenuButtonUIElement)) : null;
+			if (button != null && button.Control != null)
+				this.ShowPopup(button.Control.PointToScreen(new Point(button.Rect.Left, button.Rect.Bottom)), button.Control);
+		}
 	}
 
 	/// <summary>
@@ -573,6 +581,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.activeContentTool; }
 			set
 			{
+				PopupControlContainerTool old = this.activeContentTool as PopupControlContainerTool;
+				if (old != null && old != value && old.Control != null)
+					old.Control.Visible = false;
 				this.activeContentTool = value;
 				this.menuInfoList = null;
 				if (value != null)
@@ -632,7 +643,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			internal UIElement GetUIElement(UIElement parent)
 			{
-				if (this.element == null)
+				if (this.element == null || this.element.Parent != parent)
 				{
 					PopupControlContainerTool container = this.tool as PopupControlContainerTool;
 					if (container != null)
@@ -715,6 +726,12 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.PopulateToolMenuItems(this.ApplicationMenu2010.NavigationMenu.Tools, tool => tool.VisibleResolved);
 		}
 
+		/// <summary>A content tool of the navigation menu is not dropped down: a click shows it in the content area.</summary>
+		protected override MenuItemBase CreateToolMenuItem(ToolBase tool)
+		{
+			return tool is PopupToolBase ? new BackStageContentMenuItem(tool) : base.CreateToolMenuItem(tool);
+		}
+
 		/// <summary>The backstage opens even when its navigation menu is empty.</summary>
 		protected internal override bool OkToDropDown
 		{
@@ -733,7 +750,36 @@ namespace Infragistics.Win.UltraWinToolbars
 			foreach (KeyValuePair<Control, Size> pair in this.initialControlsSize)
 				pair.Key.Size = pair.Value;
 			this.initialControlsSize.Clear();
+			// The content tools' controls are the caller's: they leave the window before it is disposed.
+			BackStageViewControl view = this.PopupControl as BackStageViewControl;
+			if (view != null)
+				view.DockArea.Controls.Clear();
 			base.OnPopupClosed(sender, e);
+		}
+	}
+
+	/// <summary>
+	/// A navigation menu item of a content tool: clicking it (or Enter) makes its tool the active content tool.
+	/// </summary>
+	internal partial class BackStageContentMenuItem : ToolMenuItem
+	{
+		internal BackStageContentMenuItem(ToolBase tool) : base(tool)
+		{
+		}
+
+		protected internal override bool IsPopup
+		{
+			get { return false; }
+		}
+
+		internal override bool CloseAllMenusWhenClicked
+		{
+			get { return false; }
+		}
+
+		protected internal override void OnClick()
+		{
+			((BackStageMenuAgent)this.MenuAgent).ApplicationMenu2010.NavigationMenu.SetActiveContentToolInternal((PopupToolBase)this.Tool);
 		}
 	}
 

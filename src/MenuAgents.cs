@@ -134,9 +134,15 @@ namespace Infragistics.Win.UltraWinToolbars
 				if ( !isShown( tool ) )
 					continue;
 
-				MenuItemBase item = ExtractExistingMenuItem( tool, oldItems ) ?? new ToolMenuItem( tool );
+				MenuItemBase item = ExtractExistingMenuItem( tool, oldItems ) ?? this.CreateToolMenuItem( tool );
 				this.MenuItems.Add( item );
 			}
+		}
+
+		// The item that stands for a tool in this agent's menu.
+		protected virtual MenuItemBase CreateToolMenuItem( ToolBase tool )
+		{
+			return new ToolMenuItem( tool );
 		}
 	}
 

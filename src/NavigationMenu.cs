@@ -153,7 +153,7 @@ namespace Infragistics.Win.UltraWinToolbars
         {
             // One element is created lazily and then reused. It is only reparented when the caller
             // passes a different parent.
-            if (this.uiElement == null)
+            if (this.uiElement == null || this.uiElement.Disposed)
                 this.uiElement = new NavigationMenuAreaUIElement(parent, this);
 
             if (this.uiElement.Parent != parent)

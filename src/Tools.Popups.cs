@@ -129,7 +129,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		// With delay the drop-down waits for the manager's drop-down delay.
-		public void DropDown( bool delay )
+		public virtual void DropDown( bool delay )
 		{
 			UIElement element = this.UIElement;
 

@@ -208,7 +208,7 @@ namespace Infragistics.Win
 
 		public object GetContext()
 		{
-			return this.primaryContext;
+			return this.GetContext(null, true);
 		}
 
 		public object GetContext(Type type)
@@ -218,10 +218,7 @@ namespace Infragistics.Win
 
 		public virtual object GetContext(Type type, bool checkParentElementContexts)
 		{
-			if (type == null)
-				return this.primaryContext;
-
-			if (type.IsInstanceOfType(this.primaryContext))
+			if (type == null ? this.primaryContext != null : type.IsInstanceOfType(this.primaryContext))
 				return this.primaryContext;
 
 			if (checkParentElementContexts && this.parentElement != null)
