@@ -39,7 +39,7 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 				manager.Ribbon.FileMenuStyle = FileMenuStyle.ApplicationMenu;
 				menu.ToolAreaLeft.Tools.AddToolRange(new[] { "AppNew", "AppOpen", "AppExit" });
 				menu.ToolAreaRight.Tools.AddToolRange(new[] { "Recent1", "Recent2" });
-				//menu.FooterToolbar.Tools.AddTool("AppOptions");
+				menu.FooterToolbar.Tools.AddTool("AppOptions");
 			}
 
 			// A gallery of twenty items in three groups, with two filters, in a ribbon group of its own.

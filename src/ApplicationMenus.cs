@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -251,13 +252,19 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			MenuItemAreaUIElement element = this.uiElement as MenuItemAreaUIElement;
 			if (element == null || element.Parent != parent)
-				this.uiElement = element = new MenuItemAreaUIElement(parent, this.FileMenu.MenuAgent);
+				this.uiElement = element = new ApplicationMenuAreaUIElement(parent, this);
 			return element;
 		}
 
 		protected override UIElement UIElement
 		{
 			get { return this.uiElement; }
+		}
+
+		/// <summary>The menu items of this area's tools.</summary>
+		internal override MenuItemsCollection MenuItems
+		{
+			get { return this.FileMenu.MenuAgent.GetMenuItems(this); }
 		}
 
 		public override UIRole UIRole
@@ -440,6 +447,11 @@ namespace Infragistics.Win.UltraWinToolbars
 		public ApplicationMenu ApplicationMenu
 		{
 			get { return this.applicationMenu; }
+		}
+
+		public override UltraToolbarsManager ToolbarsManager
+		{
+			get { return this.applicationMenu != null ? this.applicationMenu.ToolbarsManager : base.ToolbarsManager; }
 		}
 	}
 
@@ -657,29 +669,183 @@ namespace Infragistics.Win.UltraWinToolbars
 	}
 
 	/// <summary>
-	/// The menu agent of the 2007 style application menu: its items are the tools of the left area, then of the right area.
+	/// The menu agent of the 2007 style application menu: its items are the tools of the left area; the right area and
+	/// the footer toolbar keep their items in collections of their own.
 	/// </summary>
 	internal partial class ApplicationMenuAgent : PopupMenuAgent
 	{
+		private readonly MenuItemsCollection rightItems;
+		private readonly MenuItemsCollection footerItems;
+		private int leftAreaWidth;
+		private int footerHeight;
+
 		internal ApplicationMenuAgent(ApplicationMenu menu) : base(menu)
 		{
+			this.rightItems = new MenuItemsCollection(this);
+			this.footerItems = new MenuItemsCollection(this);
+		}
+
+		internal int LeftAreaWidth
+		{
+			get { return this.leftAreaWidth; }
+		}
+
+		internal int FooterHeight
+		{
+			get { return this.footerHeight; }
 		}
 
 		protected override void PopulateMenuItems()
 		{
 			ApplicationMenu menu = (ApplicationMenu)this.PopupMenuTool;
-			List<ToolBase> tools = new List<ToolBase>();
-			foreach (ToolBase tool in menu.ToolAreaLeft.Tools)
-				tools.Add(tool);
-			foreach (ToolBase tool in menu.ToolAreaRight.Tools)
-				tools.Add(tool);
-			this.PopulateToolMenuItems(tools, tool => tool.VisibleResolved);
+			this.PopulateToolMenuItems(menu.ToolAreaLeft.Tools, tool => tool.VisibleResolved);
+			this.PopulateToolMenuItems(menu.ToolAreaRight.Tools, tool => tool.VisibleResolved, this.rightItems);
+			this.PopulateToolMenuItems(menu.FooterToolbar.Tools, tool => tool.VisibleResolved, this.footerItems);
+		}
+
+		/// <summary>The items of an item's own collection, of the right area or of the footer toolbar; else the left area's.</summary>
+		internal override MenuItemsCollection GetMenuItems(object context)
+		{
+			ApplicationMenu menu = (ApplicationMenu)this.PopupMenuTool;
+			MenuItemBase item = context as MenuItemBase;
+			if (item != null && item.ParentCollection != null)
+				return item.ParentCollection;
+			if (context == menu.ToolAreaRight)
+				return this.rightItems;
+			return context == menu.FooterToolbar ? this.footerItems : base.GetMenuItems(context);
+		}
+
+		/// <summary>The left area's size, the right area beside it and the footer's buttons below both.</summary>
+		internal override void CalculateRequiredDropDownSize(out Size minSize, out Size preferredMinSize, out Size preferredSize, out Size maxSize)
+		{
+			base.CalculateRequiredDropDownSize(out minSize, out preferredMinSize, out preferredSize, out maxSize);
+			int padding = this.IncludePaddingAroundMenuItems ? 2 * this.Metrics.PaddingAroundMenuitem : 0;
+			Size left = this.GetItemsSize(this.MenuItems), right = this.GetItemsSize(this.rightItems);
+			this.leftAreaWidth = left.Width + padding;
+			this.footerHeight = 0;
+			int footerWidth = 0;
+			foreach (MenuItemBase item in this.footerItems)
+			{
+				footerWidth += item.CachedSize.Width + 4;
+				this.footerHeight = Math.Max(this.footerHeight, item.CachedSize.Height + 4);
+			}
+
+			preferredSize.Width += Math.Max(right.Width + padding, footerWidth - left.Width);
+			preferredSize.Height += Math.Max(0, right.Height - left.Height) + this.footerHeight;
+			minSize = preferredMinSize = maxSize = preferredSize;
+		}
+
+		private Size GetItemsSize(MenuItemsCollection items)
+		{
+			bool chevron;
+			Size min, preferredMin, preferred, max;
+			this.CalculateSizeRequiredForMenuItems(items, 0, out chevron, out min, out preferredMin, out preferred, out max);
+			return preferred;
+		}
+
+		protected internal override PopupControlBase GetPopupControl()
+		{
+			ApplicationMenuControl control = new ApplicationMenuControl(this);
+			control.Size = this.CalculateRequiredDropDownSize();
+			return control;
 		}
 
 		/// <summary>The menu opens even when only its areas hold tools.</summary>
 		protected internal override bool OkToDropDown
 		{
 			get { return this.PopupMenuTool.EnabledResolved && (this.PopupMenuTool.Tools.Count > 0 || ((ApplicationMenu)this.PopupMenuTool).ToolAreaLeft.Tools.Count > 0 || ((ApplicationMenu)this.PopupMenuTool).ToolAreaRight.Tools.Count > 0); }
+		}
+	}
+
+	/// <summary>
+	/// The window of the 2007 style application menu.
+	/// </summary>
+	internal partial class ApplicationMenuControl : PopupMenuControl
+	{
+		private ApplicationMenuControlUIElement mainElement;
+
+		internal ApplicationMenuControl(ApplicationMenuAgent agent) : base(agent)
+		{
+		}
+
+		protected internal override ControlUIElementBase GetControlUIElement()
+		{
+			return this.mainElement ?? (this.mainElement = new ApplicationMenuControlUIElement(this));
+		}
+	}
+
+	/// <summary>
+	/// Root element of the 2007 style application menu: the left area's tools, the right area's beside them and the
+	/// footer toolbar's buttons along the bottom.
+	/// </summary>
+	public partial class ApplicationMenuControlUIElement : PopupMenuControlUIElement
+	{
+		internal ApplicationMenuControlUIElement(ApplicationMenuControl control) : base(control)
+		{
+		}
+
+		protected override void PositionChildElements()
+		{
+			ApplicationMenuAgent agent = (ApplicationMenuAgent)this.MenuAgent;
+			ApplicationMenu menu = (ApplicationMenu)agent.PopupMenuTool;
+			ArrayList oldList = new ArrayList(this.ChildElements);
+			this.ChildElements.Clear();
+			Rectangle rect = this.RectInsideBorders;
+			int height = rect.Height - agent.FooterHeight;
+
+			UIElement left = menu.ToolAreaLeft.GetUIElement(this);
+			left.Rect = new Rectangle(rect.X, rect.Y, agent.LeftAreaWidth, height);
+			UIElement right = menu.ToolAreaRight.GetUIElement(this);
+			right.Rect = new Rectangle(left.Rect.Right, rect.Y, rect.Right - left.Rect.Right, height);
+			UIElement footer = UIElement.ExtractExistingElement(oldList, typeof(ApplicationMenuFooterUIElement), true) ?? new ApplicationMenuFooterUIElement(this, agent);
+			footer.Rect = new Rectangle(rect.X, rect.Y + height, rect.Width, agent.FooterHeight);
+			this.ChildElements.Add(left);
+			this.ChildElements.Add(right);
+			this.ChildElements.Add(footer);
+		}
+	}
+
+	/// <summary>
+	/// A tool area of the 2007 style application menu: the menu items of its own tools.
+	/// </summary>
+	public partial class ApplicationMenuAreaUIElement : MenuItemAreaUIElement
+	{
+		private readonly ApplicationMenuArea area;
+
+		internal ApplicationMenuAreaUIElement(UIElement parent, ApplicationMenuArea area) : base(parent, area.FileMenu.MenuAgent)
+		{
+			this.area = area;
+		}
+
+		protected override void PositionChildElements()
+		{
+			this.PositionMenuItems(this.area.MenuItems, 0);
+		}
+	}
+
+	/// <summary>
+	/// The footer toolbar's buttons in a row at the bottom right of the 2007 style application menu.
+	/// </summary>
+	public partial class ApplicationMenuFooterUIElement : MenuItemAreaUIElement
+	{
+		internal ApplicationMenuFooterUIElement(UIElement parent, ApplicationMenuAgent agent) : base(parent, agent)
+		{
+		}
+
+		protected override void PositionChildElements()
+		{
+			ArrayList oldList = new ArrayList(this.ChildElements);
+			this.ChildElements.Clear();
+			MenuItemsCollection items = this.MenuAgent.GetMenuItems(((ApplicationMenu)this.MenuAgent.PopupTool).FooterToolbar);
+			int x = this.Rect.Right;
+			for (int i = items.Count - 1; i >= 0; i--)
+			{
+				MenuItemBase item = items[i];
+				UIElement element = item.GetUIElement(this, UIElement.ExtractExistingElement(oldList, item.GetMenuUIElementType(), true));
+				x -= item.CachedSize.Width + 4;
+				element.Rect = new Rectangle(x + 2, this.Rect.Y + 2, item.CachedSize.Width, this.Rect.Height - 4);
+				this.ChildElements.Add(element);
+			}
 		}
 	}
 

@@ -124,10 +124,11 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		// Reuses the items of the tools that were shown before, and makes items for the others.
-		protected void PopulateToolMenuItems( IEnumerable<ToolBase> tools, Predicate<ToolBase> isShown )
+		protected void PopulateToolMenuItems( IEnumerable<ToolBase> tools, Predicate<ToolBase> isShown, MenuItemsCollection menuItems = null )
 		{
-			MenuItemBase[] oldItems = this.MenuItems.ToArray( );
-			this.MenuItems.Clear( );
+			menuItems = menuItems ?? this.MenuItems;
+			MenuItemBase[] oldItems = menuItems.ToArray( );
+			menuItems.Clear( );
 
 			foreach ( ToolBase tool in tools )
 			{
@@ -135,7 +136,7 @@ namespace Infragistics.Win.UltraWinToolbars
 					continue;
 
 				MenuItemBase item = ExtractExistingMenuItem( tool, oldItems ) ?? this.CreateToolMenuItem( tool );
-				this.MenuItems.Add( item );
+				menuItems.Add( item );
 			}
 		}
 
