@@ -65,6 +65,10 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			{
 				Console.WriteLine("GalleryToolItemClick: " + e.Item.Key);
 			};
+			manager.GalleryToolActiveItemChange += delegate(object sender, GalleryToolItemEventArgs e)
+			{
+				Console.WriteLine("GalleryToolActiveItemChange: " + e.Item.Key);
+			};
 		}
 	}
 }

@@ -313,6 +313,15 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
+		/// <summary>The item under the mouse is the gallery's active item.</summary>
+		protected override void OnMouseEnter()
+		{
+			base.OnMouseEnter();
+			PopupGalleryTool tool = this.Item.GalleryTool;
+			if (tool != null && tool.ToolbarsManager != null)
+				tool.ToolbarsManager.FireEvent(ToolbarEventIds.GalleryToolActiveItemChange, new GalleryToolItemEventArgs(tool, this.Item));
+		}
+
 		protected override bool ButtonClick()
 		{
 			GalleryToolItem item = this.Item;
@@ -321,6 +330,9 @@ namespace Infragistics.Win.UltraWinToolbars
 				return false;
 
 			tool.ToolbarsManager.FireEvent(ToolbarEventIds.GalleryToolItemClick, new GalleryToolItemEventArgs(tool, item));
+			// A click in the drop-down closes it once the mouse message is done with the window.
+			if (this.Control is PopupGalleryControl)
+				this.Control.BeginInvoke(new MethodInvoker(tool.ToolbarsManager.PopupManager.CloseAllPopups));
 			return true;
 		}
 	}
@@ -330,13 +342,186 @@ namespace Infragistics.Win.UltraWinToolbars
 	/// </summary>
 	internal partial class PopupGalleryControl : PopupControlBase
 	{
+		private PopupGalleryControlUIElement mainElement;
+
 		internal PopupGalleryControl(MenuAgentBase agent) : base(agent)
 		{
 		}
 
 		protected internal override ControlUIElementBase GetControlUIElement()
 		{
-			return new PopupMenuControlUIElement(this);
+			return this.mainElement ?? (this.mainElement = new PopupGalleryControlUIElement(this));
+		}
+	}
+
+	/// <summary>
+	/// The menu agent of a gallery tool: it drops the whole gallery down and, from its filter bar, the filter list.
+	/// </summary>
+	internal partial class GalleryMenuAgent : PopupMenuAgent
+	{
+		private GalleryToolFilterListMenuAgent filterListAgent;
+
+		internal GalleryMenuAgent(PopupGalleryTool tool) : base(tool)
+		{
+		}
+
+		internal PopupGalleryTool GalleryTool
+		{
+			get { return (PopupGalleryTool)this.PopupMenuTool; }
+		}
+
+		protected internal override bool OkToDropDown
+		{
+			get { return this.GalleryTool.EnabledResolved && this.GalleryTool.Items.Count > 0; }
+		}
+
+		protected internal override PopupControlBase GetPopupControl()
+		{
+			PopupGalleryControl control = new PopupGalleryControl(this);
+			control.Size = this.CalculateRequiredDropDownSize();
+			return control;
+		}
+
+		internal override void CalculateRequiredDropDownSize(out Size minSize, out Size preferredMinSize, out Size preferredSize, out Size maxSize)
+		{
+			UIElementBorderWidths borders = this.ToolbarsManager.CalculateBorderWidths(this.DropDownBorderStyle, this.DropDownBorderSides);
+			int width = PopupGalleryControlUIElement.Columns * this.GalleryTool.PreviewInfo.ItemSize.Width;
+			int height = PopupGalleryControlUIElement.PositionGallery(this.GalleryTool, new Rectangle(0, 0, width, 0), null, null);
+			minSize = preferredMinSize = preferredSize = maxSize = new Size(width + borders.Left + borders.Right, height + borders.Top + borders.Bottom);
+		}
+
+		/// <summary>Drops the list of the gallery's group filters down below the filter bar.</summary>
+		internal void DropDownFilterList(UIElement filterBar)
+		{
+			if (this.filterListAgent == null)
+				this.filterListAgent = new GalleryToolFilterListMenuAgent(this.GalleryTool, this.ToolbarsManager);
+			this.filterListAgent.MenuItems.Clear();
+			foreach (GalleryToolItemGroupFilter filter in this.GalleryTool.GroupFilters)
+				this.filterListAgent.MenuItems.Add(new GalleryToolFilterMenuItem(filter));
+
+			Rectangle rect = filterBar.Control.RectangleToScreen(filterBar.Rect);
+			this.GalleryTool.FilterListDropedDown = true;
+			this.filterListAgent.DropDown(filterBar.Control, new Point(rect.Left, rect.Bottom), rect, DropDownPosition.BelowExclusionAreaOrBelowParent, false, true, false, true);
+		}
+	}
+
+	/// <summary>
+	/// Root element of a gallery's drop-down: the filter bar, then each shown group's caption over its items.
+	/// </summary>
+	public partial class PopupGalleryControlUIElement : PopupMenuControlUIElement
+	{
+		internal const int Columns = 5;
+
+		internal PopupGalleryControlUIElement(PopupGalleryControl control) : base(control)
+		{
+		}
+
+		protected override void PositionChildElements()
+		{
+			ArrayList oldList = new ArrayList(this.ChildElements);
+			this.ChildElements.Clear();
+			PositionGallery(((GalleryMenuAgent)this.MenuAgent).GalleryTool, this.RectInsideBorders, this, oldList);
+		}
+
+		/// <summary>Lays the gallery out in the rectangle (with no parent, only measures); returns the height it takes.</summary>
+		internal static int PositionGallery(PopupGalleryTool tool, Rectangle rect, UIElement parent, ArrayList oldList)
+		{
+			Size itemSize = tool.PreviewInfo.ItemSize;
+			int lineHeight = tool.FontResolved.Height + 6;
+			int y = rect.Y;
+			if (tool.GroupFilters.Count > 0)
+			{
+				GalleryFilterBarUIElement bar = parent == null ? null : (GalleryFilterBarUIElement)UIElement.ExtractExistingElement(oldList, typeof(GalleryFilterBarUIElement), true) ?? new GalleryFilterBarUIElement(parent);
+				y = AddElement(parent, bar, new Rectangle(rect.X, y, rect.Width, lineHeight));
+			}
+
+			GalleryToolItemGroupFilter filter = tool.SelectedGroupFilter;
+			List<GalleryToolItem> items = new List<GalleryToolItem>(tool.Items);
+			foreach (GalleryToolItemGroup group in tool.Groups.Count > 0 ? tool.Groups : (IEnumerable<GalleryToolItemGroup>)new GalleryToolItemGroup[1])
+			{
+				if (group != null && (!group.Visible || (filter != null && !filter.Groups.Contains(group.Key))))
+					continue;
+
+				if (group != null)
+				{
+					items = new List<GalleryToolItem>(group.Items);
+					GalleryGroupCaptionUIElement caption = parent == null ? null : (GalleryGroupCaptionUIElement)UIElement.ExtractExistingElement(oldList, typeof(GalleryGroupCaptionUIElement), true, group) ?? new GalleryGroupCaptionUIElement(parent, group);
+					y = AddElement(parent, caption, new Rectangle(rect.X, y, rect.Width, lineHeight));
+				}
+
+				for (int i = 0; i < items.Count; i++)
+				{
+					GalleryPreviewItemUIElement element = parent == null ? null : (GalleryPreviewItemUIElement)UIElement.ExtractExistingElement(oldList, typeof(GalleryPreviewItemUIElement), true, items[i]) ?? new GalleryPreviewItemUIElement(parent, items[i]);
+					AddElement(parent, element, new Rectangle(rect.X + (i % Columns) * itemSize.Width, y + (i / Columns) * itemSize.Height, itemSize.Width, itemSize.Height));
+				}
+				y += (items.Count + Columns - 1) / Columns * itemSize.Height;
+			}
+			return y - rect.Y;
+		}
+
+		private static int AddElement(UIElement parent, UIElement element, Rectangle rect)
+		{
+			if (parent != null)
+			{
+				element.Rect = rect;
+				parent.ChildElements.Add(element);
+			}
+			return rect.Bottom;
+		}
+	}
+
+	/// <summary>
+	/// The bar at the top of a gallery's drop-down: the selected filter (else the gallery's caption); a click drops the
+	/// filter list down.
+	/// </summary>
+	public partial class GalleryFilterBarUIElement : ButtonUIElementBase
+	{
+		internal GalleryFilterBarUIElement(UIElement parent) : base(parent)
+		{
+		}
+
+		protected override void PositionChildElements()
+		{
+			PopupGalleryTool tool = ((GalleryMenuAgent)this.GetContext(typeof(GalleryMenuAgent))).GalleryTool;
+			this.ChildElements.Clear();
+			TextUIElement text = new TextUIElement(this, (tool.SelectedGroupFilter != null ? tool.SelectedGroupFilter.ToString() : tool.CaptionResolved) + " \u25BE");
+			text.Rect = this.RectInsideBorders;
+			this.ChildElements.Add(text);
+		}
+
+		protected override bool ButtonClick()
+		{
+			((GalleryMenuAgent)this.GetContext(typeof(GalleryMenuAgent))).DropDownFilterList(this);
+			return true;
+		}
+	}
+
+	/// <summary>
+	/// The caption over a group's items in a gallery's drop-down.
+	/// </summary>
+	public partial class GalleryGroupCaptionUIElement : UIElement
+	{
+		internal GalleryGroupCaptionUIElement(UIElement parent, GalleryToolItemGroup group) : base(parent)
+		{
+			this.PrimaryContext = group;
+		}
+
+		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
+		{
+			if ((requestedProps & AppearancePropFlags.BackColor) != 0)
+			{
+				appearance.BackColor = SystemColors.ControlLight;
+				requestedProps &= ~AppearancePropFlags.BackColor;
+			}
+		}
+
+		protected override void PositionChildElements()
+		{
+			GalleryToolItemGroup group = (GalleryToolItemGroup)this.PrimaryContext;
+			this.ChildElements.Clear();
+			TextUIElement text = new TextUIElement(this, group.Text.Length > 0 ? group.Text : group.Key);
+			text.Rect = this.RectInsideBorders;
+			this.ChildElements.Add(text);
 		}
 	}
 }

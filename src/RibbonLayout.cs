@@ -317,7 +317,7 @@ namespace Infragistics.Win.UltraWinToolbars
 						// A gallery shows its items in an in-ribbon preview with scroll and drop-down buttons.
 						GalleryPreviewUIElement preview = (GalleryPreviewUIElement)UIElement.ExtractExistingElement(oldElements, typeof(GalleryPreviewUIElement), true, tool)
 							?? new GalleryPreviewUIElement(parent, (PopupGalleryTool)tool);
-						element = preview;
+						element = tool.UIElement = preview;
 					}
 					else if (tool != null)
 					{

@@ -846,6 +846,20 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return 15; }
 		}
 
+		internal override MenuAgentBase CreateMenuAgent()
+		{
+			return new GalleryMenuAgent( this );
+		}
+
+		// A change of the filter lays the open drop-down out again.
+		internal override void RefreshDropDownContents()
+		{
+			base.RefreshDropDownContents();
+
+			if ( this.IsOpen )
+				this.MenuAgent.PopupControl.ControlElement.DirtyChildElements( true );
+		}
+
 		internal List<GalleryToolItemGroup> GetAllGroups()
 		{
 			List<GalleryToolItemGroup> list = new List<GalleryToolItemGroup>();
