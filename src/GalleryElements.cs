@@ -435,6 +435,8 @@ namespace Infragistics.Win.UltraWinToolbars
 				y = AddElement(parent, bar, new Rectangle(rect.X, y, rect.Width, lineHeight));
 			}
 
+			// The shown groups (all, or the selected filter's), each caption over its items; a gallery without groups
+			// shows its items under no caption.
 			GalleryToolItemGroupFilter filter = tool.SelectedGroupFilter;
 			List<GalleryToolItem> items = new List<GalleryToolItem>(tool.Items);
 			foreach (GalleryToolItemGroup group in tool.Groups.Count > 0 ? tool.Groups : (IEnumerable<GalleryToolItemGroup>)new GalleryToolItemGroup[1])

@@ -80,6 +80,34 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
+		public void BackstageClosedByItsBackButtonOpensFromCodeWithTheContentAgain()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar))
+			{
+				manager.Ribbon.FileMenuStyle = FileMenuStyle.ApplicationMenu2010;
+				ApplicationMenu2010 backstage = manager.Ribbon.ApplicationMenu2010;
+				Panel panel = new Panel();
+				manager.Tools.Add(new PopupControlContainerTool("Print") { Control = panel });
+				backstage.NavigationMenu.Tools.AddTool("Print");
+				ShowRibbon(manager);
+
+				backstage.DropDown();
+				Application.DoEvents();
+				Click(((BackStageViewControl)backstage.MenuAgent.PopupControl).DockArea.MainUIElement.GetDescendant(typeof(ApplicationMenuBackButtonUIElement)));
+				Assert.False(backstage.IsOpen);
+				Assert.False(panel.IsDisposed);
+
+				backstage.DropDown();
+				Application.DoEvents();
+				Assert.True(backstage.IsOpen);
+				Assert.Same(((BackStageViewControl)backstage.MenuAgent.PopupControl).DockArea, panel.Parent);
+			}
+		}
+
+		[Fact]
 		public void ClickOnGalleryPreviewItemRaisesGalleryToolItemClick()
 		{
 			UltraToolbarsManager manager;
