@@ -124,10 +124,11 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		// Reuses the items of the tools that were shown before, and makes items for the others.
-		protected void PopulateToolMenuItems( IEnumerable<ToolBase> tools, Predicate<ToolBase> isShown )
+		protected void PopulateToolMenuItems( IEnumerable<ToolBase> tools, Predicate<ToolBase> isShown, MenuItemsCollection menuItems = null )
 		{
-			MenuItemBase[] oldItems = this.MenuItems.ToArray( );
-			this.MenuItems.Clear( );
+			menuItems = menuItems ?? this.MenuItems;
+			MenuItemBase[] oldItems = menuItems.ToArray( );
+			menuItems.Clear( );
 
 			foreach ( ToolBase tool in tools )
 			{
@@ -136,13 +137,19 @@ namespace Infragistics.Win.UltraWinToolbars
 
 				if ( tool is MdiWindowListTool )
 				{
-					( (MdiWindowListTool)tool ).AddMenuItems( this.MenuItems );
+					( (MdiWindowListTool)tool ).AddMenuItems( menuItems );
 					continue;
 				}
 
-				MenuItemBase item = ExtractExistingMenuItem( tool, oldItems ) ?? new ToolMenuItem( tool );
-				this.MenuItems.Add( item );
+				MenuItemBase item = ExtractExistingMenuItem( tool, oldItems ) ?? this.CreateToolMenuItem( tool );
+				menuItems.Add( item );
 			}
+		}
+
+		// The item that stands for a tool in this agent's menu.
+		protected virtual MenuItemBase CreateToolMenuItem( ToolBase tool )
+		{
+			return new ToolMenuItem( tool );
 		}
 	}
 

@@ -129,7 +129,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		// With delay the drop-down waits for the manager's drop-down delay.
-		public void DropDown( bool delay )
+		public virtual void DropDown( bool delay )
 		{
 			UIElement element = this.UIElement;
 
@@ -854,6 +854,20 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal int ButtonAreaWidth
 		{
 			get { return 15; }
+		}
+
+		internal override MenuAgentBase CreateMenuAgent()
+		{
+			return new GalleryMenuAgent( this );
+		}
+
+		// A change of the filter lays the open drop-down out again.
+		internal override void RefreshDropDownContents()
+		{
+			base.RefreshDropDownContents();
+
+			if ( this.IsOpen )
+				this.MenuAgent.PopupControl.ControlElement.DirtyChildElements( true );
 		}
 
 		internal List<GalleryToolItemGroup> GetAllGroups()
