@@ -56,7 +56,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected internal virtual bool DrawAsPressed
 		{
-			get { return this.pressed && this.IsMouseOver; }
+			// the tool picked while customizing is drawn pressed
+			get { return this.pressed && this.IsMouseOver || ( null != this.ToolbarsManager && this.ToolbarsManager.Customizing && this.ToolbarsManager.ToolBeingCustomized == this.tool ); }
 		}
 
 		public override bool Enabled
@@ -199,17 +200,23 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
+		protected override void DrawFocus( ref UIElementDrawParams drawParams )
+		{
+			if ( null != this.ToolbarsManager && null != this.ToolbarsManager.ToolBeingDragged )
+				this.ToolbarsManager.DrawToolInsertionMark( this, ref drawParams );
+		}
+
 		#region Mouse
 
 		protected override bool OnMouseDown( MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement )
 		{
-			if ( e.Button != MouseButtons.Left || null == this.tool )
-				return base.OnMouseDown( e, adjustableArea, ref captureMouseForElement );
-
 			UltraToolbarsManager manager = this.ToolbarsManager;
 
 			if ( null != manager && manager.Customizing )
-				return false;
+				return manager.OnCustomizeToolMouseDown( this.tool, this.Control.PointToScreen( e.Location ), e.Button );
+
+			if ( e.Button != MouseButtons.Left || null == this.tool )
+				return base.OnMouseDown( e, adjustableArea, ref captureMouseForElement );
 
 			if ( !this.Enabled )
 				return true;

@@ -221,10 +221,15 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Notifications
 
-		/// <summary>A drag of a tool or toolbar begins: the open context menus close.</summary>
+		/// <summary>A drag of a tool or toolbar begins: the open context menus close and the mouse is captured until DragItemEnd.</summary>
 		public virtual void DragItemStart(DragItemType itemType)
 		{
 			this.CloseToolContextMenus();
+
+			Control control = this.ControlToReceiveCapture;
+
+			if (control != null)
+				control.Capture = true;
 		}
 
 		public virtual void DragItemEnd(DragItemType itemType)

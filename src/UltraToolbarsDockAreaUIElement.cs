@@ -405,8 +405,10 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			if ( ( msgInfo.Buttons & MouseButtons.Right ) == MouseButtons.Right )
 			{
+				// While customizing, a right click on a tool goes on to the tool (its context menu).
 				if ( this.ToolbarsManager.Customizing &&
-					this.ToolbarsManager.CustomizeDialog.ShouldDisplayToolbarList )
+					this.ToolbarsManager.CustomizeDialog.ShouldDisplayToolbarList &&
+					null == ( this.ElementFromPoint( new Point( msgInfo.X, msgInfo.Y ) ) ?? this ).GetContext( typeof( ToolBase ) ) )
 				{
 					Point p = new Point( msgInfo.X, msgInfo.Y );
 

@@ -29,6 +29,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		private Rectangle toolResizeRect;
 		private bool customizeDialogHasCapture;
 		private MiniToolbarDesigner miniToolbarDesigner;
+		private ToolDragPointInfo toolDragPointInfo;
 
 		[Browsable( false )]
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
@@ -176,6 +177,26 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		#region Tool drag and resize (customize mode)
 
+		/// <summary>
+		/// A press on a tool while customizing, at run time and design time alike: the tool is selected; the
+		/// right button opens its context menu, the left one starts dragging it.
+		/// </summary>
+		internal bool OnCustomizeToolMouseDown( ToolBase tool, Point screenPoint, MouseButtons button )
+		{
+			if ( tool == null || !this.customizer.IsEnabled || !this.customizer.AllowToolCustomization )
+				return true;
+
+			this.customizer.CloseToolContextMenus( );
+			this.customizer.OnNewCustomizeToolSelected( tool, screenPoint );
+
+			if ( button == MouseButtons.Right )
+				this.customizer.DisplayToolContextMenu( tool, screenPoint, Rectangle.Empty, DropDownPosition.Default );
+			else if ( button == MouseButtons.Left )
+				this.OnDragToolBegin( tool );
+
+			return true;
+		}
+
 		internal void OnDragToolBegin( ToolBase tool )
 		{
 			if ( tool == null )
@@ -183,39 +204,83 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			this.toolBeingDragged = tool;
 			this.customizeDialogHasCapture = true;
+
+			// the customizer takes the mouse, so that the release ends the drag wherever it happens
+			if ( this.customizer != null )
+				this.customizer.DragItemStart( DragItemType.Tool );
+
 			Cursor.Current = Cursors.Hand;
 		}
 
 		internal void DragToolCancelled( )
 		{
+			ToolBase tool = this.toolBeingDragged;
+
 			this.toolBeingDragged = null;
+			this.toolDragPointInfo = null;
 			this.customizeDialogHasCapture = false;
 			Cursor.Current = Cursors.Default;
 			this.InvalidateDockAreas( );
+
+			if ( tool != null && this.customizer != null )
+				this.customizer.DragItemEnd( DragItemType.Tool );
 		}
 
+		/// <summary>
+		/// Ends a tool drag where the mouse is: over a toolbar the tool goes in at the insertion mark (a tool of a
+		/// toolbar moves there, a command from the dialog is added); elsewhere a tool of a toolbar is removed.
+		/// </summary>
 		internal void OnDragToolEnd( )
 		{
 			ToolBase tool = this.toolBeingDragged;
+			int index;
+			UltraToolbar toolbar = this.GetToolbarAtScreenPoint( Cursor.Position, out index );
 
 			this.DragToolCancelled( );
 
 			if ( tool == null )
 				return;
 
-			UltraToolbar toolbar = this.GetToolbarAtScreenPoint( Cursor.Position );
+			ToolsCollectionBase source = tool.OwnerIsToolbarsManager ? null : tool.ParentCollection;
+			ToolBase newInstance = tool;
 
-			if ( toolbar == null || toolbar.Tools.Exists( tool.Key ) )
+			if ( toolbar != null && source == toolbar.Tools )
+			{
+				toolbar.Tools.ChangeIndexOf( tool, index > source.IndexOf( tool ) ? index - 1 : index );
+			}
+			else if ( toolbar != null && toolbar.Tools.Exists( tool.Key ) )
+			{
 				return;
+			}
+			else
+			{
+				if ( source != null )
+					source.Remove( tool );
 
-			ToolBase newInstance = toolbar.Tools.AddTool( tool.Key );
+				if ( toolbar == null )
+				{
+					this.DirtyAllElements( );
+					return;
+				}
+
+				if ( source != null )
+					toolbar.Tools.Insert( index, tool );
+				else
+					newInstance = toolbar.Tools.InsertTool( index, tool.Key );
+			}
 
 			this.FireEvent( ToolbarEventIds.AfterToolDrag, new AfterToolDragEventArgs( newInstance ) );
 			this.DirtyAllElements( );
 		}
 
-		private UltraToolbar GetToolbarAtScreenPoint( Point screenPoint )
+		/// <summary>
+		/// The toolbar at the screen point, and the index in its tools where a tool dropped there goes: before the
+		/// tool under the point, or after it when the point is in its far half.
+		/// </summary>
+		private UltraToolbar GetToolbarAtScreenPoint( Point screenPoint, out int index )
 		{
+			index = -1;
+
 			foreach ( UltraToolbarsDockArea dockArea in this.GetDockAreas( ) )
 			{
 				if ( dockArea == null || !dockArea.Visible || dockArea.MainUIElement == null )
@@ -229,8 +294,18 @@ namespace Infragistics.Win.UltraWinToolbars
 				UIElement element = dockArea.MainUIElement.ElementFromPoint( clientPoint );
 				UltraToolbar toolbar = element != null ? element.GetContext( typeof( UltraToolbar ), true ) as UltraToolbar : null;
 
-				if ( toolbar != null )
-					return toolbar;
+				if ( toolbar == null )
+					continue;
+
+				ToolBase tool = element.GetContext( typeof( ToolBase ), true ) as ToolBase;
+				index = tool != null ? toolbar.Tools.IndexOf( tool ) : -1;
+
+				if ( index < 0 || tool.UIElement == null )
+					index = toolbar.Tools.Count;
+				else if ( toolbar.IsVertical ? clientPoint.Y > tool.UIElement.Rect.Top + tool.UIElement.Rect.Height / 2 : clientPoint.X > tool.UIElement.Rect.Left + tool.UIElement.Rect.Width / 2 )
+					index++;
+
+				return toolbar;
 			}
 
 			return null;
@@ -243,8 +318,39 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		internal void OnCustomizeDialogMouseMove( MouseEventArgs e )
 		{
-			if ( this.toolBeingDragged != null )
-				Cursor.Current = this.GetToolbarAtScreenPoint( Cursor.Position ) != null ? Cursors.Hand : Cursors.No;
+			if ( this.toolBeingDragged == null )
+				return;
+
+			int index;
+			UltraToolbar toolbar = this.GetToolbarAtScreenPoint( Cursor.Position, out index );
+			Cursor.Current = toolbar != null ? Cursors.Hand : Cursors.No;
+
+			// the insertion mark: before the tool at the index, or after the toolbar's last tool
+			this.toolDragPointInfo = new ToolDragPointInfo( );
+			this.toolDragPointInfo.IsOverNoDropZone = toolbar == null || toolbar.Tools.Count == 0;
+
+			if ( !this.toolDragPointInfo.IsOverNoDropZone )
+			{
+				this.toolDragPointInfo.DrawInsertionPointAtFarEnd = index >= toolbar.Tools.Count;
+				this.toolDragPointInfo.VToolContainingInsertionPoint = new VirtualTool( toolbar.Tools[ Math.Min( index, toolbar.Tools.Count - 1 ) ] );
+			}
+
+			this.InvalidateDockAreas( );
+		}
+
+		/// <summary>Draws the insertion mark of a tool drag on the tool's element where the mark is at that tool.</summary>
+		internal void DrawToolInsertionMark( ToolUIElement element, ref UIElementDrawParams drawParams )
+		{
+			ToolDragPointInfo info = this.toolDragPointInfo;
+
+			if ( info == null || info.IsOverNoDropZone || info.VToolContainingInsertionPoint.Tool != element.Tool )
+				return;
+
+			Rectangle r = element.Rect;
+			bool vertical = info.VToolContainingInsertionPoint.DrawInsertionPointVertically;
+			int at = vertical ? ( info.DrawInsertionPointAtFarEnd ? r.Right - 2 : r.Left ) : ( info.DrawInsertionPointAtFarEnd ? r.Bottom - 2 : r.Top );
+
+			drawParams.Graphics.FillRectangle( SystemBrushes.ControlText, vertical ? new Rectangle( at, r.Top, 2, r.Height ) : new Rectangle( r.Left, at, r.Width, 2 ) );
 		}
 
 		internal void OnCustomizeDialogMouseUp( MouseEventArgs e )

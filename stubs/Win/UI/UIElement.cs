@@ -125,6 +125,10 @@ namespace Infragistics.Win
 				if (context != null && element.PrimaryContext != context)
 					continue;
 
+				// An element already added back while the owner positions its children is in use again.
+				if (elements is UIElementsCollection && ((UIElementsCollection)elements).IsNotedAdd(element))
+					continue;
+
 				elements.RemoveAt(i);
 				return element;
 			}

@@ -45,6 +45,11 @@ namespace Infragistics.Win
 			base.Insert(index, value);
 		}
 
+		internal bool IsNotedAdd(object value)
+		{
+			return this.added != null && this.added.Contains(value);
+		}
+
 		internal ArrayList StartNotingAdds()
 		{
 			ArrayList previous = this.added;
