@@ -147,7 +147,7 @@ namespace Infragistics.Win.UltraWinToolbars
 	}
 
 	/// <summary>A borderless window that shows a command's caption and its description, closed by a click or when it loses the focus.</summary>
-	internal class DescriptionToolTipDialog : Form
+	internal class DescriptionToolTipDialog : Form, IMessageFilter
 	{
 		private readonly string caption;
 		private readonly string description;
@@ -169,8 +169,17 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.ClientSize = new Size(Math.Max(captionSize.Width, descriptionSize.Width) + 12, captionSize.Height + descriptionSize.Height + 14);
 			}
 
-			this.Click += delegate { this.Close(); };
-			this.Deactivate += delegate { this.Close(); };
+			// It stays until the next click or key anywhere (Mono deactivates a form shown this way at once).
+			Application.AddMessageFilter(this);
+		}
+
+		public bool PreFilterMessage(ref Message m)
+		{
+			// WM_KEYDOWN, WM_LBUTTONDOWN, WM_RBUTTONDOWN, WM_MBUTTONDOWN, WM_NCLBUTTONDOWN
+			if (m.Msg == 0x100 || m.Msg == 0x201 || m.Msg == 0x204 || m.Msg == 0x207 || m.Msg == 0xA1)
+				this.Close();
+
+			return false;
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
@@ -189,6 +198,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected override void OnClosed(EventArgs e)
 		{
+			Application.RemoveMessageFilter(this);
 			base.OnClosed(e);
 			this.Dispose();
 		}

@@ -145,7 +145,7 @@ namespace Infragistics.Win.UltraWinToolbars
 					case "Key": this.Key = RibbonUtils.Read(entry, this.Key); break;
 					case "Text": this.text = RibbonUtils.Read(entry, this.text); break;
 					case "Visible": this.visible = RibbonUtils.Read(entry, this.visible); break;
-					case "Items": this.items = new GalleryToolItemKeysCollection(this, (string[])entry.Value); break;
+					case "Items": this.items = new GalleryToolItemKeysCollection(this, RibbonUtils.Read<string[]>( entry, null )); break;
 				}
 			}
 		}
@@ -216,7 +216,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				{
 					case "Key": this.Key = RibbonUtils.Read(entry, this.Key); break;
 					case "Text": this.text = RibbonUtils.Read(entry, this.text); break;
-					case "Groups": this.groups = new GalleryToolItemGroupKeysCollection(this, (string[])entry.Value); break;
+					case "Groups": this.groups = new GalleryToolItemGroupKeysCollection(this, RibbonUtils.Read<string[]>( entry, null )); break;
 				}
 			}
 		}

@@ -94,7 +94,11 @@ namespace Infragistics.Win.UltraWinToolbars
 		protected T GetValue<T>( PropertyIds id, T defaultValue )
 		{
 			object value;
-			return this.values.TryGetValue( id, out value ) ? (T)value : defaultValue;
+			if ( !this.values.TryGetValue( id, out value ) )
+				return defaultValue;
+
+			// a value read from an XML layout comes back as its text
+			return value is string && typeof( T ) != typeof( string ) ? (T)TypeDescriptor.GetConverter( typeof( T ) ).ConvertFromInvariantString( (string)value ) : (T)value;
 		}
 
 		protected void SetValue<T>( PropertyIds id, T value, T defaultValue )

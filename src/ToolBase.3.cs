@@ -126,16 +126,16 @@ namespace Infragistics.Win.UltraWinToolbars
 							this.instanceProps.InitTool( this );
 						break;
 					case "CustomizedCaption":
-						this.customizedCaption = (string)entry.Value;
+						this.customizedCaption = RibbonUtils.Read( entry, this.customizedCaption );
 						break;
 					case "CustomizedDisplayStyle":
-						this.customizedDisplayStyle = (ToolDisplayStyle)entry.Value;
+						this.customizedDisplayStyle = RibbonUtils.Read( entry, this.customizedDisplayStyle );
 						break;
 					case "CustomizedIsFirstInGroup":
-						this.customizedIsFirstInGroup = (DefaultableBoolean)entry.Value;
+						this.customizedIsFirstInGroup = RibbonUtils.Read( entry, this.customizedIsFirstInGroup );
 						break;
 					case "CustomizedVisible":
-						this.customizedVisible = (DefaultableBoolean)entry.Value;
+						this.customizedVisible = RibbonUtils.Read( entry, this.customizedVisible );
 						break;
 				}
 			}
@@ -150,6 +150,10 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			if ( null != this.instanceProps )
 				info.AddValue( "InstanceProps", this.instanceProps );
+
+			// a layout saved without customizations leaves out what was customized at run time
+			if ( null != this.ToolbarsManager && !this.ToolbarsManager.SavingCustomizations )
+				return;
 
 			if ( null != this.customizedCaption )
 				info.AddValue( "CustomizedCaption", this.customizedCaption );
@@ -1663,7 +1667,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			foreach ( SerializationEntry entry in info )
 			{
 				if ( entry.Name == name )
-					field = (T)entry.Value;
+					field = RibbonUtils.Read( entry, field );
 			}
 		}
 

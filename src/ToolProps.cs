@@ -188,8 +188,8 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			switch ( entry.Name )
 			{
-				case "Caption": this.caption = (string)entry.Value; break;
-				case "DisplayStyle": this.displayStyle = (ToolDisplayStyle)entry.Value; break;
+				case "Caption": this.caption = RibbonUtils.Read( entry, this.caption ); break;
+				case "DisplayStyle": this.displayStyle = RibbonUtils.Read( entry, this.displayStyle ); break;
 				case "AppearancesSmall": this.appearancesSmall = entry.Value as ToolAppearances; break;
 				case "AppearancesLarge": this.appearancesLarge = entry.Value as ToolAppearances; break;
 			}
@@ -365,21 +365,27 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			switch ( entry.Name )
 			{
-				case "Enabled": this.enabled = (bool)entry.Value; break;
-				case "Visible": this.visible = (bool)entry.Value; break;
-				case "ShowInCustomizer": this.showInCustomizer = (bool)entry.Value; break;
-				case "Category": this.category = (string)entry.Value; break;
-				case "CustomizerCaption": this.customizerCaption = (string)entry.Value; break;
-				case "CustomizerDescription": this.customizerDescription = (string)entry.Value; break;
-				case "DescriptionOnMenu": this.descriptionOnMenu = (string)entry.Value; break;
-				case "ToolTipText": this.toolTipText = (string)entry.Value; break;
-				case "ToolTipTitle": this.toolTipTitle = (string)entry.Value; break;
-				case "StatusText": this.statusText = (string)entry.Value; break;
-				case "KeyTip": this.keyTip = (string)entry.Value; break;
-				case "Shortcut": this.shortcut = (Shortcut)entry.Value; break;
-				case "CustomizedShortcut": this.customizedShortcut = (Shortcut)entry.Value; this.isShortcutCustomized = true; break;
-				case "Width": this.width = (int)entry.Value; break;
-				case "Spring": this.spring = (bool)entry.Value; break;
+				case "Enabled": this.enabled = RibbonUtils.Read( entry, this.enabled ); break;
+				case "Visible": this.visible = RibbonUtils.Read( entry, this.visible ); break;
+				case "ShowInCustomizer": this.showInCustomizer = RibbonUtils.Read( entry, this.showInCustomizer ); break;
+				case "Category": this.category = RibbonUtils.Read( entry, this.category ); break;
+				case "CustomizerCaption": this.customizerCaption = RibbonUtils.Read( entry, this.customizerCaption ); break;
+				case "CustomizerDescription": this.customizerDescription = RibbonUtils.Read( entry, this.customizerDescription ); break;
+				case "DescriptionOnMenu": this.descriptionOnMenu = RibbonUtils.Read( entry, this.descriptionOnMenu ); break;
+				case "ToolTipText": this.toolTipText = RibbonUtils.Read( entry, this.toolTipText ); break;
+				case "ToolTipTitle": this.toolTipTitle = RibbonUtils.Read( entry, this.toolTipTitle ); break;
+				case "StatusText": this.statusText = RibbonUtils.Read( entry, this.statusText ); break;
+				case "KeyTip": this.keyTip = RibbonUtils.Read( entry, this.keyTip ); break;
+				case "Shortcut": this.shortcut = RibbonUtils.Read( entry, this.shortcut ); break;
+				case "CustomizedShortcut": this.customizedShortcut = RibbonUtils.Read( entry, this.customizedShortcut ); this.isShortcutCustomized = true; break;
+				case "Width": this.width = RibbonUtils.Read( entry, this.width ); break;
+				case "Spring": this.spring = RibbonUtils.Read( entry, this.spring ); break;
+				case "ToolTipTextFormatted": this.toolTipTextFormatted = RibbonUtils.Read( entry, this.toolTipTextFormatted ); break;
+				case "AccessibleName": this.accessibleName = RibbonUtils.Read( entry, this.accessibleName ); break;
+				case "AccessibleDescription": this.accessibleDescription = RibbonUtils.Read( entry, this.accessibleDescription ); break;
+				case "AccessibleRole": this.accessibleRole = RibbonUtils.Read( entry, this.accessibleRole ); break;
+				case "MergeOrder": this.mergeOrder = RibbonUtils.Read( entry, this.mergeOrder ); break;
+				case "Tag": this.toolTag = RibbonUtils.Read( entry, this.toolTag ); break;
 				default: base.ReadEntry( entry ); break;
 			}
 		}
@@ -400,9 +406,15 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( null != this.statusText ) info.AddValue( "StatusText", this.statusText );
 			if ( null != this.keyTip ) info.AddValue( "KeyTip", this.keyTip );
 			if ( this.shortcut != Shortcut.None ) info.AddValue( "Shortcut", this.shortcut );
-			if ( this.isShortcutCustomized ) info.AddValue( "CustomizedShortcut", this.customizedShortcut );
+			if ( this.isShortcutCustomized && ( null == this.rootTool.ToolbarsManager || this.rootTool.ToolbarsManager.SavingCustomizations ) ) info.AddValue( "CustomizedShortcut", this.customizedShortcut );
 			if ( this.width != 0 ) info.AddValue( "Width", this.width );
 			if ( this.spring ) info.AddValue( "Spring", true );
+			if ( null != this.toolTipTextFormatted ) info.AddValue( "ToolTipTextFormatted", this.toolTipTextFormatted );
+			if ( null != this.accessibleName ) info.AddValue( "AccessibleName", this.accessibleName );
+			if ( null != this.accessibleDescription ) info.AddValue( "AccessibleDescription", this.accessibleDescription );
+			if ( this.accessibleRole != AccessibleRole.Default ) info.AddValue( "AccessibleRole", this.accessibleRole );
+			if ( this.mergeOrder != 0 ) info.AddValue( "MergeOrder", this.mergeOrder );
+			if ( null != this.toolTag && this.toolTag.GetType().IsSerializable ) info.AddValue( "Tag", this.toolTag );
 		}
 
 		internal void InitRootTool( ToolBase rootTool )
@@ -736,13 +748,13 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			switch ( entry.Name )
 			{
-				case "Visible": this.visible = (DefaultableBoolean)entry.Value; break;
-				case "IsFirstInGroup": this.isFirstInGroup = (bool)entry.Value; break;
-				case "RecentlyUsed": this.recentlyUsed = (bool)entry.Value; break;
-				case "ButtonGroup": this.buttonGroup = (string)entry.Value; break;
-				case "MinimumSizeOnRibbon": this.minimumSizeOnRibbon = (RibbonToolSize)entry.Value; break;
-				case "PreferredSizeOnRibbon": this.preferredSizeOnRibbon = (RibbonToolSize)entry.Value; break;
-				case "Width": this.width = (int)entry.Value; break;
+				case "Visible": this.visible = RibbonUtils.Read( entry, this.visible ); break;
+				case "IsFirstInGroup": this.isFirstInGroup = RibbonUtils.Read( entry, this.isFirstInGroup ); break;
+				case "RecentlyUsed": this.recentlyUsed = RibbonUtils.Read( entry, this.recentlyUsed ); break;
+				case "ButtonGroup": this.buttonGroup = RibbonUtils.Read( entry, this.buttonGroup ); break;
+				case "MinimumSizeOnRibbon": this.minimumSizeOnRibbon = RibbonUtils.Read( entry, this.minimumSizeOnRibbon ); break;
+				case "PreferredSizeOnRibbon": this.preferredSizeOnRibbon = RibbonUtils.Read( entry, this.preferredSizeOnRibbon ); break;
+				case "Width": this.width = RibbonUtils.Read( entry, this.width ); break;
 				default: base.ReadEntry( entry ); break;
 			}
 		}

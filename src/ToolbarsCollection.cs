@@ -157,7 +157,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			toolbar.SubObjectPropChanged -= this.OnToolbarPropChanged;
 			toolbar.ParentCollection = null;
 			toolbar.InitializeManager( null );
-			toolbar.VerifyFloatingWindow();
+
+			// a removed (or, by a load, replaced) toolbar's floating window goes with it
+			if ( toolbar.FloatingWindow != null )
+				toolbar.FloatingWindow.Dispose();
 
 			this.NotifyPropChange( PropertyIds.Toolbars );
 

@@ -93,9 +93,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				switch ( entry.Name )
 				{
-					case "Checked": this.isChecked = (bool)entry.Value; break;
-					case "OptionSetKey": this.optionSetKey = (string)entry.Value; break;
-					case "MenuDisplayStyle": this.menuDisplayStyle = (StateButtonMenuDisplayStyle)entry.Value; break;
+					case "Checked": this.isChecked = RibbonUtils.Read( entry, this.isChecked ); break;
+					case "OptionSetKey": this.optionSetKey = RibbonUtils.Read( entry, this.optionSetKey ); break;
+					case "MenuDisplayStyle": this.menuDisplayStyle = RibbonUtils.Read( entry, this.menuDisplayStyle ); break;
 				}
 			}
 		}

@@ -371,6 +371,37 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected ComboBoxTool( SerializationInfo info, StreamingContext context ) : base( info, context )
 		{
+			object[] values = null;
+			string[] texts = null;
+			ToolBase.ReadSerializedEntry( info, "DropDownStyle", ref this.dropDownStyle );
+			ToolBase.ReadSerializedEntry( info, "ValueListValues", ref values );
+			ToolBase.ReadSerializedEntry( info, "ValueListTexts", ref texts );
+
+			for ( int i = 0; null != values && i < values.Length; i++ )
+				this.ValueList.ValueListItems.Add( values[ i ], texts[ i ] );
+		}
+
+		public override void GetObjectData( SerializationInfo info, StreamingContext context )
+		{
+			base.GetObjectData( info, context );
+
+			if ( this.DropDownStyle != DropDownStyle.Default )
+				info.AddValue( "DropDownStyle", this.DropDownStyle );
+
+			if ( this.ValueList.ValueListItems.Count == 0 )
+				return;
+
+			List<object> values = new List<object>();
+			List<string> texts = new List<string>();
+
+			foreach ( ValueListItem item in this.ValueList.ValueListItems )
+			{
+				values.Add( item.DataValue );
+				texts.Add( item.DisplayText );
+			}
+
+			info.AddValue( "ValueListValues", values.ToArray() );
+			info.AddValue( "ValueListTexts", texts.ToArray() );
 		}
 
 		protected internal override ToolBase Clone( bool cloneNewInstance )
@@ -631,6 +662,23 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected ListTool( SerializationInfo info, StreamingContext context ) : base( info, context )
 		{
+			ListToolItem[] items = null;
+			ToolBase.ReadSerializedEntry( info, "ListToolItems", ref items );
+			ToolBase.ReadSerializedEntry( info, "SelectedItemIndex", ref this.selectedItemIndex );
+
+			foreach ( ListToolItem item in items ?? new ListToolItem[ 0 ] )
+				this.ListToolItems.Add( item.Key, item.Text, item.Checked ).Tag = item.Tag;
+		}
+
+		public override void GetObjectData( SerializationInfo info, StreamingContext context )
+		{
+			base.GetObjectData( info, context );
+
+			if ( this.ListToolItems.Count > 0 )
+				info.AddValue( "ListToolItems", new List<ListToolItem>( this.ListToolItems ).ToArray() );
+
+			if ( this.SelectedItemIndex >= 0 )
+				info.AddValue( "SelectedItemIndex", this.SelectedItemIndex );
 		}
 
 		protected internal override ToolBase Clone( bool cloneNewInstance )

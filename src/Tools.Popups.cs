@@ -602,6 +602,15 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected PopupColorPickerTool( SerializationInfo info, StreamingContext context ) : base( info, context )
 		{
+			ToolBase.ReadSerializedEntry( info, "Color", ref this.color );
+		}
+
+		public override void GetObjectData( SerializationInfo info, StreamingContext context )
+		{
+			base.GetObjectData( info, context );
+
+			if ( !this.Color.IsEmpty )
+				info.AddValue( "Color", this.Color );
 		}
 
 		protected internal override ToolBase Clone( bool cloneNewInstance )

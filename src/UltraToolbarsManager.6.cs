@@ -30,6 +30,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		private bool customizeDialogHasCapture;
 		private MiniToolbarDesigner miniToolbarDesigner;
 		private ToolDragPointInfo toolDragPointInfo;
+		private bool savingCustomizations = true;
 
 		[Browsable( false )]
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
@@ -118,6 +119,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			};
 
 			dialog.Show( this.GetDialogOwner( ) as IWin32Window );
+
+			// centred on a small form, or placed where it was last, the dialog still opens inside the working area
+			Rectangle area = Screen.GetWorkingArea( dialog );
+			dialog.Location = new Point( Math.Max( area.Left, Math.Min( dialog.Left, area.Right - dialog.Width ) ), Math.Max( area.Top, Math.Min( dialog.Top, area.Bottom - dialog.Height ) ) );
 		}
 
 		internal void EnterCustomizeMode( IToolbarCustomizer toolbarCustomizer )
@@ -411,7 +416,27 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		public void SaveAsBinary( Stream stream, bool saveCustomizations )
 		{
-			new BinaryFormatter( ).Serialize( stream, new UltraToolbarsStreamer( this ) );
+			this.Save( new BinaryFormatter( ), stream, saveCustomizations );
+		}
+
+		/// <summary>False while a layout is saved without the customizations made at run time.</summary>
+		internal bool SavingCustomizations
+		{
+			get { return this.savingCustomizations; }
+		}
+
+		private void Save( System.Runtime.Serialization.IFormatter formatter, Stream stream, bool saveCustomizations )
+		{
+			this.savingCustomizations = saveCustomizations;
+
+			try
+			{
+				formatter.Serialize( stream, new UltraToolbarsStreamer( this ) );
+			}
+			finally
+			{
+				this.savingCustomizations = true;
+			}
 		}
 
 		public void SaveAsBinary( string fileName, bool saveCustomizations )
@@ -422,7 +447,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		public void SaveAsXml( Stream stream, bool saveCustomizations )
 		{
-			new SoapFormatter( ).Serialize( stream, new UltraToolbarsStreamer( this ) );
+			this.Save( new SoapFormatter( ), stream, saveCustomizations );
 		}
 
 		public void SaveAsXml( string fileName, bool saveCustomizations )
@@ -444,13 +469,27 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		public void LoadFromXml( Stream stream )
 		{
-			this.LoadFromStreamer( (UltraToolbarsStreamer)new SoapFormatter( ).Deserialize( stream ) );
+			this.LoadFromStreamer( (UltraToolbarsStreamer)new SoapFormatter( ) { Binder = new EnumAsNameBinder( ) }.Deserialize( stream ) );
 		}
 
 		public void LoadFromXml( string fileName )
 		{
 			using ( FileStream stream = new FileStream( fileName, FileMode.Open, FileAccess.Read ) )
 				this.LoadFromXml( stream );
+		}
+
+		/// <summary>
+		/// Reads the enum values of an XML layout as their names, which the readers turn back through
+		/// Utils.DeserializeProperty (Mono's SOAP reader loses an enum value held in serialization data).
+		/// </summary>
+		private sealed class EnumAsNameBinder : SerializationBinder
+		{
+			public override Type BindToType( string assemblyName, string typeName )
+			{
+				Type type = Type.GetType( typeName + ", " + assemblyName );
+
+				return type != null && type.IsEnum ? typeof( string ) : type;
+			}
 		}
 
 		internal void SerializationHelper( SerializationInfo info, StreamingContext context )
