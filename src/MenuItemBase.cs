@@ -849,6 +849,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( shortcutWidth > 0 )
 				width += ShortcutGap + shortcutWidth;
 
+			// an editor tool shows its edit box after the caption
+			if ( this.Tool is TextEditorToolBase )
+				width += ShortcutGap + ( (TextEditorToolBase)this.Tool ).Width;
+
 			if ( agent.ShouldShowAddRemoveCheckColumn( this ) )
 				width += this.ToolbarsManager.CheckMarkElementSize.Width + 2;
 

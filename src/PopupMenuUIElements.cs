@@ -690,6 +690,15 @@ namespace Infragistics.Win.UltraWinToolbars
 
 				TextRenderer.DrawText( g, this.menuItem.Text, font, textRect, textColor, flags );
 
+				// an editor tool's edit box with its text
+				if ( this.menuItem.Tool is TextEditorToolBase )
+				{
+					Rectangle edit = this.EditorRect;
+					g.FillRectangle( SystemBrushes.Window, edit );
+					g.DrawRectangle( SystemPens.ControlDark, edit.X, edit.Y, edit.Width - 1, edit.Height - 1 );
+					TextRenderer.DrawText( g, ( (TextEditorToolBase)this.menuItem.Tool ).Text, font, Rectangle.Inflate( edit, -3, 0 ), SystemColors.WindowText, flags | TextFormatFlags.NoPrefix );
+				}
+
 				string shortcut = this.menuItem.ShortcutText;
 
 				if ( !string.IsNullOrEmpty( shortcut ) )
@@ -706,6 +715,19 @@ namespace Infragistics.Win.UltraWinToolbars
 				{
 					g.FillPolygon( brush, new Point[] { new Point( cx - 2, cy - 4 ), new Point( cx + 2, cy ), new Point( cx - 2, cy + 4 ) } );
 				}
+			}
+		}
+
+		// Where an editor tool of the menu shows its edit box: before the arrow area, as wide as the tool's edit area.
+		internal Rectangle EditorRect
+		{
+			get
+			{
+				Rectangle rect = this.RectInsideBorders;
+				int right = rect.Right - ( null != this.MenuAgent ? this.MenuAgent.Metrics.MenuitemArrowAreaWidth : 0 );
+				int width = this.menuItem.Tool is TextEditorToolBase ? ( (TextEditorToolBase)this.menuItem.Tool ).Width : 0;
+
+				return Rectangle.FromLTRB( right - width, rect.Top + 1, right, rect.Bottom - 1 );
 			}
 		}
 

@@ -120,9 +120,23 @@ namespace Infragistics.Win.UltraWinToolbars
 			return this.tool.IncrementClickCount( );
 		}
 
+		// An editor tool keeps the menu open: a click on it types into it in place.
+		internal override bool CloseAllMenusWhenClicked
+		{
+			get { return !( this.tool is TextEditorToolBase ) && base.CloseAllMenusWhenClicked; }
+		}
+
 		// Clicks the tool: counts the click for the personalized menus and raises ToolClick.
 		protected internal override void OnClick( )
 		{
+			PopupMenuItemUIElement element = this.UIElement as PopupMenuItemUIElement;
+
+			if ( this.tool is TextEditorToolBase && null != element )
+			{
+				( (TextEditorToolBase)this.tool ).EnterEditMode( element, element.EditorRect );
+				return;
+			}
+
 			this.IncrementClickCount( );
 			this.tool.OnToolClick( );
 		}

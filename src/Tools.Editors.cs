@@ -19,7 +19,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		private object editValue;
 		private Control editControl;
-		private ToolUIElement editElement;
+		private UIElement editElement;
 
 		protected TextEditorToolBase( string key ) : base( key )
 		{
@@ -166,7 +166,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.Text = control.Text;
 		}
 
-		internal void EnterEditMode( EditorToolUIElement element )
+		// Types into the tool in place: a text box over the edit area of its element on a toolbar or in a menu.
+		internal void EnterEditMode( UIElement element, Rectangle editRect )
 		{
 			if ( this.IsToolInEditMode || !this.EnabledResolved || null == element.Control )
 				return;
@@ -184,7 +185,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			Control control = this.CreateEditControl();
 			control.Font = element.Control.Font;
-			control.Bounds = element.EditAreaRect;
+			control.Bounds = editRect;
 			control.Leave += this.OnEditControlLeave;
 			control.KeyDown += this.OnEditControlKeyDown;
 			control.KeyPress += this.OnEditControlKeyPress;
@@ -296,6 +297,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				this.ExitEditMode( false, true );
 				e.Handled = true;
+
+				// Enter in a menu's editor also closes the menu, which takes the value
+				if ( this.OwnerIsMenuInternal && null != this.ToolbarsManager )
+					this.ToolbarsManager.PopupManager.CloseAllPopups();
 			}
 			else if ( e.KeyCode == Keys.Escape )
 			{
@@ -330,7 +335,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			EditorToolUIElement element = this.UIElement as EditorToolUIElement;
 
 			if ( null != element )
-				this.EnterEditMode( element );
+				this.EnterEditMode( element, element.EditAreaRect );
 		}
 	}
 

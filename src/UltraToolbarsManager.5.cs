@@ -203,8 +203,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			Keys keyCode = (Keys)( (int)m.WParam.ToInt64( ) & 0xFFFF );
 			Keys keyData = keyCode | Control.ModifierKeys;
 
-			// open menus take the keys (arrows, Enter, Escape, mnemonics), wherever the focus is
-			if ( ( m.Msg == WM_KEYDOWN || m.Msg == WM_SYSKEYDOWN ) && this.popupManager != null && this.popupManager.IsAnyPopupOpen )
+			// open menus take the keys (arrows, Enter, Escape, mnemonics), wherever the focus is, but for a tool being typed in
+			if ( ( m.Msg == WM_KEYDOWN || m.Msg == WM_SYSKEYDOWN ) && this.popupManager != null && this.popupManager.IsAnyPopupOpen && this.ToolInEditMode == null )
 				return this.popupManager.ProcessKeyDown( keyData );
 
 			Form form = this.FindForm( );

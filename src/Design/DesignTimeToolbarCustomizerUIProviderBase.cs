@@ -224,12 +224,13 @@ namespace Infragistics.Win.UltraWinToolbars.Design
         public bool ProcessEscapeKey(bool passToPopupContainer, bool ensureFormIsActive)
         {
             // Without a manager there is no popup, so the key is reported as not handled.
-            return null != this.internalToolbarsManager && this.internalToolbarsManager.ProcessEscapeKey(passToPopupContainer, ensureFormIsActive);
+            // A tool in edit mode (the Name box) takes its own keys.
+            return null != this.internalToolbarsManager && null == this.internalToolbarsManager.ToolInEditMode && this.internalToolbarsManager.ProcessEscapeKey(passToPopupContainer, ensureFormIsActive);
         }
 
         public bool ProcessNavigationKey(Keys keyCode, bool passToPopupContainer, bool ensureFormIsActive)
         {
-            return null != this.internalToolbarsManager && this.internalToolbarsManager.ProcessNavigationKey(keyCode, passToPopupContainer, ensureFormIsActive);
+            return null != this.internalToolbarsManager && null == this.internalToolbarsManager.ToolInEditMode && this.internalToolbarsManager.ProcessNavigationKey(keyCode, passToPopupContainer, ensureFormIsActive);
         }
         #endregion //IToolbarCustomizerUIProvider Members
 
