@@ -1,5 +1,8 @@
+using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinToolbars;
@@ -9,6 +12,178 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 {
 	public class CustomizeJobTests
 	{
+		private static object Field(object target, string name)
+		{
+			for (Type type = target.GetType(); type != null; type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+
+				if (field != null)
+					return field.GetValue(target);
+			}
+
+			return null;
+		}
+
+		/// <summary>Sends a mouse message of the button to the control at the point, through its own mouse handling.</summary>
+		private static void Mouse(Control control, string message, MouseButtons button, Point point)
+		{
+			typeof(Control).GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(control, new object[] { new MouseEventArgs(button, 1, point.X, point.Y, 0) });
+			Application.DoEvents();
+		}
+
+		private static Point Centre(Rectangle rect)
+		{
+			return new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2);
+		}
+
+		private static string[] Keys(UltraToolbar toolbar)
+		{
+			return toolbar.Tools.Cast<ToolBase>().Select(t => t.Key).ToArray();
+		}
+
+		/// <summary>Opens the customize dialog and right clicks the tool on the top dock area.</summary>
+		private static Form CustomizeAndRightClick(UltraToolbarsManager manager, ToolBase tool)
+		{
+			manager.ShowCustomizeDialog();
+			Application.DoEvents();
+
+			UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
+			Mouse(top, "OnMouseDown", MouseButtons.Right, Centre(tool.UIElement.Rect));
+			Mouse(top, "OnMouseUp", MouseButtons.Right, Centre(tool.UIElement.Rect));
+			return (Form)manager.Customizer.DialogOwner;
+		}
+
+		/// <summary>The open tool context menu of the customizer: its manager, and a click on its entry.</summary>
+		private static UltraToolbarsManager ClickContextMenuEntry(UltraToolbarsManager manager, string key)
+		{
+			UltraToolbarsManager menus = (UltraToolbarsManager)Field(Field(manager.Customizer, "internalToolbarsManager"), "internalToolbarsManager");
+			PopupControlBase popup = menus.CurrentPopupControl;
+			Assert.NotNull(popup);
+
+			PopupMenuItemUIElement item = popup.ControlElement.ChildElements.Cast<UIElement>()
+				.SelectMany(e => e.ChildElements.Cast<UIElement>()).OfType<PopupMenuItemUIElement>().First(e => e.MenuItem.Tool.Key == key);
+			ToolbarJobTests.Click(popup, Centre(item.Rect));
+			Application.DoEvents();
+			return menus;
+		}
+
+		[Fact]
+		public void WhileCustomizingARightClickOnAToolOpensItsContextMenuAndDeleteRemovesIt()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			using (Form dialog = CustomizeAndRightClick(manager, toolbar.Tools["Open"]))
+			{
+				Assert.Same(toolbar.Tools["Open"], manager.ToolBeingCustomized);
+				ClickContextMenuEntry(manager, "delete");
+
+				Assert.Equal(new[] { "New" }, Keys(toolbar));
+			}
+		}
+
+		[Fact]
+		public void NameTypedInTheContextMenuRenamesTheTool()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			using (Form dialog = CustomizeAndRightClick(manager, toolbar.Tools["Open"]))
+			{
+				UltraToolbarsManager menus = ClickContextMenuEntry(manager, "name");
+				Control editor = (Control)menus.ToolInEditMode.Editor;
+				editor.Text = "Browse";
+				typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { new KeyEventArgs(System.Windows.Forms.Keys.Enter) });
+				Application.DoEvents();
+
+				Assert.Equal("Browse", toolbar.Tools["Open"].CaptionResolved);
+				Assert.Null(menus.CurrentPopupControl);
+			}
+		}
+
+		[Fact]
+		public void BeginAGroupInTheContextMenuStartsAGroupAtTheTool()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			using (Form dialog = CustomizeAndRightClick(manager, toolbar.Tools["Open"]))
+			{
+				ClickContextMenuEntry(manager, "begin_a_group");
+
+				Assert.True(toolbar.Tools["Open"].IsFirstInGroupResolved);
+			}
+		}
+
+		/// <summary>Drags the tool from its place on the top dock area and releases it at the screen point.</summary>
+		private static void DragTool(UltraToolbarsManager manager, ToolBase tool, Point screenPoint)
+		{
+			UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
+			Mouse(top, "OnMouseDown", MouseButtons.Left, Centre(tool.UIElement.Rect));
+			Assert.Same(tool, manager.ToolBeingDragged);
+
+			Cursor.Position = screenPoint;
+			Mouse((Form)manager.Customizer.DialogOwner, "OnMouseUp", MouseButtons.Left, Point.Empty);
+		}
+
+		[Fact]
+		public void CommandDraggedFromTheDialogOntoAToolbarIsAddedThereAndTheDialogCloses()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			{
+				manager.Tools.Add(new ButtonTool("Cut"));
+				manager.ShowCustomizeDialog();
+				Application.DoEvents();
+				Form dialog = (Form)manager.Customizer.DialogOwner;
+				ListBox commands = (ListBox)Field(dialog, "lstCommands");
+				int cut = commands.Items.Cast<object>().Select(i => ((ToolWrapper)i).Tool.Key).ToList().IndexOf("Cut");
+				commands.SelectedIndex = cut;
+
+				Mouse(commands, "OnMouseDown", MouseButtons.Left, Centre(commands.GetItemRectangle(cut)));
+				Assert.True(dialog.Capture);
+				Rectangle open = toolbar.Tools["Open"].UIElement.Rect;
+				Cursor.Position = manager.GetValidDockArea(DockedPosition.Top).PointToScreen(new Point(open.Left + 2, open.Top + 2));
+				Mouse(dialog, "OnMouseUp", MouseButtons.Left, Point.Empty);
+
+				Assert.Equal(new[] { "New", "Cut", "Open" }, Keys(toolbar));
+				Assert.Null(manager.ToolBeingDragged);
+				((Button)Field(dialog, "cmdClose")).PerformClick();
+				Application.DoEvents();
+				Assert.False(manager.Customizing);
+			}
+		}
+
+		[Fact]
+		public void ToolDraggedOffEveryToolbarIsRemovedAndWithinItsToolbarMoves()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open", "Save"))
+			{
+				manager.ShowCustomizeDialog();
+				Application.DoEvents();
+
+				using ((Form)manager.Customizer.DialogOwner)
+				{
+					Rectangle newRect = toolbar.Tools["New"].UIElement.Rect;
+					DragTool(manager, toolbar.Tools["Save"], manager.GetValidDockArea(DockedPosition.Top).PointToScreen(new Point(newRect.Left + 1, newRect.Top + 1)));
+					Assert.Equal(new[] { "Save", "New", "Open" }, Keys(toolbar));
+
+					DragTool(manager, toolbar.Tools["New"], form.PointToScreen(new Point(200, 250)));
+					Assert.Equal(new[] { "Save", "Open" }, Keys(toolbar));
+				}
+			}
+		}
+
 		/// <summary>Saves the manager's layout and loads it into a new manager on a new form.</summary>
 		private static UltraToolbarsManager RoundTrip(UltraToolbarsManager manager, bool xml, bool saveCustomizations)
 		{
