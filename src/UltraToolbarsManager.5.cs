@@ -94,6 +94,16 @@ namespace Infragistics.Win.UltraWinToolbars
 				if ( dockArea != null )
 					dockArea.Invalidate( true );
 			}
+
+			if ( this.toolbars == null )
+				return;
+
+			// and the floating toolbars
+			foreach ( UltraToolbar toolbar in this.toolbars )
+			{
+				if ( toolbar.FloatingWindow != null )
+					toolbar.FloatingWindow.Invalidate( true );
+			}
 		}
 
 		internal ToolBase GetToolThatContainsControl( Control control )

@@ -285,8 +285,16 @@ namespace Infragistics.Win.UltraWinToolbars
 		private UltraToolbar GetToolbarAtScreenPoint( Point screenPoint, out int index )
 		{
 			index = -1;
+			List<UltraToolbarsDockArea> dockAreas = new List<UltraToolbarsDockArea>( this.GetDockAreas( ) );
 
-			foreach ( UltraToolbarsDockArea dockArea in this.GetDockAreas( ) )
+			// the floating toolbars take drops too
+			foreach ( UltraToolbar floating in this.Toolbars )
+			{
+				if ( floating.FloatingWindow != null && floating.FloatingWindow.Visible )
+					dockAreas.Add( floating.FloatingWindow.DockArea );
+			}
+
+			foreach ( UltraToolbarsDockArea dockArea in dockAreas )
 			{
 				if ( dockArea == null || !dockArea.Visible || dockArea.MainUIElement == null )
 					continue;
