@@ -240,10 +240,14 @@ namespace Infragistics.Win.UltraWinToolbars
 			ToolBase tool = this.toolBeingDragged;
 			int index;
 			UltraToolbar toolbar = this.GetToolbarAtScreenPoint( Cursor.Position, out index );
+			UIElement element = tool != null ? tool.UIElement : null;
+
+			// a release over the dragged tool itself (a click) leaves it where it is
+			bool overItself = element != null && element.Control != null && element.Control.RectangleToScreen( element.Rect ).Contains( Cursor.Position );
 
 			this.DragToolCancelled( );
 
-			if ( tool == null )
+			if ( tool == null || overItself )
 				return;
 
 			ToolsCollectionBase source = tool.OwnerIsToolbarsManager ? null : tool.ParentCollection;

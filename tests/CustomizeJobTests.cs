@@ -162,7 +162,7 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
-		public void ToolDraggedOffEveryToolbarIsRemovedAndWithinItsToolbarMoves()
+		public void ToolClickedStaysDraggedWithinItsToolbarMovesAndOffEveryToolbarIsRemoved()
 		{
 			UltraToolbarsManager manager;
 			UltraToolbar toolbar;
@@ -174,8 +174,12 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 
 				using ((Form)manager.Customizer.DialogOwner)
 				{
+					UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
+					DragTool(manager, toolbar.Tools["Open"], top.PointToScreen(Centre(toolbar.Tools["Open"].UIElement.Rect)));
+					Assert.Equal(new[] { "New", "Open", "Save" }, Keys(toolbar));
+
 					Rectangle newRect = toolbar.Tools["New"].UIElement.Rect;
-					DragTool(manager, toolbar.Tools["Save"], manager.GetValidDockArea(DockedPosition.Top).PointToScreen(new Point(newRect.Left + 1, newRect.Top + 1)));
+					DragTool(manager, toolbar.Tools["Save"], top.PointToScreen(new Point(newRect.Left + 1, newRect.Top + 1)));
 					Assert.Equal(new[] { "Save", "New", "Open" }, Keys(toolbar));
 
 					DragTool(manager, toolbar.Tools["New"], form.PointToScreen(new Point(200, 250)));
