@@ -406,9 +406,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( ( msgInfo.Buttons & MouseButtons.Right ) == MouseButtons.Right )
 			{
 				// While customizing, a right click on a tool goes on to the tool (its context menu).
+				if ( this.ToolbarsManager.Customizing && null != ( this.ElementFromPoint( new Point( msgInfo.X, msgInfo.Y ) ) ?? this ).GetContext( typeof( ToolBase ) ) )
+					return false;
+
 				if ( this.ToolbarsManager.Customizing &&
-					this.ToolbarsManager.CustomizeDialog.ShouldDisplayToolbarList &&
-					null == ( this.ElementFromPoint( new Point( msgInfo.X, msgInfo.Y ) ) ?? this ).GetContext( typeof( ToolBase ) ) )
+					this.ToolbarsManager.CustomizeDialog.ShouldDisplayToolbarList )
 				{
 					Point p = new Point( msgInfo.X, msgInfo.Y );
 
