@@ -104,17 +104,20 @@ namespace Infragistics.Win
 			return ExtractExistingElement(elements, type, exactMatch, null);
 		}
 
-		// Takes out of the list and returns an element of the type (exactly, when exactMatch) and, when given, of the primary context.
+		// Takes out of the list and returns an element of the type (exactly, when exactMatch) and, when given, of the primary context;
+		// never one added to the list during the positioning pass under way.
 		public static UIElement ExtractExistingElement(ArrayList elements, Type type, bool exactMatch, object context)
 		{
 			if (elements == null || type == null)
 				return null;
 
+			UIElementsCollection collection = elements as UIElementsCollection;
+
 			for (int i = 0; i < elements.Count; i++)
 			{
 				UIElement element = elements[i] as UIElement;
 
-				if (element == null)
+				if (element == null || (collection != null && collection.AddedDuringPass(element)))
 					continue;
 
 				bool typeMatches = exactMatch ? element.GetType() == type : type.IsInstanceOfType(element);
@@ -123,10 +126,6 @@ namespace Infragistics.Win
 					continue;
 
 				if (context != null && element.PrimaryContext != context)
-					continue;
-
-				// An element already added back while the owner positions its children is in use again.
-				if (elements is UIElementsCollection && ((UIElementsCollection)elements).IsNotedAdd(element))
 					continue;
 
 				elements.RemoveAt(i);

@@ -45,16 +45,16 @@ namespace Infragistics.Win
 			base.Insert(index, value);
 		}
 
-		internal bool IsNotedAdd(object value)
-		{
-			return this.added != null && this.added.Contains(value);
-		}
-
 		internal ArrayList StartNotingAdds()
 		{
 			ArrayList previous = this.added;
 			this.added = new ArrayList();
 			return previous;
+		}
+
+		internal bool AddedDuringPass(object element)
+		{
+			return this.added != null && this.added.Contains(element);
 		}
 
 		internal ArrayList EndNotingAdds(ArrayList previous)
