@@ -548,7 +548,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected override void OnToolClick()
 		{
-			this.EditorTool.EnterEditMode( this, this.EditAreaRect );
+			this.EditorTool.EnterEditMode( this );
 		}
 	}
 

@@ -166,6 +166,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.Text = control.Text;
 		}
 
+		internal void EnterEditMode( EditorToolUIElement element )
+		{
+			this.EnterEditMode( element, element.EditAreaRect );
+		}
+
 		// Types into the tool in place: a text box over the edit area of its element on a toolbar or in a menu.
 		internal void EnterEditMode( UIElement element, Rectangle editRect )
 		{
@@ -335,7 +340,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			EditorToolUIElement element = this.UIElement as EditorToolUIElement;
 
 			if ( null != element )
-				this.EnterEditMode( element, element.EditAreaRect );
+				this.EnterEditMode( element );
 		}
 	}
 
