@@ -19,7 +19,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		private object editValue;
 		private Control editControl;
-		private ToolUIElement editElement;
+		private UIElement editElement;
 
 		protected TextEditorToolBase( string key ) : base( key )
 		{
@@ -168,6 +168,12 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		internal void EnterEditMode( EditorToolUIElement element )
 		{
+			this.EnterEditMode( element, element.EditAreaRect );
+		}
+
+		// Types into the tool in place: a text box over the edit area of its element on a toolbar or in a menu.
+		internal void EnterEditMode( UIElement element, Rectangle editRect )
+		{
 			if ( this.IsToolInEditMode || !this.EnabledResolved || null == element.Control )
 				return;
 
@@ -184,7 +190,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			Control control = this.CreateEditControl();
 			control.Font = element.Control.Font;
-			control.Bounds = element.EditAreaRect;
+			control.Bounds = editRect;
 			control.Leave += this.OnEditControlLeave;
 			control.KeyDown += this.OnEditControlKeyDown;
 			control.KeyPress += this.OnEditControlKeyPress;
@@ -296,6 +302,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				this.ExitEditMode( false, true );
 				e.Handled = true;
+
+				// Enter in a menu's editor also closes the menu, which takes the value
+				if ( this.OwnerIsMenuInternal && null != this.ToolbarsManager )
+					this.ToolbarsManager.PopupManager.CloseAllPopups();
 			}
 			else if ( e.KeyCode == Keys.Escape )
 			{
@@ -371,6 +381,37 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected ComboBoxTool( SerializationInfo info, StreamingContext context ) : base( info, context )
 		{
+			object[] values = null;
+			string[] texts = null;
+			ToolBase.ReadSerializedEntry( info, "DropDownStyle", ref this.dropDownStyle );
+			ToolBase.ReadSerializedEntry( info, "ValueListValues", ref values );
+			ToolBase.ReadSerializedEntry( info, "ValueListTexts", ref texts );
+
+			for ( int i = 0; null != values && i < values.Length; i++ )
+				this.ValueList.ValueListItems.Add( values[ i ], texts[ i ] );
+		}
+
+		public override void GetObjectData( SerializationInfo info, StreamingContext context )
+		{
+			base.GetObjectData( info, context );
+
+			if ( this.DropDownStyle != DropDownStyle.Default )
+				info.AddValue( "DropDownStyle", this.DropDownStyle );
+
+			if ( this.ValueList.ValueListItems.Count == 0 )
+				return;
+
+			List<object> values = new List<object>();
+			List<string> texts = new List<string>();
+
+			foreach ( ValueListItem item in this.ValueList.ValueListItems )
+			{
+				values.Add( item.DataValue );
+				texts.Add( item.DisplayText );
+			}
+
+			info.AddValue( "ValueListValues", values.ToArray() );
+			info.AddValue( "ValueListTexts", texts.ToArray() );
 		}
 
 		protected internal override ToolBase Clone( bool cloneNewInstance )
@@ -631,6 +672,23 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected ListTool( SerializationInfo info, StreamingContext context ) : base( info, context )
 		{
+			ListToolItem[] items = null;
+			ToolBase.ReadSerializedEntry( info, "ListToolItems", ref items );
+			ToolBase.ReadSerializedEntry( info, "SelectedItemIndex", ref this.selectedItemIndex );
+
+			foreach ( ListToolItem item in items ?? new ListToolItem[ 0 ] )
+				this.ListToolItems.Add( item.Key, item.Text, item.Checked ).Tag = item.Tag;
+		}
+
+		public override void GetObjectData( SerializationInfo info, StreamingContext context )
+		{
+			base.GetObjectData( info, context );
+
+			if ( this.ListToolItems.Count > 0 )
+				info.AddValue( "ListToolItems", new List<ListToolItem>( this.ListToolItems ).ToArray() );
+
+			if ( this.SelectedItemIndex >= 0 )
+				info.AddValue( "SelectedItemIndex", this.SelectedItemIndex );
 		}
 
 		protected internal override ToolBase Clone( bool cloneNewInstance )

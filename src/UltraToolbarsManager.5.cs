@@ -94,6 +94,16 @@ namespace Infragistics.Win.UltraWinToolbars
 				if ( dockArea != null )
 					dockArea.Invalidate( true );
 			}
+
+			if ( this.toolbars == null )
+				return;
+
+			// and the floating toolbars
+			foreach ( UltraToolbar toolbar in this.toolbars )
+			{
+				if ( toolbar.FloatingWindow != null )
+					toolbar.FloatingWindow.Invalidate( true );
+			}
 		}
 
 		internal ToolBase GetToolThatContainsControl( Control control )
@@ -213,8 +223,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			Keys keyCode = (Keys)( (int)m.WParam.ToInt64( ) & 0xFFFF );
 			Keys keyData = keyCode | Control.ModifierKeys;
 
-			// open menus take the keys (arrows, Enter, Escape, mnemonics), wherever the focus is
-			if ( ( m.Msg == WM_KEYDOWN || m.Msg == WM_SYSKEYDOWN ) && this.popupManager != null && this.popupManager.IsAnyPopupOpen )
+			// open menus take the keys (arrows, Enter, Escape, mnemonics), wherever the focus is, but for a tool being typed in
+			if ( ( m.Msg == WM_KEYDOWN || m.Msg == WM_SYSKEYDOWN ) && this.popupManager != null && this.popupManager.IsAnyPopupOpen && this.ToolInEditMode == null )
 				return this.popupManager.ProcessKeyDown( keyData );
 
 			Form form = this.FindForm( );

@@ -1,0 +1,284 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Infragistics.Win;
+using Infragistics.Win.UltraWinToolbars;
+using Xunit;
+
+namespace Fensarix.Win.UltraWinToolbars.Tests
+{
+	public class CustomizeJobTests
+	{
+		private static object Field(object target, string name)
+		{
+			for (Type type = target.GetType(); type != null; type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+
+				if (field != null)
+					return field.GetValue(target);
+			}
+
+			return null;
+		}
+
+		/// <summary>Sends a mouse message of the button to the control at the point, through its own mouse handling.</summary>
+		private static void Mouse(Control control, string message, MouseButtons button, Point point)
+		{
+			typeof(Control).GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(control, new object[] { new MouseEventArgs(button, 1, point.X, point.Y, 0) });
+			Application.DoEvents();
+		}
+
+		private static Point Centre(Rectangle rect)
+		{
+			return new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2);
+		}
+
+		private static string[] Keys(UltraToolbar toolbar)
+		{
+			return toolbar.Tools.Cast<ToolBase>().Select(t => t.Key).ToArray();
+		}
+
+		/// <summary>Opens the customize dialog and right clicks the tool on the top dock area.</summary>
+		private static Form CustomizeAndRightClick(UltraToolbarsManager manager, ToolBase tool)
+		{
+			manager.ShowCustomizeDialog();
+			Application.DoEvents();
+
+			UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
+			Mouse(top, "OnMouseDown", MouseButtons.Right, Centre(tool.UIElement.Rect));
+			Mouse(top, "OnMouseUp", MouseButtons.Right, Centre(tool.UIElement.Rect));
+			return (Form)manager.Customizer.DialogOwner;
+		}
+
+		/// <summary>The open tool context menu of the customizer: its manager, and a click on its entry.</summary>
+		private static UltraToolbarsManager ClickContextMenuEntry(UltraToolbarsManager manager, string key)
+		{
+			UltraToolbarsManager menus = (UltraToolbarsManager)Field(Field(manager.Customizer, "internalToolbarsManager"), "internalToolbarsManager");
+			PopupControlBase popup = menus.CurrentPopupControl;
+			Assert.NotNull(popup);
+
+			PopupMenuItemUIElement item = popup.ControlElement.ChildElements.Cast<UIElement>()
+				.SelectMany(e => e.ChildElements.Cast<UIElement>()).OfType<PopupMenuItemUIElement>().First(e => e.MenuItem.Tool.Key == key);
+			ToolbarJobTests.Click(popup, Centre(item.Rect));
+			Application.DoEvents();
+			return menus;
+		}
+
+		[Fact]
+		public void WhileCustomizingARightClickOnAToolOpensItsContextMenuAndDeleteRemovesIt()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			using (Form dialog = CustomizeAndRightClick(manager, toolbar.Tools["Open"]))
+			{
+				Assert.Same(toolbar.Tools["Open"], manager.ToolBeingCustomized);
+				ClickContextMenuEntry(manager, "delete");
+
+				Assert.Equal(new[] { "New" }, Keys(toolbar));
+			}
+		}
+
+		[Fact]
+		public void NameTypedInTheContextMenuRenamesTheTool()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			using (Form dialog = CustomizeAndRightClick(manager, toolbar.Tools["Open"]))
+			{
+				UltraToolbarsManager menus = ClickContextMenuEntry(manager, "name");
+				Control editor = (Control)menus.ToolInEditMode.Editor;
+				editor.Text = "Browse";
+				typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { new KeyEventArgs(System.Windows.Forms.Keys.Enter) });
+				Application.DoEvents();
+
+				Assert.Equal("Browse", toolbar.Tools["Open"].CaptionResolved);
+				Assert.Null(menus.CurrentPopupControl);
+			}
+		}
+
+		[Fact]
+		public void BeginAGroupInTheContextMenuStartsAGroupAtTheTool()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			using (Form dialog = CustomizeAndRightClick(manager, toolbar.Tools["Open"]))
+			{
+				ClickContextMenuEntry(manager, "begin_a_group");
+
+				Assert.True(toolbar.Tools["Open"].IsFirstInGroupResolved);
+			}
+		}
+
+		/// <summary>Drags the tool from its place on the top dock area and releases it at the screen point.</summary>
+		private static void DragTool(UltraToolbarsManager manager, ToolBase tool, Point screenPoint)
+		{
+			UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
+			Mouse(top, "OnMouseDown", MouseButtons.Left, Centre(tool.UIElement.Rect));
+			Assert.Same(tool, manager.ToolBeingDragged);
+
+			Cursor.Position = screenPoint;
+			Mouse((Form)manager.Customizer.DialogOwner, "OnMouseUp", MouseButtons.Left, Point.Empty);
+		}
+
+		[Fact]
+		public void CommandDraggedFromTheDialogOntoAToolbarIsAddedThereAndTheDialogCloses()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			{
+				manager.Tools.Add(new ButtonTool("Cut"));
+				manager.ShowCustomizeDialog();
+				Application.DoEvents();
+				Form dialog = (Form)manager.Customizer.DialogOwner;
+				ListBox commands = (ListBox)Field(dialog, "lstCommands");
+				int cut = commands.Items.Cast<object>().Select(i => ((ToolWrapper)i).Tool.Key).ToList().IndexOf("Cut");
+				commands.SelectedIndex = cut;
+
+				Mouse(commands, "OnMouseDown", MouseButtons.Left, Centre(commands.GetItemRectangle(cut)));
+				Assert.True(dialog.Capture);
+				Rectangle open = toolbar.Tools["Open"].UIElement.Rect;
+				Cursor.Position = manager.GetValidDockArea(DockedPosition.Top).PointToScreen(new Point(open.Left + 2, open.Top + 2));
+				Mouse(dialog, "OnMouseUp", MouseButtons.Left, Point.Empty);
+
+				Assert.Equal(new[] { "New", "Cut", "Open" }, Keys(toolbar));
+				Assert.Null(manager.ToolBeingDragged);
+				((Button)Field(dialog, "cmdClose")).PerformClick();
+				Application.DoEvents();
+				Assert.False(manager.Customizing);
+			}
+		}
+
+		[Fact]
+		public void ToolClickedStaysDraggedWithinItsToolbarMovesAndOffEveryToolbarIsRemoved()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open", "Save"))
+			{
+				manager.ShowCustomizeDialog();
+				Application.DoEvents();
+
+				using ((Form)manager.Customizer.DialogOwner)
+				{
+					UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
+					DragTool(manager, toolbar.Tools["Open"], top.PointToScreen(Centre(toolbar.Tools["Open"].UIElement.Rect)));
+					Assert.Equal(new[] { "New", "Open", "Save" }, Keys(toolbar));
+
+					Rectangle newRect = toolbar.Tools["New"].UIElement.Rect;
+					DragTool(manager, toolbar.Tools["Save"], top.PointToScreen(new Point(newRect.Left + 1, newRect.Top + 1)));
+					Assert.Equal(new[] { "Save", "New", "Open" }, Keys(toolbar));
+
+					DragTool(manager, toolbar.Tools["New"], form.PointToScreen(new Point(200, 250)));
+					Assert.Equal(new[] { "Save", "Open" }, Keys(toolbar));
+				}
+			}
+		}
+
+		/// <summary>Saves the manager's layout and loads it into a new manager on a new form.</summary>
+		private static UltraToolbarsManager RoundTrip(UltraToolbarsManager manager, bool xml, bool saveCustomizations)
+		{
+			MemoryStream stream = new MemoryStream();
+
+			if (xml)
+				manager.SaveAsXml(stream, saveCustomizations);
+			else
+				manager.SaveAsBinary(stream, saveCustomizations);
+
+			stream.Position = 0;
+			UltraToolbarsManager loaded = new UltraToolbarsManager();
+
+			if (xml)
+				loaded.LoadFromXml(stream);
+			else
+				loaded.LoadFromBinary(stream);
+
+			return loaded;
+		}
+
+		[Theory]
+		[InlineData(true)]
+		[InlineData(false)]
+		public void ChangedLayoutSavedAndLoadedIntoANewManagerComesBack(bool xml)
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open", "Cut"))
+			{
+				toolbar.Tools["Open"].CustomizedVisible = DefaultableBoolean.False;
+				toolbar.Tools["Cut"].InstanceProps.IsFirstInGroup = true;
+				toolbar.Text = "Mine";
+				toolbar.Float(new Point(300, 300));
+				manager.ToolbarSettings.AllowHiding = DefaultableBoolean.False;
+				manager.Tools["New"].SharedProps.Caption = "Create";
+
+				UltraToolbarsManager loaded = RoundTrip(manager, xml, true);
+
+				Assert.Equal(new[] { "New", "Open", "Cut" }, new[] { loaded.Tools[0].Key, loaded.Tools[1].Key, loaded.Tools[2].Key });
+				Assert.Equal("Mine", loaded.Toolbars["Standard"].Text);
+				Assert.Equal(DockedPosition.Floating, loaded.Toolbars["Standard"].DockedPosition);
+				Assert.Equal(DefaultableBoolean.False, loaded.ToolbarSettings.AllowHiding);
+				Assert.Equal(DefaultableBoolean.False, loaded.Toolbars["Standard"].Tools["Open"].CustomizedVisible);
+				Assert.True(loaded.Toolbars["Standard"].Tools["Cut"].InstanceProps.IsFirstInGroup);
+				Assert.Equal("Create", loaded.Toolbars["Standard"].Tools["New"].CaptionResolved);
+			}
+		}
+
+		[Fact]
+		public void LayoutSavedWithoutCustomizationsLeavesThemOut()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			{
+				toolbar.Tools["Open"].CustomizedVisible = DefaultableBoolean.False;
+				toolbar.Tools["New"].CustomizedCaption = "Renamed";
+
+				UltraToolbarsManager loaded = RoundTrip(manager, true, false);
+
+				Assert.Equal(DefaultableBoolean.Default, loaded.Toolbars["Standard"].Tools["Open"].CustomizedVisible);
+				Assert.Equal("New", loaded.Toolbars["Standard"].Tools["New"].CaptionResolved);
+				Assert.True(manager.SavingCustomizations);
+			}
+		}
+
+		[Fact]
+		public void ListToolItemsAndComboBoxValuesSurviveARoundTrip()
+		{
+			UltraToolbarsManager manager = new UltraToolbarsManager();
+			ListTool list = new ListTool("Windows");
+			list.ListToolItems.Add("a", "First", true);
+			list.ListToolItems.Add("b", "Second");
+			list.SelectedItemIndex = 1;
+			ComboBoxTool combo = new ComboBoxTool("Zoom") { DropDownStyle = DropDownStyle.DropDownList };
+			combo.ValueList.ValueListItems.Add(100, "100%");
+			manager.Tools.AddRange(new ToolBase[] { list, combo, new PopupColorPickerTool("Colour") { Color = Color.Red } });
+
+			UltraToolbarsManager loaded = RoundTrip(manager, true, true);
+			ListTool loadedList = (ListTool)loaded.Tools["Windows"];
+			ComboBoxTool loadedCombo = (ComboBoxTool)loaded.Tools["Zoom"];
+
+			Assert.Equal(new[] { "First", "Second" }, new[] { loadedList.ListToolItems[0].Text, loadedList.ListToolItems[1].Text });
+			Assert.True(loadedList.ListToolItems["a"].Checked);
+			Assert.Equal(1, loadedList.SelectedItemIndex);
+			Assert.Equal(DropDownStyle.DropDownList, loadedCombo.DropDownStyle);
+			Assert.Equal("100%", loadedCombo.ValueList.ValueListItems[0].DisplayText);
+			Assert.Equal(Color.Red.ToArgb(), ((PopupColorPickerTool)loaded.Tools["Colour"]).Color.ToArgb());
+		}
+	}
+}
