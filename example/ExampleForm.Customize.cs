@@ -26,11 +26,14 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 
 			for (int i = 0; i < tools.GetLength(0); i++)
 			{
-				ButtonTool tool = new ButtonTool(tools[i, 0]);
+				// The Edit menu (ExampleForm.Menus.cs) holds Cut, Copy and Paste already.
+				bool exists = this.toolbarsManager.Tools.Exists(tools[i, 0]);
+				ToolBase tool = exists ? this.toolbarsManager.Tools[tools[i, 0]] : new ButtonTool(tools[i, 0]);
 				tool.SharedProps.Category = tools[i, 1];
 				tool.SharedProps.Caption = tools[i, 2];
 				tool.SharedProps.CustomizerDescription = tools[i, 3];
-				this.toolbarsManager.Tools.Add(tool);
+				if (!exists)
+					this.toolbarsManager.Tools.Add(tool);
 
 				// Cut stays off every toolbar: it is dragged there from the dialog's Commands list.
 				if (i > 0)
@@ -47,10 +50,6 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 					case "SaveBinary": this.toolbarsManager.SaveAsBinary(file + ".bin", true); break;
 					case "LoadBinary": this.toolbarsManager.LoadFromBinary(file + ".bin"); break;
 				}
-			};
-			this.toolbarsManager.ToolbarModified += delegate(object sender, ToolbarModifiedEventArgs e)
-			{
-				Console.WriteLine("ToolbarModified: " + e.Toolbar.Key + " " + e.ToolbarChangeType);
 			};
 		}
 	}

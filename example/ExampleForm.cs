@@ -52,7 +52,7 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			styleLabel.SharedProps.Caption = "&Style:";
 			ComboBoxTool styleTool = new ComboBoxTool("Style");
 			styleTool.SharedProps.Caption = "Style &list";
-			foreach (ToolbarStyle style in new[] { ToolbarStyle.Default, ToolbarStyle.Office2003, ToolbarStyle.Office2007, ToolbarStyle.Office2010, ToolbarStyle.Office2013, ToolbarStyle.WindowsVista })
+			foreach (ToolbarStyle style in new[] { ToolbarStyle.Default, ToolbarStyle.Office2000, ToolbarStyle.Office2003, ToolbarStyle.Office2007, ToolbarStyle.Office2010, ToolbarStyle.Office2013, ToolbarStyle.WindowsVista })
 				styleTool.ValueList.ValueListItems.Add(style, style.ToString());
 			this.toolbarsManager.Tools.AddRange(new ToolBase[] { phoneTool, findTool, styleLabel, styleTool });
 
