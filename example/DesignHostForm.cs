@@ -1,6 +1,11 @@
 using System;
+using System.Collections;
+using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
+using Infragistics.Win.UltraWinToolbars;
 
 namespace Fensarix.Win.UltraWinToolbars.Example
 {
@@ -9,10 +14,107 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 	/// </summary>
 	public class DesignHostForm : Form
 	{
+		private readonly HostSurface surface = new HostSurface();
+
 		public DesignHostForm()
 		{
 			this.Text = "Designer host";
 			this.ClientSize = new Size(900, 600);
+
+			// the services the designer asks for beside those of the surface
+			this.surface.BeginLoad(typeof(Form));
+			IDesignerHost host = (IDesignerHost)this.surface.GetService(typeof(IDesignerHost));
+			((Form)host.RootComponent).Text = "Designed form";
+			((Form)host.RootComponent).Size = new Size(560, 420);
+
+			// the manager through the host, so that its designer attaches and docks it within the form
+			UltraToolbarsManager manager = (UltraToolbarsManager)host.CreateComponent(typeof(UltraToolbarsManager));
+			((IComponentInitializer)host.GetDesigner(manager)).InitializeNewComponent(null);
+			foreach (string key in new[] { "New", "Open", "Save" })
+				manager.Tools.Add(new ButtonTool(key) { SharedProps = { Caption = key } });
+			UltraToolbar toolbar = new UltraToolbar("Standard");
+			manager.Toolbars.Add(toolbar);
+			toolbar.Tools.AddToolRange(new[] { "New", "Open", "Save" });
+			manager.Ribbon.Tabs.Add("Home");
+			Panel panel = (Panel)host.CreateComponent(typeof(Panel), "panel1");
+			panel.SetBounds(20, 80, 200, 120);
+			((Form)host.RootComponent).Controls.Add(panel);
+
+			Control view = (Control)this.surface.View;
+			view.Dock = DockStyle.Fill;
+			PropertyGrid grid = new PropertyGrid { Dock = DockStyle.Right, Width = 280, SelectedObject = manager };
+			ISelectionService selection = (ISelectionService)host.GetService(typeof(ISelectionService));
+			selection.SelectionChanged += delegate { grid.SelectedObject = selection.PrimarySelection; };
+
+			// the verbs menu: the designer's verbs and the ribbon on or off
+			MenuItem verbs = new MenuItem("&Verbs");
+			foreach (DesignerVerb verb in host.GetDesigner(manager).Verbs)
+				verbs.MenuItems.Add(verb.Text, delegate { verb.Invoke(); });
+			verbs.MenuItems.Add("&Ribbon on/off", delegate { manager.Ribbon.Visible = !manager.Ribbon.Visible; grid.Refresh(); });
+			this.Menu = new MainMenu(new[] { verbs });
+
+			this.Controls.Add(view);
+			this.Controls.Add(grid);
+		}
+
+		public DesignSurface Surface
+		{
+			get { return this.surface; }
+		}
+
+		/// <summary>The surface with the services the designer asks for beside those it has.</summary>
+		private class HostSurface : DesignSurface
+		{
+			public HostSurface()
+			{
+				this.ServiceContainer.AddService(typeof(IMenuCommandService), new MenuCommandService(this));
+				this.ServiceContainer.RemoveService(typeof(ISelectionService));
+				this.ServiceContainer.AddService(typeof(ISelectionService), new HostSelectionService());
+			}
+		}
+
+		/// <summary>
+		/// The selection as a forms designer keeps it: any object (the manager, a tool), where Mono's holds components only.
+		/// Mono's surface draws a frame round each of GetSelectedComponents and takes each for a control: it gets the controls.
+		/// </summary>
+		private class HostSelectionService : ISelectionService
+		{
+			private object[] selection = new object[0];
+
+			public event EventHandler SelectionChanging;
+			public event EventHandler SelectionChanged;
+
+			public object PrimarySelection
+			{
+				get { return this.selection.Length > 0 ? this.selection[0] : null; }
+			}
+
+			public int SelectionCount
+			{
+				get { return this.selection.Length; }
+			}
+
+			public bool GetComponentSelected(object component)
+			{
+				return Array.IndexOf(this.selection, component) >= 0;
+			}
+
+			public ICollection GetSelectedComponents()
+			{
+				return this.selection.OfType<Control>().ToArray();
+			}
+
+			public void SetSelectedComponents(ICollection components)
+			{
+				this.SetSelectedComponents(components, SelectionTypes.Replace);
+			}
+
+			public void SetSelectedComponents(ICollection components, SelectionTypes selectionType)
+			{
+				this.SelectionChanging?.Invoke(this, EventArgs.Empty);
+				this.selection = components == null ? new object[0] : components.Cast<object>().ToArray();
+				this.SelectionChanged?.Invoke(this, EventArgs.Empty);
+			}
 		}
 	}
 }

@@ -500,7 +500,10 @@ namespace Infragistics.Win.UltraWinToolbars
 				return;
 			}
 
-			layout.SetCurrentExtent(rect.Width);
+			// at design time a button after the last group adds a group
+			string newGroupCaption = tab.Ribbon != null && tab.Ribbon.IsDesignMode ? Infragistics.Shared.SR.GetString("NewRibbonGroupButtonCaption") : null;
+			int newGroupWidth = newGroupCaption != null ? TextRenderer.MeasureText(newGroupCaption, Control.DefaultFont).Width + 16 : 0;
+			layout.SetCurrentExtent(rect.Width - newGroupWidth);
 			layout.CalculateItemPositions();
 
 			int x = rect.X + RibbonTabPageLayoutItem.GroupSpacing;
@@ -511,6 +514,16 @@ namespace Infragistics.Win.UltraWinToolbars
 				group.Layout.LastPosition = groupRect;
 				this.AddGroupElement(oldList, group, groupRect, group.IsCollapsed);
 				x += width + RibbonTabPageLayoutItem.GroupSpacing;
+			}
+
+			if (newGroupCaption != null)
+			{
+				Design.NewRibbonGroupButtonUIElement button = (Design.NewRibbonGroupButtonUIElement)UIElement.ExtractExistingElement(oldList, typeof(Design.NewRibbonGroupButtonUIElement), true)
+					?? new Design.NewRibbonGroupButtonUIElement(this, tab);
+				button.Initialize(tab);
+				button.ImageAndTextElement.Text = newGroupCaption;
+				button.Rect = new Rectangle(x, rect.Y + 1, newGroupWidth, Math.Max(0, rect.Height - 2));
+				this.ChildElements.Add(button);
 			}
 		}
 

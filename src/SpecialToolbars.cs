@@ -218,6 +218,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		// The tools offered in the toolbar's customize menu
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Content )]
+		[Editor( typeof( Design.QatContextMenuToolsEditor ), typeof( System.Drawing.Design.UITypeEditor ) )]
 		public ToolsCollection ContextMenuTools
 		{
 			get
@@ -366,7 +367,8 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			UltraToolbarsManager manager = this.ToolbarsManager;
 
-			if ( manager == null || !this.visible || !this.HasTools || !this.Tools.ContainsVisibleTools( false ) )
+			// the mini toolbar's designer shows it even empty, ready to receive tools
+			if ( manager == null || ( !( sourceControl is Design.MiniToolbarDesigner ) && ( !this.visible || !this.HasTools || !this.Tools.ContainsVisibleTools( false ) ) ) )
 				return null;
 
 			BeforeMiniToolbarShownEventArgs args = new BeforeMiniToolbarShownEventArgs( this, location );

@@ -10,6 +10,7 @@ namespace Infragistics.Win.UltraWinToolbars
 	// The control docked on one edge of the manager's container that shows the toolbars docked there, in rows
 	[ToolboxItem( false )]
 	[DesignTimeVisible( false )]
+	[Designer( typeof( Infragistics.Win.UltraWinToolbars.Design.UltraToolbarsDockAreaDesigner ) )]
 	public partial class UltraToolbarsDockArea : UltraControlBase
 	{
 		#region Private Vars

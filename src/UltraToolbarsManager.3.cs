@@ -193,8 +193,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( container == null || container is UltraToolbarsDockArea )
 				return false;
 
-			// at design time only the root form or user control can host the toolbars
-			if ( checkDesignMode && container.Site != null && container.Site.DesignMode && container.Parent != null && container.Parent.Site != null )
+			// at design time the root form and the container controls on it (panels, group boxes, user controls) can host the toolbars
+			if ( checkDesignMode && container.Site != null && container.Site.DesignMode && container.Parent != null && container.Parent.Site != null &&
+				!( container is Panel || container is GroupBox || container is UserControl ) )
 				return false;
 
 			return true;

@@ -589,6 +589,20 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			ContextMenuStrip menu = new ContextMenuStrip( );
 
+			// a right click on the quick access toolbar offers its context menu tools first
+			QuickAccessToolbar qat = tool != null ? tool.OwningToolbarInternal as QuickAccessToolbar : null;
+
+			if ( qat != null && qat.ContextMenuTools.Count > 0 )
+			{
+				foreach ( ToolBase contextTool in qat.ContextMenuTools )
+				{
+					ToolBase current = contextTool;
+					menu.Items.Add( contextTool.CaptionResolved, null, delegate { current.OnClick( ); } );
+				}
+
+				menu.Items.Add( new ToolStripSeparator( ) );
+			}
+
 			foreach ( UltraToolbar toolbar in this.Toolbars )
 			{
 				if ( !toolbar.ShowInToolbarList )
