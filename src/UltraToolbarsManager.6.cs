@@ -555,10 +555,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( this.ribbon != null )
 				info.AddValue( "Ribbon", this.ribbon );
 
-			if ( this.navigationToolbar != null )
+			// as in the designer's code, only with something to save (the property grid creates both on reading)
+			if ( this.navigationToolbar != null && this.navigationToolbar.ShouldSerialize( ) )
 				info.AddValue( "NavigationToolbar", this.navigationToolbar );
 
-			if ( this.miniToolbar != null )
+			if ( this.miniToolbar != null && this.miniToolbar.ShouldSerialize( ) )
 				info.AddValue( "MiniToolbar", this.miniToolbar );
 
 			if ( this.notificationBadgeSettings != null )

@@ -166,6 +166,13 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 		public override void OnNewCustomizeToolSelected( ToolBase tool, Point mousePoint )
 		{
 			this.LastSelectedObject = tool;
+
+			// the designer's selection follows, so that the property grid shows the tool
+			ISelectionService selection = this.GetService( typeof( ISelectionService ) ) as ISelectionService;
+
+			if ( selection != null && this.LastSelectedObject != null )
+				selection.SetSelectedComponents( new object[] { this.LastSelectedObject }, SelectionTypes.Primary );
+
 			base.OnNewCustomizeToolSelected( tool, mousePoint );
 		}
 

@@ -1,0 +1,206 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Fensarix.Win.UltraWinToolbars.Example;
+using Infragistics.Win;
+using Infragistics.Win.UltraWinToolbars;
+using Infragistics.Win.UltraWinToolbars.Design;
+using Xunit;
+
+namespace Fensarix.Win.UltraWinToolbars.Tests
+{
+	/// <summary>Jobs 14 (the Load/Save dialog), 15 and 16, on the designer host the example starts with "--design".</summary>
+	public class DesignTimeJobTests
+	{
+		/// <summary>The example's designer host, shown, with the manager its host created.</summary>
+		private static DesignHostForm CreateHost(out UltraToolbarsManager manager, out IDesignerHost host)
+		{
+			DesignHostForm form = new DesignHostForm();
+			form.Show();
+			Application.DoEvents();
+			host = (IDesignerHost)form.Surface.GetService(typeof(IDesignerHost));
+			manager = host.Container.Components.OfType<UltraToolbarsManager>().Single();
+			return form;
+		}
+
+		/// <summary>Runs the call that shows modal dialogs; while it runs, the form opened last is handed to the answer.</summary>
+		private static void Answer(Action showModal, Action<Form> answer)
+		{
+			using (Timer timer = new Timer { Interval = 300 })
+			{
+				timer.Tick += delegate
+				{
+					Form top = Application.OpenForms.Cast<Form>().LastOrDefault();
+
+					if (top != null)
+						top.BeginInvoke(answer, top);
+				};
+				timer.Start();
+				showModal();
+			}
+		}
+
+		private static void PressButton(Control owner, DialogResult result)
+		{
+			owner.Controls.OfType<Button>().First(b => b.DialogResult == result).PerformClick();
+		}
+
+		/// <summary>Clicks the dialog's button (on whichever tab page it sits) through the dialog's own handler.</summary>
+		private static void Click(Form dialog, string button)
+		{
+			dialog.GetType().GetMethod(button + "_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, EventArgs.Empty });
+		}
+
+		private static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+		}
+
+		private static Point Center(Rectangle rect)
+		{
+			return new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2);
+		}
+
+		[Fact]
+		public void ClickOnToolOnTheSurfaceSelectsIt()
+		{
+			UltraToolbarsManager manager;
+			IDesignerHost host;
+
+			using (CreateHost(out manager, out host))
+			{
+				ToolBase open = manager.Toolbars["Standard"].Tools["Open"];
+				ToolbarJobTests.Click(manager.GetValidDockArea(DockedPosition.Top), Center(open.UIElement.Rect));
+
+				Assert.Same(open, ((ISelectionService)host.GetService(typeof(ISelectionService))).PrimarySelection);
+			}
+		}
+
+		[Fact]
+		public void CustomizeVerbDialogAddsANewTool()
+		{
+			UltraToolbarsManager manager;
+			IDesignerHost host;
+
+			using (CreateHost(out manager, out host))
+			{
+				int tools = manager.Tools.Count;
+				bool newPressed = false;
+				DesignerVerb customize = host.GetDesigner(manager).Verbs.Cast<DesignerVerb>().First(v => v.Text == "Customize...");
+
+				Answer(customize.Invoke, delegate(Form form)
+				{
+					if (form is CustomizeDialogNewTool)
+						PressButton(form, DialogResult.OK);
+					else if (form is CustomizeDialog && !newPressed)
+					{
+						newPressed = true;
+						Click(form, "cmdNewTool");
+					}
+					else if (form is CustomizeDialog)
+						form.Close();
+				});
+
+				Assert.Equal(tools + 1, manager.Tools.Count);
+			}
+		}
+
+		[Fact]
+		public void NewRibbonGroupButtonAddsAGroup()
+		{
+			UltraToolbarsManager manager;
+			IDesignerHost host;
+
+			using (CreateHost(out manager, out host))
+			{
+				manager.Ribbon.Visible = true;
+				Application.DoEvents();
+				UltraToolbarsDockArea area = manager.GetValidDockArea(DockedPosition.Top);
+				area.MainUIElement.VerifyChildElements(true);
+				UIElement button = area.MainUIElement.GetDescendant(typeof(NewRibbonGroupButtonUIElement));
+
+				ToolbarJobTests.Click(area, Center(button.Rect));
+
+				Assert.Single(manager.Ribbon.Tabs["Home"].Groups.Cast<RibbonGroup>());
+			}
+		}
+
+		[Fact]
+		public void DockWithinContainerOffersTheFormAndAPanelAndNoDockArea()
+		{
+			UltraToolbarsManager manager;
+			IDesignerHost host;
+
+			using (CreateHost(out manager, out host))
+			{
+				PropertyDescriptor property = TypeDescriptor.GetProperties(manager)["DockWithinContainer"];
+				object[] values = property.Converter.GetStandardValues(new Context(host, manager, property)).Cast<object>().ToArray();
+
+				Assert.Contains(host.RootComponent, values);
+				Assert.Contains(host.Container.Components["panel1"], values);
+				Assert.DoesNotContain(values, v => v is UltraToolbarsDockArea);
+			}
+		}
+
+		[Fact]
+		public void LoadSaveDialogSavesAndLoadsTheLayout()
+		{
+			UltraToolbarsManager manager;
+			IDesignerHost host;
+			string file = Path.GetTempFileName();
+
+			using (CreateHost(out manager, out host))
+			{
+				RunLoadSave(manager, file, true);
+				manager.Toolbars["Standard"].Tools.RemoveAt(0);
+				RunLoadSave(manager, file, false);
+
+				Assert.Equal(new[] { "New", "Open", "Save" }, manager.Toolbars["Standard"].Tools.Cast<ToolBase>().Select(t => t.Key));
+			}
+
+			File.Delete(file);
+		}
+
+		/// <summary>Saves or loads through the dialog's own buttons, answering its message box.</summary>
+		private static void RunLoadSave(UltraToolbarsManager manager, string file, bool save)
+		{
+			using (CustomizeDialogLoadSave dialog = new CustomizeDialogLoadSave(manager))
+			{
+				Field<RadioButton>(dialog, save ? "opSave" : "opLoad").Checked = true;
+				Field<TextBox>(dialog, "txtFilename").Text = file;
+				Answer(() => dialog.ShowDialog(), delegate(Form form)
+				{
+					if (form == dialog)
+						Click(dialog, "cmdLoadSave");
+					else if (!(form is DesignHostForm))
+						form.Close();
+				});
+			}
+		}
+
+		/// <summary>The property grid's context of a property of the component on the surface.</summary>
+		private class Context : ITypeDescriptorContext
+		{
+			private readonly IDesignerHost host;
+
+			internal Context(IDesignerHost host, object instance, PropertyDescriptor property)
+			{
+				this.host = host;
+				this.Instance = instance;
+				this.PropertyDescriptor = property;
+			}
+
+			public IContainer Container { get { return this.host.Container; } }
+			public object Instance { get; private set; }
+			public PropertyDescriptor PropertyDescriptor { get; private set; }
+			public object GetService(Type serviceType) { return this.host.GetService(serviceType); }
+			public bool OnComponentChanging() { return true; }
+			public void OnComponentChanged() { }
+		}
+	}
+}
