@@ -281,6 +281,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		[TypeConverter(typeof(ExpandableObjectConverter))]
 		public QuickAccessToolbar QuickAccessToolbar
 		{
 			get

@@ -569,22 +569,29 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		internal Size NewToolbarButtonSize
 		{
-			get { return new Size( 18, 18 ); }
+			get { return DesignerButtonSize( "NewToolbarButtonCaption" ); }
 		}
 
 		internal Size ShowRibbonButtonSize
 		{
-			get { return new Size( 18, 18 ); }
+			get { return DesignerButtonSize( this.Ribbon.Visible ? "HideRibbonButtonCaption" : "ShowRibbonButtonCaption" ); }
 		}
 
 		internal Size ToggleOffice2007CompatibilityButtonSize
 		{
-			get { return new Size( 18, 18 ); }
+			get { return DesignerButtonSize( this.Office2007UICompatibility ? "DisableOffice2007UICompatibility" : "EnableOffice2007UICompatibility" ); }
 		}
 
 		internal Size DesignMiniToolbarButtonSize
 		{
-			get { return new Size( 18, 18 ); }
+			get { return DesignerButtonSize( "DesignMiniToolbar" ); }
+		}
+
+		// a designer button of the dock area fits its caption
+		private static Size DesignerButtonSize( string captionKey )
+		{
+			Size text = TextRenderer.MeasureText( Infragistics.Shared.SR.GetString( captionKey ), Control.DefaultFont );
+			return new Size( text.Width + 12, Math.Max( 18, text.Height + 4 ) );
 		}
 
 		internal Size MeasureString( ref AppearanceData appearance, Font baseFont, string stringToMeasure )
