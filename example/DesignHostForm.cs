@@ -24,6 +24,7 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			// the services the designer asks for beside those of the surface
 			this.surface.BeginLoad(typeof(Form));
 			IDesignerHost host = (IDesignerHost)this.surface.GetService(typeof(IDesignerHost));
+			host.RootComponent.Site.Name = "Form1";
 			((Form)host.RootComponent).Text = "Designed form";
 			((Form)host.RootComponent).Size = new Size(560, 420);
 
