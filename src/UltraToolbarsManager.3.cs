@@ -426,6 +426,13 @@ namespace Infragistics.Win.UltraWinToolbars
 			foreach ( PopupControlBase popup in this.popupControls )
 				popup.Invalidate( true );
 
+			// the mini toolbar's window (open in its designer) lays out its tools again too
+			if ( this.miniToolbar != null && this.miniToolbar.Window != null )
+			{
+				this.miniToolbar.Window.DockArea.PerformLayout( );
+				this.miniToolbar.Window.DockArea.Invalidate( true );
+			}
+
 			this.VerifyFloatingToolbars( );
 		}
 

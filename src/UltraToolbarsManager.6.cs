@@ -239,7 +239,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			ToolBase tool = this.toolBeingDragged;
 			int index;
-			UltraToolbar toolbar = this.GetToolbarAtScreenPoint( Cursor.Position, out index );
+			UltraToolbarBase toolbar = this.GetToolbarAtScreenPoint( Cursor.Position, out index );
 
 			this.DragToolCancelled( );
 
@@ -282,11 +282,17 @@ namespace Infragistics.Win.UltraWinToolbars
 		/// The toolbar at the screen point, and the index in its tools where a tool dropped there goes: before the
 		/// tool under the point, or after it when the point is in its far half.
 		/// </summary>
-		private UltraToolbar GetToolbarAtScreenPoint( Point screenPoint, out int index )
+		private UltraToolbarBase GetToolbarAtScreenPoint( Point screenPoint, out int index )
 		{
 			index = -1;
 
-			foreach ( UltraToolbarsDockArea dockArea in this.GetDockAreas( ) )
+			// the window of the mini toolbar (open in its designer) takes tools as well
+			List<UltraToolbarsDockArea> dockAreas = new List<UltraToolbarsDockArea>( this.GetDockAreas( ) );
+
+			if ( this.miniToolbar != null && this.miniToolbar.Window != null )
+				dockAreas.Add( this.miniToolbar.Window.DockArea );
+
+			foreach ( UltraToolbarsDockArea dockArea in dockAreas )
 			{
 				if ( dockArea == null || !dockArea.Visible || dockArea.MainUIElement == null )
 					continue;
@@ -297,7 +303,7 @@ namespace Infragistics.Win.UltraWinToolbars
 					continue;
 
 				UIElement element = dockArea.MainUIElement.ElementFromPoint( clientPoint );
-				UltraToolbar toolbar = element != null ? element.GetContext( typeof( UltraToolbar ), true ) as UltraToolbar : null;
+				UltraToolbarBase toolbar = ( element != null ? element.GetContext( typeof( UltraToolbar ), true ) as UltraToolbarBase : null ) ?? dockArea.FloatingToolbar as MiniToolbar;
 
 				if ( toolbar == null )
 					continue;
@@ -327,7 +333,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				return;
 
 			int index;
-			UltraToolbar toolbar = this.GetToolbarAtScreenPoint( Cursor.Position, out index );
+			UltraToolbarBase toolbar = this.GetToolbarAtScreenPoint( Cursor.Position, out index );
 			Cursor.Current = toolbar != null ? Cursors.Hand : Cursors.No;
 
 			// the insertion mark: before the tool at the index, or after the toolbar's last tool

@@ -131,6 +131,25 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
+		public void MiniToolbarDesignerShowsTheEmptyMiniToolbar()
+		{
+			UltraToolbarsManager manager;
+			IDesignerHost host;
+
+			using (DesignHostForm form = CreateHost(out manager, out host))
+			{
+				Assert.Null(manager.MiniToolbar.CreateMiniToolbarWindow(Point.Empty, false, false, null, form));
+
+				MiniToolbarDesigner designer = manager.MiniToolbarDesigner;
+				designer.Show();
+				Application.DoEvents();
+
+				Assert.NotNull(designer.MiniToolbarWindow);
+				designer.Close();
+			}
+		}
+
+		[Fact]
 		public void DockWithinContainerOffersTheFormAndAPanelAndNoDockArea()
 		{
 			UltraToolbarsManager manager;

@@ -202,7 +202,7 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 			{
 				this.miniToolbarWindow.TopLevel = false;
 				this.miniToolbarWindow.FormBorderStyle = FormBorderStyle.None;
-				this.miniToolbarWindow.Location = new Point( 8, 8 );
+				this.miniToolbarWindow.Dock = DockStyle.Fill;
 				this.Controls.Add( this.miniToolbarWindow );
 				this.miniToolbarWindow.Show( );
 			}
