@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing;
 using System.Linq;
@@ -21,7 +20,7 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			this.Text = "Designer host";
 			this.ClientSize = new Size(900, 600);
 
-			// the services the designer asks for beside those of the surface
+			// the designed form, the root of the surface
 			this.surface.BeginLoad(typeof(Form));
 			IDesignerHost host = (IDesignerHost)this.surface.GetService(typeof(IDesignerHost));
 			host.RootComponent.Site.Name = "Form1";
