@@ -240,10 +240,14 @@ namespace Infragistics.Win.UltraWinToolbars
 			ToolBase tool = this.toolBeingDragged;
 			int index;
 			UltraToolbarBase toolbar = this.GetToolbarAtScreenPoint( Cursor.Position, out index );
+			UIElement element = tool != null ? tool.UIElement : null;
+
+			// a release over the dragged tool itself (a click) leaves it where it is
+			bool overItself = element != null && element.Control != null && element.Control.RectangleToScreen( element.Rect ).Contains( Cursor.Position );
 
 			this.DragToolCancelled( );
 
-			if ( tool == null )
+			if ( tool == null || overItself )
 				return;
 
 			ToolsCollectionBase source = tool.OwnerIsToolbarsManager ? null : tool.ParentCollection;
@@ -285,10 +289,16 @@ namespace Infragistics.Win.UltraWinToolbars
 		private UltraToolbarBase GetToolbarAtScreenPoint( Point screenPoint, out int index )
 		{
 			index = -1;
-
-			// the window of the mini toolbar (open in its designer) takes tools as well
 			List<UltraToolbarsDockArea> dockAreas = new List<UltraToolbarsDockArea>( this.GetDockAreas( ) );
 
+			// the floating toolbars take drops too
+			foreach ( UltraToolbar floating in this.Toolbars )
+			{
+				if ( floating.FloatingWindow != null && floating.FloatingWindow.Visible )
+					dockAreas.Add( floating.FloatingWindow.DockArea );
+			}
+
+			// and the window of the mini toolbar (open in its designer)
 			if ( this.miniToolbar != null && this.miniToolbar.Window != null )
 				dockAreas.Add( this.miniToolbar.Window.DockArea );
 
