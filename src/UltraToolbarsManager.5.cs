@@ -610,7 +610,8 @@ namespace Infragistics.Win.UltraWinToolbars
 					menu.Items.Add( contextTool.CaptionResolved, null, delegate { current.OnClick( ); } );
 				}
 
-				menu.Items.Add( new ToolStripSeparator( ) );
+				if ( this.Toolbars.Count > 0 )
+					menu.Items.Add( new ToolStripSeparator( ) );
 			}
 
 			foreach ( UltraToolbar toolbar in this.Toolbars )
