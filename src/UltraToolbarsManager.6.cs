@@ -239,7 +239,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			ToolBase tool = this.toolBeingDragged;
 			int index;
-			UltraToolbar toolbar = this.GetToolbarAtScreenPoint( Cursor.Position, out index );
+			UltraToolbarBase toolbar = this.GetToolbarAtScreenPoint( Cursor.Position, out index );
 			UIElement element = tool != null ? tool.UIElement : null;
 
 			// a release over the dragged tool itself (a click) leaves it where it is
@@ -286,7 +286,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		/// The toolbar at the screen point, and the index in its tools where a tool dropped there goes: before the
 		/// tool under the point, or after it when the point is in its far half.
 		/// </summary>
-		private UltraToolbar GetToolbarAtScreenPoint( Point screenPoint, out int index )
+		private UltraToolbarBase GetToolbarAtScreenPoint( Point screenPoint, out int index )
 		{
 			index = -1;
 			List<UltraToolbarsDockArea> dockAreas = new List<UltraToolbarsDockArea>( this.GetDockAreas( ) );
@@ -297,6 +297,10 @@ namespace Infragistics.Win.UltraWinToolbars
 				if ( floating.FloatingWindow != null && floating.FloatingWindow.Visible )
 					dockAreas.Add( floating.FloatingWindow.DockArea );
 			}
+
+			// and the window of the mini toolbar (open in its designer)
+			if ( this.miniToolbar != null && this.miniToolbar.Window != null )
+				dockAreas.Add( this.miniToolbar.Window.DockArea );
 
 			foreach ( UltraToolbarsDockArea dockArea in dockAreas )
 			{
@@ -309,7 +313,7 @@ namespace Infragistics.Win.UltraWinToolbars
 					continue;
 
 				UIElement element = dockArea.MainUIElement.ElementFromPoint( clientPoint );
-				UltraToolbar toolbar = element != null ? element.GetContext( typeof( UltraToolbar ), true ) as UltraToolbar : null;
+				UltraToolbarBase toolbar = ( element != null ? element.GetContext( typeof( UltraToolbar ), true ) as UltraToolbarBase : null ) ?? dockArea.FloatingToolbar as MiniToolbar;
 
 				if ( toolbar == null )
 					continue;
@@ -339,7 +343,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				return;
 
 			int index;
-			UltraToolbar toolbar = this.GetToolbarAtScreenPoint( Cursor.Position, out index );
+			UltraToolbarBase toolbar = this.GetToolbarAtScreenPoint( Cursor.Position, out index );
 			Cursor.Current = toolbar != null ? Cursors.Hand : Cursors.No;
 
 			// the insertion mark: before the tool at the index, or after the toolbar's last tool
@@ -567,10 +571,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( this.ribbon != null )
 				info.AddValue( "Ribbon", this.ribbon );
 
-			if ( this.navigationToolbar != null )
+			// as in the designer's code, only with something to save (the property grid creates both on reading)
+			if ( this.navigationToolbar != null && this.navigationToolbar.ShouldSerialize( ) )
 				info.AddValue( "NavigationToolbar", this.navigationToolbar );
 
-			if ( this.miniToolbar != null )
+			if ( this.miniToolbar != null && this.miniToolbar.ShouldSerialize( ) )
 				info.AddValue( "MiniToolbar", this.miniToolbar );
 
 			if ( this.notificationBadgeSettings != null )
