@@ -273,10 +273,21 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		private void CloseWindows( )
 		{
+			bool hadFocus = false;
+
 			foreach ( KeyTipWindow window in this.windows )
+			{
+				hadFocus |= window.ContainsFocus;
 				window.Dispose( );
+			}
 
 			this.windows.Clear( );
+
+			// Mono gives a shown key tip window the focus: hand it back to the ribbon's form
+			Form form = hadFocus && this.ribbon != null && this.ribbon.RibbonContainer != null ? this.ribbon.RibbonContainer.FindForm( ) : null;
+
+			if ( form != null )
+				form.Focus( );
 		}
 
 		public void Dispose( )

@@ -1085,6 +1085,11 @@ namespace Infragistics.Win.UltraWinToolbars
 		public bool Activate()
 		{
 			this.tab.Ribbon.SelectedTab = this.tab;
+
+			// the tools' key tips show only where their elements are: lay the ribbon out first
+			UltraToolbarsDockArea container = this.tab.Ribbon.RibbonContainer;
+			if (container != null && container.MainUIElement != null)
+				container.MainUIElement.VerifyChildElements(true);
 			return true;
 		}
 

@@ -210,12 +210,13 @@ namespace Infragistics.Win.UltraWinToolbars
 			Form form = this.FindForm( );
 			Control target = Control.FromChildHandle( m.HWnd );
 
-			if ( this.Customizing || form == null || target == null || target.FindForm( ) != form || Form.ActiveForm != null && Form.ActiveForm != form && Form.ActiveForm != form.MdiParent )
+			// a shown key tip window may hold the focus (Mono activates it): the keys still go to the key tips
+			if ( this.Customizing || form == null || target == null || !this.AreKeyTipsShown && ( target.FindForm( ) != form || Form.ActiveForm != null && Form.ActiveForm != form && Form.ActiveForm != form.MdiParent ) )
 				return false;
 
 			if ( m.Msg == WM_KEYUP || m.Msg == WM_SYSKEYUP )
 			{
-				if ( keyCode == Keys.Menu && this.altPressedAlone )
+				if ( ( keyCode == Keys.Menu || keyCode == Keys.F10 ) && this.altPressedAlone )
 				{
 					this.altPressedAlone = false;
 					return this.ToggleKeyboardMode( );
@@ -224,10 +225,11 @@ namespace Infragistics.Win.UltraWinToolbars
 				return false;
 			}
 
-			this.altPressedAlone = keyCode == Keys.Menu;
+			// F10 alone shows the key tips (or the keyboard mode) as Alt does
+			this.altPressedAlone = keyCode == Keys.Menu || keyData == Keys.F10;
 
 			// while the ribbon's key tips show, they take the keys
-			if ( this.AreKeyTipsShown && keyCode != Keys.Menu )
+			if ( this.AreKeyTipsShown && !this.altPressedAlone )
 				return this.Ribbon.KeyTipManager.ProcessKeyDown( keyData );
 
 			if ( this.keyboardMode && this.ProcessKeyboardModeKey( keyCode ) )

@@ -40,7 +40,7 @@ namespace Infragistics.Win
 		public Color ButtonGroupBorderColor { get { return this.Border; } }
 		public Color ButtonGroupBorderColor2 { get { return this.Border; } }
 		public Color ButtonGroupBorderInner { get { return this.Border; } }
-		public Color ButtonGroupGradientDark { get { return this.Dark; } }
+		public Color ButtonGroupGradientDark { get { return this.Light; } }
 		public Color ButtonGroupGradientLight { get { return this.Light; } }
 		public Color ButtonGroupSeparatorLight { get { return this.Light; } }
 		public Color ButtonHighlightBorderInner { get { return this.Border; } }
