@@ -142,6 +142,22 @@ namespace Infragistics.Win.UltraWinToolbars
 				x = qatRect.Right + 4;
 			}
 
+			// each visible contextual tab group's caption, over its tabs
+			for (int i = 0; ribbon.Metrics.ShowContextualTabGroupCaptions && i < ribbon.ContextualTabGroups.Count; i++)
+			{
+				ContextualTabGroup group = ribbon.ContextualTabGroups[i];
+				List<RibbonTab> tabs = group.Tabs.FindAll(tab => tab.VisibleResolved);
+				if (tabs.Count == 0)
+					continue;
+
+				Rectangle first = ribbon.Metrics.CalculateTabItemRect(tabs[0]);
+				ContextualTabGroupCaptionUIElement element = (ContextualTabGroupCaptionUIElement)UIElement.ExtractExistingElement(oldList, typeof(ContextualTabGroupCaptionUIElement), true, group)
+					?? new ContextualTabGroupCaptionUIElement(this, group);
+				element.Rect = new Rectangle(first.X, rect.Y, ribbon.Metrics.CalculateTabItemRect(tabs[tabs.Count - 1]).Right - first.X, rect.Height);
+				this.ChildElements.Add(element);
+				x = Math.Max(x, element.Rect.Right + 4);
+			}
+
 			if (ribbon.DrawsFormCaption)
 			{
 				TextUIElement text = (TextUIElement)UIElement.ExtractExistingElement(oldList, typeof(TextUIElement), true)
@@ -150,6 +166,41 @@ namespace Infragistics.Win.UltraWinToolbars
 				text.Rect = new Rectangle(x, rect.Y, Math.Max(0, rect.Right - x), rect.Height);
 				this.ChildElements.Add(text);
 			}
+		}
+	}
+
+	/// <summary>
+	/// The caption of a contextual tab group, drawn in the caption area over the group's tabs.
+	/// </summary>
+	public partial class ContextualTabGroupCaptionUIElement : UIElement
+	{
+		internal ContextualTabGroupCaptionUIElement(UIElement parent, ContextualTabGroup group) : base(parent)
+		{
+			this.PrimaryContext = group;
+		}
+
+		internal ContextualTabGroup Group
+		{
+			get { return (ContextualTabGroup)this.PrimaryContext; }
+		}
+
+		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
+		{
+			if ((requestedProps & AppearancePropFlags.BackColor) != 0)
+			{
+				appearance.BackColor = this.Group.Color.IsEmpty ? SystemColors.Info : Color.FromArgb(160, this.Group.Color);
+				requestedProps &= ~AppearancePropFlags.BackColor;
+			}
+		}
+
+		protected override void PositionChildElements()
+		{
+			TextUIElement text = this.ChildElements.Count > 0 ? this.ChildElements[0] as TextUIElement : null;
+			this.ChildElements.Clear();
+			text = text ?? new TextUIElement(this, string.Empty);
+			text.Text = this.Group.Caption;
+			text.Rect = this.Rect;
+			this.ChildElements.Add(text);
 		}
 	}
 
