@@ -54,6 +54,7 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			tableTools.Visible = true;
 
 			ribbon.QuickAccessToolbar.Tools.AddToolRange(new[] { "Cut", "Copy", "Paste" });
+			ribbon.QuickAccessToolbar.ContextMenuTools.AddToolRange(new[] { "Bold", "Table" });
 			this.toolbarsManager.QuickAccessToolbarModified += delegate(object sender, QuickAccessToolbarModifiedEventArgs e)
 			{
 				Console.WriteLine("QuickAccessToolbarModified: " + e.QuickAccessToolbarChangeType + " " + (e.Tool != null ? e.Tool.Key : ""));

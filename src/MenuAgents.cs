@@ -759,4 +759,94 @@ namespace Infragistics.Win.UltraWinToolbars
 	}
 
 	#endregion //ToolbarListMenuAgent
+
+	#region QatCustomizeMenuAgent
+
+	// The quick access toolbar's customize menu: its tools and its context menu tools, each checked while
+	// on the toolbar (a click adds or removes it), then "Show Below/Above the Ribbon".
+	internal partial class QatCustomizeMenuAgent : ToolbarListMenuAgent
+	{
+		private readonly QatCustomizeMenuTool tool;
+
+		internal QatCustomizeMenuAgent( QatCustomizeMenuTool tool )
+			: base( tool.ToolbarsManager )
+		{
+			this.tool = tool;
+		}
+
+		protected internal override PopupToolBase PopupTool
+		{
+			get { return this.tool; }
+		}
+
+		protected override void PopulateMenuItems( )
+		{
+			QuickAccessToolbar qat = this.tool.Toolbar;
+			List<ToolBase> tools = new List<ToolBase>( qat.ContextMenuTools );
+			tools.AddRange( qat.Tools );
+
+			this.MenuItems.Clear( );
+			foreach ( ToolBase listed in tools )
+			{
+				string key = listed.Key;
+				if ( tools.IndexOf( listed ) > tools.FindIndex( t => t.Key == key ) )
+					continue;
+
+				this.MenuItems.Add( new QatCustomizeMenuItem( listed.CaptionResolved, () => qat.Tools.Exists( key ), () => qat.AddOrRemoveToolByUser( key ), false ) );
+			}
+
+			bool above = qat.Location == QuickAccessToolbarLocation.AboveRibbon;
+			this.MenuItems.Add( new QatCustomizeMenuItem( SR.GetString( above ? "QatCustomizeMenu_ShowBelow" : "QatCustomizeMenu_ShowAbove" ), () => false,
+				() => qat.Location = above ? QuickAccessToolbarLocation.BelowRibbon : QuickAccessToolbarLocation.AboveRibbon, true ) );
+		}
+	}
+
+	// An item of the quick access toolbar's customize menu.
+	internal partial class QatCustomizeMenuItem : MenuItemBase
+	{
+		private readonly string text;
+		private readonly Func<bool> isChecked;
+		private readonly Action click;
+		private readonly bool isFirstInGroup;
+
+		internal QatCustomizeMenuItem( string text, Func<bool> isChecked, Action click, bool isFirstInGroup )
+		{
+			this.text = text;
+			this.isChecked = isChecked;
+			this.click = click;
+			this.isFirstInGroup = isFirstInGroup;
+		}
+
+		protected internal override string Text
+		{
+			get { return this.text; }
+		}
+
+		protected internal override bool IsCheckedAsVisible
+		{
+			get { return this.isChecked( ); }
+		}
+
+		protected internal override bool IsFirstInGroup
+		{
+			get { return this.isFirstInGroup; }
+		}
+
+		protected internal override bool DisplayImage
+		{
+			get { return false; }
+		}
+
+		internal override bool CloseAllMenusWhenClicked
+		{
+			get { return true; }
+		}
+
+		protected internal override void OnClick( )
+		{
+			this.click( );
+		}
+	}
+
+	#endregion //QatCustomizeMenuAgent
 }

@@ -423,7 +423,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		/// <summary>The caption area shows when the ribbon draws the form caption or the QAT sits above the ribbon.</summary>
 		internal bool IsCaptionAreaVisible
 		{
-			get { return this.VisibleResolved && (this.DrawsFormCaption || this.IsQatAboveRibbon); }
+			get { return this.VisibleResolved && (this.DrawsFormCaption || this.IsQatAboveRibbon || this.ContextualTabGroups.VisibleTabGroupsCount > 0); }
 		}
 
 		internal bool IsSystemMenuVisibleInCaption(bool honorMdiChildActivation)

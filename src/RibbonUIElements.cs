@@ -253,8 +253,14 @@ namespace Infragistics.Win.UltraWinToolbars
 			if (tools == null)
 				return;
 
+			// the quick access toolbar's customize drop-down comes after its tools
+			List<ToolBase> list = new List<ToolBase>(tools);
+			QuickAccessToolbar qat = tools.Owner as QuickAccessToolbar;
+			if (qat != null)
+				list.Add(qat.CustomizeMenuTool);
+
 			int x = rect.X;
-			foreach (ToolBase tool in tools)
+			foreach (ToolBase tool in list)
 			{
 				if (!tool.VisibleResolved)
 					continue;

@@ -173,6 +173,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		private QuickAccessToolbarLocation location = QuickAccessToolbarLocation.AboveRibbon;
 		private ToolsCollection contextMenuTools;
 		private int availableWidth = -1;
+		private QatCustomizeMenuTool customizeMenuTool;
 
 		// Creates the quick access toolbar of the ribbon
 		public QuickAccessToolbar( Ribbon ribbon ) : base( "QuickAccessToolbar" )
@@ -213,7 +214,30 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.location = value;
 				this.NotifyPropChange( PropertyIds.Location );
 				this.RefreshDockAreaContents();
+
+				if ( this.ToolbarsManager != null )
+					this.ToolbarsManager.FireEvent( ToolbarEventIds.QuickAccessToolbarModified, new QuickAccessToolbarModifiedEventArgs( QuickAccessToolbarChangeType.LocationChanged ) );
 			}
+		}
+
+		// The customize drop-down shown at the toolbar's end
+		internal QatCustomizeMenuTool CustomizeMenuTool
+		{
+			get { return this.customizeMenuTool ?? ( this.customizeMenuTool = new QatCustomizeMenuTool( this ) ); }
+		}
+
+		// Adds the tool to the toolbar, or removes it when there, as the user asks, and tells the manager
+		internal void AddOrRemoveToolByUser( string key )
+		{
+			bool remove = this.Tools.Exists( key );
+			ToolBase tool = remove ? this.Tools[ key ] : this.Tools.AddTool( key );
+
+			if ( remove )
+				this.Tools.Remove( tool );
+
+			this.RefreshDockAreaContents();
+			this.ToolbarsManager.FireEvent( ToolbarEventIds.QuickAccessToolbarModified,
+				new QuickAccessToolbarModifiedEventArgs( remove ? QuickAccessToolbarChangeType.ToolRemoved : QuickAccessToolbarChangeType.ToolAdded, tool ) );
 		}
 
 		// The tools offered in the toolbar's customize menu

@@ -1094,6 +1094,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return SR.GetString( "QatCustomizeMenuToolTip" ); }
 		}
 
+		internal override MenuAgentBase CreateMenuAgent()
+		{
+			return new QatCustomizeMenuAgent( this );
+		}
+
 		protected override UIElement CreateToolbarUIElement( UIElement parent, UIElement existingElement )
 		{
 			QatCustomizeMenuToolUIElement element = existingElement as QatCustomizeMenuToolUIElement;
@@ -1106,7 +1111,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected override Size CalculateLogicalSizeOfToolInstanceCore()
 		{
-			return new Size( 13, Math.Max( 16, this.FontResolved.Height ) + 2 * ButtonTool.ToolPadding );
+			return new Size( ToolbarUIElement.QuickCustomizeLength, Math.Max( 16, this.FontResolved.Height ) + 2 * ButtonTool.ToolPadding );
 		}
 	}
 

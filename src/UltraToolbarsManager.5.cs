@@ -603,6 +603,22 @@ namespace Infragistics.Win.UltraWinToolbars
 				menu.Items.Add( item );
 			}
 
+			// a ribbon tool can be added to (or removed from) the quick access toolbar, which can move
+			QuickAccessToolbar qat = this.HasRibbon && this.Ribbon.VisibleResolved ? this.Ribbon.QuickAccessToolbar : null;
+
+			if ( qat != null && tool != null && tool.CanAddToQuickAccessToolbar && ( tool.OwnerIsRibbonGroup || tool.OwningToolbarInternal == qat ) )
+			{
+				string key = tool.Key;
+				menu.Items.Add( Infragistics.Shared.SR.GetString( qat.Tools.Exists( key ) ? "QatContextMenu_Remove" : "QatContextMenu_Add" ), null, delegate { qat.AddOrRemoveToolByUser( key ); } );
+			}
+
+			if ( qat != null )
+			{
+				bool above = qat.Location == QuickAccessToolbarLocation.AboveRibbon;
+				menu.Items.Add( Infragistics.Shared.SR.GetString( above ? "QatContextMenu_ShowBelow" : "QatContextMenu_ShowAbove" ), null,
+					delegate { qat.Location = above ? QuickAccessToolbarLocation.BelowRibbon : QuickAccessToolbarLocation.AboveRibbon; } );
+			}
+
 			// the option set only covers image editing; the toolbars' AllowCustomize decides here
 			if ( this.ToolbarSettings.AllowCustomize != DefaultableBoolean.False )
 			{
