@@ -38,19 +38,19 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			Ribbon ribbon = this.toolbarsManager.Ribbon;
 			RibbonTab home = ribbon.Tabs.Add("Home", "Home");
 			this.AddGroup(home, "Clipboard", new[] { "Paste", "Cut", "Copy", "Format Painter" }, RibbonToolSize.Large, RibbonToolSize.Normal, RibbonToolSize.ImageOnly);
-			RibbonGroup font = this.AddGroup(home, "Font", new[] { "Bold", "Italic", "Underline", "Grow Font" }, RibbonToolSize.Normal, RibbonToolSize.ImageOnly);
+			RibbonGroup font = this.AddGroup(home, "Font", new[] { "Bold", "Italic", "Underline", "Grow Font" }, RibbonToolSize.Normal, RibbonToolSize.Normal, RibbonToolSize.ImageOnly);
 			foreach (ToolBase tool in font.Tools)
 				tool.InstanceProps.ButtonGroup = tool.Key == "Grow Font" ? null : "Style";
 			font.Settings.DialogBoxLauncherKey = "Font Dialog";
 			this.toolbarsManager.Tools.Add(new ButtonTool("Font Dialog"));
-			this.AddGroup(home, "Paragraph", new[] { "Align Left", "Center", "Align Right", "Bullets" }, RibbonToolSize.Large, RibbonToolSize.Normal);
-			this.AddGroup(ribbon.Tabs.Add("Insert", "Insert"), "Tables", new[] { "Table", "Picture", "Chart" }, RibbonToolSize.Large, RibbonToolSize.Normal);
+			this.AddGroup(home, "Paragraph", new[] { "Align Left", "Center", "Align Right", "Bullets" }, RibbonToolSize.Large, RibbonToolSize.Normal, RibbonToolSize.Normal);
+			this.AddGroup(ribbon.Tabs.Add("Insert", "Insert"), "Tables", new[] { "Table", "Picture", "Chart" }, RibbonToolSize.Large, RibbonToolSize.Normal, RibbonToolSize.Large);
 
 			ContextualTabGroup tableTools = ribbon.ContextualTabGroups.Add("Table Tools");
 			tableTools.Caption = "Table Tools";
 			RibbonTab design = ribbon.Tabs.Add("Table Design", "Design");
 			design.ContextualTabGroup = tableTools;
-			this.AddGroup(design, "Table Styles", new[] { "Borders", "Shading" }, RibbonToolSize.Normal, RibbonToolSize.Normal);
+			this.AddGroup(design, "Table Styles", new[] { "Borders", "Shading" }, RibbonToolSize.Normal, RibbonToolSize.Normal, RibbonToolSize.ImageOnly);
 			tableTools.Visible = true;
 
 			ribbon.QuickAccessToolbar.Tools.AddToolRange(new[] { "Cut", "Copy", "Paste" });
@@ -61,8 +61,8 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			};
 		}
 
-		/// <summary>A group whose tools step from the preferred size down to the minimum one; the first tool is large.</summary>
-		private RibbonGroup AddGroup(RibbonTab tab, string key, string[] toolKeys, RibbonToolSize first, RibbonToolSize preferred, RibbonToolSize minimum = RibbonToolSize.ImageOnly)
+		/// <summary>A group whose tools (the first at its own preferred size) step down to the minimum size (never above the preferred one) as the form narrows.</summary>
+		private RibbonGroup AddGroup(RibbonTab tab, string key, string[] toolKeys, RibbonToolSize first, RibbonToolSize preferred, RibbonToolSize minimum)
 		{
 			RibbonGroup group = tab.Groups.Add(key, key);
 			foreach (string toolKey in toolKeys)

@@ -63,21 +63,31 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>Collapses groups from the right until the rest fit, then places them from the page's left edge.</summary>
+		/// <summary>Steps the groups' tools down toward their minimum sizes, then collapses groups, from the right until the
+		/// rest fit; then places them from the page's left edge.</summary>
 		internal void CalculateItemPositions()
 		{
 			List<RibbonGroup> groups = this.VisibleGroups;
-			int total = GroupSpacing;
 			foreach (RibbonGroup group in groups)
 			{
 				group.SetCollapsed(false);
-				total += group.Layout.PreferredWidth + GroupSpacing;
+				group.Layout.ShrinkTools(true);
+			}
+
+			int total = this.SumWidths(false);
+			for (int i = groups.Count - 1; i >= 0 && this.currentExtent >= 0; i--)
+			{
+				while (total > this.currentExtent && groups[i].Layout.ShrinkTools(false))
+					total = this.SumWidths(false);
 			}
 
 			for (int i = groups.Count - 1; i >= 0 && this.currentExtent >= 0 && total > this.currentExtent; i--)
 			{
 				total -= groups[i].Layout.PreferredWidth - groups[i].Layout.CollapsedWidth;
 				groups[i].SetCollapsed(true);
+
+				// its drop-down shows the tools at their preferred sizes
+				groups[i].Layout.ShrinkTools(true);
 			}
 
 			int x = this.lastPosition.X + GroupSpacing;
@@ -266,6 +276,27 @@ namespace Infragistics.Win.UltraWinToolbars
 				columns.Add(column);
 			}
 			return columns;
+		}
+
+		/// <summary>Steps the group's largest tools that are above their minimum size down one size (false when none is), or,
+		/// with reset, gives every tool its preferred size again.</summary>
+		internal bool ShrinkTools(bool reset)
+		{
+			RibbonToolSize largest = RibbonToolSize.Default;
+			foreach (ToolBase tool in this.group.VisibleTools)
+			{
+				if (reset)
+					tool.SizeOnRibbon = RibbonToolSize.Default;
+				else if (tool.SizeOnRibbonResolved > tool.MinimumSizeOnRibbonResolved && tool.SizeOnRibbonResolved > largest)
+					largest = tool.SizeOnRibbonResolved;
+			}
+
+			foreach (ToolBase tool in this.group.VisibleTools)
+			{
+				if (largest != RibbonToolSize.Default && tool.SizeOnRibbonResolved == largest && largest > tool.MinimumSizeOnRibbonResolved)
+					tool.SizeOnRibbon = largest - 1;
+			}
+			return largest != RibbonToolSize.Default;
 		}
 
 		/// <summary>Width of the group with its tools at their sizes, at least as wide as its caption.</summary>
@@ -520,6 +551,10 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			this.dockArea = new UltraToolbarsDockArea(agent.ToolbarsManager, agent);
 			this.dockArea.Dock = DockStyle.Fill;
+
+			// the tools are measured in the font of the control they dock within (the popup's own is the menu font)
+			if (agent.ToolbarsManager.DockWithinContainer != null)
+				this.dockArea.Font = agent.ToolbarsManager.DockWithinContainer.Font;
 			this.Controls.Add(this.dockArea);
 		}
 

@@ -754,8 +754,8 @@ namespace Infragistics.Win.UltraWinToolbars
 					case ToolDisplayStyle.TextOnlyInMenus:
 						return true;
 					default:
-						// Tools on toolbars show their caption only when they have no image.
-						if ( this.OwnerIsToolbarInternal && !this.OwnerIsMenuInternal )
+						// Tools on toolbars, and ribbon tools shown image only, show their caption only when they have no image.
+						if ( this.OwnerIsToolbarInternal && !this.OwnerIsMenuInternal || this.OwnerIsRibbonGroup && this.SizeOnRibbonResolved == RibbonToolSize.ImageOnly )
 							return !this.HasImageResolved;
 						return true;
 				}
@@ -783,15 +783,36 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		internal bool IsLargeRibbonTool
 		{
+			get { return this.OwnerIsRibbonGroup && this.SizeOnRibbonResolved == RibbonToolSize.Large; }
+		}
+
+		// The size the group's layout stepped the tool down to, Default while it shows at its preferred size.
+		internal RibbonToolSize SizeOnRibbon;
+
+		// The tool's own preferred size, else the size its group prefers for its tools (Normal when neither is set).
+		internal RibbonToolSize PreferredSizeOnRibbonResolved
+		{
 			get
 			{
-				if ( !this.OwnerIsRibbonGroup )
-					return false;
-
-				// The tool's own size, else the size its group prefers for its tools.
 				RibbonToolSize size = null != this.instanceProps ? this.instanceProps.PreferredSizeOnRibbon : RibbonToolSize.Default;
-				return ( size == RibbonToolSize.Default ? this.OwningRibbonGroup.PreferredToolSize : size ) == RibbonToolSize.Large;
+				size = size == RibbonToolSize.Default && this.OwnerIsRibbonGroup ? this.OwningRibbonGroup.PreferredToolSize : size;
+				return size == RibbonToolSize.Default ? RibbonToolSize.Normal : size;
 			}
+		}
+
+		// The smallest size the layout may step the tool down to: its minimum (ImageOnly when not set), never above its preferred size.
+		internal RibbonToolSize MinimumSizeOnRibbonResolved
+		{
+			get
+			{
+				RibbonToolSize size = null != this.instanceProps && this.instanceProps.MinimumSizeOnRibbon != RibbonToolSize.Default ? this.instanceProps.MinimumSizeOnRibbon : RibbonToolSize.ImageOnly;
+				return size < this.PreferredSizeOnRibbonResolved ? size : this.PreferredSizeOnRibbonResolved;
+			}
+		}
+
+		internal RibbonToolSize SizeOnRibbonResolved
+		{
+			get { return this.SizeOnRibbon != RibbonToolSize.Default ? this.SizeOnRibbon : this.PreferredSizeOnRibbonResolved; }
 		}
 
 		internal bool UseLargeImages
