@@ -1,0 +1,192 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using Infragistics.Win;
+using Infragistics.Win.UltraWinToolbars;
+using Xunit;
+
+namespace Fensarix.Win.UltraWinToolbars.Tests
+{
+	public class RibbonJobTests
+	{
+		/// <summary>A form with a visible ribbon: a Home tab whose Clipboard group holds a large Paste and normal Cut and Copy,
+		/// an Insert tab with a Table tool, a visible contextual tab group with one tab, and Cut on the QAT.</summary>
+		internal static Form CreateRibbonForm(out UltraToolbarsManager manager)
+		{
+			Form form = new Form { ClientSize = new Size(600, 300) };
+			manager = new UltraToolbarsManager();
+			manager.DockWithinContainer = form;
+			manager.Ribbon.Visible = true;
+
+			foreach (string key in new[] { "Paste", "Cut", "Copy", "Table" })
+				manager.Tools.Add(new ButtonTool(key) { SharedProps = { Caption = key, AppearancesSmall = { Appearance = { Image = new Bitmap(16, 16) } } } });
+
+			RibbonGroup clipboard = manager.Ribbon.Tabs.Add("Home", "Home").Groups.Add("Clipboard", "Clipboard");
+			clipboard.Tools.AddToolRange(new[] { "Paste", "Cut", "Copy" });
+			clipboard.Tools["Paste"].InstanceProps.PreferredSizeOnRibbon = RibbonToolSize.Large;
+			manager.Ribbon.Tabs.Add("Insert", "Insert").Groups.Add("Tables", "Tables").Tools.AddTool("Table");
+
+			ContextualTabGroup contextual = manager.Ribbon.ContextualTabGroups.Add("Table Tools");
+			contextual.Caption = "Table Tools";
+			manager.Ribbon.Tabs.Add("Design", "Design").ContextualTabGroup = contextual;
+			contextual.Visible = true;
+
+			manager.Ribbon.QuickAccessToolbar.Tools.AddTool("Cut");
+			form.Show();
+			Application.DoEvents();
+			return form;
+		}
+
+		private static Point Center(Rectangle rect)
+		{
+			return new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2);
+		}
+
+		/// <summary>Presses and releases the key through the manager's own key filter, aimed at the window.</summary>
+		private static void Key(UltraToolbarsManager manager, Control window, Keys key)
+		{
+			IMessageFilter filter = manager;
+			foreach (int msg in new[] { 0x100, 0x101 })
+			{
+				Message m = Message.Create(window.Handle, msg, (IntPtr)(int)key, IntPtr.Zero);
+				filter.PreFilterMessage(ref m);
+			}
+		}
+
+		[Fact]
+		public void ClickOnRibbonToolRaisesToolClick()
+		{
+			UltraToolbarsManager manager;
+
+			using (Form form = CreateRibbonForm(out manager))
+			{
+				List<string> clicked = new List<string>();
+				manager.ToolClick += (sender, e) => clicked.Add(e.Tool.Key);
+
+				RibbonGroup clipboard = manager.Ribbon.Tabs["Home"].Groups["Clipboard"];
+				ToolbarJobTests.Click(manager.GetValidDockArea(DockedPosition.Top), Center(clipboard.Tools["Copy"].UIElement.Rect));
+
+				Assert.Equal(new[] { "Copy" }, clicked);
+			}
+		}
+
+		[Fact]
+		public void QatCustomizeMenuAddsToolAndFiresQuickAccessToolbarModified()
+		{
+			UltraToolbarsManager manager;
+
+			using (Form form = CreateRibbonForm(out manager))
+			{
+				QuickAccessToolbar qat = manager.Ribbon.QuickAccessToolbar;
+				qat.ContextMenuTools.AddTool("Copy");
+				List<QuickAccessToolbarModifiedEventArgs> fired = new List<QuickAccessToolbarModifiedEventArgs>();
+				manager.QuickAccessToolbarModified += (sender, e) => fired.Add(e);
+
+				ToolbarJobTests.Click(manager.GetValidDockArea(DockedPosition.Top), Center(qat.CustomizeMenuTool.UIElement.Rect));
+				MenuAgentBase menu = qat.CustomizeMenuTool.MenuAgent;
+				Assert.True(menu.IsOpen);
+
+				MenuItemBase copy = menu.MenuItems[0];
+				Assert.Equal("Copy", copy.Text);
+				Assert.False(copy.IsCheckedAsVisible);
+				ToolbarJobTests.Click(menu.PopupControl, Center(copy.UIElement.Rect));
+				Application.DoEvents();
+
+				Assert.True(qat.Tools.Exists("Copy"));
+				QuickAccessToolbarModifiedEventArgs args = Assert.Single(fired);
+				Assert.Equal(QuickAccessToolbarChangeType.ToolAdded, args.QuickAccessToolbarChangeType);
+				Assert.Equal("Copy", args.Tool.Key);
+			}
+		}
+
+		[Fact]
+		public void NarrowRibbonShrinksToolsBeforeCollapsingTheGroup()
+		{
+			UltraToolbarsManager manager;
+
+			using (Form form = CreateRibbonForm(out manager))
+			{
+				RibbonGroup clipboard = manager.Ribbon.Tabs["Home"].Groups["Clipboard"];
+				ToolBase paste = clipboard.Tools["Paste"];
+				clipboard.Tools["Cut"].InstanceProps.MinimumSizeOnRibbon = RibbonToolSize.Normal;
+				RibbonTabPageLayoutItem page = manager.Ribbon.Tabs["Home"].Layout;
+				int spacing = 2 * RibbonTabPageLayoutItem.GroupSpacing, preferred = clipboard.Layout.PreferredWidth;
+
+				page.SetCurrentExtent(preferred + spacing);
+				page.CalculateItemPositions();
+				Assert.Equal(RibbonToolSize.Large, paste.SizeOnRibbonResolved);
+
+				page.SetCurrentExtent(preferred + spacing - 1);
+				page.CalculateItemPositions();
+				Assert.False(clipboard.IsCollapsed);
+				Assert.Equal(RibbonToolSize.Normal, paste.SizeOnRibbonResolved);
+				Assert.True(clipboard.Layout.PreferredWidth < preferred);
+
+				// step by step down to image only, never below a tool's own minimum
+				while (clipboard.Layout.ShrinkTools(false))
+				{
+				}
+				Assert.Equal(RibbonToolSize.ImageOnly, paste.SizeOnRibbonResolved);
+				Assert.Equal(RibbonToolSize.Normal, clipboard.Tools["Cut"].SizeOnRibbonResolved);
+				Assert.False(paste.InstanceDisplaysText);
+
+				// collapsed at last, its tools back at their preferred sizes for its drop-down
+				page.SetCurrentExtent(10);
+				page.CalculateItemPositions();
+				Assert.True(clipboard.IsCollapsed);
+				Assert.Equal(RibbonToolSize.Large, paste.SizeOnRibbonResolved);
+			}
+		}
+
+		[Fact]
+		public void AltThenTabKeyTipThenToolKeyTipClicksTheTool()
+		{
+			UltraToolbarsManager manager;
+
+			using (Form form = CreateRibbonForm(out manager))
+			using (Form keyTipWindow = new Form())
+			{
+				List<string> clicked = new List<string>();
+				manager.ToolClick += (sender, e) => clicked.Add(e.Tool.Key);
+
+				// Mono gives the focus to a shown key tip window: the keys aimed at it still reach the key tips.
+				// The Insert tab is not selected: its tools get their key tips once the ribbon is laid out again
+				Key(manager, form, Keys.Menu);
+				Assert.True(manager.AreKeyTipsShown);
+				Key(manager, keyTipWindow, Keys.I);
+				Assert.Equal("Insert", manager.Ribbon.SelectedTab.Key);
+				Assert.NotNull(manager.Ribbon.Tabs["Insert"].Groups["Tables"].Tools["Table"].UIElement);
+				Key(manager, keyTipWindow, Keys.T);
+
+				Assert.Equal(new[] { "Table" }, clicked);
+				Assert.False(manager.AreKeyTipsShown);
+
+				// F10 shows them as Alt does, Escape leaves
+				Key(manager, form, Keys.F10);
+				Assert.True(manager.AreKeyTipsShown);
+				Key(manager, form, Keys.Escape);
+				Assert.False(manager.AreKeyTipsShown);
+			}
+		}
+
+		[Fact]
+		public void ContextualTabGroupCaptionIsPlacedOverItsTabs()
+		{
+			UltraToolbarsManager manager;
+
+			using (Form form = CreateRibbonForm(out manager))
+			{
+				UIElement area = manager.GetValidDockArea(DockedPosition.Top).MainUIElement;
+				ContextualTabGroup group = manager.Ribbon.ContextualTabGroups["Table Tools"];
+				UIElement caption = area.GetDescendant(typeof(ContextualTabGroupCaptionUIElement), group);
+				UIElement tab = area.GetDescendant(typeof(RibbonTabItemUIElement), manager.Ribbon.Tabs["Design"]);
+
+				Assert.NotNull(caption);
+				Assert.Equal(tab.Rect.Left, caption.Rect.Left);
+				Assert.Equal(tab.Rect.Right, caption.Rect.Right);
+				Assert.True(caption.Rect.Bottom <= tab.Rect.Top);
+			}
+		}
+	}
+}
