@@ -420,7 +420,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>The caption area shows when the ribbon draws the form caption or the QAT sits above the ribbon.</summary>
+		/// <summary>The caption area shows when the ribbon draws the form caption, the QAT sits above the ribbon or a contextual tab group shows.</summary>
 		internal bool IsCaptionAreaVisible
 		{
 			get { return this.VisibleResolved && (this.DrawsFormCaption || this.IsQatAboveRibbon || this.ContextualTabGroups.VisibleTabGroupsCount > 0); }
