@@ -421,10 +421,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>The caption area shows when the ribbon draws the form caption or the QAT sits above the ribbon.</summary>
+		/// <summary>The caption area shows when the ribbon draws the form caption, the QAT sits above the ribbon or a contextual tab group shows.</summary>
 		internal bool IsCaptionAreaVisible
 		{
-			get { return this.VisibleResolved && (this.DrawsFormCaption || this.IsQatAboveRibbon); }
+			get { return this.VisibleResolved && (this.DrawsFormCaption || this.IsQatAboveRibbon || this.ContextualTabGroups.VisibleTabGroupsCount > 0); }
 		}
 
 		internal bool IsSystemMenuVisibleInCaption(bool honorMdiChildActivation)
@@ -1086,6 +1086,11 @@ namespace Infragistics.Win.UltraWinToolbars
 		public bool Activate()
 		{
 			this.tab.Ribbon.SelectedTab = this.tab;
+
+			// the tools' key tips show only where their elements are: lay the ribbon out first
+			UltraToolbarsDockArea container = this.tab.Ribbon.RibbonContainer;
+			if (container != null && container.MainUIElement != null)
+				container.MainUIElement.VerifyChildElements(true);
 			return true;
 		}
 

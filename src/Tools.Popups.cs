@@ -1127,6 +1127,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return SR.GetString( "QatCustomizeMenuToolTip" ); }
 		}
 
+		internal override MenuAgentBase CreateMenuAgent()
+		{
+			return new QatCustomizeMenuAgent( this );
+		}
+
 		protected override UIElement CreateToolbarUIElement( UIElement parent, UIElement existingElement )
 		{
 			QatCustomizeMenuToolUIElement element = existingElement as QatCustomizeMenuToolUIElement;
@@ -1139,7 +1144,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected override Size CalculateLogicalSizeOfToolInstanceCore()
 		{
-			return new Size( 13, Math.Max( 16, this.FontResolved.Height ) + 2 * ButtonTool.ToolPadding );
+			return new Size( ToolbarUIElement.QuickCustomizeLength, Math.Max( 16, this.FontResolved.Height ) + 2 * ButtonTool.ToolPadding );
 		}
 	}
 

@@ -230,12 +230,13 @@ namespace Infragistics.Win.UltraWinToolbars
 			Form form = this.FindForm( );
 			Control target = Control.FromChildHandle( m.HWnd );
 
-			if ( this.Customizing || form == null || target == null || target.FindForm( ) != form || Form.ActiveForm != null && Form.ActiveForm != form && Form.ActiveForm != form.MdiParent )
+			// a shown key tip window may hold the focus (Mono activates it): the keys still go to the key tips
+			if ( this.Customizing || form == null || target == null || !this.AreKeyTipsShown && ( target.FindForm( ) != form || Form.ActiveForm != null && Form.ActiveForm != form && Form.ActiveForm != form.MdiParent ) )
 				return false;
 
 			if ( m.Msg == WM_KEYUP || m.Msg == WM_SYSKEYUP )
 			{
-				if ( keyCode == Keys.Menu && this.altPressedAlone )
+				if ( ( keyCode == Keys.Menu || keyCode == Keys.F10 ) && this.altPressedAlone )
 				{
 					this.altPressedAlone = false;
 					return this.ToggleKeyboardMode( );
@@ -244,10 +245,11 @@ namespace Infragistics.Win.UltraWinToolbars
 				return false;
 			}
 
-			this.altPressedAlone = keyCode == Keys.Menu;
+			// F10 alone shows the key tips (or the keyboard mode) as Alt does
+			this.altPressedAlone = keyCode == Keys.Menu || keyData == Keys.F10;
 
 			// while the ribbon's key tips show, they take the keys
-			if ( this.AreKeyTipsShown && keyCode != Keys.Menu )
+			if ( this.AreKeyTipsShown && !this.altPressedAlone )
 				return this.Ribbon.KeyTipManager.ProcessKeyDown( keyData );
 
 			if ( this.keyboardMode && this.ProcessKeyboardModeKey( keyCode ) )
@@ -634,6 +636,22 @@ namespace Infragistics.Win.UltraWinToolbars
 				item.Checked = toolbar.Visible;
 				item.Click += delegate { current.Visible = !current.Visible; };
 				menu.Items.Add( item );
+			}
+
+			// a ribbon tool can be added to (or removed from) the quick access toolbar, which can move
+			QuickAccessToolbar qat = this.HasRibbon && this.Ribbon.VisibleResolved ? this.Ribbon.QuickAccessToolbar : null;
+
+			if ( qat != null && tool != null && tool.CanAddToQuickAccessToolbar && ( tool.OwnerIsRibbonGroup || tool.OwningToolbarInternal == qat ) )
+			{
+				string key = tool.Key;
+				menu.Items.Add( Infragistics.Shared.SR.GetString( qat.Tools.Exists( key ) ? "QatContextMenu_Remove" : "QatContextMenu_Add" ), null, delegate { qat.AddOrRemoveToolByUser( key ); } );
+			}
+
+			if ( qat != null )
+			{
+				bool above = qat.Location == QuickAccessToolbarLocation.AboveRibbon;
+				menu.Items.Add( Infragistics.Shared.SR.GetString( above ? "QatContextMenu_ShowBelow" : "QatContextMenu_ShowAbove" ), null,
+					delegate { qat.Location = above ? QuickAccessToolbarLocation.BelowRibbon : QuickAccessToolbarLocation.AboveRibbon; } );
 			}
 
 			// the option set only covers image editing; the toolbars' AllowCustomize decides here
