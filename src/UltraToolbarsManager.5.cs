@@ -612,11 +612,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			ContextMenuStrip menu = new ContextMenuStrip( );
 
 			// a right click on the quick access toolbar offers its context menu tools first
-			QuickAccessToolbar qat = tool != null ? tool.OwningToolbarInternal as QuickAccessToolbar : null;
+			QuickAccessToolbar clickedQat = tool != null ? tool.OwningToolbarInternal as QuickAccessToolbar : null;
 
-			if ( qat != null && qat.ContextMenuTools.Count > 0 )
+			if ( clickedQat != null && clickedQat.ContextMenuTools.Count > 0 )
 			{
-				foreach ( ToolBase contextTool in qat.ContextMenuTools )
+				foreach ( ToolBase contextTool in clickedQat.ContextMenuTools )
 				{
 					ToolBase current = contextTool;
 					menu.Items.Add( contextTool.CaptionResolved, null, delegate { current.OnClick( ); } );
