@@ -338,7 +338,8 @@ namespace Infragistics.Win.UltraWinToolbars
 					matches.Add( tool );
 			}
 
-			return this.ProcessMnemonicForTools( matches, matches.Count );
+			// a tool reached by its mnemonic leaves the tool being typed in, as a click on it does
+			return matches.Count > 0 && this.ExitEditMode( ) && this.ProcessMnemonicForTools( matches, matches.Count );
 		}
 
 		internal bool ProcessMnemonicForTools( IList<IProcessMnemonic> tools, int count )
@@ -395,7 +396,7 @@ namespace Infragistics.Win.UltraWinToolbars
 					toolbar = candidate;
 			}
 
-			if ( toolbar == null )
+			if ( toolbar == null || !this.ExitEditMode( ) )
 				return false;
 
 			this.keyboardMode = true;
@@ -419,6 +420,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				case Keys.Escape:
 					return this.ProcessEscapeKey( false, false );
+				case Keys.Tab when ( Control.ModifierKeys & Keys.Control ) == Keys.Control:
+					// Ctrl+Tab moves on to the next toolbar, as it does from an open menu
+					return this.ProcessCtrlTabNavigation( );
 				case Keys.Left:
 				case Keys.Right:
 				case Keys.Up:

@@ -351,5 +351,36 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				combo.DroppedDown = false;
 			}
 		}
+
+		[Fact]
+		public void AltOrAMnemonicLeavesTheToolBeingTypedInAsAClickDoes()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New"))
+			{
+				manager.Tools["New"].SharedProps.Caption = "&New";
+				int clicks = 0;
+				manager.ToolClick += (sender, e) => clicks++;
+				UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
+				MaskedEditTool phone = TypeIntoMaskedTool(manager, toolbar, "###-####", "5551234");
+
+				// Alt alone: keyboard mode takes over from the editor, which keeps what was typed
+				Key(manager, top, 0x104, Keys.Menu);
+				Key(manager, top, 0x105, Keys.Menu);
+				Assert.False(phone.IsInEditMode);
+				Assert.Equal("555-1234", phone.Text);
+				Assert.True(Key(manager, top, 0x100, Keys.Escape));
+
+				// Alt+N while typing again: New is clicked and the editor is left the same way
+				ToolbarJobTests.Click(top, Center(phone.UIElement));
+				Assert.True(phone.IsInEditMode);
+				typeof(UltraToolbarsManager).GetMethod("ProcessMnemonic", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(Keys) }, null).Invoke(manager, new object[] { Keys.N });
+
+				Assert.Equal(1, clicks);
+				Assert.False(phone.IsInEditMode);
+			}
+		}
 	}
 }
