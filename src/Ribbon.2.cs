@@ -1105,7 +1105,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			return this;
 		}
 
-		public ContentAlignment Alignment { get { return ContentAlignment.TopCenter; } }
+		public ContentAlignment Alignment { get { return ContentAlignment.MiddleCenter; } }
 
 		public string AutoGeneratePrefix { get { return null; } }
 
@@ -1127,7 +1127,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				Control control = this.tab.Ribbon.RibbonContainer;
 				if (control != null)
 					rect = control.RectangleToScreen(rect);
-				return new Point(rect.X + rect.Width / 2, rect.Bottom);
+				return new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2);
 			}
 		}
 

@@ -252,6 +252,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( remove )
 				this.Tools.Remove( tool );
 
+			// the toolbar's width is kept by the ribbon: measure it again
+			this.ribbon.Metrics.Dirty( RibbonMetricsFlags.QatSizeChanged );
 			this.RefreshDockAreaContents();
 			this.ToolbarsManager.FireEvent( ToolbarEventIds.QuickAccessToolbarModified,
 				new QuickAccessToolbarModifiedEventArgs( remove ? QuickAccessToolbarChangeType.ToolRemoved : QuickAccessToolbarChangeType.ToolAdded, tool ) );

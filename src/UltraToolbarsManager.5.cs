@@ -662,6 +662,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 
 			menu.Closed += delegate { menu.Dispose( ); };
+			// a tool tip shown before the menu dropped down would stay drawn over it
+			this.HideToolTip( );
 			menu.Show( screenPoint );
 		}
 

@@ -136,10 +136,11 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			return this.GetOrDrawBitmap( "Customize2007", new Size( 7, 8 ), delegate( Graphics g, Rectangle r )
 			{
-				using ( Pen pen = new Pen( SystemColors.ControlText ) )
+				// white, which the element draws in the dark glyph colour (black takes the light one)
+				using ( Pen pen = new Pen( Color.White ) )
 					g.DrawLine( pen, r.Left, r.Top + 1, r.Right - 1, r.Top + 1 );
 
-				DrawArrow( g, new Rectangle( r.X, r.Y + 3, r.Width, r.Height - 3 ), ArrowUIElement.ArrowOrientation.Down, 3, SystemColors.ControlText );
+				DrawArrow( g, new Rectangle( r.X, r.Y + 3, r.Width, r.Height - 3 ), ArrowUIElement.ArrowOrientation.Down, 3, Color.White );
 			} );
 		}
 

@@ -95,6 +95,14 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 
 				Assert.True(qat.Tools.Exists("Copy"));
 				QuickAccessToolbarModifiedEventArgs args = Assert.Single(fired);
+
+				// the toolbar is measured again: the added tool shows, the customize drop-down still at its end
+				UIElement area = manager.GetValidDockArea(DockedPosition.Top).MainUIElement;
+				UIElement added = area.GetDescendant(typeof(UIElement), qat.Tools["Copy"]);
+				UIElement arrow = area.GetDescendant(typeof(QatCustomizeMenuToolUIElement));
+				Assert.NotNull(added);
+				Assert.NotNull(arrow);
+				Assert.True(arrow.Rect.Left >= added.Rect.Right);
 				Assert.Equal(QuickAccessToolbarChangeType.ToolAdded, args.QuickAccessToolbarChangeType);
 				Assert.Equal("Copy", args.Tool.Key);
 			}
@@ -154,6 +162,12 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				// The Insert tab is not selected: its tools get their key tips once the ribbon is laid out again
 				Key(manager, form, Keys.Menu);
 				Assert.True(manager.AreKeyTipsShown);
+
+				// a tab's key tip is centred on its tab, not below it over the tools
+				IKeyTipProvider insertTip = Array.Find(((IKeyTipContainer)manager.Ribbon).GetKeyTipProviders(), tip => tip.Caption == "Insert");
+				UIElement insertItem = manager.GetValidDockArea(DockedPosition.Top).MainUIElement.GetDescendant(typeof(RibbonTabItemUIElement), manager.Ribbon.Tabs["Insert"]);
+				Assert.Equal(ContentAlignment.MiddleCenter, insertTip.Alignment);
+				Assert.True(insertItem.Control.RectangleToScreen(insertItem.Rect).Contains(insertTip.Location));
 				Key(manager, keyTipWindow, Keys.I);
 				Assert.Equal("Insert", manager.Ribbon.SelectedTab.Key);
 				Assert.NotNull(manager.Ribbon.Tabs["Insert"].Groups["Tables"].Tools["Table"].UIElement);

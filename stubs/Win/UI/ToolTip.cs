@@ -99,7 +99,14 @@ namespace Infragistics.Win
 
 			this.window.Bounds = bounds;
 			if (!this.window.Visible)
+			{
 				this.window.Show();
+
+				// Mono activates the shown tip all the same: the keys go back to the owner's form
+				Form form = this.owner != null ? this.owner.FindForm() : null;
+				if (form != null && this.window.ContainsFocus)
+					form.Focus();
+			}
 			this.window.Bounds = bounds;
 			this.window.Invalidate();
 
