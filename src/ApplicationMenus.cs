@@ -895,13 +895,15 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.initialControlsSize; }
 		}
 
-		/// <summary>The backstage covers the form's client area.</summary>
+		/// <summary>The backstage covers the form's client area below the application menu button, where it opens.</summary>
 		private Size BackStageSize
 		{
 			get
 			{
 				Form form = this.ToolbarsManager != null ? this.ToolbarsManager.FindForm() : null;
-				return form != null ? form.ClientSize : new Size(640, 480);
+				UIElement button = this.ApplicationMenu2010.Ribbon.GetRibbonElement(typeof(ApplicationMenuButtonUIElement));
+				Point top = form != null && button != null && button.Control != null ? form.PointToClient(button.Control.PointToScreen(new Point(button.Rect.Left, button.Rect.Bottom))) : Point.Empty;
+				return form != null ? form.ClientSize - new Size(top) : new Size(640, 480);
 			}
 		}
 

@@ -251,7 +251,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			int columns = Math.Max(1, rect.Width / itemSize.Width);
 			int rows = Math.Max(1, rect.Height / itemSize.Height);
 			int count = tool.Items.Count;
+			bool couldScrollUp = info.CanScrollUp, couldScrollDown = info.CanScrollDown;
 			info.SetRows(rows, (count + columns - 1) / columns);
+			// The scroll buttons, drawn before the items, are enabled from these rows: redraw them when that changes.
+			if (info.CanScrollUp != couldScrollUp || info.CanScrollDown != couldScrollDown)
+				this.Parent.Invalidate();
 
 			for (int i = info.CurrentRow * columns, shown = 0; i < count && shown < rows * columns; i++, shown++)
 			{

@@ -108,6 +108,27 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
+		public void BackstageFillsTheFormBelowTheApplicationMenuButton()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar))
+			{
+				manager.Ribbon.FileMenuStyle = FileMenuStyle.ApplicationMenu2010;
+				ShowRibbon(manager);
+				UIElement button = manager.Ribbon.GetRibbonElement(typeof(ApplicationMenuButtonUIElement));
+
+				Click(button);
+				Control popup = manager.Ribbon.ApplicationMenu2010.MenuAgent.PopupControl;
+				Rectangle backstage = popup.RectangleToScreen(popup.ClientRectangle);
+
+				Assert.Equal(button.Control.RectangleToScreen(button.Rect).Bottom, backstage.Top);
+				Assert.Equal(form.RectangleToScreen(form.ClientRectangle).Bottom, backstage.Bottom);
+			}
+		}
+
+		[Fact]
 		public void ClickOnGalleryPreviewItemRaisesGalleryToolItemClick()
 		{
 			UltraToolbarsManager manager;

@@ -63,7 +63,7 @@ namespace Infragistics.Win
 		public Color GalleryPreviewButtonDisabledGradientLight { get { return this.Light; } }
 		public Color GalleryPreviewButtonForeColor { get { return this.Text; } }
 		public Color GalleryPreviewButtonForeColor2 { get { return this.Text; } }
-		public Color GalleryPreviewButtonGradientDark { get { return this.Dark; } }
+		public Color GalleryPreviewButtonGradientDark { get { return this.Light; } }
 		public Color GalleryPreviewButtonGradientLight { get { return this.Light; } }
 		public Color GalleryPreviewButtonHotTrackedBorderColor { get { return this.Border; } }
 		public Color GalleryPreviewButtonHotTrackedBorderColor2 { get { return this.Border; } }
