@@ -59,7 +59,10 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			GalleryToolItemGroupFilter dark = gallery.GroupFilters.Add("DarkOnly");
 			dark.Text = "Dark only";
 			dark.Groups.Add("Dark");
-			RibbonGroup styles = manager.Ribbon.Tabs.Add("Gallery", "Gallery").Groups.Add("Styles", "Styles");
+			// Before the contextual tab group's tab: contextual tabs stand last.
+			RibbonTab galleryTab = new RibbonTab("Gallery", "Gallery");
+			manager.Ribbon.Tabs.Insert(manager.Ribbon.Tabs.Count - 1, galleryTab);
+			RibbonGroup styles = galleryTab.Groups.Add("Styles", "Styles");
 			styles.Tools.AddTool("Gallery");
 			manager.GalleryToolItemClick += delegate(object sender, GalleryToolItemEventArgs e)
 			{
