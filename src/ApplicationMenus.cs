@@ -203,7 +203,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		IApplicationMenuAreaSettingsResolvedDesignerInfo IApplicationMenuAreaDesignerInfo.SettingsResolved { get { return this.SettingsResolved; } }
 
 		// Accessible object of an area: its bounds and its tools.
-		private sealed class ApplicationMenuAreaAccessibleObject : AccessibleObject
+		private sealed class ApplicationMenuAreaAccessibleObject : AccessibleObjectWrapper
 		{
 			private readonly ApplicationMenuAreaBase area;
 
@@ -213,6 +213,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 
 			public override Rectangle Bounds { get { return this.area.ScreenRect; } }
+
+			// A menu's popup is named as the menu that opens it.
+			public override string Name { get { return this.area.FileMenu.AccessibilityObject.Name; } }
+
+			public override AccessibleObject Parent { get { return this.area.FileMenu.AccessibilityObject; } }
 
 			public override AccessibleRole Role { get { return AccessibleRole.MenuPopup; } }
 
@@ -349,6 +354,32 @@ namespace Infragistics.Win.UltraWinToolbars
 			if (button != null && button.Control != null)
 				this.ShowPopup(button.Control.PointToScreen(new Point(button.Rect.Left, button.Rect.Bottom)), button.Control);
 		}
+
+		protected override AccessibleObject CreateAccessibilityInstance()
+		{
+			return new ApplicationMenuAccessibleObject(this);
+		}
+
+		// The menu's object: named as its button reads (the caption, else "File"), a child of the ribbon's object.
+		private sealed class ApplicationMenuAccessibleObject : ToolAccessibleObject
+		{
+			private readonly ApplicationMenuBase menu;
+
+			internal ApplicationMenuAccessibleObject(ApplicationMenuBase menu) : base(menu)
+			{
+				this.menu = menu;
+			}
+
+			public override string Name
+			{
+				get { return string.IsNullOrEmpty(base.Name) ? "File" : base.Name; }
+			}
+
+			public override AccessibleObject Parent
+			{
+				get { return this.menu.Ribbon != null ? this.menu.Ribbon.AccessibilityObject : null; }
+			}
+		}
 	}
 
 	/// <summary>
@@ -424,6 +455,20 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal override MenuAgentBase CreateMenuAgent()
 		{
 			return new ApplicationMenuAgent(this);
+		}
+
+		/// <summary>While the menu is open its left and right areas are its accessible children.</summary>
+		internal override int AccessibleChildCount
+		{
+			get { return this.IsOpen ? 2 : 0; }
+		}
+
+		internal override AccessibleObject GetAccessibleChild(int index)
+		{
+			if (!this.IsOpen || index < 0 || index > 1)
+				return null;
+
+			return index == 0 ? this.ToolAreaLeft.AccessibilityObject : this.ToolAreaRight.AccessibilityObject;
 		}
 
 		IRibbonDesignerInfo IApplicationMenuDesignerInfo.Ribbon { get { return this.Ribbon; } }

@@ -934,7 +934,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		// Accessible object of a menu item: its name, role, bounds and state, and its default action clicks
 		// it.
-		internal class MenuItemAccessibleObject : AccessibleObject
+		internal class MenuItemAccessibleObject : AccessibleObjectWrapper
 		{
 			private MenuItemBase menuItem;
 

@@ -1236,7 +1236,7 @@ namespace Infragistics.Win.UltraWinToolbars
 	/// <summary>
 	/// Accessible object of the ribbon: its tabs are its children.
 	/// </summary>
-	internal partial class RibbonAccessibleObject : AccessibleObject
+	internal partial class RibbonAccessibleObject : AccessibleObjectWrapper
 	{
 		private readonly Ribbon ribbon;
 

@@ -367,7 +367,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		// Accessible object of a group: its tools are its children.
-		private sealed class RibbonGroupAccessibleObject : AccessibleObject
+		private sealed class RibbonGroupAccessibleObject : AccessibleObjectWrapper
 		{
 			private readonly RibbonGroup group;
 

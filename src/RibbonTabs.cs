@@ -203,7 +203,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		// Accessible object of a tab: selecting it selects the tab; its groups are its children.
-		private sealed class RibbonTabAccessibleObject : AccessibleObject
+		private sealed class RibbonTabAccessibleObject : AccessibleObjectWrapper
 		{
 			private readonly RibbonTab tab;
 
@@ -215,6 +215,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			public override string Name { get { return this.tab.Caption.Replace("&", string.Empty); } }
 
 			public override AccessibleRole Role { get { return AccessibleRole.PageTab; } }
+
+			public override AccessibleStates State
+			{
+				get { return AccessibleStates.Selectable | (this.tab.Ribbon != null && this.tab.Ribbon.SelectedTab == this.tab ? AccessibleStates.Selected : AccessibleStates.None); }
+			}
 
 			public override string DefaultAction { get { return "Select"; } }
 

@@ -1243,16 +1243,15 @@ namespace Infragistics.Win.UltraWinToolbars
 			set { this.uiElement = value; }
 		}
 
-		internal Rectangle Bounds
+		// The item that shows the tool in an open menu: of its owner (or an instance of it) or of its application menu area.
+		internal MenuItemBase OpenMenuItem
 		{
 			get
 			{
-				UIElement element = this.UIElement;
-
-				// a tool shown in an open menu (of its owner or an instance of it) is drawn by its menu item
+				MenuItemBase found = null;
 				PopupMenuTool owner = this.OwningMenuInternal ?? ( this.OwnerIsApplicationMenu2010NavigationMenu ? this.OwningApplicationMenu2010NavigationMenu.ApplicationMenu2010 : null );
 
-				if ( null == element && null != owner )
+				if ( null != owner )
 				{
 					List<ToolBase> menus = new List<ToolBase>( owner.SharedProps.ToolInstancesInternal );
 					menus.Add( owner );
@@ -1260,9 +1259,30 @@ namespace Infragistics.Win.UltraWinToolbars
 					foreach ( PopupMenuTool menu in menus )
 					{
 						MenuItemBase item = menu.IsOpen ? menu.MenuAgent.GetMenuItemFromTool( this ) : null;
-						element = null != item ? item.UIElement : element;
+						found = item ?? found;
 					}
 				}
+
+				ApplicationMenuArea area = this.OwningApplicationMenuArea;
+				if ( null != area && area.FileMenu.IsOpen )
+				{
+					foreach ( MenuItemBase item in area.MenuItems )
+						found = this.Equals( item.Tool ) ? item : found;
+				}
+
+				return found;
+			}
+		}
+
+		internal Rectangle Bounds
+		{
+			get
+			{
+				UIElement element = this.UIElement;
+
+				// a tool shown in an open menu is drawn by its menu item
+				if ( null == element && null != this.OpenMenuItem )
+					element = this.OpenMenuItem.UIElement;
 
 				// the application menu is drawn by the ribbon's application menu button
 				ApplicationMenuBase applicationMenu = this as ApplicationMenuBase;

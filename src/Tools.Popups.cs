@@ -308,6 +308,8 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.OwningApplicationMenu2010NavigationMenu.SetActiveContentToolInternal( this );
 			else if ( this.IsOpen )
 				this.ClosePopup();
+			else if ( null == this.UIElement && null != this.OpenMenuItem )
+				this.OpenMenuItem.PerformClick();
 			else
 				this.DropDown();
 		}

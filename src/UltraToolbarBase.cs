@@ -582,7 +582,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		#region ToolbarAccessibleObject
 
 		// The accessible object of a toolbar
-		public partial class ToolbarAccessibleObject : AccessibleObject
+		public partial class ToolbarAccessibleObject : AccessibleObjectWrapper
 		{
 			private UltraToolbarBase toolbar;
 

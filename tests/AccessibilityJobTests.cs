@@ -100,6 +100,75 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			}
 		}
 
+		[Fact]
+		public void ToolbarNavigatesToAndHitTestsItsTools()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			{
+				AccessibleObject bar = toolbar.AccessibilityObject;
+				AccessibleObject open = toolbar.Tools["Open"].AccessibilityObject;
+
+				Assert.Same(toolbar.Tools["New"].AccessibilityObject, bar.Navigate(AccessibleNavigation.FirstChild));
+				Assert.Same(open, bar.Navigate(AccessibleNavigation.LastChild));
+				Assert.Same(open, bar.HitTest(open.Bounds.X + 2, open.Bounds.Y + 2));
+				Assert.Null(open.HitTest(open.Bounds.X - 2, open.Bounds.Y + 2));
+			}
+		}
+
+		[Fact]
+		public void SubmenuInOpenMenuOpensThroughItsObject()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New"))
+			{
+				manager.Tools.Add(new PopupMenuTool("File"));
+				manager.Tools.Add(new PopupMenuTool("Recent"));
+				((PopupMenuTool)manager.Tools["File"]).Tools.AddTool("Recent");
+				((PopupMenuTool)manager.Tools["Recent"]).Tools.AddTool("New");
+				toolbar.Tools.AddTool("File");
+				Application.DoEvents();
+
+				AccessibleObject file = toolbar.Tools["File"].AccessibilityObject;
+				file.DoDefaultAction();
+				Application.DoEvents();
+				AccessibleObject recent = file.GetChild(0);
+				recent.DoDefaultAction();
+				Application.DoEvents();
+
+				Assert.False(recent.Navigate(AccessibleNavigation.FirstChild).Bounds.IsEmpty);
+				file.DoDefaultAction();
+			}
+		}
+
+		[Fact]
+		public void ApplicationMenuIsNamedAsItsButtonAndListsItsAreasWhileOpen()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New"))
+			{
+				manager.Ribbon.ApplicationMenu.ToolAreaLeft.Tools.AddTool("New");
+				ApplicationMenuAndGalleryJobTests.ShowRibbon(manager);
+				AccessibleObject menu = manager.Ribbon.AccessibilityObject.GetChild(0);
+
+				Assert.Equal("File", menu.Name);
+				Assert.Same(manager.Ribbon.AccessibilityObject, menu.Parent);
+				menu.DoDefaultAction();
+				Application.DoEvents();
+
+				Assert.Equal(2, menu.GetChildCount());
+				Assert.Same(menu, menu.GetChild(0).Parent);
+				Assert.False(menu.GetChild(0).GetChild(0).Bounds.IsEmpty);
+				menu.DoDefaultAction();
+			}
+		}
+
 		/// <summary>A ribbon form with a tab, a group with a tool, and a backstage with two content items.</summary>
 		private static Form CreateRibbonForm(out UltraToolbarsManager manager)
 		{

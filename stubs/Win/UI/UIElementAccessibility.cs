@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace Infragistics.Win
 {
 	// The accessible object of an element: its name, role and screen bounds.
-	public partial class UIElementAccessibleObject : AccessibleObject
+	public partial class UIElementAccessibleObject : AccessibleObjectWrapper
 	{
 		private UIElement element;
 		private string name;
@@ -22,11 +22,6 @@ namespace Infragistics.Win
 		public UIElement UIElement
 		{
 			get { return this.element; }
-		}
-
-		public AccessibleObject AccessibleObject
-		{
-			get { return this; }
 		}
 
 		public override string Name
