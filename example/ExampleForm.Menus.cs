@@ -13,9 +13,9 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 		{
 			RootToolsCollection tools = this.toolbarsManager.Tools;
 
-			// A menu bar with File (New, Open, Recent with three items, a resizable gallery item), Edit and Long (60 items).
+			// A menu bar with File (New, Open, Bold with its check mark, Recent with three items, a resizable gallery item), Edit and Long (60 items).
 			PopupMenuTool file = new PopupMenuTool("File") { SharedProps = { Caption = "&File" } };
-			PopupMenuTool recent = new PopupMenuTool("Recent") { SharedProps = { Caption = "&Recent" } };
+			PopupMenuTool recent = new PopupMenuTool("Recent") { SharedProps = { Caption = "&Recent", ToolTipText = "Files opened lately" } };
 			PopupGalleryTool gallery = new PopupGalleryTool("Gallery") { SharedProps = { Caption = "&Gallery (resizable)" } };
 			PopupMenuTool edit = new PopupMenuTool("Edit") { SharedProps = { Caption = "&Edit" } };
 			PopupMenuTool longMenu = new PopupMenuTool("Long") { SharedProps = { Caption = "&Long" } };
@@ -25,7 +25,7 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			foreach (string key in new string[] { "FileNew", "FileOpen", "Recent 1", "Recent 2", "Recent 3", "Cut", "Copy", "Paste", "Select All", "Properties" })
 				tools.Add(new ButtonTool(key) { SharedProps = { Caption = key.StartsWith("File") ? "&" + key.Substring(4) : key } });
 
-			file.Tools.AddToolRange(new string[] { "FileNew", "FileOpen", "Recent", "Gallery" });
+			file.Tools.AddToolRange(new string[] { "FileNew", "FileOpen", "Bold", "Recent", "Gallery" });
 			file.Tools["Recent"].InstanceProps.IsFirstInGroup = true;
 			recent.Tools.AddToolRange(new string[] { "Recent 1", "Recent 2", "Recent 3" });
 			edit.Tools.AddToolRange(new string[] { "Cut", "Copy", "Paste", "Select All" });

@@ -819,7 +819,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( null != font )
 				return TextRenderer.MeasureText( text, font, Size.Empty, flags );
 
-			using ( Font created = DrawUtility.CreateFont( ref appearance, PopupMenuItemUIElement.MenuBaseFont ) )
+			using ( Font created = DrawUtility.CreateFont( ref appearance, PopupMenuItemUIElement.GetMenuBaseFont( this.ToolbarsManager ) ) )
 			{
 				return TextRenderer.MeasureText( text, created, Size.Empty, flags );
 			}

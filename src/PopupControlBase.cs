@@ -29,7 +29,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true );
 			this.SetStyle( ControlStyles.Selectable, false );
 			this.TabStop = false;
-			this.Font = PopupMenuItemUIElement.MenuBaseFont;
+			this.Font = PopupMenuItemUIElement.GetMenuBaseFont( menuAgent.ToolbarsManager );
 		}
 
 		#endregion //Constructor

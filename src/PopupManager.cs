@@ -70,7 +70,16 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( null == agent )
 				return;
 
+			// the tool tip of an item of the closed menu would stay drawn where the menu was
+			this.manager.HideToolTip( );
+
 			int index = this.openAgents.IndexOf( agent );
+
+			// the item of a closed submenu in its parent menu no longer draws as open
+			MenuItemBase parentItem = index > 0 && null != popupTool ? this.openAgents[ index - 1 ].GetMenuItemFromTool( popupTool ) : null;
+
+			if ( null != parentItem )
+				parentItem.InvalidateItem( );
 
 			if ( index >= 0 )
 			{

@@ -430,8 +430,6 @@ namespace Infragistics.Win.UltraWinToolbars
 	// and the arrow of a submenu. The mouse activates, opens and clicks the item.
 	public partial class PopupMenuItemUIElement : UIElement
 	{
-		private static Font menuBaseFont;
-
 		private MenuItemBase menuItem;
 
 		internal PopupMenuItemUIElement( UIElement parent, MenuItemBase menuItem )
@@ -441,16 +439,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.PrimaryContext = menuItem;
 		}
 
-		// The font menus are drawn in when no appearance sets one.
-		internal static Font MenuBaseFont
+		// The font menus are drawn in when no appearance sets one: the toolbars' font (ToolBase.FontResolved).
+		internal static Font GetMenuBaseFont( UltraToolbarsManager manager )
 		{
-			get
-			{
-				if ( null == menuBaseFont )
-					menuBaseFont = SystemFonts.MenuFont ?? Control.DefaultFont;
-
-				return menuBaseFont;
-			}
+			Control container = null != manager ? manager.DockWithinContainer : null;
+			return null != container ? container.Font : Control.DefaultFont;
 		}
 
 		internal void InitializeElement( MenuItemBase menuItem, UIElement parentElement )
@@ -668,7 +661,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				Size checkSize = agent.ToolbarsManager.CheckMarkElementSize;
 				Rectangle checkRect = new Rectangle( rect.X + metrics.MenuitemImagePaddingLeft, rect.Y + ( rect.Height - checkSize.Height ) / 2, checkSize.Width, checkSize.Height );
-				DrawCheckMark( g, checkRect, textColor );
+				Image check = agent.ToolbarsManager.CheckMarkBitmap;
+				g.DrawImage( check, DrawUtility.AlignRect( checkRect, check.Size, HAlign.Center, VAlign.Middle ) );
 			}
 			else if ( this.menuItem.IsCheckedAsVisible )
 			{
@@ -731,17 +725,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		internal static void DrawCheckMark( Graphics g, Rectangle rect, Color color )
-		{
-			int x = rect.X + rect.Width / 2 - 3;
-			int y = rect.Y + rect.Height / 2;
-
-			using ( Pen pen = new Pen( color, 2f ) )
-			{
-				g.DrawLines( pen, new Point[] { new Point( x, y - 1 ), new Point( x + 2, y + 2 ), new Point( x + 7, y - 4 ) } );
-			}
-		}
-
 		#region Mouse
 
 		protected override void OnMouseEnter( )
@@ -779,7 +762,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			ToolBase tool = null != this.menuItem ? this.menuItem.Tool : null;
 			UltraToolbarsManager manager = this.ToolbarsManager;
 
-			if ( null == tool || null == manager )
+			// no tip over the submenu the item has dropped down
+			if ( null == tool || null == manager || this.menuItem.IsOpen )
 				return;
 
 			string text = tool.ToolTipTextResolved;

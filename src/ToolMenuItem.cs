@@ -87,6 +87,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.AllowResize ? new Size( short.MaxValue, short.MaxValue ) : base.MaximumSize; }
 		}
 
+		// A checked state button shows its check mark, or a frame around its image when its MenuDisplayStyle says so.
+		protected internal override bool IsCheckedAsVisible
+		{
+			get { return this.tool is StateButtonTool && ( (StateButtonTool)this.tool ).Checked; }
+		}
+
+		protected internal override bool DrawStateUsingCheckmark
+		{
+			get { return this.IsCheckedAsVisible && !( this.tool is StateButtonTool && ( (StateButtonTool)this.tool ).MenuDisplayStyle == StateButtonMenuDisplayStyle.DisplayToolImage ); }
+		}
+
 		internal override bool IsLabelHeader
 		{
 			get { return this.tool is LabelTool; }

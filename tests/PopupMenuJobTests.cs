@@ -243,5 +243,82 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				Assert.Equal(1, file.MenuAgent.GetFirstItemIndex(null));
 			}
 		}
+
+		[Fact]
+		public void StateButtonClickedOnAMenuShowsItsCheckMarkOnTheNextOpen()
+		{
+			UltraToolbarsManager manager;
+			PopupMenuTool file;
+
+			using (Form form = CreateMenuForm(out manager, out file, new StateButtonTool("Bold"), new ButtonTool("FileNew")))
+			{
+				Control popup = OpenByClick(manager, file);
+				Assert.Equal((AccessibleStates)0, file.MenuAgent.MenuItems[0].AccessibilityObject.State & AccessibleStates.Checked);
+
+				ToolbarJobTests.Click(popup, Center(file.MenuAgent.MenuItems[0].UIElement.Rect));
+				Application.DoEvents();
+				OpenByClick(manager, file);
+
+				Assert.Equal(AccessibleStates.Checked, file.MenuAgent.MenuItems[0].AccessibilityObject.State & AccessibleStates.Checked);
+			}
+		}
+
+		[Fact]
+		public void MenusAreDrawnInTheToolbarsFont()
+		{
+			UltraToolbarsManager manager;
+			PopupMenuTool file;
+
+			using (Form form = CreateMenuForm(out manager, out file, new ButtonTool("FileNew")))
+			{
+				form.Font = new Font(FontFamily.GenericSansSerif, 14f);
+
+				Assert.Equal(form.Font, OpenByClick(manager, file).Font);
+			}
+		}
+
+		[Fact]
+		public void ToolTipOfAMenuItemGoesWithTheMenuAndNoneShowsOverAnOpenSubmenu()
+		{
+			UltraToolbarsManager manager;
+			PopupMenuTool file;
+			PopupMenuTool recent = new PopupMenuTool("Recent") { SharedProps = { ToolTipText = "Files opened lately" } };
+
+			using (Form form = CreateMenuForm(out manager, out file, new ButtonTool("FileNew") { SharedProps = { ToolTipText = "Make a new file" } }, recent))
+			{
+				recent.Tools.AddTool("FileNew");
+				Infragistics.Win.ToolTip tip = null;
+				Func<bool> tipShown = () => (tip = tip ?? (Infragistics.Win.ToolTip)typeof(UltraToolbarsManager)
+					.GetField("toolTip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager)) != null && tip.IsDisplayed;
+
+				// Resting the mouse on an item shows its tool tip; closing the menu hides it.
+				Control popup = OpenByClick(manager, file);
+				Mouse(popup, "OnMouseMove", Center(file.MenuAgent.MenuItems[0].UIElement.Rect));
+				Assert.True(Pump(tipShown));
+				file.ClosePopup();
+				Assert.False(tipShown());
+
+				// Resting it on an item whose submenu is open shows none.
+				popup = OpenByClick(manager, file);
+				Point onRecent = Center(file.MenuAgent.MenuItems[1].UIElement.Rect);
+				ToolbarJobTests.Click(popup, onRecent);
+				Mouse(popup, "OnMouseMove", onRecent);
+				Assert.False(Pump(tipShown));
+			}
+		}
+
+		/// <summary>Runs the message loop until the condition holds or a second passes; returns the condition.</summary>
+		private static bool Pump(Func<bool> condition)
+		{
+			DateTime end = DateTime.Now.AddSeconds(1);
+
+			while (!condition() && DateTime.Now < end)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+
+			return condition();
+		}
 	}
 }
