@@ -70,6 +70,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.ShowInToolbarList = false;
 		}
 
+		// Reads the menu bar from a saved layout
+		protected MdiParentMainMenuBar( System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context ) : base( info, context )
+		{
+		}
+
 		internal override bool ShowQuickCustomizeTool
 		{
 			get { return false; }

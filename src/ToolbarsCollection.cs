@@ -38,7 +38,10 @@ namespace Infragistics.Win.UltraWinToolbars
 		public virtual void GetObjectData( SerializationInfo info, StreamingContext context )
 		{
 			for ( int i = 0; i < this.list.Count; i++ )
-				info.AddValue( "Toolbar" + i.ToString( System.Globalization.CultureInfo.InvariantCulture ), this.list[ i ] );
+			{
+				if ( !this.list[ i ].IsMdiMergeToolbar )
+					info.AddValue( "Toolbar" + i.ToString( System.Globalization.CultureInfo.InvariantCulture ), this.list[ i ] );
+			}
 		}
 
 		#region Properties

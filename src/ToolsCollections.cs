@@ -38,7 +38,11 @@ namespace Infragistics.Win.UltraWinToolbars
 		public virtual void GetObjectData( SerializationInfo info, StreamingContext context )
 		{
 			for ( int i = 0; i < this.list.Count; i++ )
-				info.AddValue( "Tool" + i.ToString( System.Globalization.CultureInfo.InvariantCulture ), this.list[ i ] );
+			{
+				// a saved layout leaves out what an MDI child merged in
+				if ( this.ToolbarsManager == null || !this.ToolbarsManager.mdiMergeAddedTools.Contains( this.list[ i ] ) )
+					info.AddValue( "Tool" + i.ToString( System.Globalization.CultureInfo.InvariantCulture ), this.list[ i ] );
+			}
 		}
 
 		internal void InitOwner( IToolsCollectionOwner owner )

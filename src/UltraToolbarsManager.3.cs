@@ -812,7 +812,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		// what a merge added to or hid in this manager, so that the next activation undoes it
-		private List<ToolBase> mdiMergeAddedTools = new List<ToolBase>( );
+		internal List<ToolBase> mdiMergeAddedTools = new List<ToolBase>( );
 		private List<ToolBase> mdiMergeHiddenTools = new List<ToolBase>( );
 		private List<UltraToolbar> mdiMergeToolbars = new List<UltraToolbar>( );
 		private Form mdiMergeChildForm;

@@ -172,5 +172,30 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				Assert.Equal(new[] { "New", "Bold" }, VisibleKeys(parentManager.Toolbars["Standard"].Tools));
 			}
 		}
+
+		[Fact]
+		public void ALayoutSavedWhileAChildIsMergedLeavesTheMergedToolsOut()
+		{
+			UltraToolbarsManager parentManager, childManager;
+
+			using (Form parent = CreateParent(out parentManager))
+			{
+				Form child = CreateChild(parent, "A", out childManager, new[] { "Bold" }, "Save");
+				AddToolbar(childManager, "Extra", "Zoom");
+				child.Show();
+				Application.DoEvents();
+
+				System.IO.MemoryStream layout = new System.IO.MemoryStream();
+				parentManager.SaveAsXml(layout, true);
+				child.Close();
+				Application.DoEvents();
+				layout.Position = 0;
+				parentManager.LoadFromXml(layout);
+
+				Assert.Equal(new[] { "Standard", "MenuBar" }, parentManager.Toolbars.Cast<UltraToolbar>().Select(t => t.Key));
+				Assert.Equal(new[] { "New" }, VisibleKeys(parentManager.Toolbars["Standard"].Tools));
+				Assert.Equal(new[] { "Print", "PageSetup", "Properties" }, VisibleKeys(((PopupMenuTool)parentManager.Tools["File"]).Tools));
+			}
+		}
 	}
 }
