@@ -35,7 +35,7 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			UltraToolbar toolbar = new UltraToolbar("Standard");
 			manager.Toolbars.Add(toolbar);
 			toolbar.Tools.AddToolRange(new[] { "New", "Open", "Save" });
-			manager.Ribbon.Tabs.Add("Home");
+			manager.Ribbon.Tabs.Add("Home").Groups.Add("Document").Tools.AddTool("Open");
 			Panel panel = (Panel)host.CreateComponent(typeof(Panel), "panel1");
 			panel.SetBounds(20, 80, 200, 120);
 			((Form)host.RootComponent).Controls.Add(panel);

@@ -141,6 +141,17 @@ namespace Infragistics.Win.UltraWinToolbars
 					continue;
 				}
 
+				// a list tool stands on a menu as its items, the selected one checked
+				if ( tool is ListTool )
+				{
+					ListTool list = (ListTool)tool;
+
+					foreach ( ListToolItem listItem in list.ListToolItems )
+						menuItems.Add( new MdiWindowListMenuItem( listItem.Text, listItem.Index == 0 && list.IsFirstInGroupResolved, listItem.Index == list.SelectedItemIndex, () => list.OnItemClick( listItem ) ) );
+
+					continue;
+				}
+
 				MenuItemBase item = ExtractExistingMenuItem( tool, oldItems ) ?? this.CreateToolMenuItem( tool );
 				menuItems.Add( item );
 			}

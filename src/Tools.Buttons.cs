@@ -593,7 +593,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 	}
 
-	// One entry of an MdiWindowListTool on a menu: an arrange command or a child form (checked while active)
+	// One entry of an MdiWindowListTool on a menu (an arrange command or a child form, checked while active), or an item of a ListTool
 	internal class MdiWindowListMenuItem : MenuItemBase
 	{
 		private string text;

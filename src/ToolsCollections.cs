@@ -362,6 +362,9 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			if ( null != this.owner )
 				this.owner.OnToolRemovedFromCollection( tool, this );
+
+			if ( null != this.ToolbarsManager )
+				this.ToolbarsManager.DropFromDesignerSelection( tool );
 		}
 
 		public void Clear()

@@ -178,6 +178,15 @@ namespace Infragistics.Win.UltraWinToolbars
 				selection.SetSelectedComponents( new object[] { this }, SelectionTypes.Primary );
 		}
 
+		/// <summary>A removed tool leaves the designer's selection as a removed component does: the manager is selected instead.</summary>
+		internal void DropFromDesignerSelection( ToolBase tool )
+		{
+			ISelectionService selection = this.Site != null && this.Site.DesignMode ? this.Site.GetService( typeof( ISelectionService ) ) as ISelectionService : null;
+
+			if ( selection != null && selection.GetComponentSelected( tool ) )
+				this.EnsureComponentIsSelectedInDesigner( );
+		}
+
 		#endregion Customize mode
 
 		#region Tool drag and resize (customize mode)

@@ -82,6 +82,60 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
+		public void DeleteKeyOnTheSelectedToolSelectsTheManagerInstead()
+		{
+			UltraToolbarsManager manager;
+			IDesignerHost host;
+
+			using (CreateHost(out manager, out host))
+			{
+				ToolBase open = manager.Toolbars["Standard"].Tools["Open"];
+				ToolbarJobTests.Click(manager.GetValidDockArea(DockedPosition.Top), Center(open.UIElement.Rect));
+				Message delete = Message.Create(IntPtr.Zero, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+				((IMessageFilter)typeof(ToolbarCustomizerBase).GetField("keyboardHook", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager.Customizer)).PreFilterMessage(ref delete);
+
+				Assert.False(manager.Toolbars["Standard"].Tools.Exists("Open"));
+				Assert.Same(manager, ((ISelectionService)host.GetService(typeof(ISelectionService))).PrimarySelection);
+			}
+		}
+
+		[Fact]
+		public void PreferredSizeMenuOfARibbonToolListsTheSizesAndSetsTheOneClicked()
+		{
+			UltraToolbarsManager manager;
+			IDesignerHost host;
+
+			using (CreateHost(out manager, out host))
+			{
+				manager.Ribbon.Visible = true;
+				Application.DoEvents();
+				UltraToolbarsDockArea area = manager.GetValidDockArea(DockedPosition.Top);
+				area.MainUIElement.VerifyChildElements(true);
+				ToolBase open = manager.Ribbon.Tabs["Home"].Groups["Document"].Tools["Open"];
+				MouseEventArgs right = new MouseEventArgs(MouseButtons.Right, 1, Center(open.UIElement.Rect).X, Center(open.UIElement.Rect).Y, 0);
+				typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(area, new object[] { right });
+				typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(area, new object[] { right });
+				object provider = typeof(DesignTimeToolbarCustomizerBase).GetField("internalToolbarsManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager.Customizer);
+				UltraToolbarsManager menus = (UltraToolbarsManager)typeof(DesignTimeToolbarCustomizerUIProviderBase).GetField("internalToolbarsManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(provider);
+
+				ClickMenuItem(menus, item => item.Tool != null && item.Tool.Key == DesignerUtilities.PrefRibbonSizePopupMenuKey);
+				ClickMenuItem(menus, item => item.Text == "Large");
+
+				Assert.Equal(RibbonToolSize.Large, open.InstanceProps.PreferredSizeOnRibbon);
+			}
+		}
+
+		/// <summary>Clicks the item of the menu open last, through the menu's own mouse handling.</summary>
+		private static void ClickMenuItem(UltraToolbarsManager menus, Func<MenuItemBase, bool> match)
+		{
+			PopupControlBase popup = menus.CurrentPopupControl;
+			PopupMenuItemUIElement element = popup.ControlElement.ChildElements.Cast<UIElement>()
+				.SelectMany(e => e.ChildElements.Cast<UIElement>()).OfType<PopupMenuItemUIElement>().First(e => match(e.MenuItem));
+			ToolbarJobTests.Click(popup, Center(element.Rect));
+			Application.DoEvents();
+		}
+
+		[Fact]
 		public void CustomizeVerbDialogAddsANewTool()
 		{
 			UltraToolbarsManager manager;
@@ -124,9 +178,11 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				area.MainUIElement.VerifyChildElements(true);
 				UIElement button = area.MainUIElement.GetDescendant(typeof(NewRibbonGroupButtonUIElement));
 
+				int groups = manager.Ribbon.Tabs["Home"].Groups.Count;
+
 				ToolbarJobTests.Click(area, Center(button.Rect));
 
-				Assert.Single(manager.Ribbon.Tabs["Home"].Groups.Cast<RibbonGroup>());
+				Assert.Equal(groups + 1, manager.Ribbon.Tabs["Home"].Groups.Count);
 			}
 		}
 
