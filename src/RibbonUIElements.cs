@@ -259,6 +259,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			if (qat != null)
 				list.Add(qat.CustomizeMenuTool);
 
+			// the customize drop-down keeps its room; the tools that do not fit are left out of the row (its menu lists them)
+			int room = rect.Right - (qat != null ? qat.CustomizeMenuTool.CalculateLogicalSizeOfToolInstance().Width : 0);
 			int x = rect.X;
 			foreach (ToolBase tool in list)
 			{
@@ -266,8 +268,11 @@ namespace Infragistics.Win.UltraWinToolbars
 					continue;
 
 				Size size = tool.CalculateLogicalSizeOfToolInstance();
-				if (x + size.Width > rect.Right)
-					break;
+				if (x + size.Width > (qat != null && tool == qat.CustomizeMenuTool ? rect.Right : room))
+				{
+					room = x; // the tools after one that does not fit are left out too
+					continue;
+				}
 
 				UIElement existing = UIElement.ExtractExistingElement(oldList, typeof(UIElement), false, tool);
 				UIElement element = tool.GetToolbarUIElement(parent, existing, false, false);

@@ -202,5 +202,31 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				Assert.True(caption.Rect.Bottom <= tab.Rect.Top);
 			}
 		}
+
+		[Fact]
+		public void QatAboveTheRibbonKeepsItsCustomizeArrowWhenItsToolsDoNotFit()
+		{
+			UltraToolbarsManager manager;
+
+			using (Form form = CreateRibbonForm(out manager))
+			{
+				QuickAccessToolbar qat = manager.Ribbon.QuickAccessToolbar;
+				foreach (string key in new[] { "Paste", "Copy", "Table", "Bold" })
+				{
+					manager.Tools.Add(new ButtonTool("Q" + key) { SharedProps = { Caption = key, AppearancesSmall = { Appearance = { Image = new Bitmap(16, 16) } } } });
+					qat.AddOrRemoveToolByUser("Q" + key);
+				}
+				Application.DoEvents();
+
+				// the row keeps within its room, before the contextual group's caption, and ends with the customize arrow
+				UIElement area = manager.GetValidDockArea(DockedPosition.Top).MainUIElement;
+				UIElement row = area.GetDescendant(typeof(QatTopAreaUIElement));
+				UIElement arrow = row.GetDescendant(typeof(QatCustomizeMenuToolUIElement));
+				Assert.NotNull(arrow);
+				Assert.True(arrow.Rect.Right <= row.Rect.Right);
+				Assert.True(row.Rect.Right <= area.GetDescendant(typeof(ContextualTabGroupCaptionUIElement)).Rect.Left);
+				Assert.Null(row.GetDescendant(typeof(UIElement), qat.Tools["QBold"]));
+			}
+		}
 	}
 }
