@@ -32,7 +32,12 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			NavigationMenu nav = this.menu.NavigationMenu;
 			Rectangle rect = this.RectInsideBorders;
-			int navWidth = Math.Max(nav.SettingsResolved.MinWidthResolved, NavigationMenu.MINITEMWIDTH);
+			MenuAgentBase agent = this.menu.MenuAgent;
+			bool chevron;
+			Size min, preferredMin, preferred, max;
+			agent.CalculateSizeRequiredForMenuItems(nav.MenuItems, nav.FirstItemIndex, out chevron, out min, out preferredMin, out preferred, out max);
+			// The navigation column is at least its minimum wide, and as wide as its widest item with the padding around it.
+			int navWidth = Math.Max(Math.Max(nav.SettingsResolved.MinWidthResolved, NavigationMenu.MINITEMWIDTH), preferred.Width + (agent.IncludePaddingAroundMenuItems ? 2 * agent.Metrics.PaddingAroundMenuitem : 0));
 			int backHeight = 32;
 
 			ApplicationMenuBackButtonUIElement back = (ApplicationMenuBackButtonUIElement)UIElement.ExtractExistingElement(oldList, typeof(ApplicationMenuBackButtonUIElement), true)

@@ -1138,11 +1138,11 @@ namespace Infragistics.Win.UltraWinToolbars
 
         /// <summary>
         /// Shows the row tooltip once per hover. It does nothing while the manager is missing or
-        /// customizing, while the tooltip is already up, or while immediate mode is off.
+        /// customizing, while the gallery is dropped down, while the tooltip is already up, or while immediate mode is off.
         /// </summary>
         private void DisplayToolTip()
         {
-            if (this.ToolbarsManager == null || this.ToolbarsManager.Customizing)
+            if (this.ToolbarsManager == null || this.ToolbarsManager.Customizing || this.GalleryTool.IsOpen)
                 return;
 
             // toolTipDisplayed stops another hover notification from showing the tooltip again

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinToolbars;
@@ -129,6 +130,27 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
+		public void BackstageNavigationColumnWidensToItsWidestItem()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "Information about this document"))
+			{
+				manager.Ribbon.FileMenuStyle = FileMenuStyle.ApplicationMenu2010;
+				manager.Ribbon.ApplicationMenu2010.NavigationMenu.Tools.AddTool("Information about this document");
+				ShowRibbon(manager);
+
+				Click(manager.Ribbon.GetRibbonElement(typeof(ApplicationMenuButtonUIElement)));
+				MenuAgentBase agent = manager.Ribbon.ApplicationMenu2010.MenuAgent;
+				UIElement item = MenuItemElement(agent, agent, "Information about this document");
+
+				Assert.True(item.Parent.Rect.Width > NavigationMenu.MINITEMWIDTH);
+				Assert.True(item.Rect.Width >= agent.MenuItems[0].CachedSize.Width);
+			}
+		}
+
+		[Fact]
 		public void ClickOnGalleryPreviewItemRaisesGalleryToolItemClick()
 		{
 			UltraToolbarsManager manager;
@@ -143,6 +165,26 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				Click(gallery.UIElement.GetDescendant(typeof(GalleryPreviewItemUIElement), gallery.Items["S2"]));
 
 				Assert.Equal(new[] { "S2" }, clicked);
+			}
+		}
+
+		[Fact]
+		public void OverTheOpenDropDownThePreviewShowsNoTipAndAnItemClickClosesIt()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar))
+			{
+				PopupGalleryTool gallery = AddGallery(manager);
+				Click(gallery.UIElement.GetDescendant(typeof(GalleryPreviewDropDownButtonUIElement)));
+				typeof(UIElement).GetMethod("OnMouseHover", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(gallery.UIElement.GetDescendant(typeof(GalleryPreviewDropDownButtonUIElement)), null);
+				Infragistics.Win.ToolTip tip = (Infragistics.Win.ToolTip)typeof(UltraToolbarsManager).GetField("toolTip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager);
+
+				Assert.True(gallery.IsOpen);
+				Assert.False(tip != null && tip.IsDisplayed);
+				Click(gallery.UIElement.GetDescendant(typeof(GalleryPreviewItemUIElement), gallery.Items["S2"]));
+				Assert.False(gallery.IsOpen);
 			}
 		}
 
