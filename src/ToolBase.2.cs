@@ -1515,7 +1515,8 @@ namespace Infragistics.Win.UltraWinToolbars
             /// <returns></returns>
             public override AccessibleObject Navigate(System.Windows.Forms.AccessibleNavigation navdir)
             {
-                return this.tool.Navigate(navdir);
+                // A tool in no collection (the ribbon's application menu) steps through its parent's children.
+                return null != this.tool.ParentCollection ? this.tool.Navigate(navdir) : base.Navigate(navdir);
             }
 
             /// <summary>

@@ -1566,9 +1566,13 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return SR.GetString( "DefaultAction_Item_On_Menu" ); }
 		}
 
+		// Does what a click does: a tool shown in an open menu is clicked through its item (the menu closes).
 		internal virtual void DoDefaultActionInternal()
 		{
-			this.OnClick();
+			if ( null != this.OpenMenuItem )
+				this.OpenMenuItem.PerformClick();
+			else
+				this.OnClick();
 		}
 
 		internal virtual int AccessibleChildCount

@@ -483,7 +483,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.AccessibilityNotifyClients( AccessibleEvents.Focus, -1 );
 		}
 
-		// The area's accessible object lists the ribbon and its quick access toolbar (top area) and the toolbars shown in the area
+		// The area's accessible object lists the ribbon and its quick access toolbar (top area), the MDI parent's menu bar
+		// (top area) and the toolbars shown in the area; it navigates and hit tests through them
 		protected override AccessibleObject CreateAccessibilityInstance( )
 		{
 			return new DockAreaAccessibleObject( this );
@@ -530,6 +531,9 @@ namespace Infragistics.Win.UltraWinToolbars
 						children.Add( this.dockArea.ToolbarsManager.Ribbon.QuickAccessToolbar.AccessibilityObject );
 					}
 
+					if ( this.dockArea.IsMdiParentMenuBarInDockArea )
+						children.Add( this.dockArea.ToolbarsManager.MdiParentMainMenuBar.AccessibilityObject );
+
 					foreach ( DockRow row in this.dockArea.DockRows )
 					{
 						foreach ( UltraToolbarBase toolbar in row.Toolbars )
@@ -549,6 +553,37 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				List<AccessibleObject> children = this.Children;
 				return index >= 0 && index < children.Count ? children[ index ] : null;
+			}
+
+			public override AccessibleObject Navigate( AccessibleNavigation navdir )
+			{
+				if ( navdir == AccessibleNavigation.FirstChild || navdir == AccessibleNavigation.LastChild )
+					return this.GetChild( navdir == AccessibleNavigation.FirstChild ? 0 : this.GetChildCount( ) - 1 );
+
+				AccessibleObject parent = this.Parent;
+				int step = navdir == AccessibleNavigation.Next || navdir == AccessibleNavigation.Down || navdir == AccessibleNavigation.Right ? 1 : -1;
+
+				for ( int i = 0; parent != null && i < parent.GetChildCount( ); i++ )
+				{
+					if ( parent.GetChild( i ) == this )
+						return i + step >= 0 && i + step < parent.GetChildCount( ) ? parent.GetChild( i + step ) : null;
+				}
+
+				return null;
+			}
+
+			// The last listed child that holds the point (the quick access toolbar lies within the ribbon's bounds)
+			public override AccessibleObject HitTest( int x, int y )
+			{
+				List<AccessibleObject> children = this.Children;
+
+				for ( int i = children.Count - 1; i >= 0; i-- )
+				{
+					if ( children[ i ].Bounds.Contains( x, y ) )
+						return children[ i ];
+				}
+
+				return base.HitTest( x, y );
 			}
 		}
 

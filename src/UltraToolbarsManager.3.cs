@@ -994,12 +994,11 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.OnMdiChildActivate( sender, e );
 		}
 
-		// Closing the merged child takes its tools away (the next child, if any, merges when it activates).
+		// Closing the merged child takes its tools away and merges the child that is active after it (no
+		// MdiChildActivate is raised for it when the active child closes).
 		private void OnMergedMdiChildClosed( object sender, FormClosedEventArgs e )
 		{
-			this.UnmergeMdiChild( );
-			this.mergedChildManager = null;
-			this.DirtyAllElements( );
+			this.OnMdiChildActivate( sender, e );
 		}
 
 		internal UltraToolbarsManager MdiParentManagerInternal

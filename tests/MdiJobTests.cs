@@ -92,6 +92,27 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
+		public void ClosingTheActiveOfTwoChildrenMergesTheOtherOne()
+		{
+			UltraToolbarsManager parentManager, childManager;
+
+			using (Form parent = CreateParent(out parentManager))
+			{
+				Form first = CreateChild(parent, "First", out childManager, new[] { "Bold" });
+				Form second = CreateChild(parent, "Second", out childManager, new[] { "Zoom" });
+				first.Show();
+				second.Show();
+				Application.DoEvents();
+
+				second.Close();
+				Application.DoEvents();
+
+				Assert.Same(first, parent.ActiveMdiChild);
+				Assert.Equal(new[] { "New", "Bold" }, VisibleKeys(parentManager.Toolbars["Standard"].Tools));
+			}
+		}
+
+		[Fact]
 		public void EachMenuMergeTypeGivesTheParentsMenuWhatItsCommentDescribes()
 		{
 			UltraToolbarsManager parentManager, childManager;

@@ -74,6 +74,26 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
+		public void DefaultActionOfAnOpenMenusItemRaisesToolClickAndClosesTheMenu()
+		{
+			UltraToolbarsManager manager;
+			PopupMenuTool file;
+
+			using (Form form = CreateMenuForm(out manager, out file, new ButtonTool("FileOpen")))
+			{
+				List<string> clicked = new List<string>();
+				manager.ToolClick += (sender, e) => clicked.Add(e.Tool.Key);
+
+				OpenByClick(manager, file);
+				file.AccessibilityObject.GetChild(0).DoDefaultAction();
+				Application.DoEvents();
+
+				Assert.Equal(new[] { "FileOpen" }, clicked);
+				Assert.False(file.IsOpen);
+			}
+		}
+
+		[Fact]
 		public void FocusGoesBackToTheFormWhenTheDropDownCloses()
 		{
 			UltraToolbarsManager manager;
