@@ -252,9 +252,14 @@ namespace Infragistics.Win.UltraWinToolbars
 			control.KeyUp -= this.OnEditControlKeyUp;
 
 			// The control may be leaving focus right now, so it is hidden at once and removed
-			// once the current message is done.
+			// once the current message is done; a focus it still holds goes back to its form,
+			// whose keys the manager takes.
 			Control parent = control.Parent;
+			Form form = control.ContainsFocus ? control.FindForm() : null;
 			control.Visible = false;
+
+			if ( null != form )
+				form.Focus();
 
 			if ( null != parent && parent.IsHandleCreated && !parent.IsDisposed )
 				parent.BeginInvoke( new MethodInvoker( delegate { parent.Controls.Remove( control ); control.Dispose(); } ) );

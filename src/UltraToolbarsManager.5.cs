@@ -201,6 +201,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		private const int WM_SYSKEYDOWN = 0x104;
 		private const int WM_SYSKEYUP = 0x105;
 		private const int WM_MOUSEWHEEL = 0x20A;
+		private const int WM_RBUTTONUP = 0x205;
 		private bool altPressedAlone;
 
 		bool IMessageFilter.PreFilterMessage( ref Message m )
@@ -212,6 +213,24 @@ namespace Infragistics.Win.UltraWinToolbars
 				agent.DoScroll( (short)( m.WParam.ToInt64( ) >> 16 ) < 0, false, agent.DefaultContext );
 				agent.PopupControl.ControlElement.DirtyChildElements( true );
 				return true;
+			}
+
+			// a right click on a child of a control with a context menu shows that menu, as a Windows Forms context menu does
+			if ( m.Msg == WM_RBUTTONUP )
+			{
+				Control child = Control.FromChildHandle( m.HWnd );
+				Control owner = child;
+
+				while ( owner != null && !this.contextMenus.ContainsKey( owner ) )
+					owner = owner.Parent;
+
+				if ( owner != null && owner != child )
+				{
+					Point point = owner.PointToClient( Control.MousePosition );
+					this.OnContextMenuControlMouseUp( owner, new MouseEventArgs( MouseButtons.Right, 1, point.X, point.Y, 0 ) );
+				}
+
+				return false;
 			}
 
 			if ( m.Msg != WM_KEYDOWN && m.Msg != WM_SYSKEYDOWN && m.Msg != WM_KEYUP && m.Msg != WM_SYSKEYUP )

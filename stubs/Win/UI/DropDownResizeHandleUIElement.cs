@@ -77,9 +77,17 @@ namespace Infragistics.Win
 			if (window == null || this.sizeAtAdjustmentStart.IsEmpty)
 				return;
 
+			// between the minimum and maximum (0: none) the drop-down control filling the window keeps
+			Size minimum = this.Control.MinimumSize, maximum = this.Control.MaximumSize;
 			Size size = new Size(
-				Math.Max(MinimumDropDownSize.Width, this.sizeAtAdjustmentStart.Width + delta.X),
-				Math.Max(MinimumDropDownSize.Height, this.sizeAtAdjustmentStart.Height + delta.Y));
+				Math.Max(Math.Max(MinimumDropDownSize.Width, minimum.Width), this.sizeAtAdjustmentStart.Width + delta.X),
+				Math.Max(Math.Max(MinimumDropDownSize.Height, minimum.Height), this.sizeAtAdjustmentStart.Height + delta.Y));
+
+			if (maximum.Width > 0)
+				size.Width = Math.Min(size.Width, maximum.Width);
+
+			if (maximum.Height > 0)
+				size.Height = Math.Min(size.Height, maximum.Height);
 
 			if (window.Size != size)
 				window.Size = size;
