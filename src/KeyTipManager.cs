@@ -59,6 +59,18 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 
 			HashSet<string> used = new HashSet<string>( );
+
+			// a key tip that several providers want is numbered on each of them (C1, C2): none is the start of another
+			HashSet<string> wanted = new HashSet<string>( ), shared = new HashSet<string>( );
+
+			foreach ( IKeyTipProvider provider in providers )
+			{
+				string want = provider == null ? null : string.IsNullOrEmpty( provider.KeyTipValue ) ? KeyTipManager.GetAutoGeneratePrefix( provider ) : provider.KeyTipValue.ToUpperInvariant( );
+
+				if ( want != null && !wanted.Add( want ) )
+					shared.Add( want );
+			}
+
 			bool autoGenerate = this.ribbon == null || this.ribbon.ToolbarsManager == null || this.ribbon.ToolbarsManager.AutoGenerateKeyTips;
 
 			foreach ( IKeyTipProvider provider in providers )
@@ -66,7 +78,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				if ( provider == null )
 					continue;
 
-				string value = KeyTipManager.GetKeyTipValue( provider, used, autoGenerate );
+				string value = KeyTipManager.GetKeyTipValue( provider, used, shared, autoGenerate );
 
 				if ( value == null )
 					continue;
@@ -82,17 +94,33 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		private static string GetKeyTipValue( IKeyTipProvider provider, HashSet<string> used, bool autoGenerate )
+		private static string GetKeyTipValue( IKeyTipProvider provider, HashSet<string> used, HashSet<string> shared, bool autoGenerate )
 		{
 			string value = provider.KeyTipValue;
 
-			if ( !string.IsNullOrEmpty( value ) && !used.Contains( value.ToUpperInvariant( ) ) )
+			if ( !string.IsNullOrEmpty( value ) && !used.Contains( value.ToUpperInvariant( ) ) && !shared.Contains( value.ToUpperInvariant( ) ) )
 				return value.ToUpperInvariant( );
 
 			// without AutoGenerateKeyTips only the key tips that are set show
 			if ( !autoGenerate )
 				return null;
 
+			string prefix = KeyTipManager.GetAutoGeneratePrefix( provider );
+
+			if ( !used.Contains( prefix ) && !shared.Contains( prefix ) )
+				return prefix;
+
+			for ( int i = 1; ; i++ )
+			{
+				string candidate = prefix + i.ToString( );
+
+				if ( !used.Contains( candidate ) )
+					return candidate;
+			}
+		}
+
+		private static string GetAutoGeneratePrefix( IKeyTipProvider provider )
+		{
 			string prefix = provider.AutoGeneratePrefix;
 
 			if ( string.IsNullOrEmpty( prefix ) )
@@ -105,18 +133,7 @@ namespace Infragistics.Win.UltraWinToolbars
 					prefix = "Y";
 			}
 
-			prefix = prefix.ToUpperInvariant( );
-
-			if ( !used.Contains( prefix ) )
-				return prefix;
-
-			for ( int i = 1; ; i++ )
-			{
-				string candidate = prefix + i.ToString( );
-
-				if ( !used.Contains( candidate ) )
-					return candidate;
-			}
+			return prefix.ToUpperInvariant( );
 		}
 
 		internal bool ProcessKeyDown( Keys keyData )

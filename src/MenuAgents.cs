@@ -791,6 +791,7 @@ namespace Infragistics.Win.UltraWinToolbars
 	internal partial class QatCustomizeMenuAgent : ToolbarListMenuAgent
 	{
 		private readonly QatCustomizeMenuTool tool;
+		private readonly List<string> listedKeys = new List<string>( );
 
 		internal QatCustomizeMenuAgent( QatCustomizeMenuTool tool )
 			: base( tool.ToolbarsManager )
@@ -807,6 +808,11 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			QuickAccessToolbar qat = this.tool.Toolbar;
 			List<ToolBase> tools = new List<ToolBase>( qat.ContextMenuTools );
+
+			// a tool listed once stays listed, unchecked when removed, so that a click adds it back
+			foreach ( string listedKey in this.listedKeys )
+				if ( this.ToolbarsManager.Tools.Exists( listedKey ) )
+					tools.Add( this.ToolbarsManager.Tools[ listedKey ] );
 			tools.AddRange( qat.Tools );
 
 			this.MenuItems.Clear( );
@@ -815,6 +821,8 @@ namespace Infragistics.Win.UltraWinToolbars
 				string key = listed.Key;
 				if ( tools.IndexOf( listed ) > tools.FindIndex( t => t.Key == key ) )
 					continue;
+				if ( !this.listedKeys.Contains( key ) )
+					this.listedKeys.Add( key );
 
 				this.MenuItems.Add( new QatCustomizeMenuItem( listed.CaptionResolved, () => qat.Tools.Exists( key ), () => qat.AddOrRemoveToolByUser( key ), false ) );
 			}

@@ -310,13 +310,13 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return true; }
 		}
 
-		// The width the toolbar takes
+		// The width the toolbar takes: its tools keep within the width available to them (AdjustToolWidths)
 		internal int Width
 		{
 			get
 			{
 				int width = this.CalculateSize( false ).Width;
-				return this.availableWidth >= 0 ? Math.Min( width, Math.Max( this.availableWidth, this.MinimumWidth ) ) : width;
+				return this.availableWidth >= 0 ? Math.Min( width, this.availableWidth + this.MinimumWidth ) : width;
 			}
 		}
 

@@ -1418,6 +1418,12 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( !this.EnabledResolved )
 				return;
 
+			// a click in a collapsed ribbon group's drop-down closes it, as a click on a menu item closes its menu
+			UltraToolbarsManager manager = this.ToolbarsManager;
+
+			if ( null != manager && manager.PopupManager.CurrentMenuAgent is RibbonGroupMenuAgent )
+				manager.PopupManager.CloseAllPopups();
+
 			this.IncrementClickCount();
 			this.OnToolClick( null );
 		}

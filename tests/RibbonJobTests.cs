@@ -109,6 +109,33 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
+		public void QatCustomizeMenuKeepsAnUncheckedToolListedAndChecksItBack()
+		{
+			UltraToolbarsManager manager;
+
+			using (Form form = CreateRibbonForm(out manager))
+			{
+				QuickAccessToolbar qat = manager.Ribbon.QuickAccessToolbar;
+				List<QuickAccessToolbarChangeType> fired = new List<QuickAccessToolbarChangeType>();
+				manager.QuickAccessToolbarModified += (sender, e) => fired.Add(e.QuickAccessToolbarChangeType);
+
+				foreach (bool isChecked in new[] { true, false })
+				{
+					ToolbarJobTests.Click(manager.GetValidDockArea(DockedPosition.Top), Center(qat.CustomizeMenuTool.UIElement.Rect));
+					MenuAgentBase menu = qat.CustomizeMenuTool.MenuAgent;
+					MenuItemBase cut = menu.MenuItems[0];
+					Assert.Equal("Cut", cut.Text);
+					Assert.Equal(isChecked, cut.IsCheckedAsVisible);
+					ToolbarJobTests.Click(menu.PopupControl, Center(cut.UIElement.Rect));
+					Application.DoEvents();
+				}
+
+				Assert.True(qat.Tools.Exists("Cut"));
+				Assert.Equal(new[] { QuickAccessToolbarChangeType.ToolRemoved, QuickAccessToolbarChangeType.ToolAdded }, fired.ToArray());
+			}
+		}
+
+		[Fact]
 		public void NarrowRibbonShrinksToolsBeforeCollapsingTheGroup()
 		{
 			UltraToolbarsManager manager;
@@ -181,6 +208,31 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				Assert.True(manager.AreKeyTipsShown);
 				Key(manager, form, Keys.Escape);
 				Assert.False(manager.AreKeyTipsShown);
+			}
+		}
+
+		[Fact]
+		public void EveryKeyTipOfHomeTypedInFullClicksItsTool()
+		{
+			UltraToolbarsManager manager;
+
+			using (Form form = CreateRibbonForm(out manager))
+			using (Form keyTipWindow = new Form())
+			{
+				List<string> clicked = new List<string>();
+				manager.ToolClick += (sender, e) => clicked.Add(e.Tool.Key);
+
+				// Cut and Copy share their first letter: both are numbered, so that C alone is no one's key tip
+				foreach (Keys[] tip in new[] { new[] { Keys.P }, new[] { Keys.C, Keys.D1 }, new[] { Keys.C, Keys.D2 } })
+				{
+					Key(manager, form, Keys.Menu);
+					Key(manager, keyTipWindow, Keys.H);
+					foreach (Keys key in tip)
+						Key(manager, keyTipWindow, key);
+					Assert.False(manager.AreKeyTipsShown);
+				}
+
+				Assert.Equal(new[] { "Paste", "Cut", "Copy" }, clicked);
 			}
 		}
 
