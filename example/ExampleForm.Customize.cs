@@ -42,13 +42,21 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 
 			this.toolbarsManager.ToolClick += delegate(object sender, ToolClickEventArgs e)
 			{
-				switch (e.Tool.Key)
+				// A missing file or one that holds no layout: the library throws, the example shows why and goes on.
+				try
 				{
-					case "Customize": this.toolbarsManager.ShowCustomizeDialog(); break;
-					case "SaveXml": this.toolbarsManager.SaveAsXml(file + ".xml", true); break;
-					case "LoadXml": this.toolbarsManager.LoadFromXml(file + ".xml"); break;
-					case "SaveBinary": this.toolbarsManager.SaveAsBinary(file + ".bin", true); break;
-					case "LoadBinary": this.toolbarsManager.LoadFromBinary(file + ".bin"); break;
+					switch (e.Tool.Key)
+					{
+						case "Customize": this.toolbarsManager.ShowCustomizeDialog(); break;
+						case "SaveXml": this.toolbarsManager.SaveAsXml(file + ".xml", true); break;
+						case "LoadXml": this.toolbarsManager.LoadFromXml(file + ".xml"); break;
+						case "SaveBinary": this.toolbarsManager.SaveAsBinary(file + ".bin", true); break;
+						case "LoadBinary": this.toolbarsManager.LoadFromBinary(file + ".bin"); break;
+					}
+				}
+				catch (Exception ex)
+				{
+					MessageBox.Show(this, ex.Message, e.Tool.SharedProps.Caption);
 				}
 			};
 		}

@@ -33,6 +33,14 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			boldTool.SharedProps.Caption = "&Bold";
 			boldTool.SharedProps.ToolTipText = "Bold text";
 			this.toolbarsManager.Tools.AddRange(new ToolBase[] { newTool, openTool, boldTool });
+			// Job 12: a small and a large image each, so that large icons, Text Only and the button image entries show.
+			Icon[] icons = { SystemIcons.Application, SystemIcons.Question, SystemIcons.Information };
+			ToolBase[] imageTools = { newTool, openTool, boldTool };
+			for (int i = 0; i < icons.Length; i++)
+			{
+				imageTools[i].SharedProps.AppearancesSmall.Appearance.Image = icons[i].ToBitmap();
+				imageTools[i].SharedProps.AppearancesLarge.Appearance.Image = icons[i].ToBitmap();
+			}
 
 			UltraToolbar standard = new UltraToolbar("Standard");
 			standard.DockedPosition = DockedPosition.Top;

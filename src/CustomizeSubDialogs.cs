@@ -72,11 +72,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			return button;
 		}
 
-		/// <summary>Shows an error about the dialog's input; the dialog stays open.</summary>
-		protected void ShowInputError(string text)
+		/// <summary>Shows an error about the dialog's input; the dialog stays open with the control focused.</summary>
+		protected void ShowInputError(Control control, string text)
 		{
 			MessageBox.Show(this, text, SR.GetString("ErrorMessageCaption"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-			this.DialogResult = DialogResult.None;
+			control.Focus();
 		}
 	}
 
@@ -98,7 +98,8 @@ namespace Infragistics.Win.UltraWinToolbars
 				number++;
 
 			this.txtName.Text = SR.GetString("CustomizeDlg_CustomToolbarName", number);
-			this.AddButtons(CreateButton(SR.GetString("QatContextMenuTools_OK"), DialogResult.OK, this.OnOk), CreateButton(SR.GetString("QatContextMenuTools_Cancel"), DialogResult.Cancel, null));
+			// The OK button closes the dialog only on a good name (OnOk): under Mono a button's DialogResult closes it at once.
+			this.AddButtons(CreateButton(SR.GetString("QatContextMenuTools_OK"), DialogResult.None, this.OnOk), CreateButton(SR.GetString("QatContextMenuTools_Cancel"), DialogResult.Cancel, null));
 		}
 
 		/// <summary>The toolbar made when the dialog closed with OK.</summary>
@@ -109,13 +110,14 @@ namespace Infragistics.Win.UltraWinToolbars
 			string name = this.txtName.Text.Trim();
 
 			if (name.Length == 0)
-				this.DialogResult = DialogResult.None;
+				this.ShowInputError(this.txtName, SR.GetString("CustomizeDlg_ToolbarNameEmpty"));
 			else if (this.manager.Toolbars.Exists(name))
-				this.ShowInputError(SR.GetString("CustomizeDlg_ToolbarExists", name));
+				this.ShowInputError(this.txtName, SR.GetString("CustomizeDlg_ToolbarExists", name));
 			else
 			{
 				this.NewToolbar = this.manager.CreateNewToolbar(name);
 				this.NewToolbar.Text = name;
+				this.DialogResult = DialogResult.OK;
 			}
 		}
 	}
@@ -352,7 +354,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.txtCaption = this.AddRow(new TextBox(), 20);
 			this.AddLabel(SR.GetString("CustomizeDialog_Category"));
 			this.txtCategory = this.AddRow(new TextBox { Text = category }, 20);
-			this.AddButtons(CreateButton(SR.GetString("QatContextMenuTools_OK"), DialogResult.OK, this.OnOk), CreateButton(SR.GetString("QatContextMenuTools_Cancel"), DialogResult.Cancel, null));
+			// As in CustomizeDialogNewToolbar, OnOk closes the dialog only on a good key.
+			this.AddButtons(CreateButton(SR.GetString("QatContextMenuTools_OK"), DialogResult.None, this.OnOk), CreateButton(SR.GetString("QatContextMenuTools_Cancel"), DialogResult.Cancel, null));
 
 			foreach (IToolDefinition definition in manager.GetToolDefinitions())
 			{
@@ -389,15 +392,12 @@ namespace Infragistics.Win.UltraWinToolbars
 			IToolDefinition definition = this.lstTypes.SelectedItem as IToolDefinition;
 			string key = this.txtKey.Text.Trim();
 
-			if (definition == null || key.Length == 0)
-			{
-				this.DialogResult = DialogResult.None;
+			if (definition == null)
 				return;
-			}
 
-			if (this.manager.Tools.Exists(key))
+			if (key.Length == 0 || this.manager.Tools.Exists(key))
 			{
-				this.ShowInputError(SR.GetString("CustomizeToolKeyExistsError", key));
+				this.ShowInputError(this.txtKey, key.Length == 0 ? SR.GetString("LE_ToolKeyEmpty") : SR.GetString("CustomizeToolKeyExistsError", key));
 				return;
 			}
 
@@ -408,6 +408,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			if (this.customizer != null)
 				this.customizer.OnNewToolAdded(tool);
+
+			this.DialogResult = DialogResult.OK;
 		}
 	}
 

@@ -45,11 +45,6 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			}
 		}
 
-		private static void PressButton(Control owner, DialogResult result)
-		{
-			owner.Controls.OfType<Button>().First(b => b.DialogResult == result).PerformClick();
-		}
-
 		/// <summary>Clicks the dialog's button (on whichever tab page it sits) through the dialog's own handler.</summary>
 		private static void Click(Form dialog, string button)
 		{
@@ -150,7 +145,7 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				Answer(customize.Invoke, delegate(Form form)
 				{
 					if (form is CustomizeDialogNewTool)
-						PressButton(form, DialogResult.OK);
+						form.AcceptButton.PerformClick();
 					else if (form is CustomizeDialog && !newPressed)
 					{
 						newPressed = true;
