@@ -241,6 +241,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				{
 					wrapper.Toolbar.VerifyCanBeModified();
 					wrapper.Toolbar.InternalSetVisible(e.NewValue == CheckState.Checked ? true : false, false);						
+					this.toolbarsManager.FireEvent(ToolbarEventIds.ToolbarModified, new ToolbarModifiedEventArgs((UltraToolbar)wrapper.Toolbar, ToolbarChangeType.Visible));
 				}
 				catch (Exception)
 				{

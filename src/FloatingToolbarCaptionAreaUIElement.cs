@@ -395,6 +395,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			// hide (we don't destroy)
 			this.floatingToolbarWindow.Toolbar.Visible = false;
+			this.ToolbarsManager.FireEvent( ToolbarEventIds.ToolbarModified, new ToolbarModifiedEventArgs( this.floatingToolbarWindow.Toolbar, ToolbarChangeType.Visible ) );
 
 			// dispose (we destroy)
 			this.floatingToolbarWindow.Close();

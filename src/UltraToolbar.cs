@@ -33,6 +33,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		private int initialDockedRow = -1;
 		private int initialDockedColumn = -1;
 		private bool initialVisible = true;
+		private ToolBase[] initialTools;
 
 		#endregion Private Vars
 
@@ -472,6 +473,13 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.initialVisible = this.visible;
 		}
 
+		// Records the tools, as the program set them up, before the user first customizes them
+		internal void SaveInitialTools( )
+		{
+			if ( this.initialTools == null )
+				this.initialTools = this.Tools.ToArray();
+		}
+
 		// Sets the toolbar back to the state it joined the manager with
 		internal void ResetState( )
 		{
@@ -482,6 +490,12 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.dockedRow = this.initialDockedRow;
 			this.dockedColumn = this.initialDockedColumn;
 			this.lastDockedPosition = DockedPosition.Floating;
+
+			if ( this.initialTools != null )
+			{
+				this.Tools.Clear();
+				this.Tools.AddRange( this.initialTools );
+			}
 
 			if ( this.HasTools )
 			{

@@ -638,7 +638,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				UltraToolbar current = toolbar;
 				ToolStripMenuItem item = new ToolStripMenuItem( toolbar.Text );
 				item.Checked = toolbar.Visible;
-				item.Click += delegate { current.Visible = !current.Visible; };
+				item.Click += delegate { current.Visible = !current.Visible; this.FireEvent( ToolbarEventIds.ToolbarModified, new ToolbarModifiedEventArgs( current, ToolbarChangeType.Visible ) ); };
 				menu.Items.Add( item );
 			}
 

@@ -139,6 +139,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.HideToolTip( );
 
 			this.customizer = toolbarCustomizer;
+
+			foreach ( UltraToolbar toolbar in this.Toolbars )
+				toolbar.SaveInitialTools( );
+
 			toolbarCustomizer.OnEnterCustomizeMode( this );
 			this.DirtyAllElements( );
 		}

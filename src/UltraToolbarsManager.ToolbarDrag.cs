@@ -77,12 +77,15 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( target != null )
 			{
 				bool wasFloating = toolbar.DockedPosition == DockedPosition.Floating;
+				bool moved = this.MoveDraggedToolbar( toolbar, target, mouse );
 
-				if ( this.MoveDraggedToolbar( toolbar, target, mouse ) && wasFloating )
+				if ( moved && wasFloating )
 				{
 					this.TransferToolbarDragCapture( target, toolbar );
 					this.FireEvent( ToolbarEventIds.ToolbarModified, new ToolbarModifiedEventArgs( toolbar, ToolbarChangeType.Docked ) );
 				}
+				else if ( moved )
+					this.FireEvent( ToolbarEventIds.ToolbarModified, new ToolbarModifiedEventArgs( toolbar, ToolbarChangeType.Moved ) );
 
 				return;
 			}

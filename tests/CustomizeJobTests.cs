@@ -188,6 +188,29 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			}
 		}
 
+		[Fact]
+		public void ResetStateBringsBackTheToolsAsSetUpInOrder()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open", "Save"))
+			{
+				manager.Tools.Add(new ButtonTool("Cut"));
+				manager.ShowCustomizeDialog();
+				Application.DoEvents();
+
+				using ((Form)manager.Customizer.DialogOwner)
+				{
+					DragTool(manager, toolbar.Tools["Open"], form.PointToScreen(new Point(200, 250)));
+					toolbar.Tools.InsertTool(0, "Cut");
+					toolbar.ResetState();
+
+					Assert.Equal(new[] { "New", "Open", "Save" }, Keys(toolbar));
+				}
+			}
+		}
+
 		/// <summary>Saves the manager's layout and loads it into a new manager on a new form.</summary>
 		private static UltraToolbarsManager RoundTrip(UltraToolbarsManager manager, bool xml, bool saveCustomizations)
 		{

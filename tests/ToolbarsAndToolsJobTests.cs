@@ -210,6 +210,29 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
+		public void CloseButtonOfAFloatingToolbarHidesItAndRaisesToolbarModifiedWithVisible()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			{
+				List<ToolbarChangeType> changes = new List<ToolbarChangeType>();
+				manager.ToolbarModified += (sender, e) => changes.Add(e.ToolbarChangeType);
+				toolbar.Float(form.PointToScreen(new Point(200, 200)));
+				Application.DoEvents();
+				Form window = toolbar.FloatingWindow;
+				UIElement main = (UIElement)typeof(FloatingToolbarWindowBase).GetField("mainElement", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
+
+				ToolbarJobTests.Click(window, Center(main.GetDescendant(typeof(FloatingToolbarCloseButtonUIElement))));
+				Application.DoEvents();
+
+				Assert.False(toolbar.Visible);
+				Assert.Equal(ToolbarChangeType.Visible, Assert.Single(changes));
+			}
+		}
+
+		[Fact]
 		public void AddOrRemoveButtonsHidesAToolAndResetToolbarBringsItBack()
 		{
 			UltraToolbarsManager manager;
