@@ -239,9 +239,12 @@ namespace Infragistics.Win.UltraWinToolbars
 
 				try
 				{
+					bool wasVisible = wrapper.Toolbar.Visible;
 					wrapper.Toolbar.VerifyCanBeModified();
 					wrapper.Toolbar.InternalSetVisible(e.NewValue == CheckState.Checked ? true : false, false);						
-					this.toolbarsManager.FireEvent(ToolbarEventIds.ToolbarModified, new ToolbarModifiedEventArgs((UltraToolbar)wrapper.Toolbar, ToolbarChangeType.Visible));
+
+					if (wrapper.Toolbar.Visible != wasVisible)
+						this.toolbarsManager.FireEvent(ToolbarEventIds.ToolbarModified, new ToolbarModifiedEventArgs((UltraToolbar)wrapper.Toolbar, ToolbarChangeType.Visible));
 				}
 				catch (Exception)
 				{
