@@ -487,6 +487,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			if (dr == DialogResult.OK)
 			{
 				wrapper.Toolbar.ResetState();
+				this.InitToolbarList(wrapper.Toolbar);
 			}
 		}
 

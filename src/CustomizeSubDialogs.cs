@@ -134,7 +134,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.toolbar = toolbar;
 			this.AddLabel(SR.GetString("CustomizeDlg_ToolbarName"));
 			this.txtName = this.AddRow(new TextBox { Text = toolbar.Text }, 20);
-			this.AddButtons(CreateButton(SR.GetString("QatContextMenuTools_OK"), DialogResult.OK, this.OnOk), CreateButton(SR.GetString("QatContextMenuTools_Cancel"), DialogResult.Cancel, null));
+			// As in CustomizeDialogNewToolbar, OnOk closes the dialog only on a good name.
+			this.AddButtons(CreateButton(SR.GetString("QatContextMenuTools_OK"), DialogResult.None, this.OnOk), CreateButton(SR.GetString("QatContextMenuTools_Cancel"), DialogResult.Cancel, null));
 		}
 
 		private void OnOk(object sender, EventArgs e)
@@ -142,9 +143,12 @@ namespace Infragistics.Win.UltraWinToolbars
 			string name = this.txtName.Text.Trim();
 
 			if (name.Length == 0)
-				this.DialogResult = DialogResult.None;
+				this.ShowInputError(this.txtName, SR.GetString("CustomizeDlg_ToolbarNameEmpty"));
 			else
+			{
 				this.toolbar.Text = name;
+				this.DialogResult = DialogResult.OK;
+			}
 		}
 	}
 
