@@ -382,6 +382,19 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
+		/// <summary>The tool's key; one that its collection would refuse (another tool's, or empty) throws.</summary>
+		public override string Key
+		{
+			get { return base.Key; }
+			set
+			{
+				if ( null != this.parentCollection )
+					this.parentCollection.OnToolKeyChanging( this, value );
+
+				base.Key = value;
+			}
+		}
+
 		internal bool IsRootTool
 		{
 			get { return this.parentCollection is RootToolsCollection; }

@@ -291,8 +291,8 @@ namespace Infragistics.Win.UltraWinToolbars
 		#region Keyboard hook
 
 		/// <summary>
-		/// Called for each key press and release while customizing. Escape closes the open context
-		/// menu and the navigation keys move through it.
+		/// Called for each key press and release while customizing. Escape cancels a tool drag or closes the
+		/// open context menu, and the navigation keys move through it.
 		/// </summary>
 		protected virtual void OnKeyboardHookCallback(object sender, KeyHookEventArgs e)
 		{
@@ -300,11 +300,18 @@ namespace Infragistics.Win.UltraWinToolbars
 				return;
 
 			IToolbarCustomizerUIProvider provider = this.InternalManager;
+			Keys keyCode = e.KeyData & Keys.KeyCode;
+
+			// Escape during a tool drag cancels the drag: the tool stays where it was.
+			if (keyCode == Keys.Escape && this.ManagerBeingDesigned.ToolBeingDragged != null)
+			{
+				this.ManagerBeingDesigned.DragToolCancelled();
+				e.Handled = true;
+				return;
+			}
 
 			if (provider == null || !provider.HasOpenPopup)
 				return;
-
-			Keys keyCode = e.KeyData & Keys.KeyCode;
 
 			if (keyCode == Keys.Escape)
 				e.Handled = provider.ProcessEscapeKey(false, false);

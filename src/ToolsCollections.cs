@@ -313,6 +313,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			return index;
 		}
 
+		internal void OnToolKeyChanging( ToolBase tool, string key )
+		{
+			int index = this.IndexOf( key );
+
+			if ( !this.AllowDuplicateKeys && index >= 0 && this.list[ index ] != tool )
+				throw new ArgumentException( SR.GetString( "LE_ToolKeyExists", key ), "value" );
+
+			if ( !this.AllowEmptyKeys && string.IsNullOrEmpty( key ) )
+				throw new ArgumentException( SR.GetString( "LE_ToolKeyEmpty" ), "value" );
+		}
+
 		protected virtual void OnToolAdded( ToolBase tool )
 		{
 			tool.LinkToRootTool();

@@ -173,11 +173,26 @@ namespace Infragistics.Win.UltraWinToolbars
 				if ( value != null && !UltraToolbarsManager.CanControlBeDockWithinContainer( value, false ) )
 					throw new ArgumentException( Infragistics.Shared.SR.GetString( "LE_V2_Exception_2" ) );
 
+				// the manager's dock areas, with their toolbars, move along to another container
+				List<Control> dockAreas = new List<Control>( );
+
+				if ( value != null && this.dockWithinContainer != null )
+				{
+					foreach ( Control control in this.dockWithinContainer.Controls )
+					{
+						if ( control is UltraToolbarsDockArea && ( (UltraToolbarsDockArea)control ).ToolbarsManager == this )
+							dockAreas.Add( control );
+					}
+				}
+
 				this.UnhookContainer( );
 				this.dockWithinContainer = value;
 				this.isCaptionSystemMenuDirty = true;
 				this.ResetCachedResolvedStyle( );
 				this.HookContainer( );
+
+				if ( dockAreas.Count > 0 )
+					value.Controls.AddRange( dockAreas.ToArray( ) );
 
 				if ( !this.initializing )
 					this.CreateDockAreas( );
@@ -322,7 +337,9 @@ namespace Infragistics.Win.UltraWinToolbars
 					return;
 			}
 
-			string prefix = "_" + ( this.dockWithinContainer.Name ?? string.Empty ) + "_Toolbars_Dock_Area_";
+			// a control with only a site name (Mono does not fall back to it as Windows Forms does) is named by its site
+			string containerName = string.IsNullOrEmpty( this.dockWithinContainer.Name ) && this.dockWithinContainer.Site != null ? this.dockWithinContainer.Site.Name : this.dockWithinContainer.Name;
+			string prefix = "_" + ( containerName ?? string.Empty ) + "_Toolbars_Dock_Area_";
 			DockedPosition[] positions = { DockedPosition.Left, DockedPosition.Right, DockedPosition.Bottom, DockedPosition.Top };
 			DockStyle[] docks = { DockStyle.Left, DockStyle.Right, DockStyle.Bottom, DockStyle.Top };
 

@@ -258,6 +258,40 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			}
 		}
 
+		[Fact]
+		public void ToolKeyTakenByAnotherToolOrEmptyIsRefused()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			{
+				Assert.Throws<ArgumentException>(() => manager.Tools["New"].Key = "Open");
+				Assert.Throws<ArgumentException>(() => manager.Tools["New"].Key = "");
+				Assert.Equal("New", manager.Tools[0].Key);
+			}
+		}
+
+		[Fact]
+		public void DockWithinContainerSetToAPanelMovesTheDockAreasIntoIt()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New"))
+			{
+				Panel panel = new Panel { Size = new Size(300, 200) };
+				form.Controls.Add(panel);
+				manager.DockWithinContainer = panel;
+				Application.DoEvents();
+
+				Assert.Empty(form.Controls.OfType<UltraToolbarsDockArea>());
+				Assert.Equal(4, panel.Controls.OfType<UltraToolbarsDockArea>().Count());
+				Assert.Same(panel, manager.GetValidDockArea(DockedPosition.Top).Parent);
+				Assert.True(toolbar.Tools["New"].UIElement.Rect.Width > 0);
+			}
+		}
+
 		/// <summary>The property grid's context of a property of the component on the surface.</summary>
 		private class Context : ITypeDescriptorContext
 		{
