@@ -455,13 +455,20 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.RefreshDropDownContents();
 		}
 
+		// While open, the children are the items the menu shows (an MdiWindowListTool or ListTool stands as the items it adds).
 		internal override int AccessibleChildCount
 		{
-			get { return this.Tools.Count; }
+			get { return this.IsOpen ? this.MenuAgent.MenuItems.Count : this.Tools.Count; }
 		}
 
 		internal override AccessibleObject GetAccessibleChild( int index )
 		{
+			if ( this.IsOpen )
+			{
+				MenuItemBase item = index >= 0 && index < this.MenuAgent.MenuItems.Count ? this.MenuAgent.MenuItems[ index ] : null;
+				return null == item ? null : null != item.Tool ? item.Tool.AccessibilityObject : item.AccessibilityObject;
+			}
+
 			return index >= 0 && index < this.Tools.Count ? this.Tools[ index ].AccessibilityObject : null;
 		}
 
