@@ -197,11 +197,12 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		/// <summary>
 		/// A press on a tool while customizing, at run time and design time alike: the tool is selected; the
-		/// right button opens its context menu, the left one starts dragging it.
+		/// right button opens its context menu, the left one starts dragging it. The toolbar's end arrow is no tool
+		/// of the toolbar: a press on it does nothing.
 		/// </summary>
 		internal bool OnCustomizeToolMouseDown( ToolBase tool, Point screenPoint, MouseButtons button )
 		{
-			if ( tool == null || !this.customizer.IsEnabled || !this.customizer.AllowToolCustomization )
+			if ( tool == null || tool is QuickCustomizeTool || !this.customizer.IsEnabled || !this.customizer.AllowToolCustomization )
 				return true;
 
 			this.customizer.CloseToolContextMenus( );

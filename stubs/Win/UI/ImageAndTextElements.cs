@@ -46,7 +46,16 @@ namespace Infragistics.Win
 				return;
 
 			Rectangle area = this.RectInsideBorders;
-			Rectangle r = DrawUtility.AlignRect(area, image.Size, HAlign.Center, VAlign.Middle);
+			Size size = image.Size;
+
+			// an image larger than the element is shrunk to fit in it, keeping its proportions
+			if (size.Width > area.Width || size.Height > area.Height)
+			{
+				float scale = Math.Min((float)area.Width / size.Width, (float)area.Height / size.Height);
+				size = new Size((int)(size.Width * scale), (int)(size.Height * scale));
+			}
+
+			Rectangle r = DrawUtility.AlignRect(area, size, HAlign.Center, VAlign.Middle);
 
 			drawParams.DrawImage(image, r);
 		}
