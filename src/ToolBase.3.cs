@@ -382,7 +382,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
-		/// <summary>The tool's key; one that its collection would refuse (another tool's, or empty) throws.</summary>
+		/// <summary>The tool's key; one that its collection would refuse (another tool's, or empty) throws. A root
+		/// tool's new key is its instances' key too, by which they find it again.</summary>
 		public override string Key
 		{
 			get { return base.Key; }
@@ -392,6 +393,12 @@ namespace Infragistics.Win.UltraWinToolbars
 					this.parentCollection.OnToolKeyChanging( this, value );
 
 				base.Key = value;
+
+				if ( this.IsRootTool && null != this.sharedProps )
+				{
+					foreach ( ToolBase instance in this.sharedProps.ToolInstancesInternal.ToArray() )
+						instance.Key = value;
+				}
 			}
 		}
 

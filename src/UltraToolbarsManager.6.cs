@@ -9,6 +9,7 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Serialization.Formatters.Soap;
 using System.Windows.Forms;
+using System.Xml;
 using Infragistics.Shared;
 using Infragistics.Shared.Serialization;
 using Infragistics.Win;
@@ -498,7 +499,22 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		public void LoadFromXml( Stream stream )
 		{
-			this.LoadFromStreamer( (UltraToolbarsStreamer)new SoapFormatter( ) { Binder = new EnumAsNameBinder( ) }.Deserialize( stream ) );
+			// Mono's SOAP reader loops for ever on XML whose root holds no SOAP body: such XML is refused here, as the
+			// .NET Framework's reader refuses it
+			MemoryStream buffer = new MemoryStream( );
+			stream.CopyTo( buffer );
+			buffer.Position = 0;
+
+			using ( XmlReader reader = XmlReader.Create( buffer ) )
+			{
+				reader.MoveToContent( );
+
+				if ( !reader.ReadToDescendant( "Body", "http://schemas.xmlsoap.org/soap/envelope/" ) || reader.Depth != 1 )
+					throw new SerializationException( "The XML holds no layout: its root holds no SOAP body." );
+			}
+
+			buffer.Position = 0;
+			this.LoadFromStreamer( (UltraToolbarsStreamer)new SoapFormatter( ) { Binder = new EnumAsNameBinder( ) }.Deserialize( buffer ) );
 		}
 
 		public void LoadFromXml( string fileName )

@@ -281,6 +281,29 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
+		public void RootToolKeyChangedIsItsToolbarInstancesKeyAndALayoutKeepsTheTool()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			{
+				manager.Tools["New"].Key = "NewDoc";
+
+				Assert.Equal(new[] { "NewDoc", "Open" }, Keys(toolbar));
+				Assert.Equal("New", RoundTrip(manager, true, true).Toolbars["Standard"].Tools["NewDoc"].CaptionResolved);
+			}
+		}
+
+		[Fact]
+		public void LoadFromXmlOfXmlThatHoldsNoLayoutThrows()
+		{
+			MemoryStream stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes("<notalayout/>"));
+
+			Assert.Throws<System.Runtime.Serialization.SerializationException>(() => new UltraToolbarsManager().LoadFromXml(stream));
+		}
+
+		[Fact]
 		public void ListToolItemsAndComboBoxValuesSurviveARoundTrip()
 		{
 			UltraToolbarsManager manager = new UltraToolbarsManager();
