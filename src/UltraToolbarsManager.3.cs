@@ -275,6 +275,12 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		private void OnFormActivated( object sender, EventArgs e )
 		{
+			// a child made active by its title bar raises its own Activated and not its parent's MdiChildActivate (Mono)
+			UltraToolbarsManager parentManager = this.MdiParentManagerInternal;
+
+			if ( parentManager != null && parentManager.mdiMergeChildForm != sender )
+				parentManager.OnMdiChildActivate( sender, e );
+
 			this.DirtyAllElements( );
 		}
 

@@ -247,10 +247,12 @@ namespace Infragistics.Win.UltraWinToolbars
 				return this.popupManager.ProcessKeyDown( keyData );
 
 			Form form = this.FindForm( );
-			Control target = Control.FromChildHandle( m.HWnd );
+			// an MDI parent's bars take the keys aimed at its children, and (with no child to hold the focus) those aimed at no control
+			Control target = Control.FromChildHandle( m.HWnd ) ?? ( form != null && form.IsMdiContainer ? form : null );
+			Form targetForm = target != null ? target.FindForm( ) : null;
 
 			// a shown key tip window may hold the focus (Mono activates it): the keys still go to the key tips
-			if ( this.Customizing || form == null || target == null || !this.AreKeyTipsShown && ( target.FindForm( ) != form || Form.ActiveForm != null && Form.ActiveForm != form && Form.ActiveForm != form.MdiParent ) )
+			if ( this.Customizing || form == null || target == null || !this.AreKeyTipsShown && ( targetForm != form && ( targetForm == null || targetForm.MdiParent != form ) || Form.ActiveForm != null && Form.ActiveForm != form && Form.ActiveForm != form.MdiParent ) )
 				return false;
 
 			if ( m.Msg == WM_KEYUP || m.Msg == WM_SYSKEYUP )

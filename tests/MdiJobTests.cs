@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
 using Xunit;
@@ -187,6 +189,53 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				Assert.True(items[1].IsCheckedAsVisible);
 
 				ToolbarJobTests.Click(window.MenuAgent.PopupControl, Center(items[0].UIElement.Rect));
+				Application.DoEvents();
+
+				Assert.Same(first, parent.ActiveMdiChild);
+				Assert.Equal(new[] { "New", "Bold" }, VisibleKeys(parentManager.Toolbars["Standard"].Tools));
+			}
+		}
+
+		[Fact]
+		public void TheParentsMnemonicOpensItsMenuWhileAChildHoldsTheFocus()
+		{
+			UltraToolbarsManager parentManager, childManager;
+
+			using (Form parent = CreateParent(out parentManager))
+			{
+				parentManager.Tools["File"].SharedProps.Caption = "&File";
+				Form child = CreateChild(parent, "A", out childManager, new[] { "Bold" });
+				child.Show();
+				Application.DoEvents();
+
+				// Alt pressed and released alone, then F, each aimed at the child
+				foreach (int msg in new[] { 0x104, 0x105, 0x100 })
+				{
+					Message m = Message.Create(child.Handle, msg, (IntPtr)(int)(msg == 0x100 ? Keys.F : Keys.Menu), IntPtr.Zero);
+					((IMessageFilter)parentManager).PreFilterMessage(ref m);
+				}
+
+				Assert.True(((PopupMenuTool)parentManager.Toolbars["MenuBar"].Tools["File"]).IsOpen);
+			}
+		}
+
+		[Fact]
+		public void AChildActivatedByItsTitleBarIsMerged()
+		{
+			UltraToolbarsManager parentManager, childManager;
+
+			using (Form parent = CreateParent(out parentManager))
+			{
+				Form first = CreateChild(parent, "First", out childManager, new[] { "Bold" });
+				Form second = CreateChild(parent, "Second", out childManager, new[] { "Zoom" });
+				first.Show();
+				second.Show();
+				Application.DoEvents();
+
+				// a left button press on the first child's title bar (Mono raises its Activated, not MdiChildActivate)
+				Point caption = first.PointToScreen(new Point(50, -8));
+				Message m = Message.Create(first.Handle, 0xA1, (IntPtr)2, (IntPtr)((caption.Y << 16) | caption.X));
+				typeof(Form).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(first, new object[] { m });
 				Application.DoEvents();
 
 				Assert.Same(first, parent.ActiveMdiChild);
