@@ -846,7 +846,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.InvalidateRibbon();
 		}
 
-		/// <summary>Key tips of the ribbon: the file menu button, the QAT tools and the tabs.</summary>
+		/// <summary>Key tips of the ribbon: the file menu button, the QAT tools that are drawn and the tabs.</summary>
 		IKeyTipProvider[] IKeyTipContainer.GetKeyTipProviders()
 		{
 			List<IKeyTipProvider> providers = new List<IKeyTipProvider>();
@@ -856,7 +856,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				foreach (ToolBase tool in this.QuickAccessToolbar.Tools)
 				{
-					if (tool.VisibleResolved)
+					if (((IKeyTipProvider)tool).IsVisible)
 						providers.Add(tool);
 				}
 			}
@@ -1142,7 +1142,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 		}
 
-		/// <summary>Key tips of the tools of the tab's groups and of their dialog box launchers.</summary>
+		/// <summary>Key tips of the tools drawn in the tab's groups and of their dialog box launchers.</summary>
 		IKeyTipProvider[] IKeyTipContainer.GetKeyTipProviders()
 		{
 			List<IKeyTipProvider> providers = new List<IKeyTipProvider>();
@@ -1154,7 +1154,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				foreach (ToolBase tool in group.VisibleTools)
 				{
 					IKeyTipProvider provider = tool as IKeyTipProvider;
-					if (provider != null)
+					if (provider != null && provider.IsVisible)
 						providers.Add(provider);
 				}
 

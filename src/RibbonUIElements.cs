@@ -94,6 +94,10 @@ namespace Infragistics.Win.UltraWinToolbars
 				qat.Rect = new Rectangle(rect.X, y, rect.Width, metrics.QatBottomAreaHeight);
 				this.ChildElements.Add(qat);
 			}
+
+			// elements not reused are disposed: the quick access toolbar's tools have no elements where it stood
+			foreach (UIElement element in oldList)
+				element.Dispose();
 		}
 	}
 
@@ -166,6 +170,10 @@ namespace Infragistics.Win.UltraWinToolbars
 				text.Rect = new Rectangle(x, rect.Y, Math.Max(0, rect.Right - x), rect.Height);
 				this.ChildElements.Add(text);
 			}
+
+			// elements not reused are disposed: the quick access toolbar's tools have no elements where it stood
+			foreach (UIElement element in oldList)
+				element.Dispose();
 		}
 	}
 
@@ -280,6 +288,10 @@ namespace Infragistics.Win.UltraWinToolbars
 				parent.ChildElements.Add(element);
 				x += size.Width;
 			}
+
+			// elements not reused are disposed: a tool left out of the row has no element
+			foreach (UIElement element in oldList)
+				element.Dispose();
 		}
 	}
 
@@ -587,6 +599,10 @@ namespace Infragistics.Win.UltraWinToolbars
 				button.Rect = new Rectangle(x, rect.Y + 1, newGroupWidth, Math.Max(0, rect.Height - 2));
 				this.ChildElements.Add(button);
 			}
+
+			// elements not reused are disposed: a collapsed group's tools have no elements
+			foreach (UIElement element in oldList)
+				element.Dispose();
 		}
 
 		private void AddGroupElement(ArrayList oldList, RibbonGroup group, Rectangle rect, bool collapsed)

@@ -237,6 +237,38 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
+		public void CollapsedGroupsToolsGetNoKeyTipsAndTakeNoNumbers()
+		{
+			UltraToolbarsManager manager;
+
+			using (Form form = CreateRibbonForm(out manager))
+			using (Form keyTipWindow = new Form())
+			{
+				List<ToolBase> clicked = new List<ToolBase>();
+				manager.ToolClick += (sender, e) => clicked.Add(e.Tool);
+
+				// a second group, drawn at first, collapses when the form is narrowed
+				RibbonGroup more = manager.Ribbon.Tabs["Home"].Groups.Add("More", "More");
+				more.Tools.AddToolRange(new[] { "Paste", "Cut", "Copy", "Table" });
+				foreach (ToolBase tool in more.Tools)
+					tool.InstanceProps.PreferredSizeOnRibbon = tool.InstanceProps.MinimumSizeOnRibbon = RibbonToolSize.Large;
+				Application.DoEvents();
+				form.ClientSize = new Size(200, 300);
+				Application.DoEvents();
+				Assert.True(more.IsCollapsed);
+
+				Key(manager, form, Keys.Menu);
+				Key(manager, keyTipWindow, Keys.H);
+				IKeyTipProvider[] tips = manager.Ribbon.KeyTipManager.CurrentKeyTipContainer.GetKeyTipProviders();
+				Assert.DoesNotContain(tips, tip => tip is ToolBase && ((ToolBase)tip).OwningRibbonGroup == more);
+
+				// P alone is the drawn Paste's key tip: the collapsed group's Paste takes no number
+				Key(manager, keyTipWindow, Keys.P);
+				Assert.Equal(new[] { manager.Ribbon.Tabs["Home"].Groups["Clipboard"].Tools["Paste"] }, clicked);
+			}
+		}
+
+		[Fact]
 		public void ContextualTabGroupCaptionIsPlacedOverItsTabs()
 		{
 			UltraToolbarsManager manager;
