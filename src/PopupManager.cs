@@ -110,7 +110,8 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.OnAllPopupsClosed( );
 		}
 
-		// Once no menu is open, a tool of a menu is no longer the active tool, and the next menu
+		// Once no menu is open, a tool of a menu (or a toolbar's menu tool a key opened, whose items need
+		// not be tools, as the Window list's) is no longer the active tool, and the next menu
 		// shows only its recently used items again (personalized menus).
 		private void OnAllPopupsClosed( )
 		{
@@ -118,7 +119,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			ToolBase activeTool = this.manager.ActiveTool;
 
-			if ( null != activeTool && activeTool.OwnerIsMenuInternal )
+			if ( null != activeTool && ( activeTool.OwnerIsMenuInternal || activeTool is PopupToolBase && activeTool.OwnerIsToolbarInternal ) )
 				this.manager.InternalSetActiveTool( null, false, true );
 		}
 
