@@ -384,8 +384,9 @@ namespace Infragistics.Win.UltraWinToolbars
 
 					manager.InternalSetActiveTool( candidate, true, true );
 
+					// the next menu opens on its first item, as one opened by its mnemonic
 					if ( menuWasOpen && candidate is PopupToolBase )
-						( (PopupToolBase)candidate ).DropDown();
+						( (PopupToolBase)candidate ).OnMnemonicPressed();
 
 					return true;
 				}

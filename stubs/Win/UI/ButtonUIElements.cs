@@ -194,16 +194,14 @@ namespace Infragistics.Win
 		private static void ResolveStyledButtonAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps,
 			bool enabled, bool isMouseDown, bool isStateButton, bool isStateButtonDown, bool isMouseOver, GradientStyle backGradientStyle)
 		{
-			if (!enabled)
+			if ((requestedProps & AppearancePropFlags.ForeColor) != 0)
 			{
-				if ((requestedProps & AppearancePropFlags.ForeColor) != 0)
-				{
-					appearance.ForeColor = SystemColors.GrayText;
-					requestedProps &= ~AppearancePropFlags.ForeColor;
-				}
-
-				return;
+				appearance.ForeColor = enabled ? SystemColors.ControlText : SystemColors.GrayText;
+				requestedProps &= ~AppearancePropFlags.ForeColor;
 			}
+
+			if (!enabled)
+				return;
 
 			bool stateDown = isStateButton && isStateButtonDown;
 
