@@ -498,10 +498,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 
 			if ( this.HasTools )
-			{
-				foreach ( ToolBase tool in this.Tools )
-					tool.CustomizedVisible = DefaultableBoolean.Default;
-			}
+				this.Tools.ResetCustomizations();
 
 			if ( wasFloating && this.dockedPosition != DockedPosition.Floating && this.FloatingWindow != null )
 				this.floatingWindow.Hide();

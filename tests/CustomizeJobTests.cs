@@ -211,6 +211,27 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			}
 		}
 
+		[Fact]
+		public void ResetStateClearsAToolsTextOnlyAndBeginAGroup()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			using (Form dialog = CustomizeAndRightClick(manager, toolbar.Tools["Open"]))
+			{
+				ClickContextMenuEntry(manager, "text_only_always");
+				CustomizeAndRightClick(manager, toolbar.Tools["Open"]);
+				ClickContextMenuEntry(manager, "begin_a_group");
+				Assert.Equal(ToolDisplayStyle.TextOnlyAlways, toolbar.Tools["Open"].DisplayStyleResolved);
+
+				toolbar.ResetState();
+
+				Assert.NotEqual(ToolDisplayStyle.TextOnlyAlways, toolbar.Tools["Open"].DisplayStyleResolved);
+				Assert.False(toolbar.Tools["Open"].IsFirstInGroupResolved);
+			}
+		}
+
 		/// <summary>Saves the manager's layout and loads it into a new manager on a new form.</summary>
 		private static UltraToolbarsManager RoundTrip(UltraToolbarsManager manager, bool xml, bool saveCustomizations)
 		{
