@@ -1044,9 +1044,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.dockArea; }
 		}
 
+		// The dock area filling the window draws the backstage: the window's own element lays out no menu items.
 		protected internal override ControlUIElementBase GetControlUIElement()
 		{
-			return new PopupMenuControlUIElement(this);
+			return new ControlUIElementBase(this, this.ToolbarsManager);
 		}
 	}
 

@@ -37,7 +37,10 @@ namespace Infragistics.Win.UltraWinToolbars
 				return;
 
 			this.CloseWindows( );
-			this.containers.Push( container );
+
+			// a tool whose click left its menu open shows the menu's key tips again
+			if ( container != this.CurrentKeyTipContainer )
+				this.containers.Push( container );
 			this.typedText = string.Empty;
 			this.CreateWindows( container );
 		}

@@ -204,10 +204,19 @@ namespace Infragistics.Win.UltraWinToolbars
 				return false;
 
 			Keys keyCode = keyData & Keys.KeyCode;
+			KeyTipManager keyTips = this.manager.AreKeyTipsShown ? this.manager.Ribbon.KeyTipManager : null;
+
+			// key tips shown on a menu (a key tip opened it) take the letters, digits and Back
+			if ( null != keyTips && ( KeyToChar( keyCode ) != '\0' || keyCode == Keys.Back ) )
+				return keyTips.ProcessKeyDown( keyData );
 
 			switch ( keyCode )
 			{
 				case Keys.Escape:
+					// the key tips step back to those before the menu's
+					if ( null != keyTips )
+						keyTips.ProcessKeyDown( keyData );
+
 					this.CloseLastPopup( );
 					return true;
 

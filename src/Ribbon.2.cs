@@ -1168,7 +1168,7 @@ namespace Infragistics.Win.UltraWinToolbars
 	}
 
 	/// <summary>
-	/// Key tip of the file menu button ("F"): it opens the application menu.
+	/// Key tip of the file menu button ("F"): it opens the application menu and shows its items' key tips.
 	/// </summary>
 	internal partial class FileMenuKeyTipProvider : IKeyTipProvider
 	{
@@ -1192,6 +1192,11 @@ namespace Infragistics.Win.UltraWinToolbars
 				return false;
 
 			menu.ShowPopup(button.Control.PointToScreen(new Point(button.Rect.Left, button.Rect.Bottom)), button.Control);
+
+			// the items' key tips show only where their elements are: lay the backstage's dock area out first
+			BackStageViewControl backStage = menu.MenuAgent.PopupControl as BackStageViewControl;
+			if (backStage != null)
+				backStage.DockArea.MainUIElement.VerifyChildElements(true);
 			return true;
 		}
 
@@ -1200,7 +1205,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			return provider is FileMenuKeyTipProvider && ((FileMenuKeyTipProvider)provider).ribbon == this.ribbon;
 		}
 
-		public IKeyTipContainer GetContainer() { return null; }
+		public IKeyTipContainer GetContainer() { return this.ribbon.FileMenu; }
 
 		public ContentAlignment Alignment { get { return ContentAlignment.MiddleCenter; } }
 

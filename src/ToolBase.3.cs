@@ -1263,7 +1263,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			set { this.uiElement = value; }
 		}
 
-		// The item that shows the tool in an open menu: of its owner (or an instance of it) or of its application menu area.
+		// The item that shows the tool in an open menu: of its owner (or an instance of it), of its application menu area or footer.
 		internal MenuItemBase OpenMenuItem
 		{
 			get
@@ -1287,6 +1287,13 @@ namespace Infragistics.Win.UltraWinToolbars
 				if ( null != area && area.FileMenu.IsOpen )
 				{
 					foreach ( MenuItemBase item in area.MenuItems )
+						found = this.Equals( item.Tool ) ? item : found;
+				}
+
+				ApplicationMenuFooterToolbar footer = this.OwnerInternal as ApplicationMenuFooterToolbar;
+				if ( null != footer && footer.ApplicationMenu.IsOpen )
+				{
+					foreach ( MenuItemBase item in footer.ApplicationMenu.MenuAgent.GetMenuItems( footer ) )
 						found = this.Equals( item.Tool ) ? item : found;
 				}
 
@@ -1657,7 +1664,14 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		bool IKeyTipProvider.Activate()
 		{
-			return this.OnKeyTipActivate();
+			// a tool shown in an open menu does what a click on its item does
+			MenuItemBase item = this.OpenMenuItem;
+
+			if ( null == item )
+				return this.OnKeyTipActivate();
+
+			item.PerformClick();
+			return true;
 		}
 
 		bool IKeyTipProvider.Equals( IKeyTipProvider provider )
@@ -1666,14 +1680,21 @@ namespace Infragistics.Win.UltraWinToolbars
 			return null != tool && this.IsSameLogicalTool( tool ) && tool.OwnerInternal == this.OwnerInternal;
 		}
 
+		// The key tips shown next: those of the menu the tool opened, or of the open menu its click left open.
 		IKeyTipContainer IKeyTipProvider.GetContainer()
 		{
-			return this.OwnerInternal as IKeyTipContainer;
+			PopupMenuTool menu = this as PopupMenuTool;
+			MenuItemBase item = this.OpenMenuItem;
+
+			if ( null != menu && menu.IsOpen )
+				return menu;
+
+			return null != item ? item.MenuAgent.PopupTool as IKeyTipContainer : null;
 		}
 
 		ContentAlignment IKeyTipProvider.Alignment
 		{
-			get { return this.OwnerIsMenuInternal ? ContentAlignment.MiddleLeft : ContentAlignment.BottomCenter; }
+			get { return null == this.UIElement ? ContentAlignment.MiddleLeft : ContentAlignment.BottomCenter; }
 		}
 
 		string IKeyTipProvider.AutoGeneratePrefix
@@ -1702,7 +1723,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		bool IKeyTipProvider.IsVisible
 		{
-			get { return this.VisibleResolved && null != this.UIElement; }
+			get { return this.VisibleResolved && !this.Bounds.IsEmpty; }
 		}
 
 		string IKeyTipProvider.KeyTipValue
@@ -1719,14 +1740,13 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			get
 			{
-				UIElement element = this.UIElement;
+				// The key tip window is placed in screen coordinates: by the tool, or by its item in an open menu.
+				Rectangle r = this.Bounds;
 
-				if ( null == element || null == element.Control )
+				if ( r.IsEmpty )
 					return Point.Empty;
 
-				// The key tip window is placed in screen coordinates.
-				Rectangle r = element.Control.RectangleToScreen( element.Rect );
-				return this.OwnerIsMenuInternal ? new Point( r.Left + 8, r.Top + r.Height / 2 ) : new Point( r.Left + r.Width / 2, r.Bottom );
+				return null == this.UIElement ? new Point( r.Left + 8, r.Top + r.Height / 2 ) : new Point( r.Left + r.Width / 2, r.Bottom );
 			}
 		}
 

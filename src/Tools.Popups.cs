@@ -355,7 +355,7 @@ namespace Infragistics.Win.UltraWinToolbars
 	#region PopupMenuTool
 
 	[Serializable]
-	public partial class PopupMenuTool : PopupToolBase, IToolsCollectionOwner, IPopupMenuToolDesignerInfo
+	public partial class PopupMenuTool : PopupToolBase, IToolsCollectionOwner, IPopupMenuToolDesignerInfo, IKeyTipContainer
 	{
 		private ToolsCollection tools;
 		private MenuSettings settings;
@@ -502,6 +502,36 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		#endregion IToolsCollectionOwner
+
+		#region IKeyTipContainer
+
+		// The key tips of the open menu: its items' tools (the 2007 application menu's right area's and footer's too).
+		IKeyTipProvider[] IKeyTipContainer.GetKeyTipProviders()
+		{
+			List<IKeyTipProvider> providers = new List<IKeyTipProvider>();
+			ApplicationMenu applicationMenu = this as ApplicationMenu;
+			object[] areas = null != applicationMenu ? new object[] { this, applicationMenu.ToolAreaRight, applicationMenu.FooterToolbar } : new object[] { this };
+
+			foreach ( object area in areas )
+			{
+				foreach ( MenuItemBase item in this.MenuAgent.GetMenuItems( area ) )
+				{
+					if ( null != item.Tool )
+						providers.Add( item.Tool );
+				}
+			}
+
+			return providers.ToArray();
+		}
+
+		// The menu stays open: Escape closes it as it does without key tips, a click in it still clicks.
+		void IKeyTipContainer.Deactivate()
+		{
+		}
+
+		bool IKeyTipContainer.ReuseParentKeyTips { get { return false; } }
+
+		#endregion IKeyTipContainer
 
 		IToolsCollectionDesignerInfo IPopupMenuToolDesignerInfo.Tools { get { return this.Tools; } }
 	}

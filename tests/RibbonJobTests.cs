@@ -269,6 +269,43 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
+		public void AltThenFileThenAnApplicationMenuItemsKeyTipClicksIt()
+		{
+			UltraToolbarsManager manager;
+
+			using (Form form = CreateRibbonForm(out manager))
+			using (Form keyTipWindow = new Form())
+			{
+				List<string> clicked = new List<string>();
+				manager.ToolClick += (sender, e) => clicked.Add(e.Tool.Key);
+				foreach (string key in new[] { "AppNew", "Recent1", "AppOptions" })
+					manager.Tools.Add(new ButtonTool(key) { SharedProps = { Caption = key } });
+				ApplicationMenu menu = manager.Ribbon.ApplicationMenu;
+				manager.Ribbon.FileMenuStyle = FileMenuStyle.ApplicationMenu;
+				menu.ToolAreaLeft.Tools.AddTool("AppNew");
+				menu.ToolAreaRight.Tools.AddTool("Recent1");
+				menu.FooterToolbar.Tools.AddTool("AppOptions");
+				Application.DoEvents();
+
+				// F opens the menu with its items' key tips, those of the right area and the footer too
+				Key(manager, form, Keys.Menu);
+				Key(manager, keyTipWindow, Keys.F);
+				Assert.True(menu.IsOpen);
+				IKeyTipProvider[] tips = manager.Ribbon.KeyTipManager.CurrentKeyTipContainer.GetKeyTipProviders();
+				Assert.Equal(new[] { "AppNew", "Recent1", "AppOptions" }, Array.ConvertAll(tips, tip => ((ToolBase)tip).Key));
+				Assert.All(tips, tip => Assert.True(tip.IsVisible));
+
+				// a letter that is no key tip does nothing; R clicks Recent1 and closes the menu
+				Key(manager, keyTipWindow, Keys.Z);
+				Assert.True(menu.IsOpen);
+				Key(manager, keyTipWindow, Keys.R);
+				Assert.Equal(new[] { "Recent1" }, clicked);
+				Assert.False(menu.IsOpen);
+				Assert.False(manager.AreKeyTipsShown);
+			}
+		}
+
+		[Fact]
 		public void ContextualTabGroupCaptionIsPlacedOverItsTabs()
 		{
 			UltraToolbarsManager manager;
