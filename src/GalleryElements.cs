@@ -334,8 +334,9 @@ namespace Infragistics.Win.UltraWinToolbars
 				return false;
 
 			tool.ToolbarsManager.FireEvent(ToolbarEventIds.GalleryToolItemClick, new GalleryToolItemEventArgs(tool, item));
-			// A click in the drop-down, or in the preview of the tool whose drop-down is open, closes it once the mouse message is done with the window.
-			if (this.Control is PopupGalleryControl || this.GetContext(typeof(PopupGalleryTool), true) is PopupGalleryTool preview && preview.IsOpen)
+			// A click in the drop-down, in the preview of the tool whose drop-down is open, or in a collapsed group's drop-down (a minimized ribbon's
+			// dropped tab page), closes it once the mouse message is done with the window.
+			if (this.Control is PopupGalleryControl || this.GetContext(typeof(PopupGalleryTool), true) is PopupGalleryTool preview && preview.IsOpen || tool.ToolbarsManager.PopupManager.CurrentMenuAgent is RibbonMenuAgentBase)
 				this.Control.BeginInvoke(new MethodInvoker(tool.ToolbarsManager.PopupManager.CloseAllPopups));
 			return true;
 		}

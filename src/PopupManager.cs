@@ -205,6 +205,16 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			Keys keyCode = keyData & Keys.KeyCode;
 
+			// over a minimized ribbon's tab page that a key tip dropped down, a letter goes to the key tips shown on it and Escape closes
+			// the page and steps back to the tabs' key tips
+			if ( agent is RibbonTabMenuAgent && this.manager.AreKeyTipsShown && ( keyCode == Keys.Escape || KeyToChar( keyCode ) != '\0' ) )
+			{
+				if ( keyCode == Keys.Escape )
+					this.CloseLastPopup( );
+
+				return this.manager.Ribbon.KeyTipManager.ProcessKeyDown( keyData );
+			}
+
 			switch ( keyCode )
 			{
 				case Keys.Escape:

@@ -1087,10 +1087,16 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			this.tab.Ribbon.SelectedTab = this.tab;
 
-			// the tools' key tips show only where their elements are: lay the ribbon out first
+			// the tools' key tips show only where their elements are: lay the ribbon out first (a minimized one drops the tab's page down)
 			UltraToolbarsDockArea container = this.tab.Ribbon.RibbonContainer;
 			if (container != null && container.MainUIElement != null)
 				container.MainUIElement.VerifyChildElements(true);
+			RibbonTabItemUIElement item = this.tab.Ribbon.IsMinimized && container != null && container.MainUIElement != null ? container.MainUIElement.GetDescendant(typeof(RibbonTabItemUIElement), this.tab) as RibbonTabItemUIElement : null;
+			if (item != null)
+				item.DropDownTabPage(this.tab.Ribbon);
+			MenuAgentBase page = item != null ? this.tab.Ribbon.ToolbarsManager.PopupManager.CurrentMenuAgent : null;
+			if (page != null && page.PopupControl is RibbonPopupControl)
+				((RibbonPopupControl)page.PopupControl).DockArea.MainUIElement.VerifyChildElements(true);
 			return true;
 		}
 

@@ -261,6 +261,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				Ribbon ribbon = this.Ribbon;
 				UltraToolbarsDockArea container = ribbon != null ? ribbon.RibbonContainer : null;
+				// a minimized ribbon shows its groups in the tab page it drops down
+				MenuAgentBase page = ribbon != null && ribbon.IsMinimized ? ribbon.ToolbarsManager.PopupManager.CurrentMenuAgent : null;
+				if (page is RibbonTabMenuAgent && page.PopupControl is RibbonPopupControl)
+					container = ((RibbonPopupControl)page.PopupControl).DockArea;
 				if (container == null || container.MainUIElement == null)
 					return null;
 

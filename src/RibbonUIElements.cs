@@ -420,7 +420,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		/// <summary>Drops the tab's page down below the tab area while the ribbon is minimized.</summary>
-		private void DropDownTabPage(Ribbon ribbon)
+		internal void DropDownTabPage(Ribbon ribbon)
 		{
 			BeforeRibbonTabDropDownEventArgs args = new BeforeRibbonTabDropDownEventArgs(this.Tab);
 			ribbon.ToolbarsManager.FireEvent(ToolbarEventIds.BeforeRibbonTabDropDown, args);

@@ -1438,10 +1438,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( !this.EnabledResolved )
 				return;
 
-			// a click in a collapsed ribbon group's drop-down closes it, as a click on a menu item closes its menu
+			// a click in a collapsed ribbon group's drop-down (or a minimized ribbon's dropped tab page) closes it, as a click on a menu item closes its menu
 			UltraToolbarsManager manager = this.ToolbarsManager;
 
-			if ( null != manager && manager.PopupManager.CurrentMenuAgent is RibbonGroupMenuAgent )
+			if ( null != manager && manager.PopupManager.CurrentMenuAgent is RibbonMenuAgentBase )
 				manager.PopupManager.CloseAllPopups();
 
 			this.IncrementClickCount();

@@ -202,6 +202,9 @@ namespace Infragistics.Win.UltraWinToolbars
 		private const int WM_SYSKEYUP = 0x105;
 		private const int WM_MOUSEWHEEL = 0x20A;
 		private const int WM_RBUTTONUP = 0x205;
+		private const int WM_LBUTTONDOWN = 0x201;
+		private const int WM_RBUTTONDOWN = 0x204;
+		private const int WM_MBUTTONDOWN = 0x207;
 		private bool altPressedAlone;
 
 		bool IMessageFilter.PreFilterMessage( ref Message m )
@@ -214,6 +217,10 @@ namespace Infragistics.Win.UltraWinToolbars
 				agent.PopupControl.ControlElement.DirtyChildElements( true );
 				return true;
 			}
+
+			// a mouse press ends key tip mode, and goes on to what it presses
+			if ( ( m.Msg == WM_LBUTTONDOWN || m.Msg == WM_RBUTTONDOWN || m.Msg == WM_MBUTTONDOWN ) && this.AreKeyTipsShown )
+				this.Ribbon.KeyTipManager.HideKeyTips( );
 
 			// a right click on a child of a control with a context menu shows that menu, as a Windows Forms context menu does
 			if ( m.Msg == WM_RBUTTONUP )

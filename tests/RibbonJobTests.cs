@@ -72,6 +72,31 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
+		public void ClickOnToolOfMinimizedRibbonsDroppedTabPageClosesIt()
+		{
+			UltraToolbarsManager manager;
+
+			using (Form form = CreateRibbonForm(out manager))
+			{
+				List<string> clicked = new List<string>();
+				manager.ToolClick += (sender, e) => clicked.Add(e.Tool.Key);
+				manager.Ribbon.IsMinimized = true;
+				Application.DoEvents();
+
+				// a click on the selected tab drops its page down
+				UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
+				ToolbarJobTests.Click(top, Center(top.MainUIElement.GetDescendant(typeof(RibbonTabItemUIElement), manager.Ribbon.Tabs["Home"]).Rect));
+				Assert.True(manager.PopupManager.IsAnyPopupOpen);
+				Application.DoEvents();
+
+				UIElement cut = manager.Ribbon.Tabs["Home"].Groups["Clipboard"].Tools["Cut"].UIElement;
+				ToolbarJobTests.Click(cut.Control, Center(cut.Rect));
+				Assert.Equal(new[] { "Cut" }, clicked);
+				Assert.False(manager.PopupManager.IsAnyPopupOpen);
+			}
+		}
+
+		[Fact]
 		public void QatCustomizeMenuAddsToolAndFiresQuickAccessToolbarModified()
 		{
 			UltraToolbarsManager manager;
