@@ -321,7 +321,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		/// <summary>
 		/// A small borderless top-most window showing one key tip.
 		/// </summary>
-		private class KeyTipWindow : Form
+		internal class KeyTipWindow : Form
 		{
 			internal readonly IKeyTipProvider Provider;
 			internal readonly string Value;

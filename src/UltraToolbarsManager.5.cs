@@ -218,9 +218,29 @@ namespace Infragistics.Win.UltraWinToolbars
 				return true;
 			}
 
-			// a mouse press ends key tip mode, and goes on to what it presses
+			// a mouse press ends key tip mode, and goes on to what it presses (a key tip's own window, which takes no release once closed: a click on the control beneath it)
 			if ( ( m.Msg == WM_LBUTTONDOWN || m.Msg == WM_RBUTTONDOWN || m.Msg == WM_MBUTTONDOWN ) && this.AreKeyTipsShown )
+			{
+				bool onKeyTip = Control.FromHandle( m.HWnd ) is KeyTipManager.KeyTipWindow;
 				this.Ribbon.KeyTipManager.HideKeyTips( );
+				Control beneath = null;
+
+				foreach ( Form open in Application.OpenForms )
+					beneath = onKeyTip && open.Visible && open.Bounds.Contains( Control.MousePosition ) ? open : beneath;
+
+				for ( Control child = beneath; null != child; child = child.GetChildAtPoint( child.PointToClient( Control.MousePosition ) ) )
+					beneath = child;
+
+				if ( null != beneath )
+				{
+					Point point = beneath.PointToClient( Control.MousePosition );
+					Message press = Message.Create( beneath.Handle, m.Msg, m.WParam, (IntPtr)( point.Y << 16 | point.X & 0xFFFF ) );
+					Message release = Message.Create( beneath.Handle, m.Msg + 1, IntPtr.Zero, press.LParam );
+					beneath.WindowTarget.OnMessage( ref press );
+					beneath.WindowTarget.OnMessage( ref release );
+					return true;
+				}
+			}
 
 			// a right click on a child of a control with a context menu shows that menu, as a Windows Forms context menu does
 			if ( m.Msg == WM_RBUTTONUP )
