@@ -432,12 +432,14 @@ namespace Infragistics.Win.UltraWinToolbars
 			new RibbonTabMenuAgent(ribbon).DropDown(this.Control, new Point(screen.Left, screen.Bottom), screen, DropDownPosition.BelowExclusionAreaOrBelowParent, false, true, false, true);
 		}
 
-		/// <summary>A double click minimizes the ribbon, or restores it.</summary>
+		/// <summary>A double click minimizes the ribbon, or restores it (and closes the page its presses dropped down).</summary>
 		protected override void OnDoubleClick(bool adjustableArea)
 		{
 			Ribbon ribbon = this.Tab.Ribbon;
 			if (ribbon != null)
 				ribbon.IsMinimized = !ribbon.IsMinimized;
+			if (ribbon != null && !ribbon.IsMinimized)
+				ribbon.ToolbarsManager.PopupManager.CloseAllPopups();
 		}
 
 		protected override void OnMouseEnter()
