@@ -223,13 +223,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				bool onKeyTip = Control.FromHandle( m.HWnd ) is KeyTipManager.KeyTipWindow;
 				this.Ribbon.KeyTipManager.HideKeyTips( );
-				Control beneath = null;
-
-				foreach ( Form open in Application.OpenForms )
-					beneath = onKeyTip && open.Visible && open.Bounds.Contains( Control.MousePosition ) ? open : beneath;
-
-				for ( Control child = beneath; null != child; child = child.GetChildAtPoint( child.PointToClient( Control.MousePosition ) ) )
-					beneath = child;
+				Control beneath = onKeyTip ? Control.FromHandle( NativeWindowMethods.WindowFromPointApi( Control.MousePosition ) ) : null;
 
 				if ( null != beneath )
 				{
