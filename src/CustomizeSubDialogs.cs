@@ -512,7 +512,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		private readonly ListBox lstTools;
 
 		internal CustomizeDialogRearrangeCommands(IUltraToolbarsManagerDesignerInfo manager, CustomizeDialog dialog)
-			: base(SR.GetString("CustomizeDialog_RearrangeCommands"), 380)
+			: base(SR.GetString("CustomizeDialog_RearrangeCommands"), 440)
 		{
 			this.manager = manager;
 			this.AddLabel(SR.GetString("CustomizeDlg_ChooseToolbarOrMenu"));
@@ -534,7 +534,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				IPopupMenuToolDesignerInfo menu = tool as IPopupMenuToolDesignerInfo;
 
 				if (menu != null)
-					this.coOwner.Items.Add(new OwnerEntry(tool.SharedProps.Caption, menu.Tools));
+					this.coOwner.Items.Add(new OwnerEntry(tool.CustomizerCaptionResolved, menu.Tools));
 			}
 
 			this.coOwner.SelectedIndexChanged += delegate { this.LoadTools(0); };
