@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing;
@@ -156,6 +157,39 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				});
 
 				Assert.Equal(tools + 1, manager.Tools.Count);
+			}
+		}
+
+		[Fact]
+		public void InsertNewToolOnAToolbarToolOffersTheOrdinaryToolTypes()
+		{
+			UltraToolbarsManager manager;
+			IDesignerHost host;
+			string[] types = null;
+
+			using (CreateHost(out manager, out host))
+			{
+				UltraToolbarsDockArea area = manager.GetValidDockArea(DockedPosition.Top);
+				Point open = Center(manager.Toolbars["Standard"].Tools["Open"].UIElement.Rect);
+				MouseEventArgs right = new MouseEventArgs(MouseButtons.Right, 1, open.X, open.Y, 0);
+				typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(area, new object[] { right });
+				typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(area, new object[] { right });
+				object provider = typeof(DesignTimeToolbarCustomizerBase).GetField("internalToolbarsManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager.Customizer);
+				UltraToolbarsManager menus = (UltraToolbarsManager)typeof(DesignTimeToolbarCustomizerUIProviderBase).GetField("internalToolbarsManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(provider);
+
+				ClickMenuItem(menus, item => item.Tool != null && item.Tool.Key == DesignerUtilities.NewToolPopupMenuKey);
+				Answer(() => ClickMenuItem(menus, item => item.Tool != null && item.Tool.Key == "insert_new_tool"), delegate(Form form)
+				{
+					if (form is CustomizeDialogNewTool)
+					{
+						types = Field<ListBox>(form, "lstTypes").Items.Cast<object>().Select(t => t.ToString()).ToArray();
+						form.AcceptButton.PerformClick();
+					}
+				});
+
+				Assert.Subset(new HashSet<string>(types), new HashSet<string> { "ButtonTool", "StateButtonTool", "ComboBoxTool", "PopupMenuTool" });
+				Assert.DoesNotContain("TaskPaneTool", types);
+				Assert.Equal(new[] { "New", "ButtonTool1", "Open", "Save" }, manager.Toolbars["Standard"].Tools.Cast<ToolBase>().Select(t => t.Key));
 			}
 		}
 

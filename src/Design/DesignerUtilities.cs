@@ -1016,13 +1016,13 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 			{
 				// The flags describe where sourceTool sits, so the dialog can offer only the tool
 				// types allowed there. The last argument sets the task pane filter: tools on a
-				// task pane toolbar menu get non-task-pane tools, and all other tools get task
-				// pane tools.
+				// task pane toolbar menu get task pane tools, and all other tools get non-task-pane
+				// tools.
 				CustomizeDialogNewTool newToolDialog = new CustomizeDialogNewTool( managerBeingDesigned, customizer, string.Empty, 
 					sourceTool.OwnerIsMenuInternal || sourceTool.OwnerIsApplicationMenuArea || sourceTool.OwnerIsApplicationMenu2010NavigationMenu,
 					sourceTool.OwnerIsToolbarInternal, sourceTool.IsArrangedVertically, sourceTool.OwnerIsRibbonGroup,
 					sourceTool.OwnerIsApplicationMenuArea || sourceTool.OwnerIsApplicationMenu2010NavigationMenu, sourceTool.IsOnQat,
-					sourceTool.OwnerInternal is TaskPaneToolbarMenuTool ? TaskPaneFilterMode.OnlyIncludeNonTaskPaneTools : TaskPaneFilterMode.OnlyIncludeTaskPaneTools );
+					sourceTool.OwnerInternal is TaskPaneToolbarMenuTool ? TaskPaneFilterMode.OnlyIncludeTaskPaneTools : TaskPaneFilterMode.OnlyIncludeNonTaskPaneTools );
 				
 				// Auto close-up is suspended and designer notifications are muted for the lifetime
 				// of the dialog. Both are restored in the finally block.
