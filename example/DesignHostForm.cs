@@ -39,6 +39,14 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			Panel panel = (Panel)host.CreateComponent(typeof(Panel), "panel1");
 			panel.SetBounds(20, 80, 200, 120);
 			((Form)host.RootComponent).Controls.Add(panel);
+			// a main menu and a ToolBar control, for the dialog's Import... and the Import verbs
+			MainMenu mainMenu = (MainMenu)host.CreateComponent(typeof(MainMenu), "mainMenu1");
+			mainMenu.MenuItems.Add("&File", new[] { new MenuItem("&Print"), new MenuItem("Print Pre&view"), new MenuItem("-"), new MenuItem("E&xit") });
+			mainMenu.MenuItems.Add("&Edit", new[] { new MenuItem("&Undo"), new MenuItem("&Redo") });
+			((Form)host.RootComponent).Menu = mainMenu;
+			ToolBar toolBar = (ToolBar)host.CreateComponent(typeof(ToolBar), "toolBar1");
+			toolBar.Buttons.AddRange(new[] { new ToolBarButton("Cut"), new ToolBarButton("Copy"), new ToolBarButton { Style = ToolBarButtonStyle.Separator }, new ToolBarButton("Bold") { Style = ToolBarButtonStyle.ToggleButton } });
+			((Form)host.RootComponent).Controls.Add(toolBar);
 
 			Control view = (Control)this.surface.View;
 			view.Dock = DockStyle.Fill;

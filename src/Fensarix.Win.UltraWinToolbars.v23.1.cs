@@ -144,8 +144,9 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		private void mnuImportMenus_Click(object sender, System.EventArgs e)
 		{
-			// import the main menu
+			// import the main menu, and list its menu bar
 			this.toolbarsManager.ImportMainMenu();
+			this.InitToolbarList( null );
 		}
 
 		private void mnuImportToolbars_Click(object sender, System.EventArgs e)
