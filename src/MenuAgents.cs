@@ -205,6 +205,10 @@ namespace Infragistics.Win.UltraWinToolbars
 		protected override void PopulateMenuItems( )
 		{
 			this.PopulateToolMenuItems( this.popupMenuTool.Tools, this.IsToolShown );
+
+			// at design time the New Tool place holder stands after the tools
+			if ( null != this.popupMenuTool.Tools.NewToolPlaceHolder )
+				this.MenuItems.Add( new ToolMenuItem( this.popupMenuTool.Tools.NewToolPlaceHolder ) );
 		}
 
 		protected internal override void BeforeDropDown( ref bool cancel )

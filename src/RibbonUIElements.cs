@@ -576,8 +576,9 @@ namespace Infragistics.Win.UltraWinToolbars
 				return;
 			}
 
-			// at design time a button after the last group adds a group
-			string newGroupCaption = tab.Ribbon != null && tab.Ribbon.IsDesignMode ? Infragistics.Shared.SR.GetString("NewRibbonGroupButtonCaption") : null;
+			// at design time a button after the last group adds a group, where the active customizer says so
+			IToolbarCustomizer customizer = tab.Ribbon != null && tab.Ribbon.IsDesignMode ? tab.Ribbon.ToolbarsManager.Customizer : null;
+			string newGroupCaption = customizer != null && customizer.ShouldDisplayRibbonAddButtons ? Infragistics.Shared.SR.GetString("NewRibbonGroupButtonCaption") : null;
 			int newGroupWidth = newGroupCaption != null ? TextRenderer.MeasureText(newGroupCaption, Control.DefaultFont).Width + 16 : 0;
 			layout.SetCurrentExtent(rect.Width - newGroupWidth);
 			layout.CalculateItemPositions();

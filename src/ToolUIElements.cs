@@ -202,7 +202,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected override void DrawFocus( ref UIElementDrawParams drawParams )
 		{
-			if ( null != this.ToolbarsManager && null != this.ToolbarsManager.ToolBeingDragged )
+			if ( null != this.ToolbarsManager && this.ToolbarsManager.Customizing )
 				this.ToolbarsManager.DrawToolInsertionMark( this, ref drawParams );
 		}
 

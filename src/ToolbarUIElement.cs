@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Shared;
 using Infragistics.Win.AppStyling;
@@ -145,6 +146,14 @@ namespace Infragistics.Win.UltraWinToolbars
 				}
 			}
 
+			// the New Tool place holder after the tools (design time)
+			if ( null != toolbar.Tools.NewToolPlaceHolder )
+			{
+				Size size = toolbar.Tools.NewToolPlaceHolder.CalculateLogicalSizeOfToolInstance();
+				length += ( vertical ? size.Height : size.Width ) + ToolPadding;
+				thickness = Math.Max( thickness, vertical ? size.Width : size.Height );
+			}
+
 			if ( toolbar.ShowQuickCustomizeTool )
 				length += QuickCustomizeLength;
 
@@ -225,9 +234,12 @@ namespace Infragistics.Win.UltraWinToolbars
 			bool bumped = false;
 			bool first = true;
 
-			if ( this.toolbar.HasTools )
+			// at design time the New Tool place holder stands after the tools
+			NewToolPlaceHolderTool placeHolder = this.toolbar.Tools.NewToolPlaceHolder;
+
+			if ( this.toolbar.HasTools || null != placeHolder )
 			{
-				foreach ( ToolBase tool in this.toolbar.Tools )
+				foreach ( ToolBase tool in null == placeHolder ? this.toolbar.Tools : this.toolbar.Tools.Concat( new ToolBase[] { placeHolder } ) )
 				{
 					if ( !tool.VisibleResolved )
 						continue;

@@ -15,6 +15,7 @@ namespace Infragistics.Win.UltraWinToolbars
 	{
 		private List<ToolBase> list = new List<ToolBase>();
 		private IToolsCollectionOwner owner;
+		private NewToolPlaceHolderTool newToolPlaceHolder;
 
 		internal ToolsCollectionBase( IToolsCollectionOwner owner )
 		{
@@ -83,6 +84,24 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal bool IsReadOnly
 		{
 			get { return null != this.owner && this.owner.CollectionIsReadOnly( this ); }
+		}
+
+		// The New Tool place holder shown after the tools where the active customizer says so (design time): it
+		// points at this collection, as a new tool goes there, but is none of its tools, so is neither saved nor counted
+		internal NewToolPlaceHolderTool NewToolPlaceHolder
+		{
+			get
+			{
+				UltraToolbarsManager manager = this.ToolbarsManager;
+
+				if ( null == manager || null == manager.Customizer || !manager.Customizer.ShouldDisplayNewToolPlaceHolder( this.Owner ) )
+					return null;
+
+				if ( null == this.newToolPlaceHolder )
+					this.newToolPlaceHolder = new NewToolPlaceHolderTool( string.Empty ) { parentCollection = this };
+
+				return this.newToolPlaceHolder;
+			}
 		}
 
 		#endregion Owner

@@ -206,6 +206,15 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( tool == null || tool is QuickCustomizeTool || !this.customizer.IsEnabled || !this.customizer.AllowToolCustomization )
 				return true;
 
+			// the New Tool place holder is no tool: a press on it opens the New Tool menu under it
+			if ( tool is NewToolPlaceHolderTool )
+			{
+				UIElement element = tool.UIElement;
+				Point below = element != null && element.Control != null ? element.Control.PointToScreen( new Point( element.Rect.Left, element.Rect.Bottom ) ) : screenPoint;
+				this.customizer.DisplayNewToolContextMenu( (NewToolPlaceHolderTool)tool, below );
+				return true;
+			}
+
 			this.customizer.CloseToolContextMenus( );
 			this.customizer.OnNewCustomizeToolSelected( tool, screenPoint );
 
@@ -378,6 +387,13 @@ namespace Infragistics.Win.UltraWinToolbars
 		internal void DrawToolInsertionMark( ToolUIElement element, ref UIElementDrawParams drawParams )
 		{
 			ToolDragPointInfo info = this.toolDragPointInfo;
+
+			// while a click of the New Tool menu is handled, the mark stands before the tool it was opened on, as the customizer says
+			if ( this.customizer != null && this.customizer.ShouldDisplayInsertionPoint( element.Tool, element ) )
+			{
+				info = new ToolDragPointInfo( );
+				info.VToolContainingInsertionPoint = new VirtualTool( element.Tool );
+			}
 
 			if ( info == null || info.IsOverNoDropZone || info.VToolContainingInsertionPoint.Tool != element.Tool )
 				return;

@@ -110,13 +110,55 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				MouseEventArgs right = new MouseEventArgs(MouseButtons.Right, 1, Center(open.UIElement.Rect).X, Center(open.UIElement.Rect).Y, 0);
 				typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(area, new object[] { right });
 				typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(area, new object[] { right });
-				object provider = typeof(DesignTimeToolbarCustomizerBase).GetField("internalToolbarsManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager.Customizer);
-				UltraToolbarsManager menus = (UltraToolbarsManager)typeof(DesignTimeToolbarCustomizerUIProviderBase).GetField("internalToolbarsManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(provider);
+				UltraToolbarsManager menus = CustomizerMenus(manager);
 
 				ClickMenuItem(menus, item => item.Tool != null && item.Tool.Key == DesignerUtilities.PrefRibbonSizePopupMenuKey);
 				ClickMenuItem(menus, item => item.Text == "Large");
 
 				Assert.Equal(RibbonToolSize.Large, open.InstanceProps.PreferredSizeOnRibbon);
+			}
+		}
+
+		/// <summary>The manager that shows the design-time customizer's context menus.</summary>
+		private static UltraToolbarsManager CustomizerMenus(UltraToolbarsManager manager)
+		{
+			object provider = typeof(DesignTimeToolbarCustomizerBase).GetField("internalToolbarsManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager.Customizer);
+			return (UltraToolbarsManager)typeof(DesignTimeToolbarCustomizerUIProviderBase).GetField("internalToolbarsManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(provider);
+		}
+
+		/// <summary>The element of the New Tool place holder on the toolbar.</summary>
+		private static UIElement PlaceHolderElement(UltraToolbar toolbar)
+		{
+			toolbar.UIElement.VerifyChildElements(true);
+			return toolbar.UIElement.ChildElements.OfType<ToolUIElement>().Single(e => e.Tool is NewToolPlaceHolderTool);
+		}
+
+		[Fact]
+		public void NewToolPlaceHolderStandsAfterTheToolsAndAToolInsertedThroughItStandsThere()
+		{
+			UltraToolbarsManager manager;
+			IDesignerHost host;
+
+			using (CreateHost(out manager, out host))
+			{
+				UltraToolbar standard = manager.Toolbars["Standard"];
+				Rectangle placeHolder = PlaceHolderElement(standard).Rect;
+				Assert.True(placeHolder.Left >= standard.Tools["Save"].UIElement.Rect.Right);
+
+				// the press opens the New Tool menu; Insert Existing Tool... picks Save (the third command)
+				ToolbarJobTests.Click(manager.GetValidDockArea(DockedPosition.Top), Center(placeHolder));
+				Answer(() => ClickMenuItem(CustomizerMenus(manager), item => item.Tool.Key == "insert_existing_tool"), delegate(Form form)
+				{
+					if (!(form is CustomizeDialogExistingTool))
+						return;
+
+					((ListBox)typeof(CustomizeToolPickerDialogBase).GetField("lstCommands", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form)).SelectedIndex = 2;
+					form.AcceptButton.PerformClick();
+				});
+
+				Assert.Equal(new[] { "New", "Open", "Save", "Save" }, standard.Tools.Cast<ToolBase>().Select(t => t.Key));
+				Assert.Equal(placeHolder.Left, standard.Tools[3].UIElement.Rect.Left);
+				Assert.True(PlaceHolderElement(standard).Rect.Left >= standard.Tools[3].UIElement.Rect.Right);
 			}
 		}
 

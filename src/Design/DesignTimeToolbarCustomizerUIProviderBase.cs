@@ -287,7 +287,7 @@ namespace Infragistics.Win.UltraWinToolbars.Design
             try
             {
                 // note this handles the action for adding any of the new tools, standard tools ...
-                tool.DirtyChildElementsOfParentElement(false);
+                tool.DirtyChildElementsOfParentElement(true);
 
                 DesignerUtilities.ProcessNewToolPopupMenuClick(this.ManagerBeingDesigned, this.ToolAddedNotification, tool, e);
             }
@@ -295,7 +295,7 @@ namespace Infragistics.Win.UltraWinToolbars.Design
             {
                 this.IsProcessingNewToolMenuClick = origProcessingNewToolMenuClick;
                 // Dirtied again after the flag is restored so the insertion point is redrawn away.
-                tool.DirtyChildElementsOfParentElement(false);
+                tool.DirtyChildElementsOfParentElement(true);
             }
         }
         #endregion //Events
