@@ -36,6 +36,19 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			manager.Toolbars.Add(toolbar);
 			toolbar.Tools.AddToolRange(new[] { "New", "Open", "Save" });
 			manager.Ribbon.Tabs.Add("Home").Groups.Add("Document").Tools.AddTool("Open");
+			// a gallery (its drop-down shows two groups and a filter list) and a contextual tab group, to select in place
+			PopupGalleryTool gallery = new PopupGalleryTool("Gallery") { SharedProps = { Caption = "Styles" } };
+			manager.Tools.Add(gallery);
+			foreach (string key in new[] { "Light", "Dark" })
+				gallery.Groups.Add(key).Items.Add(gallery.Items.Add(key + "1", key + " 1").Key);
+			GalleryToolItemGroupFilter darkOnly = gallery.GroupFilters.Add("DarkOnly");
+			darkOnly.Text = "Dark only";
+			darkOnly.Groups.Add("Dark");
+			manager.Ribbon.Tabs["Home"].Groups["Document"].Tools.AddTool("Gallery");
+			ContextualTabGroup tableTools = manager.Ribbon.ContextualTabGroups.Add("Table Tools");
+			tableTools.Caption = "Table Tools";
+			tableTools.Visible = true;
+			manager.Ribbon.Tabs.Add("Table").ContextualTabGroup = tableTools;
 			Panel panel = (Panel)host.CreateComponent(typeof(Panel), "panel1");
 			panel.SetBounds(20, 80, 200, 120);
 			((Form)host.RootComponent).Controls.Add(panel);

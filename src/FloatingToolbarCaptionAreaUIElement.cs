@@ -201,6 +201,11 @@ namespace Infragistics.Win.UltraWinToolbars
 				// Taking capture keeps mouse moves and the mouse-up coming here while the drag
 				// goes on, even once the pointer leaves the caption.
 				captureMouseForElement = this;
+
+				// While customizing, the press selects the toolbar too.
+				if (this.ToolbarsManager.Customizing)
+					this.ToolbarsManager.CustomizeDialog.OnToolbarClicked(floatingToolbarWindow.Toolbar);
+
 				Point p = Control.MousePosition;
 				// The drag start point is in the dock area's client coordinates, not screen
 				// coordinates.

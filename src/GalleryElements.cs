@@ -428,6 +428,13 @@ namespace Infragistics.Win.UltraWinToolbars
 			PositionGallery(((GalleryMenuAgent)this.MenuAgent).GalleryTool, this.RectInsideBorders, this, oldList);
 		}
 
+		/// <summary>While customizing, a press on an item or a group's caption selects it and clicks nothing.</summary>
+		protected override bool OnPreMouseDown(ref MouseMessageInfo msgInfo)
+		{
+			UltraToolbarsManager manager = this.ToolbarsManager;
+			return manager != null && manager.Customizing && manager.OnCustomizeElementMouseDown(this.ElementFromPoint(new Point(msgInfo.X, msgInfo.Y))) || base.OnPreMouseDown(ref msgInfo);
+		}
+
 		/// <summary>Lays the gallery out in the rectangle (with no parent, only measures); returns the height it takes.</summary>
 		internal static int PositionGallery(PopupGalleryTool tool, Rectangle rect, UIElement parent, ArrayList oldList)
 		{

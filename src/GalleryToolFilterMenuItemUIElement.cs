@@ -49,6 +49,23 @@ namespace Infragistics.Win.UltraWinToolbars
             base.OnAfterDraw(ref drawParams);
         }
 
+        /// <summary>
+        /// While customizing, a press selects the filter (the item's IsBeingCustomized) and its release applies none.
+        /// </summary>
+        protected override bool OnMouseDown(System.Windows.Forms.MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
+        {
+            if (this.ToolbarsManager == null || !this.ToolbarsManager.Customizing)
+                return base.OnMouseDown(e, adjustableArea, ref captureMouseForElement);
+
+            ((GalleryToolFilterMenuItem)this.PrimaryContext).IsBeingCustomized = true;
+            return true;
+        }
+
+        protected override bool OnMouseUp(System.Windows.Forms.MouseEventArgs e)
+        {
+            return this.ToolbarsManager != null && this.ToolbarsManager.Customizing || base.OnMouseUp(e);
+        }
+
         public GalleryToolItemGroupFilter Filter
         {
             get

@@ -403,6 +403,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( this.ToolbarsManager.IsDesignMode )
 				this.ToolbarsManager.EnsureComponentIsSelectedInDesigner();
 
+			// While customizing, a press on what is no tool (a toolbar, a ribbon tab or group) selects it; the press
+			// goes on (a drag by the grab handle moves the toolbar).
+			if ( this.ToolbarsManager.Customizing )
+				this.ToolbarsManager.OnCustomizeElementMouseDown( this.ElementFromPoint( new Point( msgInfo.X, msgInfo.Y ) ) );
+
 			if ( ( msgInfo.Buttons & MouseButtons.Right ) == MouseButtons.Right )
 			{
 				// While customizing, a right click on a tool goes on to the tool (its context menu).

@@ -181,6 +181,12 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			if ( selection != null && selection.PrimarySelection != this )
 				selection.SetSelectedComponents( new object[] { this }, SelectionTypes.Primary );
+
+			// the customizer selects nothing then either (no tool shows selected), so that Delete removes nothing
+			this.ToolBeingCustomized = null;
+
+			if ( this.customizer is DesignTimeToolbarCustomizerBase )
+				( (DesignTimeToolbarCustomizerBase)this.customizer ).LastSelectedObject = null;
 		}
 
 		/// <summary>A removed tool leaves the designer's selection as a removed component does: the manager is selected instead.</summary>
@@ -190,6 +196,43 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			if ( selection != null && selection.GetComponentSelected( tool ) )
 				this.EnsureComponentIsSelectedInDesigner( );
+		}
+
+		/// <summary>
+		/// A press while customizing on what is no tool selects what it presses, through the customizer's handler: a
+		/// toolbar (its grab handle or empty part), a ribbon tab, group or contextual tab group, the application menu
+		/// button, or an item or a group's caption in a gallery's drop-down. Returns whether it selected something.
+		/// </summary>
+		internal bool OnCustomizeElementMouseDown( UIElement element )
+		{
+			if ( element == null || this.customizer == null || element.GetContext( typeof( ToolBase ) ) != null )
+				return false;
+
+			for ( ; element != null; element = element.Parent )
+			{
+				object context = element.PrimaryContext;
+
+				if ( element is ApplicationMenuButtonUIElement )
+					this.customizer.OnApplicationMenuButtonClicked( );
+				else if ( element is RibbonTabItemUIElement )
+					this.customizer.OnTabClicked( (RibbonTab)context );
+				else if ( context is RibbonGroup )
+					this.customizer.OnRibbonGroupClicked( (RibbonGroup)context );
+				else if ( context is ContextualTabGroup )
+					this.customizer.OnContextualTabGroupClicked( (ContextualTabGroup)context );
+				else if ( context is UltraToolbarBase )
+					this.customizer.OnToolbarClicked( (UltraToolbarBase)context );
+				else if ( context is GalleryToolItem )
+					this.customizer.OnGalleryItemClicked( (GalleryToolItem)context );
+				else if ( context is GalleryToolItemGroup )
+					this.customizer.OnGalleryGroupClicked( (GalleryToolItemGroup)context );
+				else
+					continue;
+
+				return true;
+			}
+
+			return false;
 		}
 
 		#endregion Customize mode

@@ -120,6 +120,33 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			}
 		}
 
+		[Fact]
+		public void WhileCustomizingAPressOnAToolbarsGrabHandleSelectsItInTheToolbarsList()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New"))
+			{
+				UltraToolbar second = new UltraToolbar("Second") { DockedPosition = DockedPosition.Top };
+				manager.Toolbars.Add(second);
+				second.Tools.AddTool("New");
+				manager.ShowCustomizeDialog();
+				Application.DoEvents();
+
+				using (Form dialog = (Form)manager.Customizer.DialogOwner)
+				{
+					UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
+					Point handle = Centre(second.UIElement.GetDescendant(typeof(GrabHandleUIElement)).Rect);
+					Cursor.Position = top.PointToScreen(handle);
+					Mouse(top, "OnMouseDown", MouseButtons.Left, handle);
+					Mouse(top, "OnMouseUp", MouseButtons.Left, handle);
+
+					Assert.Same(second, ((ToolbarListWrapper)((ListBox)Field(dialog, "lstToolbars")).SelectedItem).Toolbar);
+				}
+			}
+		}
+
 		/// <summary>Drags the tool from its place on the top dock area and releases it at the screen point.</summary>
 		private static void DragTool(UltraToolbarsManager manager, ToolBase tool, Point screenPoint)
 		{

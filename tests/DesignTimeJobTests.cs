@@ -95,6 +95,30 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
+		public void PressOnARibbonTabSelectsItAndDeleteRemovesItAndSelectsTheNextTab()
+		{
+			UltraToolbarsManager manager;
+			IDesignerHost host;
+
+			using (CreateHost(out manager, out host))
+			{
+				manager.Ribbon.Visible = true;
+				Application.DoEvents();
+				UltraToolbarsDockArea area = manager.GetValidDockArea(DockedPosition.Top);
+				area.MainUIElement.VerifyChildElements(true);
+				RibbonTab home = manager.Ribbon.Tabs["Home"];
+				ToolbarJobTests.Click(area, Center(area.MainUIElement.GetDescendant(typeof(RibbonTabItemUIElement), home).Rect));
+				Assert.Same(home, ((ISelectionService)host.GetService(typeof(ISelectionService))).PrimarySelection);
+
+				Message delete = Message.Create(IntPtr.Zero, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+				((IMessageFilter)typeof(ToolbarCustomizerBase).GetField("keyboardHook", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager.Customizer)).PreFilterMessage(ref delete);
+
+				Assert.False(manager.Ribbon.Tabs.Exists("Home"));
+				Assert.Same(manager.Ribbon.Tabs["Table"], manager.Ribbon.SelectedTab);
+			}
+		}
+
+		[Fact]
 		public void PreferredSizeMenuOfARibbonToolListsTheSizesAndSetsTheOneClicked()
 		{
 			UltraToolbarsManager manager;

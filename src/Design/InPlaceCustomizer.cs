@@ -134,6 +134,7 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 					break;
 			}
 			
+			this.SelectInDesigner();
 			base.OnApplicationMenuButtonClicked();
 		}
 
@@ -142,60 +143,72 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 			// These overrides record the clicked object before calling the base class so selection
 			// tracking sees the new object.
 			this.LastSelectedObject = group;
+			this.SelectInDesigner();
 			base.OnContextualTabGroupClicked(group);
 		}
 
 		public override void OnGalleryFilterClicked(GalleryToolItemGroupFilter filter)
 		{
 			this.LastSelectedObject = filter;
+			this.SelectInDesigner();
 			base.OnGalleryFilterClicked(filter);
 		}
 
 		public override void OnGalleryGroupClicked(GalleryToolItemGroup group)
 		{
 			this.LastSelectedObject = group;
+			this.SelectInDesigner();
 			base.OnGalleryGroupClicked(group);
 		}
 
 		public override void OnGalleryItemClicked(GalleryToolItem item)
 		{
 			this.LastSelectedObject = item;
+			this.SelectInDesigner();
 			base.OnGalleryItemClicked(item);
 		}
 
 		public override void OnNewCustomizeToolSelected( ToolBase tool, Point mousePoint )
 		{
 			this.LastSelectedObject = tool;
-
-			// the designer's selection follows, so that the property grid shows the tool
-			ISelectionService selection = this.GetService( typeof( ISelectionService ) ) as ISelectionService;
-
-			if ( selection != null && this.LastSelectedObject != null )
-				selection.SetSelectedComponents( new object[] { this.LastSelectedObject }, SelectionTypes.Primary );
-
+			this.SelectInDesigner( );
 			base.OnNewCustomizeToolSelected( tool, mousePoint );
 		}
 
 		public override void OnRibbonGroupClicked(RibbonGroup group)
 		{
 			this.LastSelectedObject = group;
+			this.SelectInDesigner();
 			base.OnRibbonGroupClicked(group);
 		}
 
 		public override void OnTabClicked(RibbonTab tab)
 		{
 			this.LastSelectedObject = tab;
+			this.SelectInDesigner();
 			base.OnTabClicked(tab);
 		}
 		
 		public override void OnToolbarClicked( UltraToolbarBase toolbar )
 		{
 			this.LastSelectedObject = toolbar;
+			this.SelectInDesigner( );
 			base.OnToolbarClicked( toolbar );
 		}
 		#endregion Base Class Overrides
 
 		#region Methods
+
+		/// <summary>
+		/// The designer's selection follows what the customizer selected, so that the property grid shows it.
+		/// </summary>
+		private void SelectInDesigner( )
+		{
+			ISelectionService selection = this.GetService( typeof( ISelectionService ) ) as ISelectionService;
+
+			if ( selection != null && this.LastSelectedObject != null )
+				selection.SetSelectedComponents( new object[] { this.LastSelectedObject }, SelectionTypes.Primary );
+		}
 
 		#region RemoveAndStoreMenuCommand
 
@@ -469,6 +482,9 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 							if ( null != toolbar.ParentCollection )
 								toolbar.ParentCollection.Remove( toolbar );
 
+							// the grid shows the manager then, as after a tool's removal
+							this.ManagerBeingDesigned.EnsureComponentIsSelectedInDesigner( );
+
 							e.Handled = true;
 							return;
 						}
@@ -504,6 +520,8 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 									tabs.Ribbon.SelectedTab = tabs[index];
 							}
 
+							this.ManagerBeingDesigned.EnsureComponentIsSelectedInDesigner( );
+
 							e.Handled = true;
 							return;
 						}
@@ -521,6 +539,8 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 
 							if ( null != group.ParentCollection )
 								group.ParentCollection.Remove( group );
+
+							this.ManagerBeingDesigned.EnsureComponentIsSelectedInDesigner( );
 
 							e.Handled = true;
 						}
