@@ -71,6 +71,15 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 		}
 
+		// Builds the items of the open menu again (its tools changed, as by a tool dropped into it) and lays them out anew.
+		internal void RefreshMenuItems( )
+		{
+			this.PopulateMenuItems( );
+			this.MenuItems.DirtyCachedSizes( );
+			if ( null != this.PopupControl )
+				this.PopupControl.ControlElement.DirtyChildElements( true );
+		}
+
 		// The items are built first, so a menu with nothing to show does not drop down.
 		protected internal override bool OkToDropDown
 		{

@@ -725,6 +725,15 @@ namespace Infragistics.Win.UltraWinToolbars
 			}
 		}
 
+		// the insertion mark of a tool dragged into the menu, as on a toolbar
+		protected override void DrawFocus( ref UIElementDrawParams drawParams )
+		{
+			UltraToolbarsManager manager = this.ToolbarsManager;
+
+			if ( null != manager && null != manager.ToolBeingDragged && null != this.menuItem )
+				manager.DrawToolInsertionMark( this, this.menuItem.Tool, ref drawParams );
+		}
+
 		#region Mouse
 
 		protected override void OnMouseEnter( )

@@ -203,7 +203,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		protected override void DrawFocus( ref UIElementDrawParams drawParams )
 		{
 			if ( null != this.ToolbarsManager && null != this.ToolbarsManager.ToolBeingDragged )
-				this.ToolbarsManager.DrawToolInsertionMark( this, ref drawParams );
+				this.ToolbarsManager.DrawToolInsertionMark( this, this.tool, ref drawParams );
 		}
 
 		#region Mouse

@@ -455,6 +455,22 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.RefreshDropDownContents();
 		}
 
+		// The open menu shows its tools as they are now (a tool dropped into it while customizing); its instances
+		// share the holder's tools, so each open one does too.
+		internal override void RefreshDropDownContents()
+		{
+			if ( this.IsOpen )
+				( (MenuItemMenuAgentBase)this.MenuAgent ).RefreshMenuItems();
+
+			base.RefreshDropDownContents();
+
+			if ( this == this.MenuHolder )
+			{
+				foreach ( ToolBase instance in this.SharedProps.ToolInstances )
+					( (PopupMenuTool)instance ).RefreshDropDownContents();
+			}
+		}
+
 		// While open, the children are the items the menu shows (an MdiWindowListTool or ListTool stands as the items it adds).
 		internal override int AccessibleChildCount
 		{

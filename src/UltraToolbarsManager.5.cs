@@ -95,6 +95,10 @@ namespace Infragistics.Win.UltraWinToolbars
 					dockArea.Invalidate( true );
 			}
 
+			// the open menus (a tool in one may be customized or show the insertion mark)
+			foreach ( PopupControlBase popup in this.PopupControls )
+				popup.Invalidate( true );
+
 			if ( this.toolbars == null )
 				return;
 

@@ -247,14 +247,16 @@ namespace Infragistics.Win.UltraWinToolbars
 		}
 
 		/// <summary>
-		/// Ends a tool drag where the mouse is: over a toolbar the tool goes in at the insertion mark (a tool of a
-		/// toolbar moves there, a command from the dialog is added); elsewhere a tool of a toolbar is removed.
+		/// Ends a tool drag where the mouse is: where a tool can stand (a toolbar, a ribbon group, an open menu or
+		/// application menu area) the tool goes in at the insertion mark (a tool moves there, a command from the
+		/// dialog is added); elsewhere a tool of a toolbar, group or menu is removed.
 		/// </summary>
 		internal void OnDragToolEnd( )
 		{
 			ToolBase tool = this.toolBeingDragged;
 			int index;
-			UltraToolbarBase toolbar = this.GetToolbarAtScreenPoint( Cursor.Position, out index );
+			UIElement elementAtPoint;
+			ToolsCollection target = this.GetDropToolsAtScreenPoint( Cursor.Position, out index, out elementAtPoint );
 			UIElement element = tool != null ? tool.UIElement : null;
 
 			// a release over the dragged tool itself (a click) leaves it where it is
@@ -268,11 +270,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			ToolsCollectionBase source = tool.OwnerIsToolbarsManager ? null : tool.ParentCollection;
 			ToolBase newInstance = tool;
 
-			if ( toolbar != null && source == toolbar.Tools )
+			if ( target != null && source == target )
 			{
-				toolbar.Tools.ChangeIndexOf( tool, index > source.IndexOf( tool ) ? index - 1 : index );
+				target.ChangeIndexOf( tool, index > source.IndexOf( tool ) ? index - 1 : index );
 			}
-			else if ( toolbar != null && toolbar.Tools.Exists( tool.Key ) )
+			else if ( target != null && target.Exists( tool.Key ) )
 			{
 				return;
 			}
@@ -281,67 +283,88 @@ namespace Infragistics.Win.UltraWinToolbars
 				if ( source != null )
 					source.Remove( tool );
 
-				if ( toolbar == null )
+				if ( target == null )
 				{
 					this.DirtyAllElements( );
 					return;
 				}
 
 				if ( source != null )
-					toolbar.Tools.Insert( index, tool );
+					target.Insert( index, tool );
 				else
-					newInstance = toolbar.Tools.InsertTool( index, tool.Key );
+					newInstance = target.InsertTool( index, tool.Key );
 			}
+
+			// an open menu shows the tool dropped into it
+			if ( this.customizer is IToolAddedNotification )
+				( (IToolAddedNotification)this.customizer ).OnExistingToolsInserted( target );
 
 			this.FireEvent( ToolbarEventIds.AfterToolDrag, new AfterToolDragEventArgs( newInstance ) );
 			this.DirtyAllElements( );
 		}
 
 		/// <summary>
-		/// The toolbar at the screen point, and the index in its tools where a tool dropped there goes: before the
-		/// tool under the point, or after it when the point is in its far half.
+		/// The tools where a tool dropped at the screen point goes: a toolbar's, a ribbon group's, or those of the
+		/// open menu or application menu area whose item is under the point; and the index in them: before the
+		/// tool under the point, or after it when the point is in its far half (beside or below it, as its
+		/// insertion mark is drawn). The element under the point is given too.
 		/// </summary>
-		private UltraToolbarBase GetToolbarAtScreenPoint( Point screenPoint, out int index )
+		private ToolsCollection GetDropToolsAtScreenPoint( Point screenPoint, out int index, out UIElement element )
 		{
 			index = -1;
-			List<UltraToolbarsDockArea> dockAreas = new List<UltraToolbarsDockArea>( this.GetDockAreas( ) );
+			element = null;
+
+			// the open menus lie over the dock areas: they come first
+			List<Control> controls = new List<Control>( this.PopupControls );
+			controls.AddRange( this.GetDockAreas( ) );
 
 			// the floating toolbars take drops too
 			foreach ( UltraToolbar floating in this.Toolbars )
 			{
 				if ( floating.FloatingWindow != null && floating.FloatingWindow.Visible )
-					dockAreas.Add( floating.FloatingWindow.DockArea );
+					controls.Add( floating.FloatingWindow.DockArea );
 			}
 
 			// and the window of the mini toolbar (open in its designer)
 			if ( this.miniToolbar != null && this.miniToolbar.Window != null )
-				dockAreas.Add( this.miniToolbar.Window.DockArea );
+				controls.Add( this.miniToolbar.Window.DockArea );
 
-			foreach ( UltraToolbarsDockArea dockArea in dockAreas )
+			foreach ( Control control in controls )
 			{
-				if ( dockArea == null || !dockArea.Visible || dockArea.MainUIElement == null )
+				UltraToolbarsDockArea dockArea = control as UltraToolbarsDockArea;
+				UIElement mainElement = dockArea != null ? dockArea.MainUIElement : control is PopupControlBase ? ( (PopupControlBase)control ).ControlElement : null;
+
+				if ( mainElement == null || control.IsDisposed || !control.Visible )
 					continue;
 
-				Point clientPoint = dockArea.PointToClient( screenPoint );
+				Point clientPoint = control.PointToClient( screenPoint );
 
-				if ( !dockArea.ClientRectangle.Contains( clientPoint ) )
+				if ( !control.ClientRectangle.Contains( clientPoint ) || ( element = mainElement.ElementFromPoint( clientPoint ) ) == null )
 					continue;
 
-				UIElement element = dockArea.MainUIElement.ElementFromPoint( clientPoint );
-				UltraToolbarBase toolbar = ( element != null ? element.GetContext( typeof( UltraToolbar ), true ) as UltraToolbarBase : null ) ?? dockArea.FloatingToolbar as MiniToolbar;
+				// in a menu, the item's tool; elsewhere the toolbar or ribbon group and the tool under the point
+				MenuItemBase item = element.GetContext( typeof( MenuItemBase ), true ) as MenuItemBase;
+				ToolBase tool = item != null ? item.Tool : element.GetContext( typeof( ToolBase ), true ) as ToolBase;
+				UltraToolbarBase toolbar = element.GetContext( typeof( UltraToolbar ), true ) as UltraToolbarBase ?? ( dockArea != null ? dockArea.FloatingToolbar as MiniToolbar : null );
+				RibbonGroup group = element.GetContext( typeof( RibbonGroup ), true ) as RibbonGroup;
+				ToolsCollection tools = item != null ? ( tool != null && ( tool.OwnerIsMenuInternal || tool.OwnerIsApplicationMenuArea ) ? tool.ParentCollection as ToolsCollection : null ) : toolbar != null ? toolbar.Tools : group != null ? group.Tools : null;
 
-				if ( toolbar == null )
+				// an open menu covers what lies below it
+				if ( tools == null && dockArea == null )
+					return null;
+
+				if ( tools == null )
 					continue;
 
-				ToolBase tool = element.GetContext( typeof( ToolBase ), true ) as ToolBase;
-				index = tool != null ? toolbar.Tools.IndexOf( tool ) : -1;
+				UIElement toolElement = item != null ? item.UIElement : tool != null ? tool.UIElement : null;
+				index = tool != null ? tools.IndexOf( tool ) : -1;
 
-				if ( index < 0 || tool.UIElement == null )
-					index = toolbar.Tools.Count;
-				else if ( toolbar.IsVertical ? clientPoint.Y > tool.UIElement.Rect.Top + tool.UIElement.Rect.Height / 2 : clientPoint.X > tool.UIElement.Rect.Left + tool.UIElement.Rect.Width / 2 )
+				if ( index < 0 || toolElement == null )
+					index = tools.Count;
+				else if ( new VirtualTool( tool ).DrawInsertionPointVertically ? clientPoint.X > toolElement.Rect.Left + toolElement.Rect.Width / 2 : clientPoint.Y > toolElement.Rect.Top + toolElement.Rect.Height / 2 )
 					index++;
 
-				return toolbar;
+				return tools;
 			}
 
 			return null;
@@ -358,28 +381,41 @@ namespace Infragistics.Win.UltraWinToolbars
 				return;
 
 			int index;
-			UltraToolbarBase toolbar = this.GetToolbarAtScreenPoint( Cursor.Position, out index );
-			Cursor.Current = toolbar != null ? Cursors.Hand : Cursors.No;
+			UIElement element;
+			ToolsCollection tools = this.GetDropToolsAtScreenPoint( Cursor.Position, out index, out element );
+			Cursor.Current = tools != null ? Cursors.Hand : Cursors.No;
 
-			// the insertion mark: before the tool at the index, or after the toolbar's last tool
+			// a menu tool (on a toolbar, in a ribbon group or a menu) held under the drag opens
+			MenuItemBase item = element != null ? element.GetContext( typeof( MenuItemBase ), true ) as MenuItemBase : null;
+			PopupMenuTool menu = tools != null && item == null ? element.GetContext( typeof( ToolBase ), true ) as PopupMenuTool : null;
+
+			if ( item != null && item.IsPopup && !item.IsOpen && item.Tool != this.toolBeingDragged )
+				item.DropDown( true, false, true );
+			else if ( menu != null && !menu.IsOpen && menu != this.toolBeingDragged )
+				menu.DropDown( true );
+
+			// the insertion mark: before the tool at the index, or after the last tool
 			this.toolDragPointInfo = new ToolDragPointInfo( );
-			this.toolDragPointInfo.IsOverNoDropZone = toolbar == null || toolbar.Tools.Count == 0;
+			this.toolDragPointInfo.IsOverNoDropZone = tools == null || tools.Count == 0;
 
 			if ( !this.toolDragPointInfo.IsOverNoDropZone )
 			{
-				this.toolDragPointInfo.DrawInsertionPointAtFarEnd = index >= toolbar.Tools.Count;
-				this.toolDragPointInfo.VToolContainingInsertionPoint = new VirtualTool( toolbar.Tools[ Math.Min( index, toolbar.Tools.Count - 1 ) ] );
+				this.toolDragPointInfo.DrawInsertionPointAtFarEnd = index >= tools.Count;
+				this.toolDragPointInfo.VToolContainingInsertionPoint = new VirtualTool( tools[ Math.Min( index, tools.Count - 1 ) ] );
 			}
 
 			this.InvalidateDockAreas( );
 		}
 
-		/// <summary>Draws the insertion mark of a tool drag on the tool's element where the mark is at that tool.</summary>
-		internal void DrawToolInsertionMark( ToolUIElement element, ref UIElementDrawParams drawParams )
+		/// <summary>
+		/// Draws the insertion mark of a tool drag on the element of a tool (on a toolbar or ribbon group, or a menu
+		/// item) where the mark is at that tool.
+		/// </summary>
+		internal void DrawToolInsertionMark( UIElement element, ToolBase tool, ref UIElementDrawParams drawParams )
 		{
 			ToolDragPointInfo info = this.toolDragPointInfo;
 
-			if ( info == null || info.IsOverNoDropZone || info.VToolContainingInsertionPoint.Tool != element.Tool )
+			if ( info == null || info.IsOverNoDropZone || info.VToolContainingInsertionPoint.Tool != tool )
 				return;
 
 			Rectangle r = element.Rect;

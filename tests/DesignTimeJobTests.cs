@@ -120,6 +120,33 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			}
 		}
 
+		[Fact]
+		public void ToolDroppedOnARibbonGroupStandsInTheGroupsTools()
+		{
+			UltraToolbarsManager manager;
+			IDesignerHost host;
+
+			using (CreateHost(out manager, out host))
+			{
+				manager.Ribbon.Visible = true;
+				Application.DoEvents();
+				UltraToolbarsDockArea area = manager.GetValidDockArea(DockedPosition.Top);
+				area.MainUIElement.VerifyChildElements(true);
+				RibbonGroup document = manager.Ribbon.Tabs["Home"].Groups["Document"];
+				Rectangle open = document.Tools["Open"].UIElement.Rect;
+				MouseEventArgs press = new MouseEventArgs(MouseButtons.Left, 1, Center(manager.Toolbars["Standard"].Tools["Save"].UIElement.Rect).X, Center(manager.Toolbars["Standard"].Tools["Save"].UIElement.Rect).Y, 0);
+				typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(area, new object[] { press });
+
+				// released on the lower half of Open, as the insertion mark below it shows
+				Cursor.Position = area.PointToScreen(new Point(open.X + 2, open.Bottom - 2));
+				Control capture = (Control)typeof(ToolbarCustomizerBase).GetProperty("ControlToReceiveCapture", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager.Customizer);
+				typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(capture, new object[] { press });
+
+				Assert.Equal(new[] { "Open", "Save" }, document.Tools.Cast<ToolBase>().Select(t => t.Key));
+				Assert.False(manager.Toolbars["Standard"].Tools.Exists("Save"));
+			}
+		}
+
 		/// <summary>Clicks the item of the menu open last, through the menu's own mouse handling.</summary>
 		private static void ClickMenuItem(UltraToolbarsManager menus, Func<MenuItemBase, bool> match)
 		{
