@@ -76,6 +76,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			this.PopulateMenuItems( );
 			this.MenuItems.DirtyCachedSizes( );
+
 			if ( null != this.PopupControl )
 				this.PopupControl.ControlElement.DirtyChildElements( true );
 		}

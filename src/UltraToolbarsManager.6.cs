@@ -255,8 +255,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			ToolBase tool = this.toolBeingDragged;
 			int index;
-			UIElement elementAtPoint;
-			ToolsCollection target = this.GetDropToolsAtScreenPoint( Cursor.Position, out index, out elementAtPoint );
+			ToolsCollection target = this.GetDropToolsAtScreenPoint( Cursor.Position, out index, out _ );
 			UIElement element = tool != null ? tool.UIElement : null;
 
 			// a release over the dragged tool itself (a click) leaves it where it is
@@ -349,6 +348,10 @@ namespace Infragistics.Win.UltraWinToolbars
 				RibbonGroup group = element.GetContext( typeof( RibbonGroup ), true ) as RibbonGroup;
 				ToolsCollection tools = item != null ? ( tool != null && ( tool.OwnerIsMenuInternal || tool.OwnerIsApplicationMenuArea ) ? tool.ParentCollection as ToolsCollection : null ) : toolbar != null ? toolbar.Tools : group != null ? group.Tools : null;
 
+				// a place that cannot take the dragged tool (a menu dropped into itself) is none
+				if ( tools != null && this.toolBeingDragged != null && !tools.CollectionOwner.CanAddTool( this.toolBeingDragged, tools ) )
+					tools = null;
+
 				// an open menu covers what lies below it
 				if ( tools == null && dockArea == null )
 					return null;
@@ -385,14 +388,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			ToolsCollection tools = this.GetDropToolsAtScreenPoint( Cursor.Position, out index, out element );
 			Cursor.Current = tools != null ? Cursors.Hand : Cursors.No;
 
-			// a menu tool (on a toolbar, in a ribbon group or a menu) held under the drag opens
+			// a menu tool (on a toolbar, in a ribbon group or a menu; the 2007 application menu on its button) held under the drag opens
 			MenuItemBase item = element != null ? element.GetContext( typeof( MenuItemBase ), true ) as MenuItemBase : null;
-			PopupMenuTool menu = tools != null && item == null ? element.GetContext( typeof( ToolBase ), true ) as PopupMenuTool : null;
+			bool overApplicationMenuButton = element is ApplicationMenuButtonUIElement || element != null && element.GetAncestor( typeof( ApplicationMenuButtonUIElement ) ) != null;
+			PopupMenuTool menu = overApplicationMenuButton ? this.Ribbon.FileMenu as ApplicationMenu : element != null && item == null ? element.GetContext( typeof( ToolBase ), true ) as PopupMenuTool : null;
 
 			if ( item != null && item.IsPopup && !item.IsOpen && item.Tool != this.toolBeingDragged )
 				item.DropDown( true, false, true );
 			else if ( menu != null && !menu.IsOpen && menu != this.toolBeingDragged )
 				menu.DropDown( true );
+			else
+				this.DropdownCloseupManager.CancelPendingDropdownRequest( );
 
 			// the insertion mark: before the tool at the index, or after the last tool
 			this.toolDragPointInfo = new ToolDragPointInfo( );
