@@ -457,18 +457,18 @@ namespace Infragistics.Win.UltraWinToolbars
 			return new ApplicationMenuAgent(this);
 		}
 
-		/// <summary>While the menu is open its left and right areas are its accessible children.</summary>
+		/// <summary>While the menu is open its left and right areas and its footer toolbar are its accessible children.</summary>
 		internal override int AccessibleChildCount
 		{
-			get { return this.IsOpen ? 2 : 0; }
+			get { return this.IsOpen ? 3 : 0; }
 		}
 
 		internal override AccessibleObject GetAccessibleChild(int index)
 		{
-			if (!this.IsOpen || index < 0 || index > 1)
+			if (!this.IsOpen || index < 0 || index > 2)
 				return null;
 
-			return index == 0 ? this.ToolAreaLeft.AccessibilityObject : this.ToolAreaRight.AccessibilityObject;
+			return index == 0 ? this.ToolAreaLeft.AccessibilityObject : index == 1 ? this.ToolAreaRight.AccessibilityObject : this.FooterToolbar.AccessibilityObject;
 		}
 
 		IRibbonDesignerInfo IApplicationMenuDesignerInfo.Ribbon { get { return this.Ribbon; } }

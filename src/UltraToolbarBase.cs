@@ -608,12 +608,17 @@ namespace Infragistics.Win.UltraWinToolbars
 				get { return this.toolbar.VisibleResolved ? AccessibleStates.None : AccessibleStates.Invisible; }
 			}
 
-			// The element that shows the toolbar; the ribbon's area above or below it shows the quick access toolbar
+			// The element that shows the toolbar; the ribbon's area above or below it shows the quick access toolbar, the
+			// open application menu's footer its footer toolbar
 			private UIElement Element
 			{
 				get
 				{
 					QuickAccessToolbar qat = this.toolbar as QuickAccessToolbar;
+					ApplicationMenuFooterToolbar footer = this.toolbar as ApplicationMenuFooterToolbar;
+
+					if ( footer != null )
+						return footer.ApplicationMenu.IsOpen ? footer.ApplicationMenu.MenuAgent.PopupControl.ControlElement.GetDescendant( typeof( ApplicationMenuFooterUIElement ) ) : null;
 
 					if ( this.toolbar.UIElement != null || qat == null || qat.Ribbon == null )
 						return this.toolbar.UIElement;
@@ -640,6 +645,8 @@ namespace Infragistics.Win.UltraWinToolbars
 				get
 				{
 					UIElement element = this.Element;
+					if ( this.toolbar is ApplicationMenuFooterToolbar )
+						return ( (ApplicationMenuFooterToolbar)this.toolbar ).ApplicationMenu.AccessibilityObject;
 					return element != null && element.Control != null ? element.Control.AccessibilityObject : null;
 				}
 			}

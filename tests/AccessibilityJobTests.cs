@@ -42,6 +42,39 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				Assert.Equal(new[] { "Open" }, clicked);
 			}
 		}
+
+		[Fact]
+		public void OpenApplicationMenuListsItsFooterToolWhichClicksThroughItsObject()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Options"))
+			{
+				manager.Ribbon.ApplicationMenu.ToolAreaLeft.Tools.AddTool("New");
+				manager.Ribbon.ApplicationMenu.FooterToolbar.Tools.AddTool("Options");
+				List<string> clicked = new List<string>();
+				manager.ToolClick += (sender, e) => clicked.Add(e.Tool.Key);
+				ApplicationMenuAndGalleryJobTests.ShowRibbon(manager);
+				AccessibleObject menu = Child(manager.Ribbon.AccessibilityObject, "File");
+				menu.DoDefaultAction();
+				Application.DoEvents();
+
+				AccessibleObject footer = menu.GetChild(2);
+				AccessibleObject options = Child(footer, "Options");
+				Point point = options.Bounds.Location + new Size(2, 2);
+
+				Assert.Same(menu, footer.Parent);
+				Assert.True(footer.Bounds.Contains(options.Bounds));
+				Assert.Same(footer, menu.HitTest(point.X, point.Y));
+				Assert.Same(options, footer.HitTest(point.X, point.Y));
+				options.DoDefaultAction();
+				Application.DoEvents();
+
+				Assert.Equal(new[] { "Options" }, clicked);
+				Assert.False(manager.Ribbon.ApplicationMenu.IsOpen);
+			}
+		}
 	}
 }
 
@@ -162,7 +195,7 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				menu.DoDefaultAction();
 				Application.DoEvents();
 
-				Assert.Equal(2, menu.GetChildCount());
+				Assert.Equal(3, menu.GetChildCount());
 				Assert.Same(menu, menu.GetChild(0).Parent);
 				Assert.False(menu.GetChild(0).GetChild(0).Bounds.IsEmpty);
 				menu.DoDefaultAction();
