@@ -607,6 +607,14 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( this.pressedOnArrow && null != combo )
 				combo.DroppedDown = true;
 		}
+
+		// No tip while the editor covers the tool: Mono hands the pointer's move onto the editor to the dock area too, and
+		// the tip would take the focus from the editor and close the list its first press drops.
+		protected override void OnMouseHover()
+		{
+			if ( !this.EditorTool.IsInEditMode )
+				base.OnMouseHover();
+		}
 	}
 
 	#endregion EditorToolUIElement
