@@ -50,7 +50,7 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			this.toolbarsManager.Toolbars.Add(standard);
 			standard.Tools.AddToolRange(new string[] { "New", "Open", "Bold" });
 
-			// Job 1, 11: a second toolbar beside the first, with the editor tools; the combo box sets the manager's Style.
+			// Job 1, 11: a second toolbar beside the first, with the editor tools; the combo box sets the manager's Style; a font list.
 			MaskedEditTool phoneTool = new MaskedEditTool("Phone");
 			phoneTool.MaskInput = "###-####";
 			phoneTool.SharedProps.Caption = "&Phone";
@@ -62,7 +62,9 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			styleTool.SharedProps.Caption = "Style &list";
 			foreach (ToolbarStyle style in new[] { ToolbarStyle.Default, ToolbarStyle.Office2000, ToolbarStyle.Office2003, ToolbarStyle.Office2007, ToolbarStyle.Office2010, ToolbarStyle.Office2013, ToolbarStyle.WindowsVista })
 				styleTool.ValueList.ValueListItems.Add(style, style.ToString());
-			this.toolbarsManager.Tools.AddRange(new ToolBase[] { phoneTool, findTool, styleLabel, styleTool });
+			FontListTool fontTool = new FontListTool("Font");
+			fontTool.SharedProps.Caption = "Font";
+			this.toolbarsManager.Tools.AddRange(new ToolBase[] { phoneTool, findTool, styleLabel, styleTool, fontTool });
 
 			UltraToolbar editors = new UltraToolbar("Editors");
 			editors.DockedPosition = DockedPosition.Top;
@@ -70,7 +72,7 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			editors.DockedColumn = 1;
 			editors.Text = "Editors";
 			this.toolbarsManager.Toolbars.Add(editors);
-			editors.Tools.AddToolRange(new string[] { "Phone", "Find", "StyleLabel", "Style" });
+			editors.Tools.AddToolRange(new string[] { "Phone", "Find", "StyleLabel", "Style", "Font" });
 
 			this.toolbarsManager.ToolClick += delegate(object sender, ToolClickEventArgs e)
 			{

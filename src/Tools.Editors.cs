@@ -573,6 +573,36 @@ namespace Infragistics.Win.UltraWinToolbars
 			foreach ( FontFamily family in FontFamily.Families )
 				this.ValueList.ValueListItems.Add( family.Name, family.Name );
 		}
+
+		// While the manager's ShowFontNamesInFont is on, the list draws each name in its own font (in a style it has).
+		protected override Control CreateEditControl()
+		{
+			ComboBox combo = (ComboBox)base.CreateEditControl();
+
+			if ( null == this.ToolbarsManager || !this.ToolbarsManager.ShowFontNamesInFont )
+				return combo;
+
+			combo.DrawMode = DrawMode.OwnerDrawFixed;
+			combo.DrawItem += delegate( object sender, DrawItemEventArgs e )
+			{
+				if ( e.Index < 0 )
+					return;
+
+				string name = (string)combo.Items[ e.Index ];
+				FontStyle style = FontStyle.Regular;
+				e.DrawBackground();
+
+				using ( FontFamily family = new FontFamily( name ) )
+				{
+					while ( style < ( FontStyle.Bold | FontStyle.Italic ) && !family.IsStyleAvailable( style ) )
+						style++;
+
+					using ( Font font = new Font( family, combo.Font.Size, style ) )
+						TextRenderer.DrawText( e.Graphics, name, font, e.Bounds, e.ForeColor, TextFormatFlags.SingleLine | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPrefix );
+				}
+			};
+			return combo;
+		}
 	}
 
 	#endregion FontListTool
