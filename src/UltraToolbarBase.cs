@@ -644,9 +644,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			{
 				get
 				{
-					UIElement element = this.Element;
 					if ( this.toolbar is ApplicationMenuFooterToolbar )
 						return ( (ApplicationMenuFooterToolbar)this.toolbar ).ApplicationMenu.AccessibilityObject;
+
+					UIElement element = this.Element;
 					return element != null && element.Control != null ? element.Control.AccessibilityObject : null;
 				}
 			}
