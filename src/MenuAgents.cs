@@ -93,6 +93,12 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.ActiveMenuItem.Deactivate( );
 
 			this.ActiveMenuItem = null;
+			this.RefreshMenuItems( );
+		}
+
+		// Builds the items again and measures them anew.
+		internal void RefreshMenuItems( )
+		{
 			this.PopulateMenuItems( );
 			this.MenuItems.DirtyCachedSizes( );
 		}

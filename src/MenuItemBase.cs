@@ -287,7 +287,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected internal virtual bool DrawAsActive
 		{
-			get { return ( this.IsActive && this.CanActivate ) || this.IsOpen; }
+			get { return ( this.IsActive && this.CanActivate ) || this.IsOpen || this.IsBeingCustomized; }
 		}
 
 		#endregion //DrawAsActive

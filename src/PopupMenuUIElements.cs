@@ -792,6 +792,17 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		protected override bool OnMouseDown( MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement )
 		{
+			UltraToolbarsManager manager = this.ToolbarsManager;
+
+			// While customizing, a press customizes the item's tool as a press on a toolbar's tool does; the menu stays open.
+			if ( null != manager && manager.Customizing && null != this.menuItem && null != this.menuItem.Tool )
+			{
+				manager.OnCustomizeToolMouseDown( this.menuItem.Tool, this.Control.PointToScreen( e.Location ), e.Button );
+				this.menuItem.IsBeingCustomized = true;
+				this.ControlElement.Invalidate( );
+				return true;
+			}
+
 			if ( null == this.menuItem || e.Button != MouseButtons.Left )
 				return base.OnMouseDown( e, adjustableArea, ref captureMouseForElement );
 

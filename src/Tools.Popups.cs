@@ -171,10 +171,21 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.MenuAgent.CloseDropDown( false );
 		}
 
+		// An open menu shows its tools as they are now (added, removed, renamed, a group begun): its items are built,
+		// measured and laid out again. The tools are the root tool's; the menu open may be an instance's.
 		internal virtual void RefreshDropDownContents()
 		{
-			if ( this.IsOpen )
-				this.MenuAgent.RecalculateDropdownSize();
+			foreach ( PopupToolBase popup in new List<ToolBase>( this.SharedProps.ToolInstancesInternal ) { this.SharedProps.RootTool ?? this } )
+			{
+				if ( !popup.IsOpen )
+					continue;
+
+				if ( popup.MenuAgent is MenuItemMenuAgentBase )
+					( (MenuItemMenuAgentBase)popup.MenuAgent ).RefreshMenuItems();
+
+				popup.MenuAgent.RecalculateDropdownSize();
+				popup.MenuAgent.PopupControl.ControlElement.DirtyChildElements( true );
+			}
 		}
 
 		internal virtual bool HasPopupToolbar

@@ -450,8 +450,14 @@ namespace Infragistics.Win.UltraWinToolbars
 				dockArea.Invalidate( true );
 			}
 
-			foreach ( PopupControlBase popup in this.popupControls )
+			// an open menu measures its items again (a tool in it renamed while customizing)
+			foreach ( PopupControlBase popup in this.popupControls.ToArray( ) )
+			{
+				if ( null != popup.MenuAgent && popup.MenuAgent.PopupTool is PopupMenuTool )
+					popup.MenuAgent.PopupTool.RefreshDropDownContents( );
+
 				popup.Invalidate( true );
+			}
 
 			// the mini toolbar's window (open in its designer) lays out its tools again too
 			if ( this.miniToolbar != null && this.miniToolbar.Window != null )

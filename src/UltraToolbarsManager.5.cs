@@ -263,8 +263,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			Keys keyCode = (Keys)( (int)m.WParam.ToInt64( ) & 0xFFFF );
 			Keys keyData = keyCode | Control.ModifierKeys;
 
-			// open menus take the keys (arrows, Enter, Escape, mnemonics), wherever the focus is, but for a tool being typed in
-			if ( ( m.Msg == WM_KEYDOWN || m.Msg == WM_SYSKEYDOWN ) && this.popupManager != null && this.popupManager.IsAnyPopupOpen && this.ToolInEditMode == null )
+			// open menus take the keys (arrows, Enter, Escape, mnemonics), wherever the focus is, but for a tool being typed in;
+			// while customizing only Escape, which closes the menu (the others go to the dialog and the tool's context menu)
+			if ( ( m.Msg == WM_KEYDOWN || m.Msg == WM_SYSKEYDOWN ) && this.popupManager != null && this.popupManager.IsAnyPopupOpen && this.ToolInEditMode == null
+				&& ( !this.Customizing || keyCode == Keys.Escape ) )
 				return this.popupManager.ProcessKeyDown( keyData );
 
 			Form form = this.FindForm( );

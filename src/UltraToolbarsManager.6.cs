@@ -198,8 +198,9 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		/// <summary>
 		/// A press on a tool while customizing, at run time and design time alike: the tool is selected; the
-		/// right button opens its context menu, the left one starts dragging it. The toolbar's end arrow is no tool
-		/// of the toolbar: a press on it does nothing.
+		/// right button opens its context menu, the left one starts dragging it (and opens or closes a menu tool's
+		/// menu, whose items are then customized as tools). The toolbar's end arrow is no tool of the toolbar: a
+		/// press on it does nothing.
 		/// </summary>
 		internal bool OnCustomizeToolMouseDown( ToolBase tool, Point screenPoint, MouseButtons button )
 		{
@@ -212,7 +213,16 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( button == MouseButtons.Right )
 				this.customizer.DisplayToolContextMenu( tool, screenPoint, Rectangle.Empty, DropDownPosition.Default );
 			else if ( button == MouseButtons.Left )
+			{
+				PopupMenuTool menu = tool.OwnerIsMenu ? null : tool as PopupMenuTool;
+
+				if ( null != menu && menu.IsOpen )
+					menu.ClosePopup( );
+				else if ( null != menu )
+					menu.DropDown( );
+
 				this.OnDragToolBegin( tool );
+			}
 
 			return true;
 		}
@@ -255,7 +265,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			ToolBase tool = this.toolBeingDragged;
 			int index;
 			UltraToolbarBase toolbar = this.GetToolbarAtScreenPoint( Cursor.Position, out index );
-			UIElement element = tool != null ? tool.UIElement : null;
+			MenuItemBase item = tool != null ? tool.OpenMenuItem : null;
+			UIElement element = item != null ? item.UIElement : tool != null ? tool.UIElement : null;
 
 			// a release over the dragged tool itself (a click) leaves it where it is
 			bool overItself = element != null && element.Control != null && element.Control.RectangleToScreen( element.Rect ).Contains( Cursor.Position );
