@@ -189,6 +189,43 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
+		public void PressOnAMenuToolOpensItsMenuAndPressOnAnItemCustomizesItsToolThere()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New"))
+			{
+				PopupMenuTool root = new PopupMenuTool("Edit");
+				manager.Tools.AddRange(new ToolBase[] { root, new ButtonTool("Cut"), new ButtonTool("Copy") });
+				root.Tools.AddToolRange(new[] { "Cut", "Copy" });
+				PopupMenuTool edit = (PopupMenuTool)toolbar.Tools.AddTool("Edit");
+				manager.ShowCustomizeDialog();
+				Application.DoEvents();
+
+				using (Form dialog = (Form)manager.Customizer.DialogOwner)
+				{
+					UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
+					Cursor.Position = top.PointToScreen(Centre(edit.UIElement.Rect));
+					Mouse(top, "OnMouseDown", MouseButtons.Left, Centre(edit.UIElement.Rect));
+					Mouse(dialog, "OnMouseUp", MouseButtons.Left, Point.Empty);
+					Assert.True(edit.IsOpen);
+
+					Control popup = edit.MenuAgent.PopupControl;
+					popup.Update();
+					MenuItemBase copy = edit.MenuAgent.MenuItems[1];
+					Cursor.Position = popup.PointToScreen(Centre(copy.UIElement.Rect));
+					Mouse(popup, "OnMouseDown", MouseButtons.Left, Centre(copy.UIElement.Rect));
+					Mouse(dialog, "OnMouseUp", MouseButtons.Left, Point.Empty);
+
+					Assert.True(copy.IsBeingCustomized);
+					Assert.Same(root.Tools["Copy"], manager.ToolBeingCustomized);
+					Assert.True(edit.IsOpen);
+				}
+			}
+		}
+
+		[Fact]
 		public void ResetStateBringsBackTheToolsAsSetUpInOrder()
 		{
 			UltraToolbarsManager manager;
