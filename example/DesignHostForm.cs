@@ -30,12 +30,15 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			// the manager through the host, so that its designer attaches and docks it within the form
 			UltraToolbarsManager manager = (UltraToolbarsManager)host.CreateComponent(typeof(UltraToolbarsManager));
 			((IComponentInitializer)host.GetDesigner(manager)).InitializeNewComponent(null);
-			foreach (string key in new[] { "New", "Open", "Save" })
+			foreach (string key in new[] { "New", "Open", "Save", "Cut", "Copy" })
 				manager.Tools.Add(new ButtonTool(key) { SharedProps = { Caption = key } });
+			PopupMenuTool edit = new PopupMenuTool("Edit") { SharedProps = { Caption = "Edit" } };
+			manager.Tools.Add(edit);
+			edit.Tools.AddToolRange(new[] { "Cut", "Copy" });
 			UltraToolbar toolbar = new UltraToolbar("Standard");
 			manager.Toolbars.Add(toolbar);
 			toolbar.Tools.AddToolRange(new[] { "New", "Open", "Save" });
-			manager.Ribbon.Tabs.Add("Home").Groups.Add("Document").Tools.AddTool("Open");
+			manager.Ribbon.Tabs.Add("Home").Groups.Add("Document").Tools.AddToolRange(new[] { "Open", "Edit" });
 			Panel panel = (Panel)host.CreateComponent(typeof(Panel), "panel1");
 			panel.SetBounds(20, 80, 200, 120);
 			((Form)host.RootComponent).Controls.Add(panel);

@@ -292,7 +292,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		/// <summary>
 		/// Called for each key press and release while customizing. Escape cancels a tool drag or closes the
-		/// open context menu, and the navigation keys move through it.
+		/// open context menu (else the open menu), and the navigation keys move through it.
 		/// </summary>
 		protected virtual void OnKeyboardHookCallback(object sender, KeyHookEventArgs e)
 		{
@@ -306,6 +306,14 @@ namespace Infragistics.Win.UltraWinToolbars
 			if (keyCode == Keys.Escape && this.ManagerBeingDesigned.ToolBeingDragged != null)
 			{
 				this.ManagerBeingDesigned.DragToolCancelled();
+				e.Handled = true;
+				return;
+			}
+
+			// Escape with no context menu open closes the manager's menu opened last (a press on a menu tool opened it).
+			if (keyCode == Keys.Escape && (provider == null || !provider.HasOpenPopup) && this.ManagerBeingDesigned.PopupManager.IsAnyPopupOpen)
+			{
+				this.ManagerBeingDesigned.PopupManager.CloseLastPopup();
 				e.Handled = true;
 				return;
 			}

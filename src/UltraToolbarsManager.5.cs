@@ -263,10 +263,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			Keys keyCode = (Keys)( (int)m.WParam.ToInt64( ) & 0xFFFF );
 			Keys keyData = keyCode | Control.ModifierKeys;
 
-			// open menus take the keys (arrows, Enter, Escape, mnemonics), wherever the focus is, but for a tool being typed in;
-			// while customizing only Escape, which closes the menu (the others go to the dialog and the tool's context menu)
-			if ( ( m.Msg == WM_KEYDOWN || m.Msg == WM_SYSKEYDOWN ) && this.popupManager != null && this.popupManager.IsAnyPopupOpen && this.ToolInEditMode == null
-				&& ( !this.Customizing || keyCode == Keys.Escape ) )
+			// open menus take the keys (arrows, Enter, Escape, mnemonics), wherever the focus is, but for a tool being typed in and
+			// while customizing (the customizer's keyboard hook takes Escape; the other keys go to the dialog and the tool's context menu)
+			if ( ( m.Msg == WM_KEYDOWN || m.Msg == WM_SYSKEYDOWN ) && this.popupManager != null && this.popupManager.IsAnyPopupOpen && this.ToolInEditMode == null && !this.Customizing )
 				return this.popupManager.ProcessKeyDown( keyData );
 
 			Form form = this.FindForm( );
