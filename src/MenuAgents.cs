@@ -71,16 +71,6 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 		}
 
-		// Builds the items of the open menu again (its tools changed, as by a tool dropped into it) and lays them out anew.
-		internal void RefreshMenuItems( )
-		{
-			this.PopulateMenuItems( );
-			this.MenuItems.DirtyCachedSizes( );
-
-			if ( null != this.PopupControl )
-				this.PopupControl.ControlElement.DirtyChildElements( true );
-		}
-
 		// The items are built first, so a menu with nothing to show does not drop down.
 		protected internal override bool OkToDropDown
 		{
@@ -103,6 +93,12 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.ActiveMenuItem.Deactivate( );
 
 			this.ActiveMenuItem = null;
+			this.RefreshMenuItems( );
+		}
+
+		// Builds the items again and measures them anew.
+		internal void RefreshMenuItems( )
+		{
 			this.PopulateMenuItems( );
 			this.MenuItems.DirtyCachedSizes( );
 		}

@@ -267,8 +267,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			Keys keyCode = (Keys)( (int)m.WParam.ToInt64( ) & 0xFFFF );
 			Keys keyData = keyCode | Control.ModifierKeys;
 
-			// open menus take the keys (arrows, Enter, Escape, mnemonics), wherever the focus is, but for a tool being typed in
-			if ( ( m.Msg == WM_KEYDOWN || m.Msg == WM_SYSKEYDOWN ) && this.popupManager != null && this.popupManager.IsAnyPopupOpen && this.ToolInEditMode == null )
+			// open menus take the keys (arrows, Enter, Escape, mnemonics), wherever the focus is, but for a tool being typed in and
+			// while customizing (the customizer's keyboard hook takes Escape; the other keys go to the dialog and the tool's context menu)
+			if ( ( m.Msg == WM_KEYDOWN || m.Msg == WM_SYSKEYDOWN ) && this.popupManager != null && this.popupManager.IsAnyPopupOpen && this.ToolInEditMode == null && !this.Customizing )
 				return this.popupManager.ProcessKeyDown( keyData );
 
 			Form form = this.FindForm( );

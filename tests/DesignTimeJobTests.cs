@@ -166,7 +166,7 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				Control capture = (Control)typeof(ToolbarCustomizerBase).GetProperty("ControlToReceiveCapture", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager.Customizer);
 				typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(capture, new object[] { press });
 
-				Assert.Equal(new[] { "Open", "Save", "Gallery" }, document.Tools.Cast<ToolBase>().Select(t => t.Key));
+				Assert.Equal(new[] { "Open", "Save", "Edit", "Gallery" }, document.Tools.Cast<ToolBase>().Select(t => t.Key));
 				Assert.False(manager.Toolbars["Standard"].Tools.Exists("Save"));
 			}
 		}
