@@ -326,6 +326,12 @@ namespace Infragistics.Win.UltraWinToolbars
 				tool.ToolbarsManager.FireEvent(ToolbarEventIds.GalleryToolActiveItemChange, new GalleryToolItemEventArgs(tool, this.Item));
 		}
 
+		/// <summary>While customizing, a press goes on to the preview, which selects the gallery tool.</summary>
+		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
+		{
+			return !((GalleryPreviewItemAreaUIElement)this.Parent).GalleryTool.ToolbarsManager.Customizing && base.OnMouseDown(e, adjustableArea, ref captureMouseForElement);
+		}
+
 		protected override bool ButtonClick()
 		{
 			GalleryToolItem item = this.Item;

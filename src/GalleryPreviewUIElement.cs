@@ -378,6 +378,10 @@ namespace Infragistics.Win.UltraWinToolbars
 		/// <returns>Returns true if source element should not recieve notification.</returns>
 		protected override bool OnMouseDown( MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement )
 		{
+			// While customizing, a press on the preview (an item's too) selects the gallery tool, as one on a tool does.
+			if ( this.ToolbarsManager.Customizing )
+				return this.ToolbarsManager.OnCustomizeToolMouseDown( this.GalleryTool, this.Control.PointToScreen( e.Location ), e.Button );
+
 			((UltraToolbarsDockArea)this.Control).IgnoreNextMouseClick = true;
 
 			// The direct cast assumes this element is always hosted on an UltraToolbarsDockArea;
