@@ -827,7 +827,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( null == this.menuItem || e.Button != MouseButtons.Left )
 				return base.OnMouseUp( e );
 
-			if ( !this.menuItem.IsPopup && this.Rect.Contains( e.X, e.Y ) )
+			// while customizing the release clicks nothing (the press opened the New Tool menu on the place holder)
+			if ( !this.menuItem.IsPopup && this.Rect.Contains( e.X, e.Y ) && ( null == this.ToolbarsManager || !this.ToolbarsManager.Customizing ) )
 			{
 				// The click closes the menu, which disposes this popup: it runs once the mouse
 				// message is done with the popup.
