@@ -168,13 +168,23 @@ namespace Infragistics.Win.UltraWinToolbars
 				get { return null != this.popup.MenuAgent ? this.popup.MenuAgent.MenuItems : null; }
 			}
 
+			// The 2007 application menu's window lists its areas and footer toolbar, as the menu's own object does
+			private AccessibleObject ApplicationMenu
+			{
+				get { return this.popup is ApplicationMenuControl ? ( (PopupMenuAgent)this.popup.MenuAgent ).PopupMenuTool.AccessibilityObject : null; }
+			}
+
 			public override int GetChildCount( )
 			{
+				if ( null != this.ApplicationMenu )
+					return this.ApplicationMenu.GetChildCount( );
 				return null != this.Items ? this.Items.Count : 0;
 			}
 
 			public override AccessibleObject GetChild( int index )
 			{
+				if ( null != this.ApplicationMenu )
+					return this.ApplicationMenu.GetChild( index );
 				MenuItemBase item = null != this.Items ? this.Items[ index ] : null;
 				return null != item ? item.AccessibilityObject : null;
 			}
