@@ -50,8 +50,7 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			Application.DoEvents();
 
 			UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
-			Mouse(top, "OnMouseDown", MouseButtons.Right, Centre(tool.UIElement.Rect));
-			Mouse(top, "OnMouseUp", MouseButtons.Right, Centre(tool.UIElement.Rect));
+			ToolbarJobTests.Click(top, Centre(tool.UIElement.Rect), MouseButtons.Right);
 			return (Form)manager.Customizer.DialogOwner;
 		}
 
@@ -139,8 +138,7 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 					UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
 					Point handle = Centre(second.UIElement.GetDescendant(typeof(GrabHandleUIElement)).Rect);
 					Cursor.Position = top.PointToScreen(handle);
-					Mouse(top, "OnMouseDown", MouseButtons.Left, handle);
-					Mouse(top, "OnMouseUp", MouseButtons.Left, handle);
+					ToolbarJobTests.Click(top, handle);
 
 					Assert.Same(second, ((ToolbarListWrapper)((ListBox)Field(dialog, "lstToolbars")).SelectedItem).Toolbar);
 				}

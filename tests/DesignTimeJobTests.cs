@@ -62,6 +62,23 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			return new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2);
 		}
 
+		/// <summary>Turns the ribbon on and lays out the top dock area that shows it.</summary>
+		private static UltraToolbarsDockArea ShowRibbon(UltraToolbarsManager manager)
+		{
+			manager.Ribbon.Visible = true;
+			Application.DoEvents();
+			UltraToolbarsDockArea area = manager.GetValidDockArea(DockedPosition.Top);
+			area.MainUIElement.VerifyChildElements(true);
+			return area;
+		}
+
+		/// <summary>Presses Delete as the customizer's keyboard hook sees it.</summary>
+		private static void PressDelete(UltraToolbarsManager manager)
+		{
+			Message delete = Message.Create(IntPtr.Zero, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+			((IMessageFilter)typeof(ToolbarCustomizerBase).GetField("keyboardHook", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager.Customizer)).PreFilterMessage(ref delete);
+		}
+
 		[Fact]
 		public void ClickOnToolOnTheSurfaceSelectsIt()
 		{
@@ -87,8 +104,7 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			{
 				ToolBase open = manager.Toolbars["Standard"].Tools["Open"];
 				ToolbarJobTests.Click(manager.GetValidDockArea(DockedPosition.Top), Center(open.UIElement.Rect));
-				Message delete = Message.Create(IntPtr.Zero, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
-				((IMessageFilter)typeof(ToolbarCustomizerBase).GetField("keyboardHook", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager.Customizer)).PreFilterMessage(ref delete);
+				PressDelete(manager);
 
 				Assert.False(manager.Toolbars["Standard"].Tools.Exists("Open"));
 				Assert.Same(manager, ((ISelectionService)host.GetService(typeof(ISelectionService))).PrimarySelection);
@@ -103,16 +119,12 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 
 			using (CreateHost(out manager, out host))
 			{
-				manager.Ribbon.Visible = true;
-				Application.DoEvents();
-				UltraToolbarsDockArea area = manager.GetValidDockArea(DockedPosition.Top);
-				area.MainUIElement.VerifyChildElements(true);
+				UltraToolbarsDockArea area = ShowRibbon(manager);
 				RibbonTab home = manager.Ribbon.Tabs["Home"];
 				ToolbarJobTests.Click(area, Center(area.MainUIElement.GetDescendant(typeof(RibbonTabItemUIElement), home).Rect));
 				Assert.Same(home, ((ISelectionService)host.GetService(typeof(ISelectionService))).PrimarySelection);
 
-				Message delete = Message.Create(IntPtr.Zero, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
-				((IMessageFilter)typeof(ToolbarCustomizerBase).GetField("keyboardHook", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager.Customizer)).PreFilterMessage(ref delete);
+				PressDelete(manager);
 
 				Assert.False(manager.Ribbon.Tabs.Exists("Home"));
 				Assert.Same(manager.Ribbon.Tabs["Table"], manager.Ribbon.SelectedTab);
@@ -127,14 +139,9 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 
 			using (CreateHost(out manager, out host))
 			{
-				manager.Ribbon.Visible = true;
-				Application.DoEvents();
-				UltraToolbarsDockArea area = manager.GetValidDockArea(DockedPosition.Top);
-				area.MainUIElement.VerifyChildElements(true);
+				UltraToolbarsDockArea area = ShowRibbon(manager);
 				ToolBase open = manager.Ribbon.Tabs["Home"].Groups["Document"].Tools["Open"];
-				MouseEventArgs right = new MouseEventArgs(MouseButtons.Right, 1, Center(open.UIElement.Rect).X, Center(open.UIElement.Rect).Y, 0);
-				typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(area, new object[] { right });
-				typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(area, new object[] { right });
+				ToolbarJobTests.Click(area, Center(open.UIElement.Rect), MouseButtons.Right);
 				UltraToolbarsManager menus = CustomizerMenus(manager);
 
 				ClickMenuItem(menus, item => item.Tool != null && item.Tool.Key == DesignerUtilities.PrefRibbonSizePopupMenuKey);
@@ -152,10 +159,7 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 
 			using (CreateHost(out manager, out host))
 			{
-				manager.Ribbon.Visible = true;
-				Application.DoEvents();
-				UltraToolbarsDockArea area = manager.GetValidDockArea(DockedPosition.Top);
-				area.MainUIElement.VerifyChildElements(true);
+				UltraToolbarsDockArea area = ShowRibbon(manager);
 				RibbonGroup document = manager.Ribbon.Tabs["Home"].Groups["Document"];
 				Rectangle open = document.Tools["Open"].UIElement.Rect;
 				MouseEventArgs press = new MouseEventArgs(MouseButtons.Left, 1, Center(manager.Toolbars["Standard"].Tools["Save"].UIElement.Rect).X, Center(manager.Toolbars["Standard"].Tools["Save"].UIElement.Rect).Y, 0);
@@ -264,11 +268,8 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			{
 				UltraToolbarsDockArea area = manager.GetValidDockArea(DockedPosition.Top);
 				Point open = Center(manager.Toolbars["Standard"].Tools["Open"].UIElement.Rect);
-				MouseEventArgs right = new MouseEventArgs(MouseButtons.Right, 1, open.X, open.Y, 0);
-				typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(area, new object[] { right });
-				typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(area, new object[] { right });
-				object provider = typeof(DesignTimeToolbarCustomizerBase).GetField("internalToolbarsManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager.Customizer);
-				UltraToolbarsManager menus = (UltraToolbarsManager)typeof(DesignTimeToolbarCustomizerUIProviderBase).GetField("internalToolbarsManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(provider);
+				ToolbarJobTests.Click(area, open, MouseButtons.Right);
+				UltraToolbarsManager menus = CustomizerMenus(manager);
 
 				ClickMenuItem(menus, item => item.Tool != null && item.Tool.Key == DesignerUtilities.NewToolPopupMenuKey);
 				Answer(() => ClickMenuItem(menus, item => item.Tool != null && item.Tool.Key == "insert_new_tool"), delegate(Form form)
@@ -294,10 +295,7 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 
 			using (CreateHost(out manager, out host))
 			{
-				manager.Ribbon.Visible = true;
-				Application.DoEvents();
-				UltraToolbarsDockArea area = manager.GetValidDockArea(DockedPosition.Top);
-				area.MainUIElement.VerifyChildElements(true);
+				UltraToolbarsDockArea area = ShowRibbon(manager);
 				UIElement button = area.MainUIElement.GetDescendant(typeof(NewRibbonGroupButtonUIElement));
 
 				int groups = manager.Ribbon.Tabs["Home"].Groups.Count;

@@ -27,12 +27,12 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			return form;
 		}
 
-		/// <summary>Presses and releases the left button at the point of the control, through its own mouse handling.</summary>
-		internal static void Click(Control control, Point point)
+		/// <summary>Presses and releases the button (the left one unless given) at the point of the control, through its own mouse handling.</summary>
+		internal static void Click(Control control, Point point, MouseButtons button = MouseButtons.Left)
 		{
 			MethodInfo onMouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
 			MethodInfo onMouseUp = typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic);
-			MouseEventArgs args = new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0);
+			MouseEventArgs args = new MouseEventArgs(button, 1, point.X, point.Y, 0);
 
 			onMouseDown.Invoke(control, new object[] { args });
 			onMouseUp.Invoke(control, new object[] { args });
