@@ -329,7 +329,7 @@ namespace Infragistics.Win.UltraWinToolbars
 		/// <summary>While customizing, a press goes on to the preview, which selects the gallery tool.</summary>
 		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
 		{
-			return !((GalleryPreviewItemAreaUIElement)this.Parent).GalleryTool.ToolbarsManager.Customizing && base.OnMouseDown(e, adjustableArea, ref captureMouseForElement);
+			return !this.Item.GalleryTool.ToolbarsManager.Customizing && base.OnMouseDown(e, adjustableArea, ref captureMouseForElement);
 		}
 
 		protected override bool ButtonClick()

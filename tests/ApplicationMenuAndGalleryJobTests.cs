@@ -189,6 +189,26 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
+		public void ClickOnItemOfTheOpenDropDownRaisesGalleryToolItemClickAndClosesIt()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar))
+			{
+				PopupGalleryTool gallery = AddGallery(manager);
+				List<string> clicked = new List<string>();
+				manager.GalleryToolItemClick += (sender, e) => clicked.Add(e.Item.Key);
+				Click(gallery.UIElement.GetDescendant(typeof(GalleryPreviewDropDownButtonUIElement)));
+
+				Click(gallery.MenuAgent.PopupControl.ControlElement.GetDescendant(typeof(GalleryPreviewItemUIElement), gallery.Items["S2"]));
+
+				Assert.Equal(new[] { "S2" }, clicked);
+				Assert.False(gallery.IsOpen);
+			}
+		}
+
+		[Fact]
 		public void ScrollDownButtonScrollsOneRowAndItsTipReadsTheRow()
 		{
 			UltraToolbarsManager manager;
