@@ -573,6 +573,10 @@ namespace Infragistics.Win.UltraWinToolbars
 		{
 			this.QuickCustomizeTool.CloseToolbarPickerMenu( );
 			base.OnPopupClosed( sender, e );
+
+			// the end arrow is no instance of a manager's tool: its own element is repainted
+			if ( null != this.QuickCustomizeTool.UIElement )
+				this.QuickCustomizeTool.UIElement.Invalidate( );
 		}
 	}
 
