@@ -121,6 +121,10 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			if ( null != activeTool && ( activeTool.OwnerIsMenuInternal || activeTool is PopupToolBase && activeTool.OwnerIsToolbarInternal ) )
 				this.manager.InternalSetActiveTool( null, false, true );
+
+			// with no key mode on, the toolbar whose menu a mnemonic opened holds the keys no more: the mnemonics reach every toolbar
+			if ( !this.manager.KeyboardMode )
+				this.manager.ToolOwnerWithCapture = null;
 		}
 
 		private void RemoveClosedAgents( )

@@ -43,6 +43,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.toolOwnerWithCapture as UltraToolbarBase; }
 		}
 
+		internal bool KeyboardMode
+		{
+			get { return this.keyboardMode; }
+		}
+
 		internal void InternalSetActiveTool( ToolBase tool, bool fireEvents, bool invalidate )
 		{
 			if ( tool == this.activeTool )

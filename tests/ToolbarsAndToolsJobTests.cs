@@ -405,5 +405,38 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				Assert.False(phone.IsInEditMode);
 			}
 		}
+
+		[Fact]
+		public void MnemonicsReachEveryToolbarAgainOnceAMenuOpenedByItsMnemonicIsClosed()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			{
+				manager.Tools["New"].SharedProps.Caption = "&New";
+				PopupMenuTool file = new PopupMenuTool("File") { SharedProps = { Caption = "&File" } };
+				manager.Tools.Add(file);
+				file.Tools.AddTool("Open");
+				UltraToolbar menuBar = new UltraToolbar("MenuBar") { DockedPosition = DockedPosition.Top, IsMainMenuBar = true };
+				manager.Toolbars.Add(menuBar);
+				file = (PopupMenuTool)menuBar.Tools.AddTool("File");
+				Application.DoEvents();
+				List<string> clicked = new List<string>();
+				manager.ToolClick += (sender, e) => clicked.Add(e.Tool.Key);
+				UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
+				MethodInfo mnemonic = typeof(UltraToolbarsManager).GetMethod("ProcessMnemonic", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(Keys) }, null);
+
+				// Alt+F, Escape, Escape, then Alt+N
+				mnemonic.Invoke(manager, new object[] { Keys.F });
+				Assert.True(file.IsOpen);
+				Key(manager, top, 0x100, Keys.Escape);
+				Key(manager, top, 0x100, Keys.Escape);
+				Assert.False(file.IsOpen);
+				mnemonic.Invoke(manager, new object[] { Keys.N });
+
+				Assert.Equal(new[] { "New" }, clicked);
+			}
+		}
 	}
 }
