@@ -415,6 +415,10 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( e.Button != MouseButtons.Left || toolbar == null || tm == null || root == null || tm.IsDesignMode )
 				return base.OnMouseDown( e, adjustableArea, ref captureMouseForElement );
 
+			// a press on the handle leaves the tool in edit mode as a press on another tool does
+			if ( !tm.ExitEditMode( ) )
+				return true;
+
 			tm.OnDragToolbarBegin( toolbar, new Point( e.X, e.Y ) );
 			root.OnDragToolbarBegin( toolbar );
 			captureMouseForElement = root;
