@@ -412,14 +412,14 @@ namespace Infragistics.Win.UltraWinToolbars
 				popup.OnClick();
 		}
 
-		// In a menu bar, an open menu follows the mouse to the next popup tool.
+		// In a menu bar, an open menu follows the mouse to the next popup tool; while customizing, a press opens it.
 		protected override void OnMouseEnter()
 		{
 			base.OnMouseEnter();
 
 			PopupToolBase popup = this.PopupTool;
 
-			if ( popup.IsOpen || !popup.OwnerIsToolbarInternal || !popup.OwningToolbarInternal.IsMainMenuBarInternal )
+			if ( popup.IsOpen || !popup.OwnerIsToolbarInternal || !popup.OwningToolbarInternal.IsMainMenuBarInternal || this.ToolbarsManager.Customizing )
 				return;
 
 			foreach ( ToolBase tool in popup.OwningToolbarInternal.Tools )

@@ -242,8 +242,8 @@ namespace Infragistics.Win.UltraWinToolbars
 		/// <summary>
 		/// A press on a tool while customizing, at run time and design time alike: the tool is selected; the
 		/// right button opens its context menu, the left one starts dragging it (and opens or closes a menu tool's
-		/// menu, whose items are then customized as tools). The toolbar's end arrow is no tool of the toolbar: a
-		/// press on it does nothing.
+		/// menu, whose items are then customized as tools; a gallery drops down by its arrow only). The toolbar's end
+		/// arrow is no tool of the toolbar: a press on it does nothing.
 		/// </summary>
 		internal bool OnCustomizeToolMouseDown( ToolBase tool, Point screenPoint, MouseButtons button )
 		{
@@ -266,7 +266,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.customizer.DisplayToolContextMenu( tool, screenPoint, Rectangle.Empty, DropDownPosition.Default );
 			else if ( button == MouseButtons.Left )
 			{
-				PopupMenuTool menu = tool.OwnerIsMenu ? null : tool as PopupMenuTool;
+				PopupMenuTool menu = tool.OwnerIsMenu || tool is PopupGalleryTool ? null : tool as PopupMenuTool;
 
 				if ( null != menu && menu.IsOpen )
 					menu.ClosePopup( );
@@ -311,13 +311,15 @@ namespace Infragistics.Win.UltraWinToolbars
 		/// <summary>
 		/// Ends a tool drag where the mouse is: where a tool can stand (a toolbar, a ribbon group, an open menu or
 		/// application menu area) the tool goes in at the insertion mark (a tool moves there, a command from the
-		/// dialog is added); elsewhere a tool of a toolbar, group or menu is removed.
+		/// dialog is added); where tools stand that do not take it, it stays; where none stand a tool of a toolbar,
+		/// group or menu is removed.
 		/// </summary>
 		internal void OnDragToolEnd( )
 		{
 			ToolBase tool = this.toolBeingDragged;
 			int index;
-			ToolsCollection target = this.GetDropToolsAtScreenPoint( Cursor.Position, out index, out _ );
+			bool overTools;
+			ToolsCollection target = this.GetDropToolsAtScreenPoint( Cursor.Position, out index, out _, out overTools );
 			MenuItemBase item = tool != null ? tool.OpenMenuItem : null;
 			UIElement element = item != null ? item.UIElement : tool != null ? tool.UIElement : null;
 
@@ -326,7 +328,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			this.DragToolCancelled( );
 
-			if ( tool == null || overItself )
+			if ( tool == null || overItself || target == null && overTools )
 				return;
 
 			ToolsCollectionBase source = tool.OwnerIsToolbarsManager ? null : tool.ParentCollection;
@@ -369,12 +371,14 @@ namespace Infragistics.Win.UltraWinToolbars
 		/// The tools where a tool dropped at the screen point goes: a toolbar's, a ribbon group's, or those of the
 		/// open menu or application menu area whose item is under the point; and the index in them: before the
 		/// tool under the point, or after it when the point is in its far half (beside or below it, as its
-		/// insertion mark is drawn). The element under the point is given too.
+		/// insertion mark is drawn). The element under the point is given too, and whether tools stand there (a
+		/// toolbar, a ribbon group, an open menu), whether or not they take the dragged tool.
 		/// </summary>
-		private ToolsCollection GetDropToolsAtScreenPoint( Point screenPoint, out int index, out UIElement element )
+		private ToolsCollection GetDropToolsAtScreenPoint( Point screenPoint, out int index, out UIElement element, out bool overTools )
 		{
 			index = -1;
 			element = null;
+			overTools = false;
 
 			// the open menus lie over the dock areas: they come first
 			List<Control> controls = new List<Control>( this.PopupControls );
@@ -410,6 +414,9 @@ namespace Infragistics.Win.UltraWinToolbars
 				UltraToolbarBase toolbar = element.GetContext( typeof( UltraToolbar ), true ) as UltraToolbarBase ?? ( dockArea != null ? dockArea.FloatingToolbar as MiniToolbar : null );
 				RibbonGroup group = element.GetContext( typeof( RibbonGroup ), true ) as RibbonGroup;
 				ToolsCollection tools = item != null ? ( tool != null && ( tool.OwnerIsMenuInternal || tool.OwnerIsApplicationMenuArea ) ? tool.ParentCollection as ToolsCollection : null ) : toolbar != null ? toolbar.Tools : group != null ? group.Tools : null;
+
+				// tools stand here, taking the dragged tool or not: on a toolbar or group, anywhere in an open menu
+				overTools = tools != null || dockArea == null;
 
 				// a place that cannot take the dragged tool (a menu dropped into itself) is none
 				if ( tools != null && this.toolBeingDragged != null && !tools.CollectionOwner.CanAddTool( this.toolBeingDragged, tools ) )
@@ -448,7 +455,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			int index;
 			UIElement element;
-			ToolsCollection tools = this.GetDropToolsAtScreenPoint( Cursor.Position, out index, out element );
+			ToolsCollection tools = this.GetDropToolsAtScreenPoint( Cursor.Position, out index, out element, out _ );
 			Cursor.Current = tools != null ? Cursors.Hand : Cursors.No;
 
 			// a menu tool (on a toolbar, in a ribbon group or a menu; the 2007 application menu on its button) held under the drag opens
