@@ -251,6 +251,37 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
+		public void MenuToolDroppedOnItsOwnOpenMenuStaysWhereItWas()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New"))
+			{
+				PopupMenuTool root = new PopupMenuTool("Edit");
+				manager.Tools.AddRange(new ToolBase[] { root, new ButtonTool("Cut"), new ButtonTool("Copy") });
+				root.Tools.AddToolRange(new[] { "Cut", "Copy" });
+				PopupMenuTool edit = (PopupMenuTool)toolbar.Tools.AddTool("Edit");
+				manager.ShowCustomizeDialog();
+				Application.DoEvents();
+
+				using (Form dialog = (Form)manager.Customizer.DialogOwner)
+				{
+					UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
+					Mouse(top, "OnMouseDown", MouseButtons.Left, Centre(edit.UIElement.Rect));
+					Assert.True(edit.IsOpen);
+
+					Control popup = edit.MenuAgent.PopupControl;
+					popup.Update();
+					Cursor.Position = popup.PointToScreen(Centre(edit.MenuAgent.MenuItems[1].UIElement.Rect));
+					Mouse(dialog, "OnMouseUp", MouseButtons.Left, Point.Empty);
+
+					Assert.Equal(new[] { "New", "Edit" }, Keys(toolbar));
+				}
+			}
+		}
+
+		[Fact]
 		public void ResetStateBringsBackTheToolsAsSetUpInOrder()
 		{
 			UltraToolbarsManager manager;
