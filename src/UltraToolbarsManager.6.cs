@@ -242,8 +242,8 @@ namespace Infragistics.Win.UltraWinToolbars
 		/// <summary>
 		/// A press on a tool while customizing, at run time and design time alike: the tool is selected; the
 		/// right button opens its context menu, the left one starts dragging it (and opens or closes a menu tool's
-		/// menu, whose items are then customized as tools; a gallery drops down by its arrow only). The toolbar's end
-		/// arrow is no tool of the toolbar: a press on it does nothing.
+		/// menu, whose items are then customized as tools; a gallery drops down by its arrow only, a press on it closes
+		/// its drop-down). The toolbar's end arrow is no tool of the toolbar: a press on it does nothing.
 		/// </summary>
 		internal bool OnCustomizeToolMouseDown( ToolBase tool, Point screenPoint, MouseButtons button )
 		{
@@ -266,11 +266,11 @@ namespace Infragistics.Win.UltraWinToolbars
 				this.customizer.DisplayToolContextMenu( tool, screenPoint, Rectangle.Empty, DropDownPosition.Default );
 			else if ( button == MouseButtons.Left )
 			{
-				PopupMenuTool menu = tool.OwnerIsMenu || tool is PopupGalleryTool ? null : tool as PopupMenuTool;
+				PopupMenuTool menu = tool.OwnerIsMenu ? null : tool as PopupMenuTool;
 
 				if ( null != menu && menu.IsOpen )
 					menu.ClosePopup( );
-				else if ( null != menu )
+				else if ( null != menu && !( menu is PopupGalleryTool ) )
 					menu.DropDown( );
 
 				this.OnDragToolBegin( tool );
