@@ -574,7 +574,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.QuickCustomizeTool.CloseToolbarPickerMenu( );
 			base.OnPopupClosed( sender, e );
 
-			// the end arrow is no instance of a manager's tool: its own element is repainted
+			// the end arrow is no instance of a manager's tool: the closing leaves it the active tool no more
+			// (its Add or Remove Buttons item made it so), and its own element is repainted
+			if ( this.ToolbarsManager.ActiveTool == this.QuickCustomizeTool )
+				this.ToolbarsManager.InternalSetActiveTool( null, false, true );
+
 			if ( null != this.QuickCustomizeTool.UIElement )
 				this.QuickCustomizeTool.UIElement.Invalidate( );
 		}
