@@ -198,6 +198,10 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			if ((e.Button & MouseButtons.Left) == MouseButtons.Left)
 			{
+				// A press on the caption leaves the tool in edit mode as a press on a grab handle does.
+				if (!this.ToolbarsManager.ExitEditMode())
+					return true;
+
 				// Taking capture keeps mouse moves and the mouse-up coming here while the drag
 				// goes on, even once the pointer leaves the caption.
 				captureMouseForElement = this;
@@ -398,6 +402,10 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		private void OnClose(object sender, UIElementEventArgs e)
 		{
+			// the tool in edit mode is left first, as a press on another tool leaves it
+			if (!this.ToolbarsManager.ExitEditMode())
+				return;
+
 			// hide (we don't destroy)
 			this.floatingToolbarWindow.Toolbar.Visible = false;
 			this.ToolbarsManager.FireEvent( ToolbarEventIds.ToolbarModified, new ToolbarModifiedEventArgs( this.floatingToolbarWindow.Toolbar, ToolbarChangeType.Visible ) );
