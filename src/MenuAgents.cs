@@ -822,6 +822,15 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.tool; }
 		}
 
+		protected internal override void OnPopupClosed( object sender, EventArgs e )
+		{
+			base.OnPopupClosed( sender, e );
+
+			// the arrow is drawn open while its menu is: its own element is repainted, as the end arrow's
+			if ( null != this.tool.UIElement )
+				this.tool.UIElement.Invalidate( );
+		}
+
 		protected override void PopulateMenuItems( )
 		{
 			QuickAccessToolbar qat = this.tool.Toolbar;
