@@ -574,7 +574,11 @@ namespace Infragistics.Win.UltraWinToolbars
 			this.QuickCustomizeTool.CloseToolbarPickerMenu( );
 			base.OnPopupClosed( sender, e );
 
-			// the end arrow is no instance of a manager's tool: its own element is repainted
+			// the end arrow is no instance of a manager's tool: the closing leaves it the active tool no more
+			// (its Add or Remove Buttons item made it so), and its own element is repainted
+			if ( this.ToolbarsManager.ActiveTool == this.QuickCustomizeTool )
+				this.ToolbarsManager.InternalSetActiveTool( null, false, true );
+
 			if ( null != this.QuickCustomizeTool.UIElement )
 				this.QuickCustomizeTool.UIElement.Invalidate( );
 		}
@@ -816,6 +820,15 @@ namespace Infragistics.Win.UltraWinToolbars
 		protected internal override PopupToolBase PopupTool
 		{
 			get { return this.tool; }
+		}
+
+		protected internal override void OnPopupClosed( object sender, EventArgs e )
+		{
+			base.OnPopupClosed( sender, e );
+
+			// the arrow is drawn open while its menu is: its own element is repainted, as the end arrow's
+			if ( null != this.tool.UIElement )
+				this.tool.UIElement.Invalidate( );
 		}
 
 		protected override void PopulateMenuItems( )
