@@ -146,6 +146,18 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		/// <summary>Drags the tool from its place on the top dock area and releases it at the screen point.</summary>
+		/// <summary>Puts an Edit menu (Cut, Copy) on the toolbar and opens the customize dialog, which it returns.</summary>
+		private static Form CustomizeWithEditMenu(UltraToolbarsManager manager, UltraToolbar toolbar, out PopupMenuTool root, out PopupMenuTool edit)
+		{
+			root = new PopupMenuTool("Edit");
+			manager.Tools.AddRange(new ToolBase[] { root, new ButtonTool("Cut"), new ButtonTool("Copy") });
+			root.Tools.AddToolRange(new[] { "Cut", "Copy" });
+			edit = (PopupMenuTool)toolbar.Tools.AddTool("Edit");
+			manager.ShowCustomizeDialog();
+			Application.DoEvents();
+			return (Form)manager.Customizer.DialogOwner;
+		}
+
 		private static void DragTool(UltraToolbarsManager manager, ToolBase tool, Point screenPoint)
 		{
 			UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
@@ -221,14 +233,9 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 
 			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New"))
 			{
-				PopupMenuTool root = new PopupMenuTool("Edit");
-				manager.Tools.AddRange(new ToolBase[] { root, new ButtonTool("Cut"), new ButtonTool("Copy") });
-				root.Tools.AddToolRange(new[] { "Cut", "Copy" });
-				PopupMenuTool edit = (PopupMenuTool)toolbar.Tools.AddTool("Edit");
-				manager.ShowCustomizeDialog();
-				Application.DoEvents();
+				PopupMenuTool root, edit;
 
-				using (Form dialog = (Form)manager.Customizer.DialogOwner)
+				using (Form dialog = CustomizeWithEditMenu(manager, toolbar, out root, out edit))
 				{
 					UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
 					Cursor.Position = top.PointToScreen(Centre(edit.UIElement.Rect));
@@ -258,14 +265,9 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 
 			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New"))
 			{
-				PopupMenuTool root = new PopupMenuTool("Edit");
-				manager.Tools.AddRange(new ToolBase[] { root, new ButtonTool("Cut"), new ButtonTool("Copy") });
-				root.Tools.AddToolRange(new[] { "Cut", "Copy" });
-				PopupMenuTool edit = (PopupMenuTool)toolbar.Tools.AddTool("Edit");
-				manager.ShowCustomizeDialog();
-				Application.DoEvents();
+				PopupMenuTool root, edit;
 
-				using (Form dialog = (Form)manager.Customizer.DialogOwner)
+				using (Form dialog = CustomizeWithEditMenu(manager, toolbar, out root, out edit))
 				{
 					UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
 					Mouse(top, "OnMouseDown", MouseButtons.Left, Centre(edit.UIElement.Rect));

@@ -29,6 +29,12 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			return ((IMessageFilter)manager).PreFilterMessage(ref m);
 		}
 
+		/// <summary>Sends a mnemonic (Alt and the letter) to the manager, as a form's key handling hands it on.</summary>
+		private static void Mnemonic(UltraToolbarsManager manager, Keys key)
+		{
+			typeof(UltraToolbarsManager).GetMethod("ProcessMnemonic", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(Keys) }, null).Invoke(manager, new object[] { key });
+		}
+
 		/// <summary>Clicks the item of an open menu whose text (without mnemonic marks) is the one given.</summary>
 		private static void ClickMenuItem(UltraToolbarsManager manager, string text)
 		{
@@ -399,7 +405,7 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				// Alt+N while typing again: New is clicked and the editor is left the same way
 				ToolbarJobTests.Click(top, Center(phone.UIElement));
 				Assert.True(phone.IsInEditMode);
-				typeof(UltraToolbarsManager).GetMethod("ProcessMnemonic", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(Keys) }, null).Invoke(manager, new object[] { Keys.N });
+				Mnemonic(manager, Keys.N);
 
 				Assert.Equal(1, clicks);
 				Assert.False(phone.IsInEditMode);
@@ -425,15 +431,14 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				List<string> clicked = new List<string>();
 				manager.ToolClick += (sender, e) => clicked.Add(e.Tool.Key);
 				UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
-				MethodInfo mnemonic = typeof(UltraToolbarsManager).GetMethod("ProcessMnemonic", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(Keys) }, null);
 
 				// Alt+F, Escape, Escape, then Alt+N
-				mnemonic.Invoke(manager, new object[] { Keys.F });
+				Mnemonic(manager, Keys.F);
 				Assert.True(file.IsOpen);
 				Key(manager, top, 0x100, Keys.Escape);
 				Key(manager, top, 0x100, Keys.Escape);
 				Assert.False(file.IsOpen);
-				mnemonic.Invoke(manager, new object[] { Keys.N });
+				Mnemonic(manager, Keys.N);
 
 				Assert.Equal(new[] { "New" }, clicked);
 			}
