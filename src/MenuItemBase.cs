@@ -632,7 +632,13 @@ namespace Infragistics.Win.UltraWinToolbars
 			bool close = this.CloseAllMenusWhenClicked && ( null == this.Tool || this.Tool.ClosesApplicationMenuOnToolClick );
 
 			if ( close && null != manager )
+			{
 				manager.PopupManager.CloseAllPopups( );
+
+				// the click ends the key mode the menu was opened in (Alt, then the menu's letter), as a click on a toolbar's tool does
+				if ( manager.KeyboardMode )
+					manager.ClearCapture( );
+			}
 
 			MenuAgentBase agent = this.MenuAgent;
 

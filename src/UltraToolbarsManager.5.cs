@@ -245,6 +245,10 @@ namespace Infragistics.Win.UltraWinToolbars
 				}
 			}
 
+			// a mouse press with no menu open ends key mode, and the mark a shared mnemonic left on a tool
+			if ( ( m.Msg == WM_LBUTTONDOWN || m.Msg == WM_RBUTTONDOWN || m.Msg == WM_MBUTTONDOWN ) && this.toolOwnerWithCapture != null && this.popupManager != null && !this.popupManager.IsAnyPopupOpen )
+				this.ClearCapture( );
+
 			// a right click on a child of a control with a context menu shows that menu, as a Windows Forms context menu does
 			if ( m.Msg == WM_RBUTTONUP )
 			{
@@ -281,9 +285,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			// an MDI parent's bars take the keys aimed at its children, and (with no child to hold the focus) those aimed at no control
 			Control target = Control.FromChildHandle( m.HWnd ) ?? ( form != null && form.IsMdiContainer ? form : null );
 			Form targetForm = target != null ? target.FindForm( ) : null;
+			Form activeForm = Form.ActiveForm;
+
+			// the floating toolbars are the manager's own: keys aimed at their windows (Mono gives a shown one the focus) are the form's keys
+			if ( targetForm is FloatingToolbarWindowBase && ( (FloatingToolbarWindowBase)targetForm ).Toolbar.ToolbarsManager == this )
+				targetForm = form;
+
+			if ( activeForm is FloatingToolbarWindowBase && ( (FloatingToolbarWindowBase)activeForm ).Toolbar.ToolbarsManager == this )
+				activeForm = form;
 
 			// a shown key tip window may hold the focus (Mono activates it): the keys still go to the key tips
-			if ( this.Customizing || form == null || target == null || !this.AreKeyTipsShown && ( targetForm != form && ( targetForm == null || targetForm.MdiParent != form ) || Form.ActiveForm != null && Form.ActiveForm != form && Form.ActiveForm != form.MdiParent ) )
+			if ( this.Customizing || form == null || target == null || !this.AreKeyTipsShown && ( targetForm != form && ( targetForm == null || targetForm.MdiParent != form ) || activeForm != null && activeForm != form && activeForm != form.MdiParent ) )
 				return false;
 
 			if ( m.Msg == WM_KEYUP || m.Msg == WM_SYSKEYUP )
@@ -304,7 +316,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			if ( this.AreKeyTipsShown && !this.altPressedAlone )
 				return this.Ribbon.KeyTipManager.ProcessKeyDown( keyData );
 
-			if ( this.keyboardMode && this.ProcessKeyboardModeKey( keyCode ) )
+			// Escape ends key mode, and the mark a shared mnemonic left on a tool
+			if ( ( this.keyboardMode || keyCode == Keys.Escape && this.toolOwnerWithCapture != null ) && this.ProcessKeyboardModeKey( keyCode ) )
 				return true;
 
 			if ( this.ProcessShortcutKey( keyData ) )
@@ -364,7 +377,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		private IEnumerable<ToolBase> GetVisibleToolbarTools( )
 		{
-			UltraToolbarBase owner = this.ToolbarWithCapture;
+			// the key mode's toolbar takes the letters; a tool a shared mnemonic marked holds none: the next press goes on to the other tools
+			UltraToolbarBase owner = this.keyboardMode ? this.ToolbarWithCapture : null;
 
 			foreach ( UltraToolbar toolbar in this.Toolbars )
 			{
@@ -413,7 +427,10 @@ namespace Infragistics.Win.UltraWinToolbars
 					current = i;
 			}
 
-			return tools[ ( current + 1 ) % count ].Activate( );
+			IProcessMnemonic next = tools[ ( current + 1 ) % count ];
+
+			// a menu reached in turn opens, as its own mnemonic opens it
+			return next.Activate( ) && ( !( next is PopupToolBase ) || next.ProcessMnemonic( ) );
 		}
 
 		private bool ToggleKeyboardMode( )

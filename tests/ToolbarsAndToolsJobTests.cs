@@ -56,6 +56,19 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			throw new InvalidOperationException("No open menu item " + text);
 		}
 
+		/// <summary>Captions New "&amp;New", docks a main menu bar below the toolbar with a menu "&amp;" + key holding the given tools, and returns the menu bar's instance.</summary>
+		private static PopupMenuTool AddMenuBar(UltraToolbarsManager manager, string key, params string[] items)
+		{
+			manager.Tools["New"].SharedProps.Caption = "&New";
+			manager.Tools.Add(new PopupMenuTool(key) { SharedProps = { Caption = "&" + key } });
+			((PopupMenuTool)manager.Tools[key]).Tools.AddToolRange(items);
+			UltraToolbar menuBar = new UltraToolbar("MenuBar") { DockedPosition = DockedPosition.Top, IsMainMenuBar = true };
+			manager.Toolbars.Add(menuBar);
+			PopupMenuTool menu = (PopupMenuTool)menuBar.Tools.AddTool(key);
+			Application.DoEvents();
+			return menu;
+		}
+
 		private static IEnumerable<UIElement> Descendants(UIElement element)
 		{
 			element.VerifyChildElements();
@@ -420,14 +433,7 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 
 			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
 			{
-				manager.Tools["New"].SharedProps.Caption = "&New";
-				PopupMenuTool file = new PopupMenuTool("File") { SharedProps = { Caption = "&File" } };
-				manager.Tools.Add(file);
-				file.Tools.AddTool("Open");
-				UltraToolbar menuBar = new UltraToolbar("MenuBar") { DockedPosition = DockedPosition.Top, IsMainMenuBar = true };
-				manager.Toolbars.Add(menuBar);
-				file = (PopupMenuTool)menuBar.Tools.AddTool("File");
-				Application.DoEvents();
+				PopupMenuTool file = AddMenuBar(manager, "File", "Open");
 				List<string> clicked = new List<string>();
 				manager.ToolClick += (sender, e) => clicked.Add(e.Tool.Key);
 				UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
@@ -438,6 +444,84 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				Key(manager, top, 0x100, Keys.Escape);
 				Key(manager, top, 0x100, Keys.Escape);
 				Assert.False(file.IsOpen);
+				Mnemonic(manager, Keys.N);
+
+				Assert.Equal(new[] { "New" }, clicked);
+			}
+		}
+
+		[Fact]
+		public void KeysAimedAtAFloatingToolbarsWindowReachTheManager()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			{
+				manager.Tools["New"].SharedProps.Shortcut = Shortcut.F2;
+				List<string> clicked = new List<string>();
+				manager.ToolClick += (sender, e) => clicked.Add(e.Tool.Key);
+				toolbar.DockedPosition = DockedPosition.Floating;
+				Application.DoEvents();
+
+				Assert.True(Key(manager, toolbar.FloatingWindow, 0x100, Keys.F2));
+				Assert.Equal(new[] { "New" }, clicked);
+			}
+		}
+
+		[Fact]
+		public void AMenuItemClickedInKeyboardModeEndsIt()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New", "Open"))
+			{
+				manager.Tools["Open"].SharedProps.Caption = "&Open";
+				PopupMenuTool file = AddMenuBar(manager, "File", "Open");
+				List<string> clicked = new List<string>();
+				manager.ToolClick += (sender, e) => clicked.Add(e.Tool.Key);
+				UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
+
+				// Alt alone, F, O, then Alt+N
+				Key(manager, top, 0x104, Keys.Menu);
+				Key(manager, top, 0x105, Keys.Menu);
+				Key(manager, top, 0x100, Keys.F);
+				Assert.True(file.IsOpen);
+				Key(manager, top, 0x100, Keys.O);
+				Mnemonic(manager, Keys.N);
+
+				Assert.Equal(new[] { "Open", "New" }, clicked);
+			}
+		}
+
+		[Fact]
+		public void AMnemonicSharedByToolsOfTwoToolbarsGoesOnToTheNextAndEscapeEndsTheMark()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New"))
+			{
+				manager.Tools.Add(new ButtonTool("List") { SharedProps = { Caption = "Style &list" } });
+				UltraToolbar editors = new UltraToolbar("Editors") { DockedPosition = DockedPosition.Top };
+				manager.Toolbars.Add(editors);
+				editors.Tools.AddTool("List");
+				PopupMenuTool longMenu = AddMenuBar(manager, "Long", "New");
+				List<string> clicked = new List<string>();
+				manager.ToolClick += (sender, e) => clicked.Add(e.Tool.Key);
+				UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);
+
+				// Alt+L marks Style list, a second Alt+L opens Long
+				Mnemonic(manager, Keys.L);
+				Assert.Equal("List", manager.ActiveTool.Key);
+				Mnemonic(manager, Keys.L);
+				Assert.True(longMenu.IsOpen);
+				Key(manager, top, 0x100, Keys.Escape);
+
+				// Alt+L, Escape, Alt+N
+				Mnemonic(manager, Keys.L);
+				Assert.True(Key(manager, top, 0x100, Keys.Escape));
 				Mnemonic(manager, Keys.N);
 
 				Assert.Equal(new[] { "New" }, clicked);
