@@ -139,14 +139,16 @@ namespace Infragistics.Win.UltraWinToolbars
 
 						// If the control cannot be resized, the tool falls through to ordinary
 						// column layout with its preferred size.
+						Size sizeBeforeResize = popuControlContainer.GetControlSize();
 						if (popuControlContainer.ResizeControlToFillArea(controlArea))
 						{
 							element.Rect = controlArea;
 							Control control = popuControlContainer.Control;
 							IDictionary<Control, Size> sizesDict = this.BackStage.BackStageMenuAgent.InitialControlsSize;
-							// Stores the resized control size under its control, overwriting any
-							// value from an earlier pass.
-							sizesDict[control] = popuControlContainer.GetControlSize();
+							// Stores the control size from before the resize under its control,
+							// keeping any value from an earlier pass.
+							if (!sizesDict.ContainsKey(control))
+								sizesDict[control] = sizeBeforeResize;
 
 							this.ChildElements.Add(element);
 

@@ -81,7 +81,7 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
-		public void BackstageClosedByItsBackButtonOpensFromCodeWithTheContentAgain()
+		public void BackstageClosedByItsBackButtonGivesTheContentItsOwnSizeBackAndOpensWithItAgain()
 		{
 			UltraToolbarsManager manager;
 			UltraToolbar toolbar;
@@ -90,7 +90,7 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			{
 				manager.Ribbon.FileMenuStyle = FileMenuStyle.ApplicationMenu2010;
 				ApplicationMenu2010 backstage = manager.Ribbon.ApplicationMenu2010;
-				Panel panel = new Panel();
+				Panel panel = new Panel { Size = new Size(30, 20) };
 				manager.Tools.Add(new PopupControlContainerTool("Print") { Control = panel });
 				backstage.NavigationMenu.Tools.AddTool("Print");
 				ShowRibbon(manager);
@@ -100,6 +100,7 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 				Click(((BackStageViewControl)backstage.MenuAgent.PopupControl).DockArea.MainUIElement.GetDescendant(typeof(ApplicationMenuBackButtonUIElement)));
 				Assert.False(backstage.IsOpen);
 				Assert.False(panel.IsDisposed);
+				Assert.Equal(new Size(30, 20), panel.Size);
 
 				backstage.DropDown();
 				Application.DoEvents();
