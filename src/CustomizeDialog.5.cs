@@ -192,7 +192,7 @@ namespace Infragistics.Win.UltraWinToolbars
 						this.pnlBasicProps.AutoScrollPosition.Y != originalAutoScollPos.Y)
 					{
 						this.pnlBasicProps.AutoScrollPosition =
-							new Point(originalAutoScollPos.X, originalAutoScollPos.Y);
+							new Point(-originalAutoScollPos.X, -originalAutoScollPos.Y);
 					}
 
 
@@ -367,6 +367,7 @@ namespace Infragistics.Win.UltraWinToolbars
 					else
 						key.SetValue("SortCommands",    this.mnuSortCommands.Checked);
 
+					key.Close();
 				}
 			}
 			catch
