@@ -381,9 +381,17 @@ namespace Infragistics.Win.UltraWinToolbars
 			if (opSave.Checked)
 			{
 				// FileMode.Create truncates an existing file. Errors from opening the file, such
-				// as a bad path or denied access, are thrown here, before the try, so this handler
-				// does not catch them.
-				FileStream stream = new FileStream(this.txtFilename.Text,FileMode.Create);
+				// as a bad path or denied access, leave the stream null so the save error is
+				// shown.
+				FileStream stream = null;
+				try
+				{
+					stream = new FileStream(this.txtFilename.Text,FileMode.Create);
+				}
+				catch
+				{
+					stream = null;
+				}
 				if (stream!=null)
 				{
 					stream.Seek(0, SeekOrigin.Begin);
@@ -420,8 +428,16 @@ namespace Infragistics.Win.UltraWinToolbars
 			else
 			{
 				// The file is opened read-only. It may have been deleted since the enable check
-				// ran, in which case this constructor throws outside the try.
-				FileStream stream = new FileStream(this.txtFilename.Text,FileMode.Open,FileAccess.Read);
+				// ran, in which case the stream stays null and the load error is shown.
+				FileStream stream = null;
+				try
+				{
+					stream = new FileStream(this.txtFilename.Text,FileMode.Open,FileAccess.Read);
+				}
+				catch
+				{
+					stream = null;
+				}
 				if (stream!=null)
 				{
 					stream.Seek(0, SeekOrigin.Begin);

@@ -327,6 +327,40 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			}
 		}
 
+		[Fact]
+		public void LayoutSavedToAMissingFolderOrLoadedFromAMissingFileShowsTheErrorMessage()
+		{
+			UltraToolbarsManager manager;
+			UltraToolbar toolbar;
+
+			using (Form form = ToolbarJobTests.CreateForm(out manager, out toolbar, "New"))
+			using (CustomizeDialogLoadSave dialog = new CustomizeDialogLoadSave(manager))
+			{
+				string missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "layout.dat");
+				foreach (bool save in new[] { true, false })
+				{
+					((RadioButton)Field(dialog, save ? "opSave" : "opLoad")).Checked = true;
+					((TextBox)Field(dialog, "txtFilename")).Text = missing;
+					int messages = 0;
+					Timer answer = new Timer { Interval = 200 };
+					answer.Tick += delegate
+					{
+						foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+						{
+							messages++;
+							open.DialogResult = DialogResult.OK;
+						}
+					};
+					answer.Start();
+					typeof(CustomizeDialogLoadSave).GetMethod("cmdLoadSave_Click", BindingFlags.Instance | BindingFlags.NonPublic)
+						.Invoke(dialog, new object[] { dialog, EventArgs.Empty });
+					answer.Dispose();
+
+					Assert.Equal(1, messages);
+				}
+			}
+		}
+
 		/// <summary>Saves the manager's layout and loads it into a new manager on a new form.</summary>
 		private static UltraToolbarsManager RoundTrip(UltraToolbarsManager manager, bool xml, bool saveCustomizations)
 		{
