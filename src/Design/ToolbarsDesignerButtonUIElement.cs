@@ -41,8 +41,8 @@ namespace Infragistics.Win.UltraWinToolbars.Design
 
 		protected override void PositionChildElements()
 		{
-            // Always drawn as disabled, so these buttons never show as active.
-            this.ButtonState = this.ButtonState | UIElementButtonState.Disabled;
+            // Never drawn as disabled, so these buttons always respond to clicks.
+            this.ButtonState = this.ButtonState & ~UIElementButtonState.Disabled;
 
             base.PositionChildElements();
 		}
