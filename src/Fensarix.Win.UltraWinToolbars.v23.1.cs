@@ -740,6 +740,7 @@ namespace Infragistics.Win.UltraWinToolbars
 						}
 					}
 
+					regKey.Close();
 				}
 			}
 			catch
