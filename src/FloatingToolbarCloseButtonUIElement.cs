@@ -159,6 +159,7 @@ namespace Infragistics.Win.UltraWinToolbars
 					r.Top + ( r.Height - image.Height) / 2 );
 			
 				drawParams.DrawImage( image, dRect, new Rectangle( imageRect.Location, dRect.Size ), imageAttributes );
+				imageAttributes.Dispose();
 			}
 		}
 		#endregion //DrawImage
