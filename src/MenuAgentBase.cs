@@ -429,7 +429,11 @@ namespace Infragistics.Win.UltraWinToolbars
             {
                 // We want to get the UIElement's parent's UI Automation provider
                 //
-                for (var current = this.UIElement.Parent; current != null; current = current.Parent)
+                var uiElement = this.UIElement;
+                if (uiElement == null)
+                    return null;
+
+                for (var current = uiElement.Parent; current != null; current = current.Parent)
                 {
                     // Walks up until the first ancestor that participates in UI Automation,
                     // skipping purely visual elements.
@@ -439,7 +443,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
                 // If no explicit parent was found then get the popup's provider
                 //
-                var provider = this.UIElement.Control as IProvideUIAutomation;
+                var provider = uiElement.Control as IProvideUIAutomation;
 
                 if (provider != null)
                 {
@@ -2289,6 +2293,7 @@ namespace Infragistics.Win.UltraWinToolbars
 				{
 					this.DropDownFailed( );
 
+                    popupControlNew.Dispose( );
                     this.PopupControl = null;
                     this.owningControlForDropDown = null;
                 }
