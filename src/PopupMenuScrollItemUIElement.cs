@@ -546,10 +546,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			else
 			{
 				// The down arrow is mirrored within the bottom 12 pixels; with Bottom 100 and a
-				// 4-pixel image, Y = 100-4-4 = 92 and Height = 8, so the rectangle runs to the
-				// item's bottom edge instead of being exactly the image's height.
+				// 4-pixel image, Y = 100-4-4 = 92 and Height = 4, exactly the image's height.
 				rect.Y = rectParent.Bottom - image.Size.Height - (12 - image.Size.Height) / 2;
-				rect.Height = rectParent.Bottom - rect.Y;
+				rect.Height = image.Size.Height;
 			}
 
 			arrowUIElement.Rect = rect;
