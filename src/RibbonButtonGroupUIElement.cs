@@ -503,8 +503,8 @@ namespace Infragistics.Win.UltraWinToolbars
 			ArrayList savedChildElements = this.childElementsCollection;
 			this.childElementsCollection = null;
 
-			// Lays out in the full Rect, not the area inside the borders.
-			Rectangle rectInsideBorders = this.Rect;
+			// Lays out in the area inside the borders.
+			Rectangle rectInsideBorders = this.RectInsideBorders;
 
 			this.layoutItem.LayoutContainer(
 				rectInsideBorders,

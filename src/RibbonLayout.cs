@@ -437,16 +437,16 @@ namespace Infragistics.Win.UltraWinToolbars
 			get { return this.PreferredSize; }
 		}
 
-		/// <summary>Places the tools' elements left to right in the rectangle, reusing the old ones.</summary>
+		/// <summary>Places the tools' elements left to right in the rectangle inside the group's borders, reusing the old ones.</summary>
 		internal void LayoutContainer(Rectangle rect, UIElement parent, ArrayList oldElements)
 		{
-			int x = rect.X + 1;
+			int x = rect.X;
 			foreach (ToolBase tool in this.tools)
 			{
 				Size size = tool.CalculateLogicalSizeOfToolInstance();
 				UIElement existing = oldElements != null ? UIElement.ExtractExistingElement(oldElements, typeof(UIElement), false, tool) : null;
 				UIElement element = tool.GetToolbarUIElement(parent, existing, false, false);
-				element.Rect = new Rectangle(x, rect.Y + 1, size.Width, Math.Max(0, rect.Height - 2));
+				element.Rect = new Rectangle(x, rect.Y, size.Width, rect.Height);
 				parent.ChildElements.Add(element);
 				x += size.Width;
 			}
