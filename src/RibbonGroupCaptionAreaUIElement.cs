@@ -222,7 +222,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 			// Don't bother if we don't have enough room.
 			// 
-			if ( rect.Height <= 0 && rect.Width <= 0 )
+			if ( rect.Height <= 0 || rect.Width <= 0 )
 				return;
 
             RibbonGroup group = this.Group;
