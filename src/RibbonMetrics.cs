@@ -37,7 +37,7 @@ namespace Infragistics.Win.UltraWinToolbars
                             // since we want our tabs to be "inset" slightly 
                             // from these left and right edges.
                             UIElementBorderWidths widths = this.ribbon.CalculateBorderWidths(this.TabPageBorderStyle);
-                            this.tabItemAreaHorizontalInsetExpanded = widths.Left + widths.Top;
+                            this.tabItemAreaHorizontalInsetExpanded = widths.Left + widths.Right;
                         }
                         else
                         {
