@@ -1045,12 +1045,10 @@ namespace Infragistics.Win.UltraWinToolbars
 								}
 
 
-								// When i is the last index, positions[i + 1] is read past the
-								// row's toolbars, so CachedToolbarPositions must hold at least one
-								// entry more than Toolbars.Count for every visible last toolbar. A
-								// nonzero difference in Y between neighbours is carried into
+								// The last toolbar in the row has no next neighbour, so its gap
+								// is 0. A nonzero difference in Y between neighbours is carried into
 								// offset as the gap between toolbars.
-								int paddingInBetweenToolbars = positions[ i + 1 ].Y - positions[ i ].Y != 0 ? positions[ i + 1 ].Y - positions[ i ].Y :
+								int paddingInBetweenToolbars = i < row.Toolbars.Count - 1 && positions[ i + 1 ].Y - positions[ i ].Y != 0 ? positions[ i + 1 ].Y - positions[ i ].Y :
 									0;
 
 								switch ( this.ultraToolbarsDockArea.DockedPosition )
