@@ -9,7 +9,7 @@ using Infragistics.Win.UltraWinToolbars;
 namespace Fensarix.Win.UltraWinToolbars.Example
 {
 	/// <summary>
-	/// Jobs 15, 16 ("--design"): the designer host stand-in, a window that does a forms designer's part and no more.
+	/// "--design": the designer host stand-in, a window that does a forms designer's part and no more.
 	/// </summary>
 	public class DesignHostForm : Form
 	{

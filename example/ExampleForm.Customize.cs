@@ -7,7 +7,7 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 {
 	public partial class ExampleForm
 	{
-		/// <summary>Jobs 12-14: runtime customizing, the tool context menu, saving and loading the layout.</summary>
+		/// <summary>Runtime customizing, the tool context menu, saving and loading the layout.</summary>
 		private void AddCustomizing(string[] args)
 		{
 			// The layout file: the first argument, else "layout" beside the exe (".xml" and ".bin" are added).

@@ -8,7 +8,7 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 {
 	public partial class ExampleForm
 	{
-		/// <summary>Job 4: popup menus.</summary>
+		/// <summary>Popup menus.</summary>
 		private void AddMenus()
 		{
 			RootToolsCollection tools = this.toolbarsManager.Tools;

@@ -19,7 +19,7 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			this.Text = "Toolbars example";
 			this.ClientSize = new Size(640, 400);
 
-			// Jobs 1-3: a docked toolbar with button tools; a click, Ctrl+N or Alt+mnemonic prints the tool's key.
+			// A docked toolbar with button tools; a click, Ctrl+N or Alt+mnemonic prints the tool's key.
 			this.toolbarsManager = new UltraToolbarsManager();
 			this.toolbarsManager.DockWithinContainer = this;
 
@@ -28,12 +28,12 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			newTool.SharedProps.Shortcut = Shortcut.CtrlN;
 			ButtonTool openTool = new ButtonTool("Open");
 			openTool.SharedProps.Caption = "&Open";
-			// Job 2: a state button with a tool tip toggles on each click.
+			// A state button with a tool tip toggles on each click.
 			StateButtonTool boldTool = new StateButtonTool("Bold");
 			boldTool.SharedProps.Caption = "&Bold";
 			boldTool.SharedProps.ToolTipText = "Bold text";
 			this.toolbarsManager.Tools.AddRange(new ToolBase[] { newTool, openTool, boldTool });
-			// Job 12: a small and a large image each, so that large icons, Text Only and the button image entries show.
+			// A small and a large image each, so that large icons, Text Only and the button image entries show.
 			Icon[] icons = { SystemIcons.Application, SystemIcons.Question, SystemIcons.Information };
 			ToolBase[] imageTools = { newTool, openTool, boldTool };
 			for (int i = 0; i < icons.Length; i++)
@@ -50,7 +50,7 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			this.toolbarsManager.Toolbars.Add(standard);
 			standard.Tools.AddToolRange(new string[] { "New", "Open", "Bold" });
 
-			// Job 1, 11: a second toolbar beside the first, with the editor tools; the combo box sets the manager's Style; a font list.
+			// A second toolbar beside the first, with the editor tools; the combo box sets the manager's Style; a font list.
 			MaskedEditTool phoneTool = new MaskedEditTool("Phone");
 			phoneTool.MaskInput = "###-####";
 			phoneTool.SharedProps.Caption = "&Phone";

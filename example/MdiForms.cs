@@ -5,7 +5,7 @@ using Infragistics.Win.UltraWinToolbars;
 
 namespace Fensarix.Win.UltraWinToolbars.Example
 {
-	/// <summary>Job 18 ("--mdi"): an MDI parent whose children's toolbars and menus merge into its own.</summary>
+	/// <summary>"--mdi": an MDI parent whose children's toolbars and menus merge into its own.</summary>
 	public class MdiParentForm : Form
 	{
 		private readonly UltraToolbarsManager toolbarsManager;

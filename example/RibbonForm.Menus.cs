@@ -7,7 +7,7 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 {
 	public partial class RibbonForm
 	{
-		/// <summary>Jobs 9, 10: the application menu (2007, or the 2010 backstage) and a gallery.</summary>
+		/// <summary>The application menu (2007, or the 2010 backstage) and a gallery.</summary>
 		private void AddApplicationMenuAndGalleries(bool backstage)
 		{
 			UltraToolbarsManager manager = this.toolbarsManager;

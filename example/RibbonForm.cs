@@ -32,7 +32,7 @@ namespace Fensarix.Win.UltraWinToolbars.Example
 			Console.WriteLine("Form opened");
 		}
 
-		/// <summary>Jobs 7, 8: two tabs with groups of tools of every size, a button group, a launcher, a contextual tab group, the QAT.</summary>
+		/// <summary>Two tabs with groups of tools of every size, a button group, a launcher, a contextual tab group, the QAT.</summary>
 		private void AddRibbonTabsAndQat()
 		{
 			Ribbon ribbon = this.toolbarsManager.Ribbon;

@@ -1,4 +1,4 @@
-// Sub-namespaces that first-commit files import; their types are declared where they are used.
+// Sub-namespaces that the library's files import; their types are declared where they are used.
 namespace Infragistics.Win.UltraWinToolbars.Shared
 {
 	// The library's strings, reached as Shared.SR from inside Infragistics.Win.UltraWinToolbars.

@@ -19,7 +19,7 @@ namespace Infragistics.Win.UltraWinToolbars
 	{
 		#region Fields
 
-		// fields the first-commit parts use
+		// fields the other parts of the manager use
 		private bool allowToolbarCaptureRelease = true;
 		private ToolbarStyle cachedResolvedStyle = ToolbarStyle.VisualStudio2005;
 		private bool cachedResolvedStyleDirty = true;

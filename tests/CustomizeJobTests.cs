@@ -145,7 +145,6 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			}
 		}
 
-		/// <summary>Drags the tool from its place on the top dock area and releases it at the screen point.</summary>
 		/// <summary>Puts an Edit menu (Cut, Copy) on the toolbar and opens the customize dialog, which it returns.</summary>
 		private static Form CustomizeWithEditMenu(UltraToolbarsManager manager, UltraToolbar toolbar, out PopupMenuTool root, out PopupMenuTool edit)
 		{
@@ -158,6 +157,7 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 			return (Form)manager.Customizer.DialogOwner;
 		}
 
+		/// <summary>Drags the tool from its place on the top dock area and releases it at the screen point.</summary>
 		private static void DragTool(UltraToolbarsManager manager, ToolBase tool, Point screenPoint)
 		{
 			UltraToolbarsDockArea top = manager.GetValidDockArea(DockedPosition.Top);

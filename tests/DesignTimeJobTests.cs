@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Fensarix.Win.UltraWinToolbars.Tests
 {
-	/// <summary>Jobs 14 (the Load/Save dialog), 15 and 16, on the designer host the example starts with "--design".</summary>
+	/// <summary>The Load/Save dialog and the design-time jobs, on the designer host the example starts with "--design".</summary>
 	public class DesignTimeJobTests
 	{
 		/// <summary>The example's designer host, shown, with the manager its host created.</summary>
