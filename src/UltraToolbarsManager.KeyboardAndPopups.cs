@@ -284,15 +284,9 @@ namespace Infragistics.Win.UltraWinToolbars
 			Form form = this.FindForm( );
 			// an MDI parent's bars take the keys aimed at its children, and (with no child to hold the focus) those aimed at no control
 			Control target = Control.FromChildHandle( m.HWnd ) ?? ( form != null && form.IsMdiContainer ? form : null );
-			Form targetForm = target != null ? target.FindForm( ) : null;
-			Form activeForm = Form.ActiveForm;
-
 			// the floating toolbars are the manager's own: keys aimed at their windows (Mono gives a shown one the focus) are the form's keys
-			if ( targetForm is FloatingToolbarWindowBase && ( (FloatingToolbarWindowBase)targetForm ).Toolbar.ToolbarsManager == this )
-				targetForm = form;
-
-			if ( activeForm is FloatingToolbarWindowBase && ( (FloatingToolbarWindowBase)activeForm ).Toolbar.ToolbarsManager == this )
-				activeForm = form;
+			Form targetForm = this.FormOfOwnFloatingWindow( target != null ? target.FindForm( ) : null, form );
+			Form activeForm = this.FormOfOwnFloatingWindow( Form.ActiveForm, form );
 
 			// a shown key tip window may hold the focus (Mono activates it): the keys still go to the key tips
 			if ( this.Customizing || form == null || target == null || !this.AreKeyTipsShown && ( targetForm != form && ( targetForm == null || targetForm.MdiParent != form ) || activeForm != null && activeForm != form && activeForm != form.MdiParent ) )
@@ -391,6 +385,13 @@ namespace Infragistics.Win.UltraWinToolbars
 						yield return tool;
 				}
 			}
+		}
+
+		// The form for a floating toolbar window of this manager's, else the window itself.
+		private Form FormOfOwnFloatingWindow( Form window, Form form )
+		{
+			FloatingToolbarWindowBase floating = window as FloatingToolbarWindowBase;
+			return floating != null && floating.Toolbar.ToolbarsManager == this ? form : window;
 		}
 
 		private bool ProcessMnemonic( Keys keyCode )
