@@ -342,19 +342,11 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 					((RadioButton)Field(dialog, save ? "opSave" : "opLoad")).Checked = true;
 					((TextBox)Field(dialog, "txtFilename")).Text = missing;
 					int messages = 0;
-					Timer answer = new Timer { Interval = 200 };
-					answer.Tick += delegate
+					DesignTimeJobTests.Answer(() => DesignTimeJobTests.Click(dialog, "cmdLoadSave"), delegate(Form message)
 					{
-						foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
-						{
-							messages++;
-							open.DialogResult = DialogResult.OK;
-						}
-					};
-					answer.Start();
-					typeof(CustomizeDialogLoadSave).GetMethod("cmdLoadSave_Click", BindingFlags.Instance | BindingFlags.NonPublic)
-						.Invoke(dialog, new object[] { dialog, EventArgs.Empty });
-					answer.Dispose();
+						messages++;
+						message.DialogResult = DialogResult.OK;
+					});
 
 					Assert.Equal(1, messages);
 				}

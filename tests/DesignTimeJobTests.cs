@@ -30,7 +30,7 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		/// <summary>Runs the call that shows modal dialogs; while it runs, the form opened last is handed to the answer.</summary>
-		private static void Answer(Action showModal, Action<Form> answer)
+		internal static void Answer(Action showModal, Action<Form> answer)
 		{
 			using (Timer timer = new Timer { Interval = 300 })
 			{
@@ -47,7 +47,7 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		/// <summary>Clicks the dialog's button (on whichever tab page it sits) through the dialog's own handler.</summary>
-		private static void Click(Form dialog, string button)
+		internal static void Click(Form dialog, string button)
 		{
 			dialog.GetType().GetMethod(button + "_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, EventArgs.Empty });
 		}
