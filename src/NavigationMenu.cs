@@ -719,8 +719,8 @@ namespace Infragistics.Win.UltraWinToolbars
                 List<BackStageManager.MenuInfo> menuInfoList = backStageMgr.MenuInfoList;
                 
                 // Popup menus in the backstage get a chance at the point before the area itself is
-                // treated as the hit.
-                foreach (BackStageManager.MenuInfo menuInfo in menuInfoList )
+                // treated as the hit. Without a content tool there is no list and nothing to ask.
+                foreach (BackStageManager.MenuInfo menuInfo in menuInfoList ?? new List<BackStageManager.MenuInfo>())
                 {
                     PopupMenuTool popupMenu = menuInfo.Tool as PopupMenuTool;
 

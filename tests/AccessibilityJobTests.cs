@@ -222,6 +222,21 @@ namespace Fensarix.Win.UltraWinToolbars.Tests
 		}
 
 		[Fact]
+		public void NavigationMenuOfButtonsAloneAnswersAHitBesideItsItemsWithNothing()
+		{
+			UltraToolbarsManager manager;
+
+			using (Form form = CreateRibbonForm(out manager))
+			{
+				NavigationMenu navigation = manager.Ribbon.ApplicationMenu2010.NavigationMenu;
+				navigation.Tools.Clear();
+				navigation.Tools.AddTool("Paste");
+
+				Assert.Null(navigation.AccessibilityObject.HitTest(-5, -5));
+			}
+		}
+
+		[Fact]
 		public void RibbonTabAnswersBoundsOfItsTabItem()
 		{
 			UltraToolbarsManager manager;
